@@ -1,0 +1,16 @@
+/*
+ * Component identifiers numbered sequentially from 1, with None as zero.
+ */
+namespace Torderel.PeldeRel.Shared.Interfaces
+{
+    public enum DmsComponentId
+    {
+        None     = 0,
+        K0000150 = 1,
+        K0000128 = 2,
+        K0000180 = 3,
+        K0005198 = 4,
+        K0005199 = 5,
+        K0005201 = 6
+    }
+}

@@ -1,0 +1,19 @@
+/*
+ * The combined members are unions of the base bits: 0x05 is InitialFiling|ResponsibleEmployee and
+ * 0x06 is Revisioning|ResponsibleEmployee.
+ */
+namespace Torderel.PeldeRel.Shared.Interfaces
+{
+    using System;
+
+    [Flags]
+    public enum WorkflowContext
+    {
+        None                                   = 0x00,
+        InitialFiling                          = 0x01,
+        Revisioning                            = 0x02,
+        ResponsibleEmployee                    = 0x04,
+        InitialFilingWithResponsibleEmployee   = 0x05,
+        RevisioningWithResponsibleEmployee     = 0x06
+    }
+}

@@ -1,0 +1,13 @@
+/*
+ * Which bounds a field uses; IMask.FieldId and IControl.Limit use it.
+ */
+namespace Torderel.PeldeRel.Shared.Saperion
+{
+    public enum FieldLimits
+    {
+        None = 0,
+        Lower,
+        Upper,
+        Both
+    };
+}

@@ -1,0 +1,6 @@
+namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
+{
+    internal class BrowseUser
+    {
+    }
+}

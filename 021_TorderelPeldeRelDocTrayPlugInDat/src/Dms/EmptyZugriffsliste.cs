@@ -1,0 +1,31 @@
+/*
+ * Provides an IZugriffsliste placeholder whose ID and Description always return empty strings, so
+ * callers get a non-null value with no data behind it.
+ */
+using Torderel.PeldeRel.DocTrayPlugIn.Properties;
+
+namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
+{
+  internal class EmptyZugriffsliste : IZugriffsliste
+  {
+    #region IZugriffsliste Member
+
+    public string ID
+    {
+      get
+      {
+        return string.Empty;
+      }
+    }
+
+    public string Description
+    {
+      get
+      {
+        return string.Empty;
+      }
+    }
+
+    #endregion IZugriffsliste Member
+  }
+}
