@@ -16,6 +16,7 @@ using System.Threading;
 using Torderel.ConfigDB.Application;
 using Torderel.PeldeRel.Shared.Base.Business.DataTransferObjects;
 using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
+using Torderel.PeldeRel.Shared.Interfaces.Utilities;
 using OpCodes = Torderel.PeldeRel.Shared.Interfaces.Recorder.OpCodes.ServiceProviderModule;
 
 namespace Torderel.PeldeRel.Shared.Interfaces
@@ -1062,7 +1063,7 @@ namespace Torderel.PeldeRel.Shared.Interfaces
             {
                 // GetTypeFromProgID returns null for an unregistered ProgID, so that case is
                 // recorded instead of thrown.
-                Type type = Type.GetTypeFromProgID(legacyProgId);
+                Type type = ProgIdActivator.GetTypeFromProgID(legacyProgId);
                 // Activator.CreateInstance on the COM type activates the server. COM failures
                 // propagate to the public callers, which record them.
                 if (type != null)
