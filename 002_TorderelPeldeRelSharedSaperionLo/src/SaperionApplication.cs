@@ -14,7 +14,6 @@ using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Diagnostics.CodeAnalysis;
 using Torderel.PeldeRel.Shared.Interfaces;
-using Torderel.PeldeRel.Shared.Interfaces.Diagnostics;
 using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
 using Torderel.PeldeRel.Shared.Saperion.Data;
 using Torderel.PeldeRel.Shared.Saperion.Interfaces.Extensions;
@@ -78,6 +77,22 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
         // rejects it and Invoke throws.
         scope.RecordInformation("Query condition: '{0}'", condition);
         ICursor cursor = Cursor.CreateObject(Invoke("SelectQuery", table, condition));
+        scope.SetScopeReturnValue(cursor != null ? "success" : "fail");
+        return cursor;
+      }
+    }
+
+    /// <summary>
+    /// Creates a cursor from a complete select statement (or a table name), the table taken from it.
+    /// </summary>
+    /// <param name="statement">Select statement.</param>
+    /// <returns>Cursor.</returns>
+    [SuppressMessage("Microsoft.Reliability", "CA2000:Dispose objects before losing scope", Justification = "created object (COM-proxy) is return-type -> so caller has to deal with disposing")]
+    public ICursor SelectSql(string statement)
+    {
+      using (var scope = DmsRecorder.RecordScope(Reasons.Application, Recorder.OpCodes.QueriesModule.SelectSql, statement))
+      {
+        ICursor cursor = Cursor.CreateObject(Invoke("SelectSQL", statement));
         scope.SetScopeReturnValue(cursor != null ? "success" : "fail");
         return cursor;
       }
@@ -175,12 +190,12 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
 
 
     /// <summary>
-    /// Returns the client's string result rather than a cursor, and is traced under the query op
+    /// Returns the client's string result rather than a cursor, and is traced under the SelectDoc op
     /// code with "table/mask" as argument, for example "INVOICES/IDX".
     /// </summary>
     public string SelectDoc(string table, string mask, string condition)
     {
-      using (var scope = DmsRecorder.RecordScope(Reasons.Application, Recorder.OpCodes.QueriesModule.SelectQuery, string.Format("{0}/{1}", table, mask)))
+      using (var scope = DmsRecorder.RecordScope(Reasons.Application, Recorder.OpCodes.QueriesModule.SelectDoc, string.Format("{0}/{1}", table, mask)))
       {
         scope.RecordInformation("Query condition: '{0}'", condition);
         // A null string counts as "fail" in the trace; an empty string counts as "success".

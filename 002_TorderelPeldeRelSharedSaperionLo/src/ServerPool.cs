@@ -104,6 +104,13 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
                     return result;
                 }
             }
+            set
+            {
+                using (DmsRecorder.RecordScope(Reasons.Saperion, OpCodes.ServerPoolModule.Medium, "set"))
+                {
+                    this["Medium"] = LateBoundComObject.AsNativeInterface(value);
+                }
+            }
         }
 
         public bool Refresh()

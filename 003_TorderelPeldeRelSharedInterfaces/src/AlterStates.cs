@@ -16,6 +16,11 @@ namespace Torderel.PeldeRel.Shared.Interfaces
         Saved           = 0x08,
         New             = 0x10,
         Partial         = 0x20,
-        Uninitialized   = 0x40
+        Uninitialized   = 0x40,
+        NormalState     = None,
+        Created         = 0x80,
+        Synchronized    = 0x100,
+        Updated         = 0x200,
+        Unchanged       = 0x400
     }
 }

@@ -10,6 +10,9 @@ namespace Torderel.PeldeRel.Shared.Interfaces
         OfficeIntegration = 2,
         Ema               = 3,
         Arbeitsplatz      = 4,
-        Vorgangsmappe     = 5
+        Vorgangsmappe     = 5,
+        Unknown           = 6,
+        UnknownContext    = Unknown,
+        MicrosoftOutlook  = 7
     }
 }

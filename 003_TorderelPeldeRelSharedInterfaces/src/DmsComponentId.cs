@@ -11,6 +11,9 @@ namespace Torderel.PeldeRel.Shared.Interfaces
         K0000180 = 3,
         K0005198 = 4,
         K0005199 = 5,
-        K0005201 = 6
+        K0005201 = 6,
+        K0000127 = 7,
+        DmsNet   = 8,
+        UserAuthentication = 9
     }
 }

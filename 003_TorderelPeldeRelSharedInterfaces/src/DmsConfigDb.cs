@@ -18,6 +18,7 @@ namespace Torderel.PeldeRel.Shared.Interfaces
     using Torderel.ConfigDB;
     using Recorder;
     using Recorder.Implementation;
+    using OpCodes = Recorder.OpCodes;
 
     /// <summary>
     /// provider for config-DB (TORDERELConfig.dll)

@@ -506,7 +506,76 @@ namespace Torderel.PeldeRel.Shared.Interfaces
 
         private static object CreateServiceInstanceFromReflection(string key, string argument)
         {
-            return null;
+            object serviceInstance = null;
+            using (var callerScope = DmsRecorder.RecordScope(Reasons.Performance, OpCodes.CreateServiceInstanceFromReflection, key))
+            {
+                // The [DmsService] classes are looked for in the loaded assemblies first, then in
+                // the shared base assembly loaded by name, then in the assemblies of the program's folder.
+                foreach (Assembly serviceAssembly in GetServiceAssemblyCandidates())
+                {
+                    Type serviceType;
+                    try
+                    {
+                        serviceType = GetServiceType(key, argument, serviceAssembly);
+                    }
+                    catch (Exception ex)
+                    {
+                        if (DmsExceptionHelper.IsSystemException(ex))
+                            throw;
+                        continue;
+                    }
+
+                    if (serviceType != null)
+                    {
+                        serviceInstance = DmsBuilder.CreateInstance(serviceType);
+                        AddToTypeInfoCache(new DmsServiceProviderTypeInfo { Key = key, Argument = argument, Environment = EnvironmentDotNet, AssemblyName = serviceAssembly.GetName().Name }, serviceType);
+                        break;
+                    }
+                }
+
+                callerScope.SetScopeReturnValue(serviceInstance != null ? serviceInstance.GetType().FullName : "<null>");
+            }
+
+            return serviceInstance;
+        }
+
+        private static IEnumerable<Assembly> GetServiceAssemblyCandidates()
+        {
+            var searched = new HashSet<Assembly>();
+            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                if (!assembly.IsDynamic && searched.Add(assembly))
+                    yield return assembly;
+            }
+
+            Assembly baseAssembly = null;
+            try
+            {
+                baseAssembly = DmsAssemblyLoader.LoadAssembly(DtoAssemblyName, null);
+            }
+            catch (Exception ex)
+            {
+                if (DmsExceptionHelper.IsSystemException(ex))
+                    throw;
+            }
+            if (baseAssembly != null && searched.Add(baseAssembly))
+                yield return baseAssembly;
+
+            foreach (string file in System.IO.Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll"))
+            {
+                Assembly assembly = null;
+                try
+                {
+                    assembly = Assembly.LoadFrom(file);
+                }
+                catch (Exception ex)
+                {
+                    if (DmsExceptionHelper.IsSystemException(ex))
+                        throw;
+                }
+                if (assembly != null && searched.Add(assembly))
+                    yield return assembly;
+            }
         }
 
         /// <summary>

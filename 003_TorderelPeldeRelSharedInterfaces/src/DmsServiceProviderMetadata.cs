@@ -13,6 +13,7 @@ using System.Xml;
 using System.Xml.Serialization;
 using Torderel.PeldeRel.Shared.Interfaces.Recorder;
 using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
+using OpCodes = Torderel.PeldeRel.Shared.Interfaces.Recorder.OpCodes;
 
 namespace Torderel.PeldeRel.Shared.Interfaces
 {

@@ -11,6 +11,9 @@ namespace Torderel.PeldeRel.Shared.Interfaces
     {
         None,
         ReadWrite,
-        ReadOnly
+        ReadOnly,
+        Plain,
+        none = None,
+        Edit = ReadWrite
     }
 }

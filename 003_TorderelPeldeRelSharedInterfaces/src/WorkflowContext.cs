@@ -14,6 +14,11 @@ namespace Torderel.PeldeRel.Shared.Interfaces
         Revisioning                            = 0x02,
         ResponsibleEmployee                    = 0x04,
         InitialFilingWithResponsibleEmployee   = 0x05,
-        RevisioningWithResponsibleEmployee     = 0x06
+        RevisioningWithResponsibleEmployee     = 0x06,
+        Capture                                = 0x08,
+        External                               = 0x10,
+        IndexingWithAutoNaming                 = 0x20,
+        IndexingWithAssignment                 = 0x40,
+        IndexingWithAssignmentWithoutAutoNaming = 0x80
     }
 }

@@ -15,6 +15,10 @@ namespace Torderel.PeldeRel.Shared.Saperion
         Object,
         Outliner,
         ActiveX,
-        SqlQuery
+        SqlQuery,
+        Field,
+        SearchField,
+        Input = InputField,
+        OLine = Outliner
     };
 }

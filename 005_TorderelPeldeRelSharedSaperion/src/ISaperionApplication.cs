@@ -14,6 +14,7 @@ namespace Torderel.PeldeRel.Shared.Saperion
         ICursor SelectQuery(string table);
         ICursor SelectQuery(string table, string condition);
         ICursor SelectFolder(string fileNameSdl);
+        ICursor SelectSql(string statement);
         ICursor SelectSql(string table, string statement);
         string SelectDoc(string table, string mask, string condition);
 		string SelectDoc(string table, string mask);

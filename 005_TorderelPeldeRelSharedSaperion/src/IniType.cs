@@ -7,6 +7,7 @@ namespace Torderel.PeldeRel.Shared.Saperion
     {
         User = 0,
         Program,
-        Workstation
+        Workstation,
+        WindowsIni
     };
 }

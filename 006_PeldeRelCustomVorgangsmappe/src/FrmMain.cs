@@ -30,9 +30,10 @@ using Torderel.DocumentViewer.Contracts.Interfaces;
 using Torderel.DocumentViewer.Interface;
 using Torderel.Framework.Windows.Controls;
 using Torderel.Framework.WorkItemModel;
-using Torderel.Framework.WpfBridge;
+using Torderel.PeldeRel.Shared.Interfaces.Utilities;
+using PeldeRel.Custom.Vorgangsmappe.TreeLib;
 using Vorgangsmappe;
-using FileOps = Torderel.PDFToolsSDK.PDFDocument.FileOps;
+using FileOps = PeldeRel.Custom.Vorgangsmappe.FileOps;
 
 namespace PeldeRel.Custom.Vorgangsmappe
 {
@@ -1310,7 +1311,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
             string strProgIdConnector = SettingsVorgangsmappe.GetReaderComponent(FileOps.GetFileExtension(strFile));
             try
             {
-                Type tp = Type.GetTypeFromProgID(strProgIdConnector, true);
+                Type tp = ProgIdActivator.GetTypeFromProgID(strProgIdConnector, true);
                 Object objDllEx = Activator.CreateInstance(tp);
                 // On any exception BndTree keeps its previous value and the title is not updated;
                 // Open still goes on to FillTreeView with whatever BndTree holds.
@@ -1346,7 +1347,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
             try
             {
                 _binderDocument.BndTree = GetTreeFromTreeView();
-                Type tp = Type.GetTypeFromProgID(strProgIdConnector, true);
+                Type tp = ProgIdActivator.GetTypeFromProgID(strProgIdConnector, true);
                 Object objDllEx = Activator.CreateInstance(tp);
                 bool saved = (bool)tp.InvokeMember("SaveTree",
                   BindingFlags.InvokeMethod, null, objDllEx, new object[] { strFile, _binderDocument.BndTree });
@@ -1640,7 +1641,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
             string strProgIdConnector = SettingsVorgangsmappe.GetSourceComponent(fileExt);
             try
             {
-                Type tp = Type.GetTypeFromProgID(strProgIdConnector, true);
+                Type tp = ProgIdActivator.GetTypeFromProgID(strProgIdConnector, true);
                 Object objDllEx = Activator.CreateInstance(tp);
                 string result = (string)tp.InvokeMember("GetDokuNr",
                     BindingFlags.InvokeMethod,
@@ -1675,7 +1676,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
             string strProgIdConnector = SettingsVorgangsmappe.GetSourceComponent(fileExt);
             try
             {
-                Type tp = Type.GetTypeFromProgID(strProgIdConnector, true);
+                Type tp = ProgIdActivator.GetTypeFromProgID(strProgIdConnector, true);
                 Object objDllEx = Activator.CreateInstance(tp);
                 string result = (string)tp.InvokeMember("GetFile",
                     BindingFlags.InvokeMethod,
@@ -1900,7 +1901,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
             DocumentNode newDocument = null;
             try
             {
-                Type tp = Type.GetTypeFromProgID(strProgIdConnector, true);
+                Type tp = ProgIdActivator.GetTypeFromProgID(strProgIdConnector, true);
                 Object objDllEx = Activator.CreateInstance(tp);
                 string strDocsUrls = (string)tp.InvokeMember("SelectDoc",
                   BindingFlags.InvokeMethod, null, objDllEx, new object[] { });
@@ -1984,7 +1985,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
             // handling here, so connector failures reach the drag-drop handler.
             string strProgIdConnector = SettingsVorgangsmappe.GetSourceComponent(_binderDocument.FileExt);
 
-            Type tp = Type.GetTypeFromProgID(strProgIdConnector, true);
+            Type tp = ProgIdActivator.GetTypeFromProgID(strProgIdConnector, true);
             Object objDllEx = Activator.CreateInstance(tp);
 
             var docUrls = (string[])tp.InvokeMember("GetDocUrlsFromFiles", BindingFlags.InvokeMethod, null, objDllEx, new object[] { strFiles });
@@ -2084,7 +2085,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
             object objDllEx = null;
             try
             {
-                tp = Type.GetTypeFromProgID(strProgIdConnector, true);
+                tp = ProgIdActivator.GetTypeFromProgID(strProgIdConnector, true);
                 objDllEx = Activator.CreateInstance(tp);
             }
             catch (Exception ex)
@@ -2179,7 +2180,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
             string strProgIdConnector = SettingsVorgangsmappe.GetSourceComponent(_binderDocument.FileExt);
             try
             {
-                Type tp = Type.GetTypeFromProgID(strProgIdConnector, true);
+                Type tp = ProgIdActivator.GetTypeFromProgID(strProgIdConnector, true);
                 Object objDllEx = Activator.CreateInstance(tp);
                 if (strDocsUrl != string.Empty)
                 {
@@ -2276,7 +2277,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
             string strProgIdConnector = SettingsVorgangsmappe.GetSourceComponent(_binderDocument.FileExt);
             try
             {
-                Type tp = Type.GetTypeFromProgID(strProgIdConnector, true);
+                Type tp = ProgIdActivator.GetTypeFromProgID(strProgIdConnector, true);
                 Object objDllEx = Activator.CreateInstance(tp);
                 tp.InvokeMember("Options", BindingFlags.InvokeMethod, null, objDllEx, new object[] { });
             }
@@ -2698,7 +2699,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
 
             try
             {
-                Type tp = Type.GetTypeFromProgID(strProgIdConnector, true);
+                Type tp = ProgIdActivator.GetTypeFromProgID(strProgIdConnector, true);
                 Object objDllEx = Activator.CreateInstance(tp);
                 var indexData = (Hashtable)tp.InvokeMember("GetIndexData",
                     BindingFlags.InvokeMethod,
@@ -3060,7 +3061,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
             {
                 try
                 {
-                    Type tp = Type.GetTypeFromProgID(strProgIdConnector, true);
+                    Type tp = ProgIdActivator.GetTypeFromProgID(strProgIdConnector, true);
                     Object objDllEx = Activator.CreateInstance(tp);
                     tp.InvokeMember("Index", BindingFlags.InvokeMethod, null, objDllEx, new object[] { strDocsUrl });
                 }
@@ -3085,7 +3086,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
             {
                 try
                 {
-                    Type tp = Type.GetTypeFromProgID(strProgIdConnector, true);
+                    Type tp = ProgIdActivator.GetTypeFromProgID(strProgIdConnector, true);
                     Object objDllEx = Activator.CreateInstance(tp);
                     tp.InvokeMember("Structure", BindingFlags.InvokeMethod, null, objDllEx, new object[] { strDocsUrl });
                 }
@@ -3326,7 +3327,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
             string strProgIdConnector = SettingsVorgangsmappe.GetSourceComponent(_binderDocument.FileExt);
             try
             {
-                Type tp = Type.GetTypeFromProgID(strProgIdConnector, true);
+                Type tp = ProgIdActivator.GetTypeFromProgID(strProgIdConnector, true);
                 Object objDllEx = Activator.CreateInstance(tp);
                 return (DocumentStatus)tp.InvokeMember("GetDocStatus",
                   BindingFlags.InvokeMethod, null, objDllEx, new object[] { strDocsUrl });
@@ -4447,7 +4448,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
             string strProgIdConnector = SettingsVorgangsmappe.GetSourceComponent(binderDocument.FileExt);
             try
             {
-                Type tp = Type.GetTypeFromProgID(strProgIdConnector, true);
+                Type tp = ProgIdActivator.GetTypeFromProgID(strProgIdConnector, true);
                 Object objDllEx = Activator.CreateInstance(tp);
                 tp.InvokeMember("BeforeOpen",
                   BindingFlags.InvokeMethod, null, objDllEx, new object[] { binderDocument });
@@ -4472,7 +4473,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
             string strProgIdConnector = SettingsVorgangsmappe.GetSourceComponent(binderDocument.FileExt);
             try
             {
-                Type tp = Type.GetTypeFromProgID(strProgIdConnector, true);
+                Type tp = ProgIdActivator.GetTypeFromProgID(strProgIdConnector, true);
                 Object objDllEx = Activator.CreateInstance(tp);
                 return
                     (AfterSaveResult)tp.InvokeMember("AfterSave", BindingFlags.InvokeMethod, null, objDllEx,
@@ -4500,7 +4501,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
             string strProgIdConnector = SettingsVorgangsmappe.GetSourceComponent(binderDocument.FileExt);
             try
             {
-                Type tp = Type.GetTypeFromProgID(strProgIdConnector, true);
+                Type tp = ProgIdActivator.GetTypeFromProgID(strProgIdConnector, true);
                 Object objDllEx = Activator.CreateInstance(tp);
                 tp.InvokeMember("AfterClose",
                   BindingFlags.InvokeMethod, null, objDllEx, new object[] { binderDocument });
@@ -4544,7 +4545,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
             string strProgIdConnector = SettingsVorgangsmappe.GetSourceComponent(_binderDocument.FileExt);
             try
             {
-                Type tp = Type.GetTypeFromProgID(strProgIdConnector, true);
+                Type tp = ProgIdActivator.GetTypeFromProgID(strProgIdConnector, true);
                 Object objDllEx = Activator.CreateInstance(tp);
                 tp.InvokeMember("Edit",
                   BindingFlags.InvokeMethod, null, objDllEx, new object[] { strDocsUrl });

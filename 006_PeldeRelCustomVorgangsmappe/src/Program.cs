@@ -15,6 +15,7 @@ using Torderel.Framework.PlugInModel;
 using Torderel.Framework.Environment;
 using System.Windows.Forms;
 using System.Reflection;
+using Torderel.PeldeRel.Shared.Interfaces.Utilities;
 
 namespace PeldeRel.Custom.Vorgangsmappe
 {
@@ -80,7 +81,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
 				Type DmsLogin;
 				// With throwOnError true, an unregistered ProgID throws and sends control to the
 				// catch block below.
-				DmsLogin = Type.GetTypeFromProgID(SettingsVorgangsmappe.GetSourceComponent("bnd"), true);
+				DmsLogin = ProgIdActivator.GetTypeFromProgID(SettingsVorgangsmappe.GetSourceComponent("bnd"), true);
 				if (DmsLogin != null)
 				{
 					object dlgClass = Activator.CreateInstance(DmsLogin);

@@ -10,12 +10,11 @@ using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Torderel.ConfigDB.Helpers;
 using Torderel.PeldeRel.Shared.Interfaces;
 using PeldeRel.Custom.Vorgangsmappe.TreeLib;
 using SapLib;
 using IApplication=TORDEREL.DMS.Saperion.IApplication;
-using Messages = PeldeRel.Custom.Vorgangsmappe.Messages;   
+using Messages = PeldeRel.Custom.SapLib.Messages;
 
 
 namespace PeldeRel.Custom.SapLib
@@ -268,7 +267,7 @@ namespace PeldeRel.Custom.SapLib
                             EscapeSqlValue(sapApplication.UserName), EscapeSqlValue(mask), EscapeSqlValue(table));
                         // For a multi-hit search the DMS stores each hit as a row for the current
                         // user, mask and table; these rows are read back here in cursor order.
-                        ICursor suchergebnisse = sapApplication.SelectSQL("N_SUCHE_VM", selection);
+                        ICursor suchergebnisse = sapApplication.SelectSQL("N_SUCHE_VM" + sapApplication.GetGlobal("SaperionMandantID"), selection);
                         if (suchergebnisse != null && suchergebnisse.Count > 0)
                         {
                             suchergebnisse.First();
@@ -555,7 +554,7 @@ namespace PeldeRel.Custom.SapLib
                     DocumentStatus vfoStatus = GetDocStatus(document);
                     // OK is stored as null so that callers can read a non-null status as "needs
                     // attention".
-                    if (vfoStatus != DocumentStatus.OK)
+                    if (vfoStatus != DocumentStatus.Accessible)
                     {
                         dictIndex.Add(StatusField, vfoStatus);
                     }
@@ -1667,7 +1666,7 @@ namespace PeldeRel.Custom.SapLib
             // Later checks override earlier ones, so the order decides priority: secured beats
             // checked out, and checked out beats link. A checked-out document that is also a link
             // is reported as CheckedOut.
-            var vfoStatus = IsDmsDocumentLink(document) ? DocumentStatus.InLink : DocumentStatus.OK;
+            var vfoStatus = IsDmsDocumentLink(document) ? DocumentStatus.LinkDocument : DocumentStatus.Accessible;
             vfoStatus = IsDmsDocumentCheckedOut(document) ? DocumentStatus.CheckedOut : vfoStatus;
             vfoStatus = IsDmsDocumentSecured(document) ? DocumentStatus.InAccessible : vfoStatus;
             return vfoStatus;

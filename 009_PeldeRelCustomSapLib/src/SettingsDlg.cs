@@ -12,7 +12,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using TORDEREL.DMS.Saperion;
-using KonfigDB;
 using PeldeRel.Custom.Vorgangsmappe.TreeLib;
 
 namespace PeldeRel.Custom.SapLib
@@ -695,7 +694,7 @@ namespace PeldeRel.Custom.SapLib
 			}
 
 			// Einstellungen persistieren
-			SettingsSapLib.SaveSettings(TORDEREL.DMS.Saperion.IniType.UserIni, false);
+			SettingsSapLib.SaveSettings(TORDEREL.DMS.Saperion.IniType.User, false);
 		}
 	}
 

@@ -13,7 +13,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.IO;
 using System.Xml;
-using Torderel.Extensions.ConfigDB;
 using TORDEREL.DMS.Saperion;
 
 
@@ -232,7 +231,7 @@ namespace PeldeRel.Custom.SapLib
                     _strDefaultTableArchivierung = wfApp.ReadString(_strDefaultTableArchivierung, "Name", "Dokumente");
                 }
                 xmlElemTemp = _xmlDocument.DocumentElement.SelectSingleNode("defaults/search");
-                if (xmlElemTemp.Attributes["table"].Value == "0")
+                if (xmlElemTemp.Attributes["variable"].Value == "0")
                 {
                     _bEinfuegenVariableQuelle = false;
                 }

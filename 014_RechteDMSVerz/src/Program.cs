@@ -187,7 +187,7 @@ namespace RechteDMSVerz
 					// A leading '3' becomes '1' for display, for example "3.5A" gives "1.5A" and
 					// "3.38" gives "1.38"; "7.1" or "8.12" stay as they are. Only log and console
 					// text use dMSVersionPro, while every switch below matches on dMSVersion.
-					if (dMSVersion[0] == '3')
+					if (!string.IsNullOrEmpty(dMSVersion) && dMSVersion[0] == '3')
 					{
 						var tempVersion = dMSVersion;
 						tempVersion = tempVersion.Remove(0, 1);
@@ -366,7 +366,7 @@ namespace RechteDMSVerz
 						var zgd = listofMedienDir[inxiDir];
 						// ToList runs the filter before the assignment, so the lambda still reads
 						// the old list when it looks up the entry at inxiDir.
-						listofMedienDir = listofMedienDir.Where(medienDir => !medienDir.StartsWith(listofMedienDir[inxiDir])).ToList();
+						listofMedienDir = listofMedienDir.Where(medienDir => !(medienDir + @"\").StartsWith(listofMedienDir[inxiDir] + @"\")).ToList();
 						listofMedienDir.Insert(inxiDir, zgd);
 						
 						var temp2 = string.Join(",", listofMedienDir);

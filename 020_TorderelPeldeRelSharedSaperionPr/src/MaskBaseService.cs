@@ -221,7 +221,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
             var maskHandler = DmsServiceProvider.GetService<IDmsMaskHandler>();
             if (maskHandler != null)
             {
-                IntPtr stateHandle = maskHandler.GetViaChildControl(controlHandle);
+                IntPtr stateHandle = maskHandler.GetViaChildControl(controlHandle, null);
                 // IntPtr.Zero means the mask handler found no mask for the window that owns this
                 // control.
                 if (stateHandle != IntPtr.Zero)

@@ -201,9 +201,9 @@ namespace Torderel.PeldeRel.Shared.Base
             InitializeProtocol(DefaultDmsApplication);
           }
 
-          // Resolved by the TextFile enum name and initialized at once, so the listener has an
+          // Resolved by the Textfile enum name and initialized at once, so the listener has an
           // open target before it is returned.
-          _protocolListener = DmsServiceProvider.GetServiceComponent<IDmsProtocolListener>(DmsProtocolListener.TextFile.ToString());
+          _protocolListener = DmsServiceProvider.GetServiceComponent<IDmsProtocolListener>(nameof(DmsProtocolListener.Textfile));
           InititializeProtocolListener(_protocolListener);
         }
 

@@ -10,7 +10,7 @@ namespace Torderel.PeldeRel.AppComponents.PrivateInterface.OpCodes
         /// <summary>
         /// Defines the component.
         /// </summary>
-        protected const Component COMPONENT = Component.Micropart;
+        protected const Component COMPONENT = Component.Microparts;
 
         /// <summary>
         /// Defines all modules of the Microparts.

@@ -114,6 +114,11 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Phantasy
             catch (Exception) { } // kann bei inaktiven Bindings zu Fehler führen
         }
 
+        public override void LoadFullListAsync()
+        {
+            System.Threading.ThreadPool.QueueUserWorkItem(unused => LoadFullList());
+        }
+
         /// <summary>
         /// Setzt den Ladezustand zurück und lädt die gesamte Liste neu.
         /// </summary>

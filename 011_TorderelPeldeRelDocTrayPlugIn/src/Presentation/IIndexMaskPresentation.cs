@@ -11,7 +11,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
     using Torderel.Framework.Extenders;
     using Torderel.Framework.Messages;
     using Torderel.Framework.Validation;
-    using PeldeRel.Dokumentekorb.Data;
+    using global::PeldeRel.Dokumentekorb.Data;
     using Torderel.PeldeRel.DocTrayPlugIn.Business;
     using Torderel.PeldeRel.DocTrayPlugIn.Data;
     using Torderel.PeldeRel.DocTrayPlugIn.Data.Assignment;

@@ -5,7 +5,7 @@
  */
 namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
 {
-    using PeldeRel.Dokumentekorb.Data;
+    using global::PeldeRel.Dokumentekorb.Data;
     using Torderel.Framework.Extenders;
     using Torderel.Framework.Messages;
     using Torderel.Framework.Validation;

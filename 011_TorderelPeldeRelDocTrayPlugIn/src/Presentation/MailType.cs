@@ -9,7 +9,19 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
     {
         None,
         Inbound,
-        Outbound
+        Outbound,
+        EMailAttachments,
+        Index,
+        Undefiniert = None,
+        NoMail = None,
+        Post_Erhalten = Inbound,
+        Incoming = Inbound,
+        InboundMail = Inbound,
+        Receive = Inbound,
+        Post_Gesendet = Outbound,
+        Outgoing = Outbound,
+        OutboundMail = Outbound,
+        Send = Outbound
     }
 
     #endregion Enums

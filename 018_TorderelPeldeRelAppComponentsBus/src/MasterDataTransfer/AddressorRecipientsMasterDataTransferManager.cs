@@ -182,7 +182,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 					this.AddressorRecipientPersistenceService.DeleteAllAddressorRecipients();
 					// Set only after the delete call returns without throwing; on a DMS failure
 					// the result keeps whatever the error protocol sets.
-					transferResult.ResultCode = ResultCode.Switch;
+					transferResult.ResultCode = ResultCode.Success;
 				}
 				catch (Exception exception)
 				{
@@ -385,7 +385,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 			{
 				if (waitingDialog.CancellationToken.IsCancellationRequested)
 				{
-					transferResult.ResultCode = ResultCode.CancelError;
+					transferResult.ResultCode = ResultCode.Canceled;
 					return true;
 				}
 			}

@@ -592,7 +592,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
         {
             if (waitingDialog != null && waitingDialog.CancellationToken.IsCancellationRequested)
             {
-                transferResult.ResultCode = ResultCode.AbortedByUser;
+                transferResult.ResultCode = ResultCode.Canceled;
                 return true;
             }
 
@@ -763,7 +763,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
                 // Starts as Successful. Warnings and cancellation recorded on it later can change
                 // the result code that the caller combines into its own result.
                 var transferResultTransferSpecifics =
-                    new TransferResult(ResultCode.Successful);
+                    new TransferResult(ResultCode.Success);
 
                 // A null or empty GUID list is still written to the protocol as 0 of 0 case files,
                 // so the section shows an explicit empty count.
@@ -964,7 +964,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
                 // and SetCaseFileSyncDate only moves the date for Successful or
                 // SucceededAfterSelections.
                 var transferResult
-                    = new TransferResult(ResultCode.Successful);
+                    = new TransferResult(ResultCode.Success);
 
                 // Taken before the first package is read, so the stored sync date never lies after
                 // the moment this read began.
@@ -1514,7 +1514,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
             {
                 try
                 {
-                    if (transferResult.ResultCode == ResultCode.Successful)
+                    if (transferResult.ResultCode == ResultCode.Success)
                     {
                         PropertyPersistenceService.SetPropertyDateTimeNow("TransAllCaseFilesOk");
                     }
@@ -1550,7 +1550,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
                 try
                 {
                     if (countTotal == countTotalNo &&
-                        (transferResult.ResultCode == ResultCode.Successful || transferResult.ResultCode == ResultCode.SucceededAfterSelections))
+                        (transferResult.ResultCode == ResultCode.Success || transferResult.ResultCode == ResultCode.Warning))
                     {
                         SysTorderelPersistenceService.UpdateCaseFileSyncDate(dateTimeStartTransfer);
                     }

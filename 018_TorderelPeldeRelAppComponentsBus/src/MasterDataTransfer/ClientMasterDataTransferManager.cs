@@ -25,7 +25,6 @@ using Torderel.PeldeRel.AppComponents.PrivateInterface.Exceptions.MasterDataTran
 using Torderel.PeldeRel.Shared.Interfaces;
 using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
 using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
-using Torderel.PeldeRel.Shared.Interfaces.Resources;
 using Torderel.PeldeRel.Shared.Interfaces.Services;
 using Torderel.Framework.PlugInModel;
 using Torderel.Framework.ResourceDataModel;
@@ -1272,7 +1271,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
             {
                 try
                 {
-                    if (dataTransferOptions.Clients && dataTransferOptions.FilterClients.NoFilter && transferResult.ResultCode == ResultCode.Successful)
+                    if (dataTransferOptions.Clients && dataTransferOptions.FilterClients.NoFilter && transferResult.ResultCode == ResultCode.Success)
                     {
                         const string propertyName = "TransAllClientsOk";
                         PropertyPersistenceService.SetPropertyDateTimeNow(propertyName);

@@ -19,7 +19,6 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     using Torderel.PeldeRel.AppComponents.PrivateInterface;
     using Torderel.PeldeRel.AppComponents.PrivateInterface.Business.MasterDataTransfer;
     using Torderel.PeldeRel.AppComponents.PrivateInterface.Exceptions.MasterDataTransfer;
-    using Torderel.PeldeRel.AppComponents.PrivateInterface.WaitDialog;
     using Torderel.PeldeRel.Shared.Interfaces;
     using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
     using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
@@ -884,7 +883,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
             {
                 if (waitingDialog.CancellationToken.IsCancellationRequested)
                 {
-                    transferResult.ResultCode = ResultCode.OperationCanceled;
+                    transferResult.ResultCode = ResultCode.Canceled;
                     return true;
                 }
             }

@@ -490,7 +490,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
                         ProtocolMasterDataTransferManager.HeaderObject("Torderel_PeldeRel_AppComponents_MasterDataTransfer_Protocol_GuidIdAssignCompaniesAndStructuresBranchDataConsistency_Header");
                         ProtocolMasterDataTransferManager.ProtcolAndResultWarning(OpCodes.GuidAssignManagerModule.BranchDataConsistency,
                             Namespace.TraceCategory, transferResult,
-                            stringResource: "Torderel_PeldeRel_AppComponents_MasterDataTransfer_GuidAssignment_CompanyAndStructure_Write_BranchDataConsistency_Result_Warning", exception: exception, messageWithoutSeparator: false);
+                            stringResource: "Torderel_PeldeRel_AppComponents_MasterDataTransfer_GuidAssignment_CompanyAndStructure_Write_BranchDataConsistency_Result_Warning", exception: exception);
                     }
                     else
                     {
@@ -1262,8 +1262,10 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
                 var sqlSelect = @"SELECT COUNT(*) FROM N_MANDANT;";
                 using (var connectionHandler = oDmsConnManager.GetConnectionHandler())
                 {
-                    using (var command = new SqlCommand(sqlSelect, connectionHandler.SqlConnection, connectionHandler.SqlTransaction))
+                    using (var command = connectionHandler.SqlConnection.CreateCommand())
                     {
+                        command.CommandText = sqlSelect;
+                        command.Transaction = connectionHandler.SqlTransaction;
                         string sCountNratMandant = command.ExecuteScalar().ToString();
 
                         // TryParse sets the out value to 0 when parsing fails, so the method then

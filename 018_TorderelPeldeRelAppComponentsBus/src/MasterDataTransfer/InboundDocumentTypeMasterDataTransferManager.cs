@@ -255,7 +255,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 				try
 				{
 					InboundDocumentTypePersistenceService.DeleteAllInboundDocumentTypes();
-					result.ResultCode = ResultCode.Ok;
+					result.ResultCode = ResultCode.Success;
 				}
 				catch (Exception exception)
 				{

@@ -227,7 +227,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
         {
             if ((waitingDialog != null) && waitingDialog.CancellationToken.IsCancellationRequested)
             {
-                transferResult.ResultCode = ResultCode.CancelledByUser;
+                transferResult.ResultCode = ResultCode.Canceled;
                 return true;
             }
 

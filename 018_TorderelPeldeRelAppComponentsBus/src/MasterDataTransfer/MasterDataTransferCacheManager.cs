@@ -1280,7 +1280,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 
                     // A partial Success is only logged. Neither the missing nor the transferred
                     // clients are marked here, so all of them are sent again on the next call.
-                    if (result.ResultCode == ResultCode.NoSuccess)
+                    if (result.ResultCode == ResultCode.Error)
                     {
                         foreach (var clientGuidFromSddCache in clientGuidList)
                         {
@@ -1546,7 +1546,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
                         Namespace.TraceCategory, "Not all oders exists in KIS-Data or no Success: ResultCode : {0} CountSuccessful: {1} FilterYearNumbersCount: {2}",
                     result.ResultCode, result.CountSuccessful, orderYearNumberList.Count);
 
-                    if (result.ResultCode == ResultCode.NoSuccess)
+                    if (result.ResultCode == ResultCode.Error)
                     {
                         foreach (var orderYearNumberFromSddCache in orderYearNumberList)
                         {

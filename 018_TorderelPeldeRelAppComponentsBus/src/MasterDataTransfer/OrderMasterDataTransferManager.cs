@@ -588,7 +588,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
             {
                 if (waitingDialog.CancellationToken.IsCancellationRequested)
                 {
-                    transferResult.ResultCode = ResultCode.CanceledByUser;
+                    transferResult.ResultCode = ResultCode.Canceled;
                     return true;
                 }
             }

@@ -248,7 +248,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
             {
                 if (waitingDialog.CancellationToken.IsCancellationRequested == true)
                 {
-                    transferResult.ResultCode = ResultCode.ExitWithCancel;
+                    transferResult.ResultCode = ResultCode.Canceled;
                     return true;
                 }
             }

@@ -256,7 +256,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 				try
 				{
 					OutboundTypePersistenceService.DeleteAllOutboundTypes();
-					result.ResultCode = ResultCode.Ok;
+					result.ResultCode = ResultCode.Success;
 				}
 				catch (Exception exception)
 				{

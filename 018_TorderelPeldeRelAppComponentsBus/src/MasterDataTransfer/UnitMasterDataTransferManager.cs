@@ -385,7 +385,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
             {
                 if (waitingDialog.CancellationToken.IsCancellationRequested)
                 {
-                    transferResult.ResultCode = ResultCode.CanceledByUser;
+                    transferResult.ResultCode = ResultCode.Canceled;
                     return true;
                 }
             }
@@ -417,7 +417,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
                 try
                 {
                     UnitPersistenceService.DeleteDuplicateUnitsByNumber();
-                    transferResult.ResultCode = ResultCode.OK;
+                    transferResult.ResultCode = ResultCode.Success;
                 }
                 catch (Exception e)
                 {

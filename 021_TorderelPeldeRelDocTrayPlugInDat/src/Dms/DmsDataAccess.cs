@@ -9,7 +9,6 @@ using System.Xml.Serialization;
 using PeldeRel.Dokumentekorb.Public;
 using Torderel.PeldeRel.DocTrayPlugIn.Data.Common;
 using Torderel.PeldeRel.DocTrayPlugIn.Presentation;
-using Torderel.PeldeRel.Interface;
 using Torderel.Framework.Diagnostics;
 using Torderel.Framework.Diagnostics.RealTimeTracing;
 using Torderel.Framework.MicroParts.ItemSelector;

@@ -2,7 +2,6 @@
  * Placeholder for IBenutzer and IIdentifier whose properties all return empty strings, so a user
  * reference can be passed around when no user is set.
  */
-using Torderel.PeldeRel.DocTrayPlugIn.Properties;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
 {

@@ -2,7 +2,6 @@
  * Stands in as an IBetreff whose ID and Description both return empty strings, giving callers a
  * non-null value when no entry is set.
  */
-using Torderel.PeldeRel.DocTrayPlugIn.Properties;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
 {

@@ -6,7 +6,6 @@
  * effect.
  */
 using Torderel.PeldeRel.DocTrayPlugIn.Presentation;
-using Torderel.PeldeRel.DocTrayPlugIn.Properties;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
 {

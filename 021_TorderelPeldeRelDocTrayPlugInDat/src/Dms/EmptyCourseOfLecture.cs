@@ -4,10 +4,7 @@
  * placeholder reports no validity range and no deactivation date rather than a minimum or maximum
  * date.
  */
-using Torderel.PeldeRel.DocTrayPlugIn.Interface.Data.Dms;
 using PeldeRel.Dokumentekorb.Public;
-using PeldeRel.Dokumentekorb.Public.Diagnostics;
-using PeldeRel.Dokumentekorb.Public.ServiceModel;
 using Torderel.Framework.ServiceModel;
 using Torderel.Sdd.Data.ClientInterfaces;
 using Torderel.Sdd.UI.ClientInterfaces;

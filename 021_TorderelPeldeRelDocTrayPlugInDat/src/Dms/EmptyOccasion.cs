@@ -6,16 +6,10 @@
 using System;
 using PeldeRel.Dokumentekorb.Public;
 using Torderel.Framework.ServiceModel;
-using PeldeRel.Dokumentekorb.Public.Diagnostics;
 using Torderel.Framework.Diagnostics;
 using Torderel.Sdd.Data.ClientInterfaces;
-using PeldeRel.Dokumentekorb.Public.ServiceModel;
 using Torderel.Sdd.UI.ClientInterfaces;
-using Torderel.PeldeRel.DocTrayPlugIn.Interface.Data.Dms;
-using Torderel.PeldeRel.DocTrayPlugIn.Interface.Data;
-using Torderel.PeldeRel.DocTrayPlugIn.Properties;
 using Torderel.PeldeRel.DocTrayPlugIn.Presentation;
-using Localization = PeldeRel.Dokumentekorb.Public.Localization;
 namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
 {
     /// <summary>

@@ -3,10 +3,7 @@
  * DateDeleted all return empty strings, so callers can hold a person reference with no address and
  * no deletion timestamp.
  */
-using Torderel.PeldeRel.DocTrayPlugIn.Interface.Data.Dms;
 using PeldeRel.Dokumentekorb.Public;
-using PeldeRel.Dokumentekorb.Public.Diagnostics;
-using PeldeRel.Dokumentekorb.Public.ServiceModel;
 using Torderel.Framework.ServiceModel;
 using Torderel.Sdd.Data.ClientInterfaces;
 using Torderel.Sdd.UI.ClientInterfaces;

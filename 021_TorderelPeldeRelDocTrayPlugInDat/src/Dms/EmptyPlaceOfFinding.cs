@@ -3,15 +3,10 @@
  * value can be held when none is set.
  */
 using PeldeRel.Dokumentekorb.Public;
-using PeldeRel.Dokumentekorb.Public.Diagnostics;
 using Torderel.Framework.ServiceModel;
 using Torderel.Sdd.Data.ClientInterfaces;
-using PeldeRel.Dokumentekorb.Public.ServiceModel;
 using Torderel.Sdd.UI.ClientInterfaces;
 using Torderel.PeldeRel.DocTrayPlugIn.Presentation;
-using Torderel.PeldeRel.DocTrayPlugIn.Interface.Data;
-using Torderel.PeldeRel.DocTrayPlugIn.Properties;
-using Localization = PeldeRel.Dokumentekorb.Public.Localization;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
 {

@@ -3,14 +3,10 @@
  * fields, so any instance can stand in where a priority object is required but none is set.
  */
 using PeldeRel.Dokumentekorb.Public;
-using PeldeRel.Dokumentekorb.Public.Diagnostics;
 using Torderel.Framework.ServiceModel;
 using Torderel.Sdd.Data.ClientInterfaces;
-using PeldeRel.Dokumentekorb.Public.ServiceModel;
 using Torderel.Sdd.UI.ClientInterfaces;
 using Torderel.PeldeRel.DocTrayPlugIn.Presentation;
-using Torderel.PeldeRel.DocTrayPlugIn.Interface.Data;
-using Torderel.PeldeRel.DocTrayPlugIn.Properties;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
 {

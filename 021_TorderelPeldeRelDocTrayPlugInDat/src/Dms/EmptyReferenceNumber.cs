@@ -6,14 +6,10 @@
  * whatever callers assign.
  */
 using PeldeRel.Dokumentekorb.Public;
-using PeldeRel.Dokumentekorb.Public.Diagnostics;
-using PeldeRel.Dokumentekorb.Public.ServiceModel;
 using Torderel.Framework.ServiceModel;
 using Torderel.Sdd.Data.ClientInterfaces;
 using Torderel.Sdd.UI.ClientInterfaces;
 using Torderel.PeldeRel.DocTrayPlugIn.Presentation;
-using Torderel.PeldeRel.DocTrayPlugIn.Interface.Data;
-using Torderel.PeldeRel.DocTrayPlugIn.Properties;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
 {

@@ -2,7 +2,6 @@
  * Placeholder IWorker in which every property, including ID, Number, MandantGuid, MandantNr and
  * SysRowId, returns an empty string, so code can carry a worker reference when none is set.
  */
-using Torderel.PeldeRel.DocTrayPlugIn.Properties;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
 {

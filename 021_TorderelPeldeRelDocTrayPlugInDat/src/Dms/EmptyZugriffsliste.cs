@@ -2,7 +2,6 @@
  * Provides an IZugriffsliste placeholder whose ID and Description always return empty strings, so
  * callers get a non-null value with no data behind it.
  */
-using Torderel.PeldeRel.DocTrayPlugIn.Properties;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
 {

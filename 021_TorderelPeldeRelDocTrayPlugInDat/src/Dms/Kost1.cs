@@ -99,7 +99,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms {
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
         
         public virtual System.Collections.IList GetCollection(string key) {
-            return Torderel.Sdd.BusinessCore.Interfaces.DataObjects.SddHelper.GetCollection(this,
+            return SddHelper.GetCollection(this,
                 this.collectionDictionary, key);
         }
         

@@ -6,7 +6,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Xml.Serialization;
-    using Sdd.BusinessCore.Interfaces.DataObjects;
+    using Torderel.Sdd.BusinessCore.Interfaces.DataObjects;
 
     /// <summary>
     /// Represents a list of Personal.

@@ -17,7 +17,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
     using System.Text;
     using System.Xml;
     using System.Xml.Serialization;
-    using Sdd.BusinessCore.Interfaces.DataObjects;
+    using Torderel.Sdd.BusinessCore.Interfaces.DataObjects;
 
     /// <summary>
     /// All members are static; the only state is the two per-thread fields below.

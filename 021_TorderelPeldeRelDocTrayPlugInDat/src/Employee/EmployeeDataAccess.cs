@@ -19,7 +19,6 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Employee
     using System.Xml;
     using Torderel.PeldeRel.DocTrayPlugIn.Interface.CommonComponent;
     using Torderel.PeldeRel.DocTrayPlugIn.Presentation;
-    using Torderel.PeldeRel.Interface.Errors;
     using Torderel.Framework.Collections;
     using Torderel.Framework.Diagnostics;
     using Torderel.Framework.Diagnostics.RealTimeTracing;

@@ -11,7 +11,6 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Pfb
     using Torderel.Framework.Diagnostics;
     using Torderel.Framework.Diagnostics.RealTimeTracing;
     using Torderel.Framework.Dataelements;
-    using Torderel.PeldeRel.DocTrayPlugIn.Interface;
 
     [Service(typeof(IPfbDataAccess))]
     public class PfbDataAccess : IPfbDataAccess

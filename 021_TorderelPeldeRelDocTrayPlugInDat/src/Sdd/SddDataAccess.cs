@@ -12,7 +12,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using Torderel.Arbeitsplatz.IEO.InstalledEnvironmentManager.Services;
-using Torderel.PeldeRel.DocTrayPlugIn.Interface;
+using CommonComponent = Torderel.PeldeRel.DocTrayPlugIn.Interface.CommonComponent;
 using Torderel.PeldeRel.DocTrayPlugIn.Public.Interface.Data.Dms;
 using PeldeRel.Dokumentekorb.Common;
 using Torderel.Framework.Diagnostics;

@@ -285,7 +285,7 @@ namespace Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation
         /// <param name="arguments">Arguments for the Trace/Log message</param>
         /// <remarks>Both gives us a biger idea what the trace message is about. Environment Traces can not use the OpCode values!</remarks>
         // ReSharper disable once MemberCanBePrivate.Global
-        public static void Record(Reasons reasons, OPCode opCode, string text, object[] arguments)
+        public static void Record(Reasons reasons, OPCode opCode, string text, params object[] arguments)
         {
             SimpleRecordActions[reasons & Reasons.Performance].Invoke(opCode, MakeText(text, arguments));
             SimpleRecordActions[reasons & Reasons.LiveRecording].Invoke(opCode, MakeText(text, arguments));
@@ -516,6 +516,14 @@ namespace Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation
         #region Record Scope
 
         /// <summary>
+        /// Creats an scope for recording without a text
+        /// </summary>
+        public static IRecorderScope RecordScope(Reasons reasons, OPCode opCode)
+        {
+            return RecordScopeActions[reasons].Invoke(reasons, opCode, null, null, null, null);
+        }
+
+        /// <summary>
         /// Creats an scope for recording
         /// </summary>
         /// <param name="reasons">What we shall record (e.g. Environment-Trace or Performance)</param>
@@ -558,6 +566,33 @@ namespace Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation
            // arguments are used; a plain performance scope ignores traceCategory, instance and
            // parameters.
            return RecordScopeActions[reasons].Invoke(reasons, opCode, text, traceCategory, instance, parameters);
+        }
+
+        /// <summary>
+        /// Creats an scope for recording; serves the calls that name the instance
+        /// (<c>instance: this</c>), with or without text and category, like the overload above.
+        /// </summary>
+        public static IRecorderScope RecordScope<TInstance>(Reasons reasons, OPCode opCode, string text = null, string traceCategory = null, TInstance instance = default(TInstance), params object[] parameters)
+        {
+            return RecordScopeActions[reasons].Invoke(reasons, opCode, text, traceCategory, instance, parameters);
+        }
+
+        /// <summary>
+        /// Creats an scope for recording; serves the calls that name the source object and the
+        /// text's parameter (<c>sourceObject: this, fmtParams: ...</c>), like the overloads above.
+        /// </summary>
+        public static IRecorderScope RecordScope<TSource>(Reasons reasons, OPCode opCode, string text = null, string traceCategory = null, TSource sourceObject = default(TSource), object fmtParams = null)
+        {
+            return RecordScopeActions[reasons].Invoke(reasons, opCode, text, traceCategory, sourceObject, fmtParams == null ? null : new[] { fmtParams });
+        }
+
+        /// <summary>
+        /// Creats an scope for recording; serves the calls that name the category and the
+        /// user-interface object (<c>traceCategory: ..., uiObject: this</c>), like the overloads above.
+        /// </summary>
+        public static IRecorderScope RecordScope<TUiObject>(Reasons reasons, OPCode opCode, string text = null, string traceCategory = null, TUiObject uiObject = default(TUiObject))
+        {
+            return RecordScopeActions[reasons].Invoke(reasons, opCode, text, traceCategory, uiObject, null);
         }
 
         /// <summary>

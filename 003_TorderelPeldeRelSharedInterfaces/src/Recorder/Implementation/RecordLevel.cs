@@ -7,6 +7,7 @@ namespace Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation
     {
         None = 0,
         Information = 0,
+        Info = 0,
         Verbose = 1,
         Warning = 2,
         Error = 3

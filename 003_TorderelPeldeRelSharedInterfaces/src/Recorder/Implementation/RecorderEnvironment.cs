@@ -11,6 +11,7 @@ namespace Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation
         None              = 0x00,
         Dfl               = 0x01,
         Base              = 0x02,
-        OfficeIntegration = 0x04
+        OfficeIntegration = 0x04,
+        Client            = 0x08
     }
 }

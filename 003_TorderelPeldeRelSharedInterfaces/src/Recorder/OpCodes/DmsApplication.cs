@@ -84,10 +84,38 @@ namespace Torderel.PeldeRel.Shared.Interfaces.Recorder.OpCodes
             OfficeExtension = 26,
             /// <summary>27 ZUGFeRD</summary>
             Zugferd = 27,
+            /// <summary>28 Statistik der DMS-Nutzung</summary>
+            DmsStatistic = 28,
+            /// <summary>15 Microparts</summary>
+            Micropart = Microparts,
+            /// <summary>29 Office-Erweiterung des Serienbriefs</summary>
+            GoalOfficeExtension = 29,
             /// <summary>62 EDT-Dashboard</summary>
             DQTool = 62,
             /// <summary>63 Für kommerzielles Edupaket und Testzwecke</summary>
             Test = 63
+        }
+
+        /// <summary>
+        /// Layer part of an operation code.
+        /// </summary>
+        protected enum Layer
+        {
+            None,
+            Torderel,
+            Shared,
+            System,
+            CommonTorderel,
+            Module
+        }
+
+        /// <summary>
+        /// Product part of an operation code.
+        /// </summary>
+        protected enum Product
+        {
+            None,
+            PeldeRelShared
         }
     }
 }

@@ -61,7 +61,17 @@ namespace Torderel.PeldeRel.Shared.Interfaces.Recorder.OpCodes
             Infrastructure,
             LegacyVbaCollection,
             SystemInfo,
-            AssociationMaskControl
+            AssociationMaskControl,
+            Base
+        }
+
+        /// <summary>
+        /// Sub-module part of the legacy SQL codes.
+        /// </summary>
+        protected enum SubModule
+        {
+            None,
+            DDCore
         }
     }
 }

@@ -1,5 +1,5 @@
 /*
- * Three client states; Inactive comes first, so default(ClientState) is Inactive.
+ * Client states, some under a second name; Inactive comes first, so default(ClientState) is Inactive.
  */
 namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Sdd
 {
@@ -10,6 +10,10 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Sdd
     {
         Inactive,
         Active,
-        Both
+        Both,
+        Central,
+        None = Inactive,
+        Normal = Active,
+        OnlyExists = Both
     }
 }

@@ -23,7 +23,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
         /// module, so this value is what tells the client run apart from, say, the order run in a
         /// trace. A new code takes number 21.
         /// </summary>
-        private const Module MODULE = Module.ClientMasterDataTransferManager;
+        private const Module MODULE = Module.BusinessClientMasterDataTransferManager;
 
         /// <summary>
         ///     Eine lokale Funktion, die einen OPCode erstellt.
@@ -36,7 +36,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
             // its underlying number, the given number and the tags. No field passes tags, so all
             // codes use None. Because each static readonly field holds the instance it got here,
             // each step has exactly one OPCode object for the life of the class.
-            return new OPCode(Application, Component, Environment, (Domain)MODULE, code, tags);
+            return new OPCode(OPDomain.F3Developing, 9, (int)COMPONENT, (int)MODULE, code, tags);
         }
 
         #region OPCodes

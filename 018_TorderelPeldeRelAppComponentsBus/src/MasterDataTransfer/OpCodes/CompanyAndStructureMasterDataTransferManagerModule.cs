@@ -19,7 +19,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
         /// Gives these eight codes their own domain, so they stay distinct from the same numbers
         /// used by the client or order modules. A new code takes number 9.
         /// </summary>
-        private const Module MODULE = Module.CompanyAndStructureMasterDataTransferManager;
+        private const Module MODULE = Module.BusinessCompanyAndStructureMasterDataTransferManager;
 
         /// <summary>
         ///     Eine lokale Funktion, die einen OPCode erstellt.
@@ -31,7 +31,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
             // Converts MODULE to Domain by its underlying value and adds the base-class values
             // Application, Component and Environment. Tags stay at None because no field passes
             // any.
-            return new OPCode(Application, Component, Environment, (Domain)MODULE, code, tags);
+            return new OPCode(OPDomain.F3Developing, 9, (int)COMPONENT, (int)MODULE, code, tags);
         }
 
         #region OPCodes

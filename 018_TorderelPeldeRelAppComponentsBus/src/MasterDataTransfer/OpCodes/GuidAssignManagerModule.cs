@@ -22,7 +22,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
         /// CheckValidMasterDataSystem in the master data transfer manager module and is told apart
         /// only by this value. A new code takes 13.
         /// </summary>
-        private const Module MODULE = Module.GuidAssignManager;
+        private const Module MODULE = Module.BusinessGuidAssignManager;
 
         /// <summary>
         ///     Eine lokale Funktion, die einen OPCode erstellt.
@@ -34,7 +34,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
             // The enum cast keeps the underlying number, and the three leading values come from
             // MasterDataTransferComponent, the base class shared with the transfer modules. No
             // field passes tags, so all twelve carry None.
-            return new OPCode(Application, Component, Environment, (Domain)MODULE, code, tags);
+            return new OPCode(OPDomain.F3Developing, 9, (int)COMPONENT, (int)MODULE, code, tags);
         }
 
         #region OPCodes

@@ -17,7 +17,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
         /// <summary>
         /// Being const, this value is available before any static field initializer runs Create.
         /// </summary>
-        private const Module MODULE = Module.InboundOutboundAddressorRecipientsMasterDataTransferManager;
+        private const Module MODULE = Module.BusinessInboundOutboundAddressorRecipientsMasterDataTransferManager;
 
         /// <summary>
         ///     Eine lokale Funktion, die einen OPCode erstellt.
@@ -27,7 +27,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
         static private OPCode Create(int code, OPCodeTags tags = OPCodeTags.None)
         {
             // Tags stays None for the only field.
-            return new OPCode(Application, Component, Environment, (Domain)MODULE, code, tags);
+            return new OPCode(OPDomain.F3Developing, 9, (int)COMPONENT, (int)MODULE, code, tags);
         }
 
         #region OPCodes

@@ -18,7 +18,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
         /// Create converts this value to Domain by its underlying number, so this enum value
         /// becomes the domain of every code below.
         /// </summary>
-        private const Module MODULE = Module.InboundTypeMasterDataTransferManager;
+        private const Module MODULE = Module.BusinessInboundTypeMasterDataTransferManager;
 
         /// <summary>
         ///     Eine lokale Funktion, die einen OPCode erstellt.
@@ -29,7 +29,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
         {
             // No field passes tags, so each code uses the default None. A new code should take
             // number 5.
-            return new OPCode(Application, Component, Environment, (Domain)MODULE, code, tags);
+            return new OPCode(OPDomain.F3Developing, 9, (int)COMPONENT, (int)MODULE, code, tags);
         }
 
         #region OPCodes

@@ -13,7 +13,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
     /// </summary>
     public sealed class LawyerMasterDataTransferManagerModule : MasterDataTransferComponent
     {
-        private const Module MODULE = Module.LawyerMasterDataTransferManager;
+        private const Module MODULE = Module.BusinessLawyerMasterDataTransferManager;
 
         /// <summary>
         ///     Eine lokale Funktion, die einen OPCode erstellt.
@@ -25,7 +25,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
             // The explicit enum conversion keeps the underlying number of MODULE, so the Domain
             // value matches the Module value one to one. Application, Component and Environment
             // are static members reached through MasterDataTransferComponent.
-            return new OPCode(Application, Component, Environment, (Domain)MODULE, code, tags);
+            return new OPCode(OPDomain.F3Developing, 9, (int)COMPONENT, (int)MODULE, code, tags);
         }
 
         #region OPCodes

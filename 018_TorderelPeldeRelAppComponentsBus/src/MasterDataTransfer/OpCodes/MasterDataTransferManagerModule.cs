@@ -19,7 +19,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
         /// Gives these five codes their own domain. CheckValidMasterDataSystem has number 2 here
         /// and in the Guid assignment module, and this value is what keeps the two apart.
         /// </summary>
-        private const Module MODULE = Module.MasterDataTransferManager;
+        private const Module MODULE = Module.BusinesMasterDataTransferManager;
 
         /// <summary>
         ///     Eine lokale Funktion, die einen OPCode erstellt.
@@ -30,7 +30,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
         {
             // The cast keeps the underlying number of MODULE. Tags default to None because no
             // field passes any, and a new code takes number 6.
-            return new OPCode(Application, Component, Environment, (Domain)MODULE, code, tags);
+            return new OPCode(OPDomain.F3Developing, 9, (int)COMPONENT, (int)MODULE, code, tags);
         }
 
         #region OPCodes

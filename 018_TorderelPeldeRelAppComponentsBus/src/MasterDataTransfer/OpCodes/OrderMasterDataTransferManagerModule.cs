@@ -23,7 +23,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
         /// all share it, the number alone separates them, so two fields must never share a number.
         /// A new code takes 20, and renumbering would give an existing number to a different step.
         /// </summary>
-        private const Module MODULE = Module.OrderMasterDataTransferManager;
+        private const Module MODULE = Module.BusinessOrderMasterDataTransferManager;
 
         /// <summary>
         ///     Eine lokale Funktion, die einen OPCode erstellt.
@@ -36,7 +36,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
             // domain equals the module value numerically. Application, Component and Environment
             // are static members reached through MasterDataTransferComponent. Tags defaults to
             // None, and none of the nineteen fields overrides it.
-            return new OPCode(Application, Component, Environment, (Domain)MODULE, code, tags);
+            return new OPCode(OPDomain.F3Developing, 9, (int)COMPONENT, (int)MODULE, code, tags);
         }
 
         #region OPCodes

@@ -19,7 +19,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
         /// code takes the next free number, 5, so that no existing number comes to name a different
         /// step.
         /// </summary>
-        private const Module MODULE = Module.OutboundDocumentTypeMasterDataTransferManager;
+        private const Module MODULE = Module.BusinessOutboundDocumentTypeMasterDataTransferManager;
 
         /// <summary>
         ///     Eine lokale Funktion, die einen OPCode erstellt.
@@ -29,7 +29,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
         static private OPCode Create(int code, OPCodeTags tags = OPCodeTags.None)
         {
             // Tags defaults to None, and no field here passes any, so every code carries no tags.
-            return new OPCode(Application, Component, Environment, (Domain)MODULE, code, tags);
+            return new OPCode(OPDomain.F3Developing, 9, (int)COMPONENT, (int)MODULE, code, tags);
         }
 
         #region OPCodes

@@ -18,7 +18,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
         /// Create casts this value to Domain, so changing it moves every code of this class to
         /// another domain at once.
         /// </summary>
-        private const Module MODULE = Module.OutboundTypeMasterDataTransferManager;
+        private const Module MODULE = Module.BusinessOutboundTypeMasterDataTransferManager;
 
         /// <summary>
         ///     Eine lokale Funktion, die einen OPCode erstellt.
@@ -29,7 +29,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
         {
             // Each call builds a new OPCode. Each static readonly field calls it exactly once, so
             // every code is one shared instance for the life of the class.
-            return new OPCode(Application, Component, Environment, (Domain)MODULE, code, tags);
+            return new OPCode(OPDomain.F3Developing, 9, (int)COMPONENT, (int)MODULE, code, tags);
         }
 
         #region OPCodes

@@ -1,6 +1,6 @@
 /*
  * Defines tracing codes for domain-model handling. Each public code is built once during type
- * initialization by Create, from the Dms domain, the fixed numbers 9 and 2, the DataDomainModel
+ * initialization by Create, from the Dms domain, the fixed numbers 9 and 2, the DomainModel
  * module and the code's own number.
  */
 using Torderel.PeldeRel.Shared.Interfaces.Recorder.OpCodes;
@@ -17,7 +17,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.OpCodes
     /// <summary>
     /// MODULE is a constant, so it is already set when the static fields below call Create.
     /// </summary>
-    private const Module MODULE = Module.DataDomainModel;
+    private const Module MODULE = Module.DomainModel;
     #endregion
 
 

@@ -711,7 +711,7 @@ namespace Torderel.PeldeRel.Shared.Interfaces {
     /// </summary>
     /// <param name="exception">exception to be checked.</param>
     /// <returns>TRUE if exception is an important system exception, false if not.</returns>
-    public static bool IsSystemException(Exception exception) {
+    public static bool IsSystemException(this Exception exception) {
       // Starts false, so a null exception and every type not listed below give false.
       bool handleOwned = false;
       if (exception != null) {
@@ -739,7 +739,7 @@ namespace Torderel.PeldeRel.Shared.Interfaces {
     /// <typeparam name="TException">Exception-type (MUST Inherit System.Exception!)</typeparam>
     /// <param name="exception">Exception-instance to check.</param>
     /// <returns>TRUE if exception matches given generic-parameter-exception-type, false if not.</returns>
-    public static bool IsOfType<TException> (Exception exception) where TException : Exception {
+    public static bool IsOfType<TException> (this Exception exception) where TException : Exception {
       bool match = false;
       // Compares the runtime type exactly, so derived types do not match. Example:
       // IsOfType<DmsBaseException> on a DmsBusinessException gives false, and
@@ -749,6 +749,15 @@ namespace Torderel.PeldeRel.Shared.Interfaces {
       }
 
       return match;
+    }
+
+    /// <summary>
+    /// Check for the DMS's own exceptions: <see cref="DmsBaseException"/> and every type derived from it.
+    /// </summary>
+    /// <param name="exception">Exception-instance to check.</param>
+    /// <returns>TRUE if exception is a DMS exception, false if not (also for null).</returns>
+    public static bool IsDmsException(this Exception exception) {
+      return exception is DmsBaseException;
     }
   }
 }

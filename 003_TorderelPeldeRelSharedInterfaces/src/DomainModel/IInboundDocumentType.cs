@@ -1,0 +1,19 @@
+/*
+ * The data object interface of InboundDocumentType, the members its DTO in Shared.Base implements and its callers use.
+ */
+namespace Torderel.PeldeRel.Shared.Interfaces.DomainModel
+{
+    using System;
+
+    public interface IInboundDocumentType : IDmsBaseDto
+    {
+        string FriCheck { get; set; }
+        string Name { get; set; }
+        int Number { get; set; }
+        string Guid { get; set; }
+        DateTime SysTimeStamp { get; set; }
+        string SysModifyUser { get; set; }
+        int SysIndexState { get; set; }
+        string SysRowId { get; set; }
+    }
+}

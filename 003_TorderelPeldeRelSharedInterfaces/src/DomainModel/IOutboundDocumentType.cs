@@ -1,0 +1,18 @@
+/*
+ * The data object interface of OutboundDocumentType, the members its DTO in Shared.Base implements and its callers use.
+ */
+namespace Torderel.PeldeRel.Shared.Interfaces.DomainModel
+{
+    using System;
+
+    public interface IOutboundDocumentType : IDmsBaseDto
+    {
+        int Number { get; set; }
+        string Name { get; set; }
+        string Guid { get; set; }
+        DateTime SysTimeStamp { get; set; }
+        string SysModifyUser { get; set; }
+        int SysIndexState { get; set; }
+        string SysRowId { get; set; }
+    }
+}

@@ -1,0 +1,24 @@
+/*
+ * The signed-in user as a data object: names, id, groups and effective ids.
+ */
+namespace Torderel.PeldeRel.Shared.PrivateInterfaces
+{
+    using System.Collections.Generic;
+
+    public interface ICurrentUserInformation
+    {
+        string FullName { get; }
+
+        string LoginName { get; }
+
+        string LongName { get; }
+
+        int UserId { get; }
+
+        IEnumerable<string> MemberGroups { get; }
+
+        bool IsInAdministratorGroup { get; }
+
+        IEnumerable<int> EffectiveUserIds { get; }
+    }
+}

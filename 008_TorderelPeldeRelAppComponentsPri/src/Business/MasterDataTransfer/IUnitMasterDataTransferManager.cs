@@ -1,0 +1,14 @@
+/*
+ * Transfers the units.
+ */
+namespace Torderel.PeldeRel.AppComponents.PrivateInterface.Business.MasterDataTransfer
+{
+    using System;
+    using System.Collections.Generic;
+    using Torderel.PeldeRel.AppComponents.Interfaces.WaitDialog;
+
+    public interface IUnitMasterDataTransferManager
+    {
+        TransferResult ExecuteMasterDataTransfer(IWaitDialog waitingDialog, DataTransferOptions dataTransferOptions);
+    }
+}

@@ -1,0 +1,578 @@
+-- Tables of the DMS data model, one for each data object of Shared.Base (022) that names a table
+-- with [DmsDataModelTableName]; the columns are the ones its [DmsDataModelMapping(s)] name, typed
+-- after the mapped property. Names are lower case, so SQL that names them unquoted finds them.
+-- Runs on every database start: everything here is idempotent.
+
+set client_min_messages = warning;
+
+-- IAddressorRecipient
+create table if not exists "n_abs_empf" (
+  "abs_empf_bez" text,
+  "abs_empf_nr" integer,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text);
+-- ICaseFile
+create table if not exists "n_akte" (
+  "akte_acl" text,
+  "ra_rolle" text,
+  "ra_projekt_nr" text,
+  "ra_sb" text,
+  "ra_sb_nr" integer,
+  "ra_partner" text,
+  "ra_partner_nr" integer,
+  "ra_akte_abgelegt" text,
+  "ra_akten_guid" text,
+  "ra_referat" text,
+  "auftrag_aj_nr" text,
+  "auftrag_bez" text,
+  "mandant_id" text,
+  "mandant_nr" text,
+  "mandant_bez" text,
+  "ra_akten_nr" text,
+  "ra_register_nr" text,
+  "ra_rubrum" text,
+  "ra_akten_lfd_nr" integer,
+  "ra_akten_jahr" integer,
+  "ra_akten_standort" integer,
+  "ra_akten_u_standort" integer,
+  "kzl_unt_id" integer,
+  "kzl_unt_bez" text,
+  "kzl_unt_nr" text,
+  "kzl_unt_guid" text,
+  "kzl_nl_id" text,
+  "kzl_nl_bez" text,
+  "kzl_nl_nr" text,
+  "kzl_nl_guid" text,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text);
+-- IArea
+create table if not exists "n_arp_bereich" (
+  "arp_bereich_id" integer,
+  "arp_bereich_acl" text,
+  "arp_bereich_bez" text,
+  "arp_bereich_bez_dms" text,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text);
+-- IFolder
+create table if not exists "n_arp_ordner" (
+  "arp_ordner_id" integer,
+  "arp_ordner_acl" text,
+  "arp_ordner_bez" text,
+  "arp_bereich_link" integer,
+  "arp_bereich_bez" text,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text);
+-- IRegister
+create table if not exists "n_arp_register" (
+  "arp_register_id" integer,
+  "arp_register_acl" text,
+  "arp_register_bez" text,
+  "arp_ordner_link" integer,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text);
+-- ICompanyCommodity
+create table if not exists "n_artikel" (
+  "artikel_uid" text,
+  "artikel_id" text,
+  "artikel_nr" text,
+  "artikel_bez" text,
+  "mandant_id" text,
+  "mandant_nr" text,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer);
+-- IOrder
+create table if not exists "n_auftrag" (
+  "auftrag_abrechnung" text,
+  "auftrag_abwicklung" text,
+  "auftrag_aj_nr" text,
+  "auftrag_anlagedatum" timestamp,
+  "auftrag_artengruppe" text,
+  "auftrag_bez" text,
+  "auftrag_verantw" text,
+  "auftrag_vj" text,
+  "auftrag_wj" text,
+  "auftrag_artengr_bez" text,
+  "auftrag_art" text,
+  "auftrag_art_bez" text,
+  "auftrag_partner_name" text,
+  "auftrag_partner_nr" text,
+  "ra_akten_nr" text,
+  "auftrag_guid" text,
+  "auftrag_acl" text,
+  "auftrag_kst" text,
+  "kzl_kst_id" text,
+  "kzl_kst_nr" text,
+  "auftrag_nl" text,
+  "kzl_nl_id" text,
+  "kzl_nl_nr" text,
+  "auftrag_sachgebiet" text,
+  "kzl_sg_id" text,
+  "kzl_sg_nr" text,
+  "auftrag_unternehmen" text,
+  "kzl_unt_id" integer,
+  "kzl_unt_nr" text,
+  "mandant_id" text,
+  "mandant_nr" text,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text);
+-- ICompanyOrderfile
+create table if not exists "n_auftragsakte" (
+  "auftrag_nr" text,
+  "auftrag_bez" text,
+  "mandant_nr" text,
+  "systimestamp" timestamp,
+  "sysrowid" text,
+  "sysindexstate" integer);
+-- IRecordType
+create table if not exists "n_beleg_art" (
+  "beleg_art_id" integer,
+  "beleg_art_bez" text,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text);
+-- IRecordState
+create table if not exists "n_beleg_status" (
+  "beleg_status_id" integer,
+  "beleg_status_bez" text,
+  "beleg_status_kontext" text,
+  "beleg_status_koli" text,
+  "beleg_status_standard" text,
+  "beleg_status_reihenfolge" integer,
+  "beleg_status_nichteditierbar" text,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text);
+-- IExtendedTopic
+create table if not exists "n_betreff_ext" (
+  "arp_bereich_id" integer,
+  "arp_bereich_bez" text,
+  "arp_ordner_id" integer,
+  "arp_ordner_bez" text,
+  "arp_register_id" integer,
+  "arp_register_bez" text,
+  "betreff_ext" text,
+  "pa_dokuart_bez" text,
+  "pa_dokuart_nr" integer,
+  "pa_empfaenger_bez" text,
+  "pe_dokuart_bez" text,
+  "pe_dokuart_nr" integer,
+  "pe_absender_bez" text,
+  "pa_status" boolean,
+  "pe_status" boolean,
+  "wi_bez" text,
+  "formatregel" text,
+  "handakte_check" boolean,
+  "doku_status_bez" text,
+  "erledigung_bez" text,
+  "kenntnis_bez" text,
+  "prio_bez" text,
+  "mandant_bez" text,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text);
+-- IDebCred
+create table if not exists "n_debkred" (
+  "debkred_id" text,
+  "debkred_bez" text,
+  "debkred_mandantnr" text,
+  "debkred_nr" text,
+  "debkred_ort" text,
+  "debkred_plz" text,
+  "debkred_str" text,
+  "debkred_verantw" text,
+  "debkred_abw_nr" text,
+  "debkred_satzart" text,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer);
+-- IDebCredCheck
+create table if not exists "n_debkred_check" (
+  "debkred_check" text,
+  "debkred_bez" text,
+  "systimestamp" timestamp,
+  "sysindexstate" integer,
+  "sysrowid" text);
+-- IDocumentState
+create table if not exists "n_doku_status" (
+  "doku_status_id" integer,
+  "doku_status_bez" text,
+  "doku_status_kontext" text,
+  "doku_status_koli" text,
+  "doku_status_standard" text,
+  "doku_status_reihenfolge" integer,
+  "doku_status_nichteditierbar" text,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text);
+-- ICompanyNominalAccount
+create table if not exists "n_konto_skil" (
+  "konto_id" text,
+  "konto_nr" text,
+  "konto_bez" text,
+  "konto_mandant_nr" text,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer);
+-- ICompanyCostCentre
+create table if not exists "n_kost1" (
+  "kost_id" text,
+  "kost_nr" text,
+  "kost_langbez" text,
+  "kost_kurzbez" text,
+  "kost_mandantnr" text,
+  "kost_typ" text,
+  "kost_wj" text,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer);
+-- ICompanyCostUnit
+create table if not exists "n_kost2" (
+  "kost_id" text,
+  "kost_nr" text,
+  "kost_langbez" text,
+  "kost_kurzbez" text,
+  "kost_mandantnr" text,
+  "kost_typ" text,
+  "kost_wj" text,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer);
+-- ICostCentre
+create table if not exists "n_kzl_kst" (
+  "kzl_kst_acl" text,
+  "kzl_kst_guid" text,
+  "kzl_kst_bez" text,
+  "kzl_kst_id" text,
+  "kzl_kst_nr" text,
+  "kzl_unt_link" integer,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text);
+-- IBranch
+create table if not exists "n_kzl_nl" (
+  "kzl_nl_acl" text,
+  "kzl_nl_guid" text,
+  "kzl_nl_id" text,
+  "kzl_nl_nr" text,
+  "kzl_nl_bez" text,
+  "kzl_unt_link" integer,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text);
+-- ISubjectGroup
+create table if not exists "n_kzl_sachgebiet" (
+  "kzl_sg_acl" text,
+  "kzl_sg_guid" text,
+  "kzl_sg_id" text,
+  "kzl_sg_nr" text,
+  "kzl_sg_bez" text,
+  "kzl_unt_link" integer,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text);
+-- ICompany
+create table if not exists "n_kzl_unternehmen" (
+  "kzl_unt_acl" text,
+  "kzl_unt_guid" text,
+  "kzl_unt_id" integer,
+  "kzl_unt_nr" text,
+  "kzl_unt_bez" text,
+  "kzl_unt_hkz" text,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text);
+-- IAssociationTraining
+create table if not exists "n_lehrgang" (
+  "lehrgang_id" text,
+  "lehrgang_kurzname" text,
+  "lehrgang_von" timestamp,
+  "lehrgang_bis" timestamp,
+  "lehrgang_loeschdatum" timestamp,
+  "lehrgang_aktiv" boolean,
+  "lehrgang_jahr" integer,
+  "lehrgang_schluessel" text,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text);
+-- IClient
+create table if not exists "n_mandant" (
+  "mandant_guid" text,
+  "mandant_id" text,
+  "mandant_acl" text,
+  "mandant_nr" text,
+  "mandant_bez" text,
+  "mandant_gruppe" text,
+  "mandant_str" text,
+  "mandant_plz" text,
+  "mandant_ort" text,
+  "mandant_email" text,
+  "mandant_fax" text,
+  "mandant_status" text,
+  "mandant_steuer" text,
+  "mandant_verantw" text,
+  "mandant_v_abschluss" text,
+  "mandant_v_fibu" text,
+  "mandant_v_lohn" text,
+  "mandant_v_steuern" text,
+  "mandant_v_ste_ber" text,
+  "mandant_v_bescheid" text,
+  "mandant_v_anlagen" text,
+  "mandant_v_bw_ber" text,
+  "mandant_v_recht_ber" text,
+  "mandant_v_notariat" text,
+  "mandant_v_wp" text,
+  "mandant_partner_nr" integer,
+  "mandant_partner_name" text,
+  "mandant_ustid" text,
+  "mandant_unternehmen" text,
+  "kzl_unt_id" integer,
+  "kzl_unt_nr" text,
+  "mandant_nl" text,
+  "kzl_nl_id" text,
+  "kzl_nl_nr" text,
+  "kzl_sg_bez" text,
+  "kzl_sg_id" text,
+  "kzl_sg_nr" text,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text);
+-- IClientGroup
+create table if not exists "n_mandant_gruppe" (
+  "mandant_gruppe" text,
+  "mandant_gruppe_acl" text,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text);
+-- IObject01
+create table if not exists "n_objekt_01" (
+  "objekt_01_id" text,
+  "objekt_01_bez" text,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text,
+  "mandant_id" text,
+  "mandant_nr" text);
+-- IObject02
+create table if not exists "n_objekt_02" (
+  "objekt_02_id" text,
+  "objekt_02_bez" text,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text,
+  "mandant_id" text,
+  "mandant_nr" text);
+-- IObject03
+create table if not exists "n_objekt_03" (
+  "objekt_03_id" text,
+  "objekt_03_bez" text,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text,
+  "mandant_id" text,
+  "mandant_nr" text);
+-- IOutboundType
+create table if not exists "n_pa_art" (
+  "pa_art_bez" text,
+  "pa_art_aktiv" text,
+  "pa_art_guid" text,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text);
+-- IOutboundDocumentType
+create table if not exists "n_pa_dokuart" (
+  "pa_dokuart_nr" integer,
+  "pa_dokuart_bez" text,
+  "pa_dokuart_guid" text,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text);
+-- IInboundType
+create table if not exists "n_pe_art" (
+  "pe_art_bez" text,
+  "pe_art_aktiv" text,
+  "pe_art_guid" text,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text);
+-- IInboundDocumentType
+create table if not exists "n_pe_dokuart" (
+  "pe_dokuart_fri_check" text,
+  "pe_dokuart_bez" text,
+  "pe_dokuart_nr" integer,
+  "pe_dokuart_guid" text,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text);
+-- IAssociationPerson
+create table if not exists "n_person" (
+  "person_id" text,
+  "person_kennummer" integer,
+  "person_kurzname" text,
+  "person_personentyp" text,
+  "person_mitgliedjn" boolean,
+  "person_strasse" text,
+  "person_ort" text,
+  "person_loeschdatum" timestamp,
+  "person_acl" text,
+  "person_aktiv" boolean,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text);
+-- IEmployee
+create table if not exists "n_personal" (
+  "personal_eintritt" timestamp,
+  "personal_austritt" timestamp,
+  "personal_geburt" timestamp,
+  "personal_name" text,
+  "personal_nr" text,
+  "personal_guid" text,
+  "mandant_id" text,
+  "mandant_nr" text,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text);
+-- ICompanyProject
+create table if not exists "n_projekt" (
+  "projekt_guid" text,
+  "projekt_nr" text,
+  "projekt_bez" text,
+  "mandant_guid" text,
+  "mandant_id" text,
+  "mandant_nr" text,
+  "debkred_nr" text,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text);
+-- ICaseFileReference
+create table if not exists "n_ra_ger_az" (
+  "ra_akten_nr" text,
+  "ra_ger_az" text,
+  "ra_akten_lfd_nr" integer,
+  "ra_akten_jahr" integer,
+  "ra_akten_standort" integer,
+  "ra_akten_u_standort" integer,
+  "ra_akten_nr_ger_az" text,
+  "ra_rubrum" text,
+  "ra_register_nr" text,
+  "ra_ger_az_guid" text,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text);
+-- IUnit
+create table if not exists "n_ra_referat" (
+  "ra_referat" text,
+  "ra_referat_nr" integer,
+  "ra_referat_guid" text,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text);
+-- ICompanyContractState
+create table if not exists "n_vertrags_stat/us" (
+  "vertrags_status" text,
+  "systimestamp" timestamp,
+  "sysindexstate" integer);
+-- ICompanyIncident
+create table if not exists "n_vorgang" (
+  "vorgang_nr" text,
+  "vorgang_bez" text,
+  "mandant_id" text,
+  "mandant_nr" text,
+  "sysmodifyuser" text,
+  "sysrowid" text,
+  "sysindexstate" integer);
+-- ISysTorderel
+create table if not exists "sys_torderel" (
+  "fach" boolean,
+  "stammdaten" integer,
+  "ddma_ablagemaske" text,
+  "torderel_version" text,
+  "fub_postaus_check" boolean,
+  "fub_postein_check" boolean,
+  "build" text,
+  "pa_readonly_check" boolean,
+  "pa_zentral_check" boolean,
+  "standard_kst" text,
+  "standard_nl" text,
+  "standard_sachgebiet" text,
+  "standard_unternehmen" text,
+  "order_ma" text,
+  "phx_uebernahme_datum" timestamp,
+  "scheme" text,
+  "ph_mandant_id" text,
+  "ph_mandant_nr" text,
+  "ph_mandant_bez" text,
+  "ph_auftrag_aj_nr" text,
+  "ph_auftrag_bez" text,
+  "fremdakten" boolean,
+  "copygerbezeichnung1" boolean,
+  "mobile_extension" boolean,
+  "guid_id_abgleich" boolean,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer);
+-- IProperty
+create table if not exists "u_dms_eigenschaften" (
+  "eigenschaft" text,
+  "wert" text);
+-- IAccessList
+create table if not exists "xsacl" (
+  "aclname" text,
+  "description" text);
+-- IUserSchema
+create table if not exists "xsusr_schema" (
+  "anmeldename" text,
+  "email" text,
+  "id" integer,
+  "kurzname" text,
+  "langname" text,
+  "vollname" text,
+  "vorname" text,
+  "nuko_kuerzel" text,
+  "nuko_nachname" text,
+  "nuko" text,
+  "nuko_vorname" text,
+  "pnr" text,
+  "user_status" text,
+  "systimestamp" timestamp,
+  "sysmodifyuser" text,
+  "sysindexstate" integer,
+  "sysrowid" text);
+
+-- The data model has one system row; its values are the installation's settings.
+insert into "sys_torderel" ("stammdaten") select 0 where not exists (select 1 from "sys_torderel");

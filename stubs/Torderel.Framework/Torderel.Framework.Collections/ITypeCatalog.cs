@@ -1,0 +1,10 @@
+// Stand-in for Torderel.Framework (collections): the types registered for an interface or key.
+using System;
+
+namespace Torderel.Framework.Collections
+{
+    public interface ITypeCatalog
+    {
+        Type GetRegisteredType(Type key);
+    }
+}

@@ -1,0 +1,38 @@
+// Stand-in for Torderel.Framework (configuration model): keeps the registered handlers, providers
+// and sections by name; a section may only name a handler and a provider registered before it.
+using System;
+using System.Collections.Generic;
+
+namespace Torderel.Framework.ConfigurationModel
+{
+    public class ConfigurationManager : IConfigurationManager
+    {
+        private readonly Dictionary<string, string> _sectionHandlers = new Dictionary<string, string>();
+        private readonly Dictionary<string, string> _storageProviders = new Dictionary<string, string>();
+        private readonly Dictionary<string, string> _sections = new Dictionary<string, string>();
+
+        public void AddSectionHandler(string scope, string name, string typeName)
+        {
+            _sectionHandlers[name] = typeName;
+        }
+
+        public void AddStorageProvider(string scope, string name, string typeName)
+        {
+            _storageProviders[name] = typeName;
+        }
+
+        public void AddSection(string scope, string name, string version, string sectionHandlerName, string storageProviderName)
+        {
+            if (!_sectionHandlers.ContainsKey(sectionHandlerName))
+                throw new InvalidOperationException("Unknown section handler " + sectionHandlerName);
+            if (!_storageProviders.ContainsKey(storageProviderName))
+                throw new InvalidOperationException("Unknown storage provider " + storageProviderName);
+            _sections[name] = version;
+        }
+
+        public bool ContainsSection(string name)
+        {
+            return _sections.ContainsKey(name);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for Torderel.Framework (configuration model): a profile that loads no plug-ins.
+namespace Torderel.Framework.ConfigurationModel
+{
+    public class EmptyProfile : ConfigurationProfile
+    {
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for Torderel.Framework (workspaces): a place in the user interface where smart parts
+// are shown.
+namespace Torderel.Framework.PresentationModel.Workspaces
+{
+    public interface IWorkspace
+    {
+        object ActiveSmartPart { get; }
+
+        void Show(object smartPart);
+
+        void Close(object smartPart);
+    }
+}

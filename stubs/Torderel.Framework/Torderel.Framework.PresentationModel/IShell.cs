@@ -1,0 +1,10 @@
+// Stand-in for Torderel.Framework (presentation model): the application's main window.
+namespace Torderel.Framework.PresentationModel
+{
+    public interface IShell
+    {
+        string Title { get; }
+
+        object PlatformObject { get; }
+    }
+}

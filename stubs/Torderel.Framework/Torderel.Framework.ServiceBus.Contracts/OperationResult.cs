@@ -1,0 +1,15 @@
+// Stand-in for Torderel.Framework (service bus): the results an operation returned.
+using System.Collections.Generic;
+
+namespace Torderel.Framework.ServiceBus.Contracts
+{
+    public class OperationResult
+    {
+        public OperationResult()
+        {
+            Results = new List<Result>();
+        }
+
+        public IList<Result> Results { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for Torderel.Framework (service bus): one result of an operation.
+namespace Torderel.Framework.ServiceBus.Contracts
+{
+    public class Result
+    {
+        public ResultType ResultType { get; set; }
+    }
+}

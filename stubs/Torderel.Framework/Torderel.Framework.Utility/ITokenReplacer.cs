@@ -1,0 +1,8 @@
+// Stand-in for Torderel.Framework (utility): replaces the tokens in a text by their values.
+namespace Torderel.Framework.Utility
+{
+    public interface ITokenReplacer
+    {
+        string ReplaceTokens(string text);
+    }
+}
