@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 
 namespace Torderel.PeldeRel.Shared.Interfaces
 {
-    [XmlSerializerAssembly]
     public sealed class ContextContainer : IContextContainer
     {
         public ApplicationContext Application { get; set; }

@@ -582,9 +582,8 @@ namespace Torderel.PeldeRel.Shared.Interfaces
             // wrapped propagate unchanged.
             using (DmsRecorder.RecordScope(Reasons.Performance, OpCodes.ConfigDbModule.GetComponentSettingByStrategy, "{0} | {1} | {2} | {3}", componentId, version, settingsKey, valueName))
             {
-                // Both lookups go through the three-argument overloads, which pass
-                // DefaultVersionNumber, so the version argument reaches only the trace scope.
-                settingValue = GetComponentUserSetting<TResult>(componentId, settingsKey, valueName);
+                // Both lookups use the given version.
+                settingValue = GetComponentUserSetting<TResult>(componentId, version, settingsKey, valueName);
 
                 // A user value equal to the type's default counts as absent. For TResult int, a
                 // stored user value of 0 returns the machine value; for bool, false does. For
@@ -593,7 +592,7 @@ namespace Torderel.PeldeRel.Shared.Interfaces
                 if (Equals(settingValue, default(TResult)))
                 {
                     // kein User-Setting vorhanden, also Maschinen-Setting holen ...
-                    settingValue = GetComponentMachineSetting<TResult>(componentId, settingsKey, valueName);
+                    settingValue = GetComponentMachineSetting<TResult>(componentId, version, settingsKey, valueName);
                 }
             }
 

@@ -17,7 +17,6 @@ using OpCodes = Torderel.PeldeRel.Shared.Interfaces.Recorder.OpCodes;
 
 namespace Torderel.PeldeRel.Shared.Interfaces
 {
-    [XmlSerializerAssembly]
     [XmlRoot]
     public sealed class DmsServiceProviderMetadata
     {

@@ -1555,7 +1555,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
             var dcDocumentNode = new DataColumn { ColumnName = "DocumentNodeReference", DataType = typeof(DocumentNode), ReadOnly = true  };
             this.dt.Columns.Add(dcDocumentNode);
 
-            browsingControl.DataSource = this.dt;
+            browsingControl.DataSource = new BindingSource(this.dt, null);
         }
 
         /// <summary>
@@ -2942,7 +2942,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
                 // Each save uses a new file in the temp folder named from the current time
                 // (ddMMyyyy_HHmmss), and FileName now points there, which SaveTree's UpdateTitle
                 // and recent-files entry then use.
-                _binderDocument.FileName = tmpDir + "Vorgangsmappe\\Vorgang_" +
+                _binderDocument.FileName = Path.Combine(tmpDir, "Vorgangsmappe", "Vorgang_") +
                                           DateTime.Now.ToString("ddMMyyyy_HHmmss") + ".bnd";
                 _binderDocument.FileExt = FileOps.GetFileExtension(_binderDocument.FileName);
             }
@@ -3294,11 +3294,14 @@ namespace PeldeRel.Custom.Vorgangsmappe
         /// </summary>
         private void FrmMain_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Closes the separate preview and detaches all documents from the embedded viewer;
-            // reading DocumentViewerControl here creates a viewer if none exists yet.
+            // Closes the separate preview and detaches all documents from the embedded viewer, if
+            // CreateViewer made one (without the viewer plug-in there is none).
             _frmPreview.Close();
-            DocumentViewerControl.ActiveDocument = null;
-            DocumentViewerControl.Documents = null;
+            if (documentViewer != null)
+            {
+                DocumentViewerControl.ActiveDocument = null;
+                DocumentViewerControl.Documents = null;
+            }
         }
 
         private void browsingControl_DoubleClickSelectedRow(object sender, DoubleClickEventArgs e)
@@ -3440,38 +3443,48 @@ namespace PeldeRel.Custom.Vorgangsmappe
                 }
                 // The first read of DocumentViewerControl creates the viewer and fills the
                 // documentViewer field, which the extension manager below uses directly.
-                DocumentViewerControl.OcrTabPlacement = TabPlacement.Bottom;
-                DocumentViewerControl.RechnungTabPlacement = TabPlacement.Bottom;
-                DocumentViewerControl.StatusBarVisibility = System.Windows.Visibility.Collapsed;
-
-                var elementHost = new System.Windows.Forms.Integration.ElementHost();
-                elementHost.Child = (System.Windows.UIElement)DocumentViewerControl.UserControl;
-
-                // ocr
-                try
-                {
-                    // The OCR extension is optional: its failures are only logged and the viewer
-                    // is still added.
-                    var extensionManager = new WpfViewerExtensionManager(documentViewer, rootWorkItem, logFile);
-                    if (extensionManager.IsOcrViewerExtensionInstalled)
-                    {
-                        extensionManager.LoadViewerExtensionPlugin();
-                        extensionManager.ExtendContextMenu();
-                    }
-                }
-                catch (Exception ex)
-                {
-                    WriteLogLine("FrmMain_FrmMain: LiveOCR-Komponente konnte nicht vom DFL-Grundsystem ermittelt oder instanziert werden\n" + ex);
-                }
-
-                elementHost.Dock = DockStyle.Fill;
-                panPreview.Controls.Add(elementHost);
+                HostViewer();
             }
             catch (Exception ex)
             {
                 MessageBox.Show("Beim Erstellen der Vorschaukomponente ist ein Fehler aufgetreten und kann deswegen nicht angezeigt werden.");
                 WriteLogLine("FrmMain_CreateViewer: Beim Erstellen der Vorschaukomponente ist ein Fehler aufgetreten und kann deswegen nicht angezeigt werden\n" + ex);
             }
+        }
+
+        /// <summary>
+        /// Configures the viewer and hosts it in panPreview. Kept apart from CreateViewer because it
+        /// names WPF types: where WPF is missing, the call fails and CreateViewer reports the preview
+        /// as unavailable.
+        /// </summary>
+        private void HostViewer()
+        {
+            DocumentViewerControl.OcrTabPlacement = TabPlacement.Bottom;
+            DocumentViewerControl.RechnungTabPlacement = TabPlacement.Bottom;
+            DocumentViewerControl.StatusBarVisibility = System.Windows.Visibility.Collapsed;
+
+            var elementHost = new System.Windows.Forms.Integration.ElementHost();
+            elementHost.Child = (System.Windows.UIElement)DocumentViewerControl.UserControl;
+
+            // ocr
+            try
+            {
+                // The OCR extension is optional: its failures are only logged and the viewer
+                // is still added.
+                var extensionManager = new WpfViewerExtensionManager(documentViewer, rootWorkItem, logFile);
+                if (extensionManager.IsOcrViewerExtensionInstalled)
+                {
+                    extensionManager.LoadViewerExtensionPlugin();
+                    extensionManager.ExtendContextMenu();
+                }
+        }
+        catch (Exception ex)
+        {
+            WriteLogLine("FrmMain_FrmMain: LiveOCR-Komponente konnte nicht vom DFL-Grundsystem ermittelt oder instanziert werden\n" + ex);
+        }
+
+        elementHost.Dock = DockStyle.Fill;
+        panPreview.Controls.Add(elementHost);
         }
 
         /// <summary>
@@ -3713,7 +3726,8 @@ namespace PeldeRel.Custom.Vorgangsmappe
         /// </summary>
         private void menuItemVollbild_Click(object sender, EventArgs e)
         {
-            DocumentViewerControl.Documents = null;
+            if (documentViewer != null)
+                DocumentViewerControl.Documents = null;
             SetLayout(Layouts.Vollbild);
         }
 
@@ -3812,7 +3826,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
                 if (e.Data != null && e.Data.GetData(DataFormats.Html) is string)
                 {
                     var docsUrl = e.Data.GetData(DataFormats.Html) as string;
-                    if (docsUrl != null && !docsUrl.Contains("guid=") && !docsUrl.Contains("document"))
+                    if (docsUrl != null && (!docsUrl.Contains("guid=") || !docsUrl.Contains("document")))
                     {
                         e.Effect = DragDropEffects.None;
                     }
@@ -4066,7 +4080,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
                 else
                 {
                     SaveUserSettings();
-                    string tmpPrev = Path.GetTempPath() + "Vorgangsmappe\\Viewer";
+                    string tmpPrev = Path.Combine(Path.GetTempPath(), "Vorgangsmappe", "Viewer");
                     FileOps.DeleteDirectory(tmpPrev);
                     tmpPrev = Path.GetTempPath() + "Vorgangsmappe";
                     FileOps.DeleteDirectory(tmpPrev);
@@ -4305,7 +4319,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
                     var docsUrl = e.Data.GetData(DataFormats.Html) as string;
                     // Same rules as the tree: external HTML data is refused only when it contains
                     // neither "guid=" nor "document".
-                    if (docsUrl != null && !docsUrl.Contains("guid=") && !docsUrl.Contains("document"))
+                    if (docsUrl != null && (!docsUrl.Contains("guid=") || !docsUrl.Contains("document")))
                     {
                         e.Effect = DragDropEffects.None;
                     }

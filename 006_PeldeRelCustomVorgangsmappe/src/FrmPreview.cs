@@ -226,43 +226,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
 				if (!this.TorderelDocumentViewerPlugInLoaded)
 					throw new Exception("Viewer Plugin could not be loaded");
 
-				// The OCR and Rechnung tabs go to the bottom and the status bar is collapsed for
-				// every document shown later.
-				this.DocUserControl.OcrTabPlacement = TabPlacement.Bottom;
-				this.DocUserControl.RechnungTabPlacement = TabPlacement.Bottom;
-				this.DocUserControl.StatusBarVisibility = System.Windows.Visibility.Collapsed;
-
-				// ElementHost is the Windows Forms control that can host a WPF element, here the
-				// viewer's UserControl.
-				ElementHost ehost = new ElementHost();
-
-				ehost.Child = DocUserControl.UserControl;
-
-				// Own try block, so a failing OCR extension is only logged while the viewer is
-				// still docked and shown.
-				try
-				{
-					/// Event für die Ocr-Erweiterung anmelden
-					WpfViewerExtensionManager extensionManager = new WpfViewerExtensionManager(this.DocUserControl, rootWorkItem, logFile);
-
-					// The context menu is extended only after the extension plug-in has been
-					// loaded, and neither step runs unless the OCR extension is installed.
-					if (extensionManager.IsOcrViewerExtensionInstalled)
-					{
-						extensionManager.LoadViewerExtensionPlugin();
-						extensionManager.ExtendContextMenu();
-					}
-					
-
-				}
-				catch (Exception exp)
-				{
-					WriteLogLine("FrmMain_FrmMain: LiveOCR-Komponente konnte nicht vom DFL-Grundsystem ermittelt oder " +
-									 "instanziert werden\n" + exp.ToString());
-				}
-				ehost.Dock = DockStyle.Fill;
-
-				this.panPreview.Controls.Add(ehost);
+				HostViewer();
 			}
 			catch (Exception ex)
 			{
@@ -271,6 +235,52 @@ namespace PeldeRel.Custom.Vorgangsmappe
 				MessageBox.Show("Die Vollbildvorschau kann nicht angezeigt werden, da ein Ausnahmefehler aufgetreten ist.");
 				WriteLogLine("FrmPreview_CreateViewer: Beim Erzeugen des Viewers ist ein Ausnahmefehler aufgetreten\n" + ex.ToString());
 			}
+		}
+
+		/// <summary>
+		/// Configures the viewer and docks it into the preview panel. Kept apart from CreateViewer
+		/// because it names WPF types: where WPF is missing, the call fails and CreateViewer reports
+		/// the preview as unavailable.
+		/// </summary>
+		private void HostViewer()
+		{
+			// The OCR and Rechnung tabs go to the bottom and the status bar is collapsed for
+			// every document shown later.
+			this.DocUserControl.OcrTabPlacement = TabPlacement.Bottom;
+			this.DocUserControl.RechnungTabPlacement = TabPlacement.Bottom;
+			this.DocUserControl.StatusBarVisibility = System.Windows.Visibility.Collapsed;
+
+			// ElementHost is the Windows Forms control that can host a WPF element, here the
+			// viewer's UserControl.
+			ElementHost ehost = new ElementHost();
+
+			ehost.Child = DocUserControl.UserControl;
+
+			// Own try block, so a failing OCR extension is only logged while the viewer is
+			// still docked and shown.
+			try
+			{
+				/// Event für die Ocr-Erweiterung anmelden
+				WpfViewerExtensionManager extensionManager = new WpfViewerExtensionManager(this.DocUserControl, rootWorkItem, logFile);
+
+				// The context menu is extended only after the extension plug-in has been
+				// loaded, and neither step runs unless the OCR extension is installed.
+				if (extensionManager.IsOcrViewerExtensionInstalled)
+				{
+					extensionManager.LoadViewerExtensionPlugin();
+					extensionManager.ExtendContextMenu();
+				}
+				
+
+			}
+			catch (Exception exp)
+			{
+				WriteLogLine("FrmMain_FrmMain: LiveOCR-Komponente konnte nicht vom DFL-Grundsystem ermittelt oder " +
+								 "instanziert werden\n" + exp.ToString());
+			}
+			ehost.Dock = DockStyle.Fill;
+
+			this.panPreview.Controls.Add(ehost);
 		}
 
 		/// <summary>
@@ -344,10 +354,13 @@ namespace PeldeRel.Custom.Vorgangsmappe
 		/// <param name="e"></param>
 		private void FrmPreview_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			// Emptying the active document and the document list clears the viewer before the form
-			// is hidden.
-			DocUserControl.ActiveDocument = null;
-			DocUserControl.Documents = null;
+			// Emptying the active document and the document list clears the viewer, if one was
+			// made, before the form is hidden.
+			if (docUserControl != null)
+			{
+				DocUserControl.ActiveDocument = null;
+				DocUserControl.Documents = null;
+			}
 			this.Hide();
 			// Cancelling the close keeps the form and its viewer alive for reuse; closing the
 			// window only hides it.

@@ -284,10 +284,8 @@ namespace PeldeRel.Custom.Vorgangsmappe
       // Applies the exclusions between the PDF options again: PDF/A rules out password and
       // bookmarks, bookmarks rule out single-document output, and single documents stay enabled
       // when bookmarks are off or disabled.
-      this.checkBoxPdfa.Enabled = !this.checkBoxWithPassword.Checked;
-      this.checkBoxPdfa.Enabled = !this.checkBoxBookmarkCreation.Checked;
-      this.checkBoxBookmarkCreation.Enabled = !this.checkBoxPdfa.Checked;
-      this.checkBoxBookmarkCreation.Enabled = !checkBoxSingleDocuments.Checked;
+      this.checkBoxPdfa.Enabled = !this.checkBoxWithPassword.Checked && !this.checkBoxBookmarkCreation.Checked;
+      this.checkBoxBookmarkCreation.Enabled = !this.checkBoxPdfa.Checked && !checkBoxSingleDocuments.Checked;
       this.checkBoxSingleDocuments.Enabled =
           !this.checkBoxBookmarkCreation.Checked || !this.checkBoxBookmarkCreation.Enabled;
       // The password box and its visibility toggle follow the password checkbox.
@@ -1018,10 +1016,10 @@ namespace PeldeRel.Custom.Vorgangsmappe
         if (files == null || files.Length == 0)
         {
           // Collect unknown files
-          convertErrorDocNumber.Add(dokuNr, docSubject);
+          convertErrorDocNumber[dokuNr] = docSubject;
           // A document that delivered no file is listed both as an error and as not delivered, and
           // a generated hint page takes its place, so the output still shows a page for it.
-          errorDocNumber.Add(dokuNr, docSubject);
+          errorDocNumber[dokuNr] = docSubject;
           this.WriteLogLine("FrmPrint_Convert: \tHinweisseite auf fehlendes Dokument für DokuNr " + dokuNr + " wurde eingefügt");
           // DMS- Dokument gibt es nicht -> dafür wird Hinweisdatei erzeugt
           files = this.GenerateHintPage(dokuNr);
@@ -1049,10 +1047,10 @@ namespace PeldeRel.Custom.Vorgangsmappe
           if (IsInFileExtensions(file, this.NotConvertableExtensions))
           {
             // File could not be converted
-            errorDocNumber.Add(file2Key, docSubject);
+            errorDocNumber[file2Key] = docSubject;
             // The true flag marks an unsupported file type, shown next to the entry in the report.
             // The hint page replaces the file and is rendered like any other file below.
-            errorSingleDoc.Add(file2Key, new KeyValuePair<string, bool>(docSubject, true));
+            errorSingleDoc[file2Key] = new KeyValuePair<string, bool>(docSubject, true);
             this.WriteLogLine("FrmPrint_Convert: \tEin Saperion-Teildokument konnte aufgrund des Dateitypes nicht konvertiert werden. Fehlerausgabe erfolgte in Anwendung");
 
             // Generate hint page to mergle
@@ -1095,9 +1093,9 @@ namespace PeldeRel.Custom.Vorgangsmappe
               convertReturn = this.RenderFile(toPdf, file, targetFile);
 
               // Collect TreeView Nodes for UI Error report and Pdf/a Fehlerbehandlung
-              errorDocNumber.Add(file2Key, docSubject);
+              errorDocNumber[file2Key] = docSubject;
 
-              errorSingleDoc.Add(file2Key, new KeyValuePair<string, bool>(docSubject, false));
+              errorSingleDoc[file2Key] = new KeyValuePair<string, bool>(docSubject, false);
             }
 
             // Update Bookmarks with target files, if needed
@@ -1127,7 +1125,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
           if (!convertReturn)
           {
             // DMS- Dokument gibt es nicht -> Fehlernachricht in der Ausgabe
-            errorSingleDoc.Add(dokuNr, new KeyValuePair<string, bool>(docSubject, false));
+            errorSingleDoc[dokuNr] = new KeyValuePair<string, bool>(docSubject, false);
           }
           else
           {
@@ -1177,9 +1175,9 @@ namespace PeldeRel.Custom.Vorgangsmappe
             // A failed single merge lists the document as a merge error and as a general error,
             // and its partial output is queued for deletion. One success anywhere sets
             // mergeReturn, so it stays false only if no single file was written.
-            errorMergeDoc.Add(dokuNr, docSubject);
+            errorMergeDoc[dokuNr] = docSubject;
             // also to the error list
-            errorDocNumber.Add(dokuNr, docSubject);
+            errorDocNumber[dokuNr] = docSubject;
             // Unvollständiges Dokument löschen
             filesToDelete.Add(docTypeFileName);
           }

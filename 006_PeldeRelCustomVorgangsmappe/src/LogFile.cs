@@ -32,7 +32,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
 		/// </summary>
 		public static readonly string DefaultFilename =
 			(new PeldeRel.Custom.Vorgangsmappe.KonfigDB("K0000204")).LogPath +
-								 "\\Vorgangsmappe_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".log";
+								 Path.DirectorySeparatorChar + "Vorgangsmappe_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".log";
 		#endregion
 
 

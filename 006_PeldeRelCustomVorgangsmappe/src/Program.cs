@@ -98,7 +98,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
 
 				if (FileNameToOpen != string.Empty)
 				{
-					binderDocument.FileName = FileOps.GetDirectory(FileNameToOpen) + @"\" + FileOps.GetFilename(FileNameToOpen);
+					binderDocument.FileName = Path.Combine(FileOps.GetDirectory(FileNameToOpen), FileOps.GetFilename(FileNameToOpen));
 					binderDocument.FileExt = FileOps.GetFileExtension(FileNameToOpen);
 				}
 				else

@@ -18,7 +18,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
 	/// </summary>
 	public class SettingsVorgangsmappe
 	{
-		public static readonly string _strFilename = new KonfigDB("K0000204").DataPath + "\\Vorgangsmappe.xml";
+		public static readonly string _strFilename = Path.Combine(new KonfigDB("K0000204").DataPath, "Vorgangsmappe.xml");
 		private static XmlDocument _xmlDocument;
 
 		protected SettingsVorgangsmappe()

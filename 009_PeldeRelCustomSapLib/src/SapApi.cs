@@ -135,7 +135,7 @@ namespace PeldeRel.Custom.SapLib
                 // The timestamp goes down to milliseconds, so repeated calls each get their own
                 // folder under Vorgangsmappe\Viewer below the user's temp path. Path.GetTempPath
                 // ends with a separator, so plain concatenation forms a valid path.
-                tempDir = Directory.CreateDirectory(tempPath + string.Format("{0}\\{1}\\{2}", "Vorgangsmappe", "Viewer", DateTime.Now.ToString("yyyy_MM_dd_HH_mm_ss_fff")));
+                tempDir = Directory.CreateDirectory(Path.Combine(tempPath, "Vorgangsmappe", "Viewer", DateTime.Now.ToString("yyyy_MM_dd_HH_mm_ss_fff")));
                 // TableExists compares against the DMS database list exactly, so a table name from
                 // a URL with different casing is not found and nothing is copied.
                 if (id != string.Empty && TableExists(table))
@@ -157,7 +157,7 @@ namespace PeldeRel.Custom.SapLib
                     }
                 }
             }
-            return tempDir != null ? tempDir.FullName + "\\*.*" : null;
+            return tempDir != null ? Path.Combine(tempDir.FullName, "*.*") : null;
         }
 
         /// <summary>
@@ -193,7 +193,7 @@ namespace PeldeRel.Custom.SapLib
                             }
                             // SaveAs is called on the parent with element index i, not on subdoc;
                             // withNotice is passed straight through to the DMS.
-                            doc.SaveAs(i, destination + "\\" + offset.ToString() + "_" + fileName, 1, withNotice); // PageSelect = 1 -> All
+                            doc.SaveAs(i, Path.Combine(destination, offset.ToString() + "_" + fileName), 1, withNotice); // PageSelect = 1 -> All
                             break;
                         case 3: // DT_Lnk
                             // The shared ref offset continues numbering inside the linked
@@ -497,7 +497,7 @@ namespace PeldeRel.Custom.SapLib
                         xmlConfig = new XmlDocument();
                         // A config file that is missing or cannot be read is logged, and the
                         // method then returns the empty table.
-                        xmlConfig.Load(KonfigDB.DataPath + "\\Vorgangsmappe.xml");
+                        xmlConfig.Load(Path.Combine(KonfigDB.DataPath, "Vorgangsmappe.xml"));
                     }
                     catch (Exception ex)
                     {
@@ -1730,7 +1730,7 @@ namespace PeldeRel.Custom.SapLib
             {
                 // The file name includes the time down to the second, for example SapApi_ followed
                 // by 14 digits, in KonfigDB.LogPath.
-                string file = KonfigDB.LogPath + "\\" + string.Format("SapApi_{0}.log", DateTime.Now.ToString("yyyyMMddHHmmss"));
+                string file = Path.Combine(KonfigDB.LogPath, string.Format("SapApi_{0}.log", DateTime.Now.ToString("yyyyMMddHHmmss")));
                 // StreamWriter with only a path creates or overwrites the file, so each call
                 // starts a fresh file.
                 using (StreamWriter log = new StreamWriter(file))

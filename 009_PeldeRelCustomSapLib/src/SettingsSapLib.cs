@@ -29,7 +29,7 @@ namespace PeldeRel.Custom.SapLib
         /// ShowAlwaysIndexMask entry; it is built by appending a backslash and the file name to
         /// KonfigDB.DataPath.
         /// </summary>
-        private static readonly string _strFilename = KonfigDB.DataPath + "\\SapLib.xml";
+        private static readonly string _strFilename = Path.Combine(KonfigDB.DataPath, "SapLib.xml");
         /// <summary>
         /// Holds the last parsed XML file; it is assigned and read only inside LoadSettings.
         /// </summary>

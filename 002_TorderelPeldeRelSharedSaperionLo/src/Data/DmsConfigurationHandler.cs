@@ -1,6 +1,6 @@
 /*
  * Reads and writes the archive client's INI settings through the application wrapper; with
- * disableGuard the read runs without the native-object guard (no login attempt).
+ * disableGuard the read runs on an unguarded application object (no login attempt).
  */
 using System;
 using Torderel.PeldeRel.Shared.Interfaces;
@@ -29,8 +29,12 @@ namespace Torderel.PeldeRel.Shared.Saperion.Data
 
         public string GetConfigurationValue(string section, string key, string defaultValue, bool disableGuard)
         {
-            var application = SaperionComApi.Application;
-            using (disableGuard ? DisableGuardNativeObject.Guard(application) : null)
+            if (!disableGuard)
+            {
+                return SaperionComApi.Application.ReadString(section, key, defaultValue);
+            }
+            using (var application = new SaperionApplication())
+            using (DisableGuardNativeObject.Guard(application))
             {
                 return application.ReadString(section, key, defaultValue);
             }

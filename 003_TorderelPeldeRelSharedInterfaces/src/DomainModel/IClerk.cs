@@ -3,7 +3,7 @@
  */
 namespace Torderel.PeldeRel.Shared.Interfaces.DomainModel
 {
-    public interface IClerk : IDmsBaseDto
+    public interface IClerk
     {
         string Guid { get; set; }
         int? Number { get; set; }

@@ -30,7 +30,12 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Business
         /// <summary>
         /// Visible
         /// </summary>
-        Visible
+        Visible,
+        Enabled,
+        Bindable,
+        Visibility = Visible,
+        IsVisible = Visible,
+        Enable = Enabled
     }
 
     /// <summary>

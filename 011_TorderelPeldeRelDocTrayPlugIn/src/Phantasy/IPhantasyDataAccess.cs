@@ -27,5 +27,5 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Phantasy
     /// <summary>
     /// The implicit values are Inactive 0, Active 1 and Both 2.
     /// </summary>
-    public enum LawfileState { Inactive = 0, Active, Both }
+    public enum LawfileState { Inactive = 0, Active, Both, OnlyExists = Both }
 }

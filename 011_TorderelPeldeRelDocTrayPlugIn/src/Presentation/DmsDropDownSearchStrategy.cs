@@ -9,6 +9,11 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
         StartsWith,
         Contains,
         ContainsAlphanumeric,
-        Identical
+        Identical,
+        NotSearchable,
+        ByNumberAndDescription,
+        ByDescriptionAndNumber,
+        Starts = StartsWith,
+        StringComparer = Identical
     }
 }

@@ -8,6 +8,9 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
     {
         Default = 0,
         LawFileNumberComparer,
-        NumericalStringComparer
+        NumericalStringComparer,
+        None = Default,
+        LawfileNumberInverted = LawFileNumberComparer,
+        NumericValue = NumericalStringComparer
     }
 }

@@ -7,6 +7,8 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
     {
         None,
         Copy,
-        Link
+        Link,
+        CreateCopy = Copy,
+        CreateLink = Link
     }
 }

@@ -16,7 +16,6 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
     [TypeDescriptionProviderAttribute(typeof(SddHyperTypeDescriptionProvider))]
     [XmlTypeAttribute(AnonymousType=true, Namespace="http://xml.torderel.de/Dms/v01")]
     [XmlRootAttribute(Namespace="http://xml.torderel.de/Dms/v01", IsNullable=false)]
-    [XmlSerializerAssembly()]
     public partial class Dms : IDataObject, INotifyPropertyChanged
     {
         private BoDokuStatusCollection boDokuStatusField;

@@ -23,6 +23,7 @@ using System.Xml;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
 {
+    [Torderel.Framework.PlugInModel.Service(typeof(IDmsBaDataAccess))]
     public class DmsBaDataAccess : IDmsBaDataAccess
     {
 

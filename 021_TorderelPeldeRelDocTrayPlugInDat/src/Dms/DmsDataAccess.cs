@@ -28,6 +28,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
     /// </summary>
     /// <since>0.1.100</since>
     /// <date>07.04.2008</date>
+    [Torderel.Framework.PlugInModel.Service(typeof(IDmsDataAccess))]
     public class DmsDataAccess : IDmsDataAccess
     {
         #region Fields

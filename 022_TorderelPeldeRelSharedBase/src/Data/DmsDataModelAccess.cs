@@ -33,7 +33,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data
 
         public IEnumerable<TDto> Read(params Expression<Func<TDto, bool>>[] filters)
         {
-            return ReadWhere(null, filters);
+            return ReadWhere(null, null, filters);
         }
 
         public TDto ReadSingle(params Expression<Func<TDto, bool>>[] filters)

@@ -181,6 +181,18 @@ namespace Saperion
             return "2";
         }
 
+        /// <summary>Opens a mask as query dialog (a mask not defined is opened as query mask over the table).</summary>
+        public Mask OpenQuery(string dbname, string mask) { return Mask.Open(dbname, mask); }
+
+        public Mask UserQuery(string dbname, string mask) { return Mask.Open(dbname, mask); }
+
+        /// <summary>The open mask of that name, else the defined mask of that name opened.</summary>
+        public Mask FindMaskByName(string filename) { return Mask.Find(filename) ?? Mask.Open(null, filename); }
+
+        public Mask FindMask(string title) { return Mask.Find(title); }
+
+        public Collection Forms() { return Mask.Forms; }
+
         public Document CreateDoc()
         {
             return new Document();

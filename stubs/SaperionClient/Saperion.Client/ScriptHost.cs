@@ -1,5 +1,5 @@
 // Stand-in for the archive client (Saperion) as host of the suite's archive code: it runs a script
-// file, one statement a line, calling objects late bound by member name (case ignored), as the
+// file (SaperionClient <script file>), one statement a line, calling objects late bound by member name (case ignored), as the
 // client's scripts do. Statements ([name =] is optional, '#' starts a comment):
 //   name = new <type full name>            object of a type found in the program folder
 //   name = service <interface full name>   service from the suite's service provider
@@ -19,16 +19,12 @@ namespace Saperion.Client
     {
         private const BindingFlags Members = BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.IgnoreCase;
 
-        public static int Main(string[] args)
+        /// <summary>Runs the script file; 0 when every statement ran, 1 at the first failing one (reported).</summary>
+        public static int Run(string scriptFile)
         {
-            if (args.Length != 1 || !File.Exists(args[0]))
-            {
-                Console.Error.WriteLine("usage: SaperionClient <script file>");
-                return 2;
-            }
             var names = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
             int number = 0;
-            foreach (string line in File.ReadAllLines(args[0]))
+            foreach (string line in File.ReadAllLines(scriptFile))
             {
                 number++;
                 string statement = line.Trim();

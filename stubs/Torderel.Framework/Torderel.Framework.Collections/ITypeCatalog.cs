@@ -6,5 +6,7 @@ namespace Torderel.Framework.Collections
     public interface ITypeCatalog
     {
         Type GetRegisteredType(Type key);
+
+        Type GetRegisteredType(string key);
     }
 }

@@ -10,6 +10,7 @@ namespace Torderel.Framework.ConfigurationModel
         private readonly Dictionary<string, string> _sectionHandlers = new Dictionary<string, string>();
         private readonly Dictionary<string, string> _storageProviders = new Dictionary<string, string>();
         private readonly Dictionary<string, string> _sections = new Dictionary<string, string>();
+        private readonly Dictionary<string, IConfigurationContext> _contexts = new Dictionary<string, IConfigurationContext>(StringComparer.OrdinalIgnoreCase);
 
         public void AddSectionHandler(string scope, string name, string typeName)
         {
@@ -33,6 +34,30 @@ namespace Torderel.Framework.ConfigurationModel
         public bool ContainsSection(string name)
         {
             return _sections.ContainsKey(name);
+        }
+
+        // A context is known once something asked for it by key; no stored configuration is read
+        // here, so reading one into an object finds nothing.
+        public IConfigurationContext GetConfigurationContext(string key)
+        {
+            IConfigurationContext context;
+            if (!_contexts.TryGetValue(key, out context))
+                _contexts[key] = context = new ConfigurationContext(key);
+            return context;
+        }
+
+        public IConfigurationContext FindConfigurationContext(Func<IConfigurationContext, bool> match)
+        {
+            foreach (var context in _contexts.Values)
+                if (match(context))
+                    return context;
+            return null;
+        }
+
+        public bool TryRead<T>(out T value, IConfigurationContext context)
+        {
+            value = default(T);
+            return false;
         }
     }
 }

@@ -8,5 +8,6 @@ namespace Torderel.Framework.PlugInModel
         void ActivatePlugIns();
         PlugInInfoCollection PlugIns { get; }
         void LoadPlugIn(string path, string plugInName, bool activate);
+        void LoadPlugIn(Torderel.Framework.ConfigurationModel.IConfigurationContext context, string plugInName);
     }
 }

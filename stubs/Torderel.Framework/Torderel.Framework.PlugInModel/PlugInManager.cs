@@ -44,6 +44,30 @@ namespace Torderel.Framework.PlugInModel
                 ActivatePlugIns();
         }
 
+        /// <summary>
+        /// Loads a plug-in named within a configuration context: an assembly of that name, or a
+        /// part of the product (a namespace segment run such as AppComponents.Workflow) that a
+        /// loaded assembly already holds.
+        /// </summary>
+        public void LoadPlugIn(Torderel.Framework.ConfigurationModel.IConfigurationContext context, string plugInName)
+        {
+            if (!IsPlugInLoaded(plugInName) && AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).Any(a => HoldsPart(a, plugInName)))
+                _loaded.Add(plugInName);
+            LoadPlugIn(plugInName);
+        }
+
+        private static bool HoldsPart(Assembly assembly, string plugInName)
+        {
+            try
+            {
+                return assembly.GetTypes().Any(t => t.Namespace != null && ("." + t.Namespace + ".").Contains("." + plugInName + "."));
+            }
+            catch (ReflectionTypeLoadException)
+            {
+                return false;
+            }
+        }
+
         public bool IsPlugInLoaded(string plugInName)
         {
             return _loaded.Contains(plugInName, StringComparer.OrdinalIgnoreCase);

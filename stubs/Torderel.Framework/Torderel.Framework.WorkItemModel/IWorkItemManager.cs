@@ -6,5 +6,9 @@ namespace Torderel.Framework.WorkItemModel
     public interface IWorkItemManager
     {
         WorkItem GetWorkItem(WorkItem parentWorkItem, Type workItemType);
+
+        WorkItem GetWorkItem(WorkItem parentWorkItem, string key);
+
+        T GetWorkItem<T>(WorkItem parentWorkItem) where T : class;
     }
 }

@@ -97,6 +97,14 @@ namespace Torderel.Framework.WorkItemModel
                 _services.Remove(typeof(TService));
         }
 
+        public bool Contains(Type serviceType)
+        {
+            lock (_services)
+                if (_services.ContainsKey(serviceType))
+                    return true;
+            return Parent != null && Parent.Contains(serviceType);
+        }
+
         public bool Contains<TService>()
         {
             return Get(typeof(TService), false) != null;

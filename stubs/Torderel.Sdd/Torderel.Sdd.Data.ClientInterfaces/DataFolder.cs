@@ -5,6 +5,7 @@
 // <idfilter>) and drops the others. Records are the elements named like the requested element
 // that carry attributes, else the children of the root; a field is an attribute or child element.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -39,6 +40,7 @@ namespace Torderel.Sdd.Data.ClientInterfaces
                 records = document.Root.Elements().ToList();
             foreach (var record in records.Where(r => !match(r)))
                 record.Remove();
+            Order(records.Where(r => r.Parent != null).ToList(), filterExpression);
             return document.Root.ToString(SaveOptions.DisableFormatting);
         }
 
@@ -74,8 +76,25 @@ namespace Torderel.Sdd.Data.ClientInterfaces
                 var id = root.Value.Trim();
                 return r => string.Equals(FieldValue(r, "Id"), id, StringComparison.OrdinalIgnoreCase);
             }
-            var expression = root.Elements().FirstOrDefault();
+            var expression = root.Elements().FirstOrDefault(e => e.Name.LocalName == "ComparisonExpression" || e.Name.LocalName == "BooleanExpression");
             return expression == null ? (Func<XElement, bool>)(r => true) : Evaluate(expression);
+        }
+
+        /// <summary>Sorts the kept records by the OrderField of a FilterExpression, if it has one.</summary>
+        private static void Order(List<XElement> records, string filter)
+        {
+            if (records.Count < 2 || filter == null || !filter.TrimStart().StartsWith("<"))
+                return;
+            var orderField = XElement.Parse(filter).Descendants().FirstOrDefault(e => e.Name.LocalName == "OrderField");
+            if (orderField == null)
+                return;
+            var name = (string)orderField.Attribute("name");
+            var sorted = records.OrderBy(r => FieldValue(r, name), Comparer<string>.Create((a, b) => Compare(a, b))).ToList();
+            if (string.Equals((string)orderField.Attribute("direction"), "DESCENDING", StringComparison.OrdinalIgnoreCase))
+                sorted.Reverse();
+            var parent = records[0].Parent;
+            records.ForEach(r => r.Remove());
+            sorted.ForEach(parent.Add);
         }
 
         private static Func<XElement, bool> Evaluate(XElement expression)

@@ -139,13 +139,12 @@ namespace Enterprise.Tests.P002
         }
 
         [Fact]
-        public void Login_WithWrongPassword_FailsAndLeavesNoSession()
+        public void Login_WithWrongPasswordOrUnknownUser_FailsAndKeepsTheSession()
         {
             Assert.Throws<COMException>(() => _app.Login("ADMIN", "wrong"));
-            _app.Logout();
-            Assert.ThrowsAny<Exception>(() => _app.Login("NOBODY" + _tag, ""));
+            Assert.Throws<COMException>(() => _app.Login("NOBODY" + _tag, ""));
             using (DisableGuardNativeObject.Guard(_app))
-                Assert.Equal(string.Empty, _app.UserName);
+                Assert.Equal("ADMIN", _app.UserName);
         }
 
         [Fact]
@@ -197,6 +196,26 @@ namespace Enterprise.Tests.P002
         {
             IDocument document = StoreDocument("Uid " + _tag, "x");
             Assert.Equal(document.HexUid, new DmsDocumentHelper().ConvertFrontendUidToHexUid(document.Uid));
+        }
+
+        [Fact]
+        public void DocumentAccess_ReadsLocksAndSavesChangedIndexValues()
+        {
+            IDocument stored = StoreDocument("Access " + _tag, "x");
+            var access = new DmsDocumentAccess();
+            var document = new Torderel.PeldeRel.Shared.Base.Business.DataTransferObjects.DmsDocument { XhDoc = stored.HexUid };
+
+            access.GetDocumentProperties(document, false);
+            Assert.True(document.OwnsLock);
+            Assert.Equal("Access " + _tag, document.Subject);
+            document.Properties.SetPropertyValue("BETREFF", "Changed " + _tag);
+            access.SaveModifiedDocument(document);
+            access.CloseDocument(document);
+
+            Assert.False(document.OwnsLock);
+            Assert.Equal("Changed " + _tag, access.GetPropertyByName(stored.HexUid, "BETREFF"));
+            Assert.True(stored.Lock());
+            stored.Unlock();
         }
 
         [Fact]

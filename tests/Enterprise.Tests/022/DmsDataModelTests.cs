@@ -67,6 +67,39 @@ namespace Enterprise.Tests.P022
             }
         }
 
+        [Fact]
+        public void SavedCaseFileListUpdatesTheCaseFileWithTheSameGuidAndSpreadsFlattenedValues()
+        {
+            string guid = Guid.NewGuid().ToString();
+            string number = "T" + DateTime.Now.Ticks;
+            string xml = "<ArrayOfCaseFileXml xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><CaseFileXml><Number>" + number
+                + "</Number><Rubrum>{0}</Rubrum><AccountingClerkNumber xsi:nil=\"true\" /><Guid>" + guid
+                + "</Guid><OrderYearNumber>2020-0001</OrderYearNumber><ClientNumber>4711</ClientNumber><CompanyIdentifier>7</CompanyIdentifier></CaseFileXml></ArrayOfCaseFileXml>";
+            var caseFiles = DmsServiceProvider.GetService<ICaseFilePersistenceService>();
+            try
+            {
+                caseFiles.SaveCaseFiles(string.Format(xml, "Meier ./. Schulz"), "transferxml");
+                caseFiles.SaveCaseFiles(string.Format(xml, "Huber ./. Schulz"), "transferxml");
+
+                var saved = DmsServiceProvider.GetService<IDmsDataModelAccessService>().AsDataModelAccess<ICaseFile>().Read(caseFile => caseFile.Guid == guid).ToList();
+                Assert.Single(saved);
+                Assert.Equal(number, saved[0].CaseFileReference.Number);
+                Assert.Equal("Huber ./. Schulz", saved[0].CaseFileReference.Rubrum);
+                Assert.Equal("2020-0001", saved[0].Order.YearNumber);
+                Assert.Equal("4711", saved[0].Client.Number);
+                Assert.Equal(7, saved[0].Company.Identifier);
+                Assert.Null(saved[0].AccountingClerkNumber);
+                Assert.Equal("transferxml", saved[0].SysModifyUser);
+            }
+            finally
+            {
+                using (IDmsDataModelConnectionHandler handler = DmsServiceProvider.GetService<IDmsDataModelConnectionManager>().GetConnectionHandler())
+                {
+                    Delete(handler, "DELETE FROM N_AKTE WHERE RA_AKTEN_GUID = @id", guid);
+                }
+            }
+        }
+
         private static void Delete(IDmsDataModelConnectionHandler handler, string sql, object id)
         {
             using (DbCommand command = handler.SqlConnection.CreateCommand())

@@ -12,7 +12,6 @@ namespace Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation
     using System.Xml;
     using System.Xml.Serialization;
 
-    [XmlSerializerAssembly]
     [XmlRoot("Settings")]
     public sealed class RecorderSettings
     {

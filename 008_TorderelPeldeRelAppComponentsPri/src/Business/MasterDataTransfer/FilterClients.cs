@@ -45,7 +45,7 @@ namespace Torderel.PeldeRel.AppComponents.PrivateInterface.Business.MasterDataTr
     if (_havingPerformanceLawyer == value)
      return;
     _havingPerformanceLawyer = value;
-    OnPropertyChanged("ClientsHavingPerformanceLawyer");
+    OnPropertyChanged("HavingPerformanceLawyer");
    }
   }
 
@@ -60,7 +60,7 @@ namespace Torderel.PeldeRel.AppComponents.PrivateInterface.Business.MasterDataTr
     if (_referencingSelectedCaseFile == value)
      return;
     _referencingSelectedCaseFile = value;
-    OnPropertyChanged("ReferencingSelectedCaseFiles");
+    OnPropertyChanged("ReferencingSelectedCaseFile");
    }
   }
 

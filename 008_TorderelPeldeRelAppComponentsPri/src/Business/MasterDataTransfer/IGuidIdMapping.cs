@@ -1,12 +1,12 @@
 /*
- * One pair of the GUID assignment: the number by which the DMS knows a client and the GUID that
- * the master-data source gives it.
+ * One pair of the GUID assignment: the id by which the DMS knows a client (its Identifier) and the
+ * GUID that the master-data source gives it.
  */
 namespace Torderel.PeldeRel.AppComponents.PrivateInterface.Business.MasterDataTransfer
 {
     public interface IGuidIdMapping
     {
-        string Number { get; }
+        string Id { get; }
 
         string Guid { get; }
     }

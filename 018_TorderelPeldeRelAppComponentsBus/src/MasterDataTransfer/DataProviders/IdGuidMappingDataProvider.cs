@@ -1,8 +1,8 @@
 /*
  * Reads for the GUID assignment which GUID the master-data service gives to each company and
- * client. Clients come from the records "Client" (Number and Guid); the SDV and ZMSD client lists
- * are the clients whose Source attribute names that system. ToXml writes the pairs as
- * <GuidIdMappings><GuidIdMapping><Id>number</Id><Guid>guid</Guid></GuidIdMapping>...
+ * client. Clients come from the records "Client" (Identifier and Guid); the SDV and ZMSD client
+ * lists are the clients whose Source attribute names that system. ToXml writes the pairs as
+ * <GuidIdMappings><GuidIdMapping><Id>identifier</Id><Guid>guid</Guid></GuidIdMapping>...
  */
 namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 {
@@ -35,24 +35,24 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 
         public string ToXml(IEnumerable<IGuidIdMapping> guidIdMappings)
         {
-            return new XElement("GuidIdMappings", guidIdMappings.Select(mapping => new XElement("GuidIdMapping", new XElement("Id", mapping.Number), new XElement("Guid", mapping.Guid)))).ToString(SaveOptions.DisableFormatting);
+            return new XElement("GuidIdMappings", guidIdMappings.Select(mapping => new XElement("GuidIdMapping", new XElement("Id", mapping.Id), new XElement("Guid", mapping.Guid)))).ToString(SaveOptions.DisableFormatting);
         }
 
         private static IList<IGuidIdMapping> Mappings(string source)
         {
             return MasterDataSource.Records("Client", MasterDataSource.Filter("Source", source))
-                .Select(record => (IGuidIdMapping)new GuidIdMapping((string)record.Attribute("Number"), (string)record.Attribute("Guid"))).ToList();
+                .Select(record => (IGuidIdMapping)new GuidIdMapping((string)record.Attribute("Identifier"), (string)record.Attribute("Guid"))).ToList();
         }
 
         private sealed class GuidIdMapping : IGuidIdMapping
         {
-            public GuidIdMapping(string number, string guid)
+            public GuidIdMapping(string id, string guid)
             {
-                Number = number;
+                Id = id;
                 Guid = guid;
             }
 
-            public string Number { get; private set; }
+            public string Id { get; private set; }
 
             public string Guid { get; private set; }
         }

@@ -12,6 +12,8 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Public.Interface.Data.Dms
 
         Customer,
 
-        Supplier
+        Supplier,
+        Kunde = Customer,
+        Lieferant = Supplier
     }
 }

@@ -10,14 +10,15 @@ using Torderel.PeldeRel.Shared.Interfaces.Presentation;
 using Torderel.PeldeRel.Shared.Interfaces.Services;
 using Torderel.PeldeRel.Shared.Saperion;
 using Torderel.PeldeRel.Shared.Saperion.Interfaces.Presentation;
-using Torderel.PeldeRel.Shared.Saperion.LowLevel.Api;
+using ApiMask = Torderel.PeldeRel.Shared.Saperion.LowLevel.Api.Mask;
+using Torderel.PeldeRel.Shared.Saperion.Presentation;
 
-namespace SaperionClient
+namespace Saperion.Client
 {
     internal static class Program
     {
         private const string Usage =
-            "usage: SaperionClient <database> <mask> [step ...]\n" +
+            "usage: SaperionClient <script file>  |  SaperionClient <database> <mask> [step ...]\n" +
             "steps, run in the order given:\n" +
             "  login                      show the DMS login dialog and log in to the archive with its credentials\n" +
             "  user=<name>[:<password>]   log in to the archive\n" +
@@ -31,6 +32,11 @@ namespace SaperionClient
         [STAThread]
         private static int Main(string[] args)
         {
+            if (args.Length == 1 && System.IO.File.Exists(args[0]))
+            {
+                return ScriptHost.Run(args[0]);
+            }
+
             if (args.Length < 2)
             {
                 Console.Error.WriteLine(Usage);
@@ -40,8 +46,11 @@ namespace SaperionClient
             try
             {
                 var application = new Saperion.Application();
-                object nativeMask = application.OpenQuery(args[0], args[1]);
-                IMask mask = new Mask(nativeMask);
+                Saperion.Mask nativeMask = application.OpenQuery(args[0], args[1]);
+
+                // The client keeps the file of each mask it opens in its system file cache.
+                nativeMask.SaveAsXml();
+                IMask mask = new ApiMask(nativeMask);
                 foreach (string step in args.Skip(2))
                 {
                     RunStep(application, nativeMask, mask, step);
@@ -136,11 +145,10 @@ namespace SaperionClient
             return preset;
         }
 
-        /// <summary>The id the client hands its change script: 8192 plus the control's place in the mask.</summary>
+        /// <summary>The id the client hands its change script: the control's IDNr (8192 plus its place in the mask).</summary>
         private static int ControlId(IMask mask, string fieldName)
         {
-            int index = mask.Controls.Cast<IControl>().TakeWhile(c => c.Name != fieldName).Count();
-            return 8192 + index;
+            return mask.Controls.Cast<IControl>().First(c => c.Name == fieldName).IdNr;
         }
     }
 }

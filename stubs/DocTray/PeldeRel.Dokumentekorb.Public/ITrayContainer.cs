@@ -1,0 +1,19 @@
+// Stand-in for the document-tray host (PeldeRel.Dokumentekorb.Public): documents filed together as
+// one, with index data of their own.
+using System.Collections.Generic;
+
+namespace PeldeRel.Dokumentekorb.Public
+{
+    public interface ITrayContainer
+    {
+        string Id { get; }
+
+        string Name { get; }
+
+        string IndexData { get; set; }
+
+        string AnalyzerData { get; }
+
+        IList<ITrayDocument> Documents { get; }
+    }
+}

@@ -1,0 +1,34 @@
+// Stand-in for Torderel.Framework (collections): the type catalog is every class of the loaded
+// assemblies that carries a TypeCatalogEntryAttribute, found by the attribute's key (a type's full
+// name or a plain string).
+using System;
+using System.Linq;
+
+namespace Torderel.Framework.Collections
+{
+    public class TypeCatalog : ITypeCatalog
+    {
+        public Type GetRegisteredType(Type key)
+        {
+            return key == null ? null : GetRegisteredType(key.FullName);
+        }
+
+        public Type GetRegisteredType(string key)
+        {
+            return AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(Types)
+                .FirstOrDefault(t => t.GetCustomAttributes(typeof(TypeCatalogEntryAttribute), false).Cast<TypeCatalogEntryAttribute>().Any(e => e.Key == key));
+        }
+
+        private static Type[] Types(System.Reflection.Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (System.Reflection.ReflectionTypeLoadException ex)
+            {
+                return ex.Types.Where(t => t != null).ToArray();
+            }
+        }
+    }
+}
