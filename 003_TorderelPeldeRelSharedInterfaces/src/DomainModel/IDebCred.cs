@@ -7,6 +7,7 @@ namespace Torderel.PeldeRel.Shared.Interfaces.DomainModel
 
     public interface IDebCred : IDmsBaseDto
     {
+        string Identifier { get; set; }
         string Name { get; set; }
         string ClientNumber { get; set; }
         string Number { get; set; }

@@ -10,7 +10,6 @@
 using Torderel.PeldeRel.AppComponents.PrivateInterface.Business.DataBrowseDialog;
 using Torderel.PeldeRel.Shared.Interfaces;
 using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
-using Torderel.PeldeRel.Shared.Interfaces.Exceptions;
 using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
 using Torderel.PeldeRel.Shared.Interfaces.Services.Data;
 using Torderel.PeldeRel.Shared.Interfaces.Services.Extensions;

@@ -17,7 +17,6 @@ using Torderel.Framework.PlugInModel;
 using Torderel.Framework.PresentationModel;
 using Torderel.Framework.ServiceModel;
 using Torderel.Framework.WorkItemModel;
-using Torderel.Framework.WorkItemModel.WorkflowFoundation;
 
 namespace Torderel.PeldeRel.AppComponents.Business.DataBrowseDialog
 {

@@ -11,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Torderel.PeldeRel.Shared.Interfaces;
-using Torderel.PeldeRel.Shared.Interfaces.Exceptions;
 using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
 using Torderel.PeldeRel.Shared.Interfaces.Services.Data;
 using Torderel.PeldeRel.Shared.Interfaces.Services.Extensions;

@@ -78,7 +78,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data
         /// </summary>
         public TDto ReadByGuid(Guid guid)
         {
-            var property = _dtoClass.GetProperty("Guid");
+            var property = DmsDataModelMapping.GetAccessProperty(_dtoClass, "Guid");
             return Read().FirstOrDefault(dto =>
             {
                 Guid value;
@@ -162,7 +162,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data
         /// </summary>
         public int SaveXml(string xml, string modifyUser, string keyProperty, IDictionary<string, string> aliases = null)
         {
-            var keyProperyInfo = _dtoClass.GetProperty(keyProperty);
+            var keyProperyInfo = DmsDataModelMapping.GetAccessProperty(_dtoClass, keyProperty);
             var existing = new Dictionary<string, TDto>(StringComparer.OrdinalIgnoreCase);
             foreach (TDto dto in Read())
             {
@@ -226,18 +226,21 @@ namespace Torderel.PeldeRel.Shared.Base.Data
             }
 
             var property = _dtoClass.GetProperty(name);
+            Type targetClass = _dtoClass;
             object target = dto;
             if (property == null || DmsDataModelMapping.IsRelated(property))
             {
                 var related = prefixed.FirstOrDefault(candidate => name.StartsWith(candidate.Name, StringComparison.Ordinal) && DmsDataModelMapping.GetDtoClass(candidate.PropertyType).GetProperty(name.Substring(candidate.Name.Length)) != null);
                 string relatedName = related == null ? name : name.Substring(related.Name.Length);
                 related = related ?? unprefixed.FirstOrDefault(candidate => DmsDataModelMapping.GetDtoClass(candidate.PropertyType).GetProperty(name) != null);
-                property = related == null ? null : DmsDataModelMapping.GetDtoClass(related.PropertyType).GetProperty(relatedName);
-                target = related == null ? null : related.GetValue(dto, null);
+                targetClass = related == null ? null : DmsDataModelMapping.GetDtoClass(related.PropertyType);
+                property = related == null ? null : targetClass.GetProperty(relatedName);
+                target = related == null ? null : DmsDataModelMapping.GetAccessProperty(_dtoClass, related.Name).GetValue(dto, null);
             }
 
             if (property != null && property.CanWrite && target != null)
             {
+                property = DmsDataModelMapping.GetAccessProperty(targetClass, property.Name);
                 property.SetValue(target, DmsDataModelMapping.ConvertValue(element.Value, property.PropertyType), null);
             }
         }
@@ -280,7 +283,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data
 
         private void SetIfPresent(TDto dto, string propertyName, object value, bool overwrite)
         {
-            var property = _dtoClass.GetProperty(propertyName);
+            var property = DmsDataModelMapping.GetAccessProperty(_dtoClass, propertyName);
             if (property != null && property.CanWrite && (overwrite || string.IsNullOrEmpty(Convert.ToString(property.GetValue(dto, null), CultureInfo.InvariantCulture))))
             {
                 property.SetValue(dto, DmsDataModelMapping.ConvertValue(value, property.PropertyType), null);

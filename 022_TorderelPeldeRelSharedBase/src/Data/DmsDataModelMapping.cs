@@ -37,6 +37,16 @@ namespace Torderel.PeldeRel.Shared.Base.Data
                 candidate.GetCustomAttributes(typeof(DmsDtoAttribute), false).Cast<DmsDtoAttribute>().Any(attribute => attribute.DtoInterfaceType == type)));
         }
 
+        /// <summary>
+        /// The property of that name on the DTO's interface, or else on its class. DTOs are handed
+        /// out as proxies, and a proxy is reached through the interface.
+        /// </summary>
+        public static PropertyInfo GetAccessProperty(Type dtoClass, string propertyName)
+        {
+            var dto = (DmsDtoAttribute)dtoClass.GetCustomAttributes(typeof(DmsDtoAttribute), false).FirstOrDefault();
+            return (dto == null ? null : dto.DtoInterfaceType.GetProperty(propertyName)) ?? dtoClass.GetProperty(propertyName);
+        }
+
         public static string GetTableName(Type dtoType)
         {
             Type dtoClass = GetDtoClass(dtoType);
@@ -203,7 +213,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data
                 var mapping = (DmsDataModelMappingAttribute)property.GetCustomAttributes(typeof(DmsDataModelMappingAttribute), true).FirstOrDefault();
                 if (mapping != null && property.CanRead && property.CanWrite)
                 {
-                    yield return new KeyValuePair<string, ColumnAccessor>(mapping.ColumnName, new ColumnAccessor(null, property));
+                    yield return new KeyValuePair<string, ColumnAccessor>(mapping.ColumnName, new ColumnAccessor(null, GetAccessProperty(dtoClass, property.Name)));
                     continue;
                 }
 
@@ -226,7 +236,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data
                         ?? relatedColumns.FirstOrDefault(related => related.Mapping.ColumnName.EndsWith(foreignKey ? "_ID" : "_BEZ", StringComparison.OrdinalIgnoreCase));
                     if (target != null)
                     {
-                        yield return new KeyValuePair<string, ColumnAccessor>(column, new ColumnAccessor(property, target.Property));
+                        yield return new KeyValuePair<string, ColumnAccessor>(column, new ColumnAccessor(GetAccessProperty(dtoClass, property.Name), GetAccessProperty(relatedClass, target.Property.Name)));
                     }
                 }
             }

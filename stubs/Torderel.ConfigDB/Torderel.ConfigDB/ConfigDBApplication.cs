@@ -5,7 +5,8 @@
 // when that is not set, from the appSettings entry "PELDEREL_CONFIGDB" of the program's .config
 // file; with neither the store is empty and every component lookup gives null. The file is read
 // anew by every Run, and written back when a transaction commits or a data directory is
-// activated. %VARIABLES% in paths are expanded. Format (see config/ConfigDB.xml):
+// activated. %VARIABLES% in paths are expanded; a relative path is taken from the current
+// directory. Format (see config/ConfigDB.xml):
 //
 //   <ConfigDB systemPath="...">                      SystemPath
 //     <Component id="K0000128"                         GetComponent(id)

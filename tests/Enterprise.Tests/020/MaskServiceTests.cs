@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using ApplicationContext = Torderel.PeldeRel.Shared.Interfaces.ApplicationContext;
 using System.Xml;
 using Torderel.PeldeRel.Shared.Interfaces;
 using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
@@ -21,7 +22,7 @@ namespace Enterprise.Tests.P020
     /// </summary>
     public class MaskServiceTests
     {
-        private readonly string _tag = DateTime.Now.Ticks.ToString().Substring(8);
+        private readonly string _tag = new Random().Next(10000000, 99999999).ToString();
         private readonly Saperion.Mask _nativeMask;
         private readonly IMask _mask;
 

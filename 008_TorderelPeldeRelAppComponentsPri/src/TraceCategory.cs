@@ -1,0 +1,10 @@
+/*
+ * The trace categories of the application components.
+ */
+namespace Torderel.PeldeRel.AppComponents.PrivateInterface
+{
+    public static class TraceCategory
+    {
+        public const string Microparts = "Torderel.PeldeRel.AppComponents.TraceCategory.Microparts";
+    }
+}

@@ -1,0 +1,28 @@
+-- Example documents for the binder program (006) and its connector (009): three archived
+-- documents in I_ARCHIV whose element files ship in 006_PeldeRelCustomVorgangsmappe/example (paths
+-- relative to the repository root, the programs' working directory). The example binder
+-- 006_PeldeRelCustomVorgangsmappe/example/Vorgang.bnd holds them. Idempotent.
+do $$
+declare
+  doc record;
+  row_id bigint;
+  doc_id bigint;
+begin
+  for doc in select * from (values
+      ('9D1C3A2E-5B7F-4C11-8E21-0A6B3C4D5E01', 'A0000000000000000000000000000001', 'Anschreiben an den Mandanten', '01.12.2026', 'Anschreiben.txt'),
+      ('9D1C3A2E-5B7F-4C11-8E21-0A6B3C4D5E02', 'A0000000000000000000000000000002', 'Rechnung Jahresabschluss',     '05.12.2026', 'Rechnung.pdf'),
+      ('9D1C3A2E-5B7F-4C11-8E21-0A6B3C4D5E03', 'A0000000000000000000000000000003', 'Lageplan Grundstueck',         '10.12.2026', 'Lageplan.png'))
+      as t(unique_id, hex_uid, betreff, datum, file_name)
+  loop
+    if not exists (select 1 from i_archiv where unique_dok_id = doc.unique_id) then
+      insert into i_archiv (xhdoc, sysmodifyuser, unique_dok_id, betreff, mandant, sachbearbeiter, dokumentdatum)
+        values (doc.hex_uid, 'ADMIN', doc.unique_id, doc.betreff, '10001', 'Administrator', doc.datum)
+        returning sysrowid into row_id;
+      insert into sap_document (hex_uid, ddc, sysrowid, name, revision, revision_uid)
+        values (doc.hex_uid, 'I_ARCHIV', row_id, doc.betreff, 1, doc.hex_uid)
+        returning sap_document.doc_id into doc_id;
+      insert into sap_element (doc_id, revision, pos, file_name, stored_path)
+        values (doc_id, 1, 1, doc.file_name, '006_PeldeRelCustomVorgangsmappe/example/' || doc.file_name);
+    end if;
+  end loop;
+end $$;
