@@ -47,7 +47,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
         /// </summary>
         private IOiUiMessageService _messageService;
 
-        private IDocumentHandler _documentHandler;
+        private Shared.Saperion.Data.IDmsDocumentAccess _documentHandler;
 
         private IOiDocumentService _oiDocumentService;
 
@@ -545,11 +545,11 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
         }
 
         // document-handler-service
-        private IDocumentHandler DocumentHandler
+        private Shared.Saperion.Data.IDmsDocumentAccess DocumentHandler
         {
             // Used here to load document information, to get the sub-document at a leaf position,
             // to export sub-documents and to close loaded documents.
-            get { return _documentHandler ?? (_documentHandler = DmsServiceProvider.GetService<IDocumentHandler>()); }
+            get { return _documentHandler ?? (_documentHandler = DmsServiceProvider.GetService<Shared.Saperion.Data.IDmsDocumentAccess>()); }
         }
 
         // service to handle documents in general

@@ -133,7 +133,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
             string lockOwner;
             // If the handler service cannot be resolved, lockOwner stays null and the switch
             // counts as successful.
-            IDocumentHandler msService = DmsServiceProvider.GetService<IDocumentHandler>();
+            IDmsDocumentAccess msService = DmsServiceProvider.GetService<IDmsDocumentAccess>();
             if (requestedState == OiLockState.Lock)
             {
                // lock document

@@ -21,7 +21,7 @@ using Torderel.PeldeRel.OI.UseCases.PrivateInterfaces.Extensions;
 using Torderel.PeldeRel.OI.UseCases.PrivateInterfaces.Presentation;
 using Torderel.PeldeRel.Shared.Interfaces;
 using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
-using static Torderel.PeldeRel.OI.UseCases.PrivateInterfaces.OpCodes;
+using Torderel.PeldeRel.OI.UseCases.PrivateInterfaces.OpCodes;
 
 
 namespace Torderel.PeldeRel.OI.UseCases.Business.Services

@@ -37,7 +37,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 
         protected override void Start()
         {
-            MasterDataTransferServices.AddTo(RootWorkItem);
+            AppComponentsServices.AddTo(RootWorkItem);
             DmsMasterDataTransferUnhandledExceptionHandler.Init(RootWorkItem.Services.Get<IMessageManager>(), "PELDEREL classic Stammdatenübernahme", RootWorkItem);
             try
             {

@@ -6,6 +6,7 @@
  */
 using System;
 using System.Threading;
+using Torderel.PeldeRel.Shared.Interfaces;
 using Torderel.PeldeRel.Shared.Interfaces.Services.Data;
 using Torderel.Framework.Collections;
 using Torderel.Framework.ConfigurationModel;
@@ -27,7 +28,11 @@ namespace Torderel.PeldeRel.AppComponents.Business.Microparts
     /// set before any of them is read.
     /// </summary>
     [ServiceDependency(Required = true)]
-    public WorkItem WorkItem { get; set; }
+    // A service built by the DMS service provider rather than by a work item (a macro's or a
+    // connector's call) gets the host's work item, or else a work item of its own.
+    public WorkItem WorkItem { get { return _workItem ?? (_workItem = EnvironmentSupport.WorkItem as WorkItem ?? AppComponentsServices.AddTo(new WorkItem())); } set { _workItem = value; } }
+
+    private WorkItem _workItem;
 
     #endregion
 

@@ -22,7 +22,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.Microparts
   /// Notizdialog-Service.
   /// </summary>
   [Service(typeof(IDmsNoteDialogService))]
-  public sealed class DmsNoteDialogService : DmsBaseMicropartService, IDmsNoteDialogService
+  [DmsService(typeof(INoteDialogService))]
+  public sealed class DmsNoteDialogService : DmsBaseMicropartService, IDmsNoteDialogService, INoteDialogService
   {
     #region Implementation of IDmsNoteDialogService
 
@@ -220,6 +221,11 @@ namespace Torderel.PeldeRel.AppComponents.Business.Microparts
 
     public void CloseNotiz()
     {
+    }
+
+    public void Dispose()
+    {
+      ResetCurrentService();
     }
 
     private IDmsNoteDialogWorkItem NoteDialogWorkItem

@@ -24,6 +24,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.Microparts
   /// Reportdialog-Service
   /// </summary>
   [Service(typeof (IDmsReportDialogService))]
+  [DmsService(typeof(IDmsReportDialogService))]
   public sealed class DmsReportDialogService : DmsBaseMicropartService, IDmsReportDialogService
   {
     #region Implementation of IDmsReportDialogService

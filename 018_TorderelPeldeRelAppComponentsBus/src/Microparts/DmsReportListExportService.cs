@@ -253,7 +253,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.Microparts
         {
             // Stays null when the browser is skipped, so with SkipFolderBrowser set this method
             // returns null whatever targetPath holds.
-            string folderTargetPath = null;
+            string folderTargetPath = targetPath;
 
             if (!Setup.Configuration.SkipFolderBrowser)
             {
@@ -571,7 +571,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.Microparts
                     foreach (var valueItem in valueRow)
                     {
                         // Cell values are formatted and encoded the same way as the header titles.
-                        writer.WriteLine("<td>{0}</td>", EncodeHtmlText(writer, valueItem.Value));
+                        writer.WriteLine("<td>{0}</td>", EncodeHtmlText(writer, valueItem?.Value));
                     }
                     writer.WriteLine("</tr>");
                 }
@@ -695,12 +695,12 @@ namespace Torderel.PeldeRel.AppComponents.Business.Microparts
                         {
                             // Values are formatted by the writer's format provider, so numbers and
                             // dates follow that culture; a null value becomes an empty field.
-                            writer.Write("{0}", csvColumn.Value);
+                            writer.Write("{0}", csvColumn?.Value);
                             isFirst = false;
                         }
                         else
                         {
-                            writer.Write(";{0}", csvColumn.Value);
+                            writer.Write(";{0}", csvColumn?.Value);
                         }
                     }
                     // A row array with no elements still produces an empty line.

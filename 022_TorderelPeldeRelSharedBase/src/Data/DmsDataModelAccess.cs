@@ -162,11 +162,11 @@ namespace Torderel.PeldeRel.Shared.Base.Data
         /// </summary>
         public int SaveXml(string xml, string modifyUser, string keyProperty, IDictionary<string, string> aliases = null)
         {
-            var keyProperyInfo = DmsDataModelMapping.GetAccessProperty(_dtoClass, keyProperty);
+            var keyPropertyInfo = DmsDataModelMapping.GetAccessProperty(_dtoClass, keyProperty);
             var existing = new Dictionary<string, TDto>(StringComparer.OrdinalIgnoreCase);
             foreach (TDto dto in Read())
             {
-                string key = Convert.ToString(keyProperyInfo.GetValue(dto, null), CultureInfo.InvariantCulture);
+                string key = Convert.ToString(keyPropertyInfo.GetValue(dto, null), CultureInfo.InvariantCulture);
                 if (!string.IsNullOrEmpty(key) && !existing.ContainsKey(key))
                 {
                     existing.Add(key, dto);
@@ -177,15 +177,11 @@ namespace Torderel.PeldeRel.Shared.Base.Data
             foreach (XElement record in XDocument.Parse(xml).Root.Elements())
             {
                 XElement keyElement = record.Element(keyProperty);
-                TDto dto;
+                TDto dto = null;
                 bool isNew = keyElement == null || !existing.TryGetValue(keyElement.Value, out dto);
                 if (isNew)
                 {
                     dto = (TDto)DmsServiceProvider.GetDto(typeof(TDto));
-                }
-                else
-                {
-                    dto = existing[keyElement.Value];
                 }
 
                 var names = record.Elements().Select(element => element.Name.LocalName).ToList();

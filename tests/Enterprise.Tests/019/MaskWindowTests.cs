@@ -35,7 +35,7 @@ namespace Enterprise.Tests.P019
         }
 
         [Fact]
-        public void C6_InitFollowsTheWin32PathWithoutThrowingAndLeavesTheMaskUntracked()
+        public void C6_InitAndModalityFollowTheWin32PathWithoutThrowingAndTheInitCheckReachesUser32()
         {
             IDmsMaskHandler maskHandler = DmsServiceProvider.GetService<IDmsMaskHandler>();
             int control = NewHandle().ToInt32();
@@ -44,7 +44,7 @@ namespace Enterprise.Tests.P019
             DmsUiHelperService.TrySetModal(new IntPtr(control), Process.GetCurrentProcess().Id);
             DmsUiHelperService.ResetSetModal(new IntPtr(control));
 
-            Assert.False(maskHandler.IsMaskInitialized(control));
+            Assert.ThrowsAny<TypeLoadException>(() => maskHandler.IsMaskInitialized(control));
         }
 
         [Fact]

@@ -123,11 +123,12 @@ namespace Enterprise.Tests.P020
         [Fact]
         public void C5_TheMaskDefinitionIsCachedAndTheFixedPresetIsReadFromTheNewerCache()
         {
+            string cacheFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "PELDEREL", "SysFileCache", "Torderel_Cached_ABLAGE_SB.xml");
+            File.Delete(cacheFile);
             _nativeMask.SaveAsXml();
             IMaskMetaInformationService metaInformation = DmsServiceProvider.GetService<IMaskMetaInformationService>();
 
             string preset = metaInformation.GetFixedPresetFromField(_mask, "ERLEDIGUNG_BEZ");
-            string cacheFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "PELDEREL", "SysFileCache", "Torderel_Cached_ABLAGE_SB.xml");
             File.WriteAllText(cacheFile, File.ReadAllText(cacheFile).Replace("@MANDANT_VERANTW", "@KZL_NL_BEZ"));
             File.SetLastWriteTime(cacheFile, DateTime.Now.AddMinutes(1));
 

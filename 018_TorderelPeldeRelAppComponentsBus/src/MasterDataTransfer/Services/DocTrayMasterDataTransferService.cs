@@ -18,7 +18,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     [DmsService(typeof(IDocTrayMasterDataTransferService))]
     public sealed class DocTrayMasterDataTransferService : IDocTrayMasterDataTransferService
     {
-        private readonly WorkItem workItem = MasterDataTransferServices.AddTo(new WorkItem());
+        private readonly WorkItem workItem = AppComponentsServices.AddTo(new WorkItem());
 
         private IMasterDataTransferEnvironmentService EnvironmentService => workItem.Services.Get<IMasterDataTransferEnvironmentService>(true);
 

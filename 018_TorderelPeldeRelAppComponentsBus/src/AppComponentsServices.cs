@@ -1,19 +1,22 @@
 /*
- * Gives a work item what the master-data transfer resolves through it: the framework's messages
- * and resources, the [Service] classes of this assembly and the [DmsService] classes of the DMS
- * data layer (Torderel.PeldeRel.Shared.Base), each built on its first request.
+ * Gives a work item what the application components resolve through it: the framework's messages,
+ * resources, work items and type catalog, the [Service] classes of this assembly and the
+ * [DmsService] classes of the DMS data layer (Torderel.PeldeRel.Shared.Base), each built on its
+ * first request.
  */
-namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
+namespace Torderel.PeldeRel.AppComponents.Business
 {
     using System.Linq;
     using System.Reflection;
+    using Torderel.Framework.Collections;
     using Torderel.Framework.Messages;
     using Torderel.Framework.PlugInModel;
     using Torderel.Framework.ResourceDataModel;
     using Torderel.Framework.WorkItemModel;
+    using Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer;
     using Torderel.PeldeRel.Shared.Interfaces;
 
-    public static class MasterDataTransferServices
+    public static class AppComponentsServices
     {
         public static WorkItem AddTo(WorkItem workItem)
         {
@@ -25,6 +28,16 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
             if (!workItem.Services.Contains(typeof(IResourceDataManager)))
             {
                 workItem.Services.Add<IResourceDataManager>(new ResourceDataManager());
+            }
+
+            if (!workItem.Services.Contains(typeof(IWorkItemManager)))
+            {
+                workItem.Services.Add<IWorkItemManager>(new WorkItemManager());
+            }
+
+            if (!workItem.Services.Contains(typeof(ITypeCatalog)))
+            {
+                workItem.Services.Add<ITypeCatalog>(new TypeCatalog());
             }
 
             foreach (var type in typeof(MasterDataTransferManager).Assembly.GetTypes())

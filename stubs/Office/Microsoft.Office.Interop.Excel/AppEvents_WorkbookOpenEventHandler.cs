@@ -1,0 +1,5 @@
+// Stand-in for Microsoft Excel (interop): a workbook event.
+namespace Microsoft.Office.Interop.Excel
+{
+    public delegate void AppEvents_WorkbookOpenEventHandler(Workbook Wb);
+}
