@@ -14,6 +14,6 @@ from (values
   (25, 'KZL_SACHGEBIET_BEZ', ''), (26, 'ARP_BEREICH_ID', ''), (27, 'ARP_BEREICH_BEZ', ''), (28, 'ARP_ORDNER_ID', ''),
   (29, 'ARP_ORDNER_BEZ', ''), (30, 'ARP_REGISTER_ID', ''), (31, 'ARP_REGISTER_BEZ', ''), (32, 'BETREFF', ''),
   (33, 'BETREFF_EXT', ''), (34, 'TMP_BETREFF_SAVED', ''), (35, 'PA_ART_BEZ', ''), (36, 'DOKU_STATUS', ''),
-  (37, 'ERLEDIGUNG_BEZ', 'IF @AUFTRAG_VERANTW <> "" ? @AUFTRAG_VERANTW : @MANDANT_VERANTW')
+  (37, 'ERLEDIGUNG_BEZ', 'IF @AUFTRAG_VERANTW <> "" ? @AUFTRAG_VERANTW : @MANDANT_VERANTW'), (38, 'WI_BEZ', ''), (39, 'VJ', ''), (40, 'VM', '')
 ) as f(pos, name, preset)
 on conflict do nothing;

@@ -242,9 +242,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 throw new ArgumentNullException("documentLinks", "NO document-links given!");
             }
 
-            using (var scope = DmsRecorder.RecordScope(
-                Reasons.Communication, BaseAdaptersModule.UpdateDocumentLinks, 
-                string.Format("doc-links count = {0}", documentLinks.Count), instance: this))
+            using (var scope = DmsRecorder.RecordScope(Reasons.Communication, BaseAdaptersModule.UpdateDocumentLinks, string.Format("doc-links count = {0}", documentLinks.Count), null, this))
             {
                 // Only links whose Modified flag is set reach DoUpdateOfModifiedLink. Unmodified
                 // links are skipped without a log entry, and the links are handled in the
@@ -344,9 +342,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 throw new ArgumentNullException("officeProperties", "NO Office-properties given!");
             }
 
-            using (var scope = DmsRecorder.RecordScope(
-                       Reasons.Communication, BaseAdaptersModule.SetDocumentProperties,
-                       string.Format("count = {0} | useDocVar = {1}", officeProperties.Count, useDocumentVariables), instance: this))
+            using (var scope = DmsRecorder.RecordScope(Reasons.Communication, BaseAdaptersModule.SetDocumentProperties, string.Format("count = {0} | useDocVar = {1}", officeProperties.Count, useDocumentVariables), null, this))
             {
                 // The dictionary keys are not used. Each value carries both its DMS name and its
                 // Office name together with the value to write.
@@ -477,7 +473,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 throw new ArgumentNullException("saveAction", "NO save-action given!");
             }
 
-            using (var scope = DmsRecorder.RecordScope(Reasons.Communication, BaseAdaptersModule.GuardSaveAction, instance: this))
+            using (var scope = DmsRecorder.RecordScope(Reasons.Communication, BaseAdaptersModule.GuardSaveAction, null, null, this))
             {
                 // Only the plain save slot is filled, so PerformBasicSaveAction takes its first
                 // branch. The null target name appears only in traces and in the error message,
@@ -509,8 +505,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 throw new ArgumentNullException("saveFullName", "NO target-filename for save-as given!");
             }
 
-            using (var scope = DmsRecorder.RecordScope(Reasons.Communication, BaseAdaptersModule.GuardSaveAsAction,
-                               string.Format("target for save-as: {0} | (WITHOUT locale)", saveFullName), instance: this))
+            using (var scope = DmsRecorder.RecordScope(Reasons.Communication, BaseAdaptersModule.GuardSaveAsAction, string.Format("target for save-as: {0} | (WITHOUT locale)", saveFullName), null, this))
             {
                 // Uses the two-argument save-as slot with the locale flag off. The timestamp check
                 // that follows still reads FullFileName, not saveFullName.
@@ -542,8 +537,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 throw new ArgumentNullException("saveFullName", "NO target-filename for save-as given!");
             }
 
-            using (var scope = DmsRecorder.RecordScope(Reasons.Communication, BaseAdaptersModule.GuardSaveAsAction,
-                               string.Format("target for save-as: {0} | local = {1}", saveFullName, local), instance: this))
+            using (var scope = DmsRecorder.RecordScope(Reasons.Communication, BaseAdaptersModule.GuardSaveAsAction, string.Format("target for save-as: {0} | local = {1}", saveFullName, local), null, this))
             {
                 // Uses the third delegate slot, so PerformBasicSaveAction also forwards the local
                 // flag to the native call.
@@ -779,8 +773,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 
             var result = false;
 
-            using (var scope = DmsRecorder.RecordScope(Reasons.Communication, BaseAdaptersModule.CompareTargetFileTimeStamp
-                                                                                          , fullFileName, instance: this))
+            using (var scope = DmsRecorder.RecordScope(Reasons.Communication, BaseAdaptersModule.CompareTargetFileTimeStamp, fullFileName, null, this))
             {
                 var fileInfo = new FileInfo(fullFileName);
                 // Access time is only logged. The decision uses LastWriteTime, which is local time
@@ -824,8 +817,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             }
 
             // The scope label shows the target name, which is null for plain saves.
-            using (var scope = DmsRecorder.RecordScope(Reasons.Communication, BaseAdaptersModule.PerformGuardedSaveAction
-                                                                                         , string.Format("targetFileName = {0}", targetFileName), instance: this))
+            using (var scope = DmsRecorder.RecordScope(Reasons.Communication, BaseAdaptersModule.PerformGuardedSaveAction, string.Format("targetFileName = {0}", targetFileName), null, this))
             {
                 var didSucceed = false;
 
@@ -906,13 +898,10 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 
             // The scope text records only whether each delegate is set, as OK or <null>, and never
             // the delegates themselves.
-            using (var scope = DmsRecorder.RecordScope(
-                                        Reasons.Communication, BaseAdaptersModule.PerformBasicSaveAction,
-                                          string.Format("saveAction = {0} | saveAsAction = {1}",
+            using (var scope = DmsRecorder.RecordScope(Reasons.Communication, BaseAdaptersModule.PerformBasicSaveAction, string.Format("saveAction = {0} | saveAsAction = {1}",
                                              (saveAction != null) ? "OK" : "<null>", (saveAsAction != null) ? "OK" : "<null>") +
                                           string.Format(" | saveAsActionCulture = {0} | targetFileName = {1}", 
-                                             (saveAsActionCulture != null) ? "OK" : "<null>", targetFileName),
-                                          instance: this))
+                                             (saveAsActionCulture != null) ? "OK" : "<null>", targetFileName), null, this))
             {
                 try
                 {
@@ -1048,7 +1037,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 
                         DmsRecorder.RecordInformation(
                             Reasons.Communication, BaseAdaptersModule.AddOrUpdateCustomDocumentProperty,
-                                                       textToRecord: string.Format("custom doc-prop {0} UPDATED!", dmsDocumentProperty.OfficePropertyName));
+                                                       string.Format("custom doc-prop {0} UPDATED!", dmsDocumentProperty.OfficePropertyName));
                     }
                     catch (Exception exOnProperty)
                     {
@@ -1072,7 +1061,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 
                         DmsRecorder.RecordInformation(
                             Reasons.Communication, BaseAdaptersModule.AddOrUpdateCustomDocumentProperty,
-                            textToRecord: string.Format("custom-doc-prop {0} ADDED!", dmsDocumentProperty.OfficePropertyName));
+                            string.Format("custom-doc-prop {0} ADDED!", dmsDocumentProperty.OfficePropertyName));
                     }
                 }
                 catch (Exception ex)
@@ -1086,7 +1075,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                     }
 
                     // Errors that refer to document-property-errors will be swollowed and only be logged
-                    DmsRecorder.RecordError(Reasons.Communication, BaseAdaptersModule.AddOrUpdateCustomDocumentProperty, ex: ex);
+                    DmsRecorder.RecordError(Reasons.Communication, BaseAdaptersModule.AddOrUpdateCustomDocumentProperty, null, ex);
                 }
                 finally
                 {

@@ -123,13 +123,13 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 
 
 		/// <summary>
-		///     GET: returns OiApplication.MicrosoftExcel
+		///     GET: returns OiApplication.Excel
 		/// </summary>
 		/// <see cref="OiApplication"/>
 		public override OiApplication Application
 		{
 			// Constant, whether or not a native application is currently wrapped.
-			get { return OiApplication.MicrosoftExcel; }
+			get { return OiApplication.Excel; }
 		}
 
 
@@ -1179,7 +1179,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 					$"- Ja, um das aktuelle Dokument zu speichern/archivieren.\n" +
 					$"- Nein, um die aktuellen Merkmale wie z.B. Formeln und Formatierungen beizubehalten. "+
 					"Speichern Sie in diesem Fall eine temporäre Kopie im Standard Excel-Format und "+ 
-					"archivieren Sie diese erneut in PELDEREL classic.");
+					"archivieren Sie diese erneut in PELDEREL classic.", OiTitle);
 
 				scope.RecordInformation($"dialog-result = {dlgResult}");
 				// Only an explicit Yes continues; No or any other dialog result makes the archive

@@ -355,7 +355,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                     if (DmsExceptionHelper.IsSystemException(ex))
                         throw;
 
-                    DmsRecorder.RecordError(Reasons.Informational, OpCodes.DocumentAdaptersModule.ExcelSave);
+                    DmsRecorder.RecordError(Reasons.Informational, OpCodes.DocumentAdaptersModule.ExcelSave, null, ex);
 
                     throw;
                 }
@@ -401,7 +401,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                     if (DmsExceptionHelper.IsSystemException(ex))
                         throw;
 
-                    DmsRecorder.RecordError(Reasons.Informational, OpCodes.DocumentAdaptersModule.ExcelClose);
+                    DmsRecorder.RecordError(Reasons.Informational, OpCodes.DocumentAdaptersModule.ExcelClose, null, ex);
 
                     throw;
                 }
@@ -664,7 +664,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                     if (DmsExceptionHelper.IsSystemException(ex))
                         throw;
 
-                    DmsRecorder.RecordError(Reasons.Informational, OpCodes.DocumentAdaptersModule.ExcelCreateDocumentLink, exception: ex);
+                    DmsRecorder.RecordError(Reasons.Informational, OpCodes.DocumentAdaptersModule.ExcelCreateDocumentLink, null, ex);
                 }
                 finally
                 {
@@ -742,7 +742,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 
                     // A non-system failure is recorded and swallowed; links collected before it
                     // are still returned.
-                    DmsRecorder.RecordError(Reasons.Informational, OpCodes.DocumentAdaptersModule.ExcelGetDocumentLinks, exception: ex);
+                    DmsRecorder.RecordError(Reasons.Informational, OpCodes.DocumentAdaptersModule.ExcelGetDocumentLinks, null, ex);
                 }
                 finally
                 {
@@ -790,7 +790,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 // recorded note.
                 DocumentLinkAdapter hyperlink = documentLink as DocumentLinkAdapter;
 
-                Excel.Hyperlink excelHyperlink = hyperlink?.NativeHyperLink;
+                Excel.Hyperlink excelHyperlink = hyperlink?.NativeHyperLink as Excel.Hyperlink;
                 scope.RecordInformation(string.Format("native hyper-link = {0}", excelHyperlink != null ? "OK" : "<null>"));
 
                 if (excelHyperlink != null)
@@ -883,7 +883,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 {
                     // If providing the metadata fails, the lookup still goes on; the failure is
                     // only recorded below.
-                    ProvideNativeDocumentMetadata(ApplicationAdapter.NativeApplication);
+                    ProvideNativeDocumentMetadata(ApplicationAdapter.NativeApplication, 1);
                 }
 
                 if (!NativeDocumentMetadataProvided)
@@ -930,7 +930,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                     if (DmsExceptionHelper.IsSystemException(ex))
                         throw;
 
-                    DmsRecorder.RecordError(Reasons.Informational, OpCodes.DocumentAdaptersModule.ExcelGetDocumentPropertyValueFromCustomDocumentProperties, exception: ex);
+                    DmsRecorder.RecordError(Reasons.Informational, OpCodes.DocumentAdaptersModule.ExcelGetDocumentPropertyValueFromCustomDocumentProperties, null, ex);
                 }
                 finally
                 {
@@ -983,7 +983,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 if (DmsExceptionHelper.IsSystemException(ex))
                     throw;
 
-                DmsRecorder.RecordError(Reasons.Informational, OpCodes.DocumentAdaptersModule.ExcelDeliverDocumentMetadata, exception: ex);
+                DmsRecorder.RecordError(Reasons.Informational, OpCodes.DocumentAdaptersModule.ExcelDeliverDocumentMetadata, null, ex);
             }
             finally
             {
@@ -1062,7 +1062,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 
                     // The failure is recorded and swallowed, and null is returned, so
                     // CreateDocumentLink leaves the cursor where it is.
-                    DmsRecorder.RecordError(Reasons.Informational, OpCodes.DocumentAdaptersModule.ExcelGetNextCellToSelect, exception: ex);
+                    DmsRecorder.RecordError(Reasons.Informational, OpCodes.DocumentAdaptersModule.ExcelGetNextCellToSelect, null, ex);
                 }
                 finally
                 {
@@ -1116,7 +1116,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                         if (DmsExceptionHelper.IsSystemException(ex))
                             throw;
 
-                        DmsRecorder.RecordError(Reasons.Informational, OpCodes.DocumentAdaptersModule.ExcelTryToQuitApplication, exception: ex);
+                        DmsRecorder.RecordError(Reasons.Informational, OpCodes.DocumentAdaptersModule.ExcelTryToQuitApplication, null, ex);
                     }
                     finally
                     {

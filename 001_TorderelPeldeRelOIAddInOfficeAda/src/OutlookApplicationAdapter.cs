@@ -62,10 +62,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         {
             // The scope encloses the try/finally, so the adapter cleanup is traced as part of this
             // operation even when archiving fails.
-            using (IRecorderScope rs = DmsRecorder.RecordScope(
-                reason: Reasons.Trace,
-                opcode: OutlookAdaptersModule.ArchiveSelectedDocuments,
-                instance: this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Trace, OutlookAdaptersModule.ArchiveSelectedDocuments, null, null, this))
             {
                 // Declared before the try so that the finally block can free the adapters built by
                 // the prerequisite check, even when OiEntryPoint throws.
@@ -118,11 +115,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         {
             // Uses the same selection check, cleanup and error handling as
             // ArchiveSelectedDocuments, but only one mail reaches the business call.
-            using (IRecorderScope rs = DmsRecorder.RecordScope(
-                reason: Reasons.Trace,
-                opcode: OutlookAdaptersModule.AddSelectedDocumentsToDocument,
-                additionalData: "add to doc from Outlook-explorer",
-                instance: this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Trace, OutlookAdaptersModule.AddSelectedDocumentsToDocument, "add to doc from Outlook-explorer", null, this))
             {
                 IReadOnlyList<IOfficeDocumentAdapter> selectedItems = null;
                 try
@@ -180,6 +173,41 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         #endregion
 
         #region implementation of interface IOfficeApplicationAdapter
+
+        public override void SubscribeOfficeIntegrationEvents()
+        {
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Trace, OutlookAdaptersModule.SubscribeOfficeIntegrationEvents, null, null, this))
+            {
+                if (OutlookApplication != null)
+                {
+                    SentMailItems = OutlookApplication.Session.GetDefaultFolder(OlDefaultFolders.olFolderSentMail).Items;
+                    SentMailItems.ItemAdd += OnSentMailsItemAdd;
+                    rs.RecordInformation("Events for Outlook (sent mails) SUBSCRIBED");
+                }
+                else
+                {
+                    DmsRecorder.RecordError(Reasons.Trace, OutlookAdaptersModule.SubscribeOfficeIntegrationEvents, null, "ERROR: OutlookApplication == null!");
+                }
+            }
+        }
+
+        public override void UnsubscribeOfficeIntegrationEvents()
+        {
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Trace, OutlookAdaptersModule.UnsubscribeOfficeIntegrationEvents, null, null, this))
+            {
+                if (SentMailItems != null)
+                {
+                    SentMailItems.ItemAdd -= OnSentMailsItemAdd;
+                    Nar(SentMailItems);
+                    SentMailItems = null;
+                    rs.RecordInformation("Events for Outlook (sent mails) UNSUBSCRIBED");
+                }
+                if (OutlookApplication != null)
+                {
+                    OiEntryPoint.Disconnect();
+                }
+            }
+        }
         /// <summary>
         /// Gets or sets the native Outlook application instance.
         /// </summary>
@@ -211,9 +239,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         public override string GetDefaultSaveExtension()
         {
             string defaultSaveExt;
-            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Trace,
-                OutlookAdaptersModule.GetDefaultSaveExtension,
-                instance: this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Trace, OutlookAdaptersModule.GetDefaultSaveExtension, null, null, this))
             {
                 // Matches the single key registered in SupportedFileTypes, uppercase and with the
                 // leading dot.
@@ -247,11 +273,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         {
             // The call has no effect beyond this trace whatever value is passed, so callers cannot
             // use it to suppress Outlook item events while they work.
-            using (IRecorderScope rs = DmsRecorder.RecordScope(
-                reason: Reasons.Trace,
-                opcode: OutlookAdaptersModule.ToggleEvents,
-                additionalData: enableEvents.ToString(),
-                instance: this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Trace, OutlookAdaptersModule.ToggleEvents, enableEvents.ToString(), null, this))
             {
                 // Microsoft Outlook does NOT support disabling of non-VBA native automation events!
                 rs.RecordInformation("NOT supported in Microsoft Outlook!");
@@ -276,11 +298,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             }
 
             bool isFileSupported;
-            using (IRecorderScope rs = DmsRecorder.RecordScope(
-                reason: Reasons.Trace,
-                opcode: OutlookAdaptersModule.IsFileSupported,
-                additionalData: fullFileName,
-                instance: this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Trace, OutlookAdaptersModule.IsFileSupported, fullFileName, null, this))
             {
                 // The decision is delegated to the base class's CheckIsFileSupported, which also
                 // receives the scope. For Outlook, the only registered extension is .MSG.
@@ -329,11 +347,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                     nameof(fullFileName));
             }
 
-            using (IRecorderScope rs = DmsRecorder.RecordScope(
-                reason: Reasons.Trace,
-                opcode: OutlookAdaptersModule.OpenDocument,
-                additionalData: fullFileName,
-                instance: this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Trace, OutlookAdaptersModule.OpenDocument, fullFileName, null, this))
             {
                 NameSpace nameSpace = null;
                 // Both variables are declared before the try so that the finally block can release
@@ -400,10 +414,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         /// </summary>
         public override void QueryDocument()
         {
-            using (IRecorderScope rs = DmsRecorder.RecordScope(
-                reason: Reasons.Trace,
-                opcode: OutlookAdaptersModule.QueryDocument,
-                instance: this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Trace, OutlookAdaptersModule.QueryDocument, null, null, this))
             {
                 // When CheckQueryPrerequisites returns false, nothing is archived and only a
                 // warning is traced.
@@ -438,11 +449,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             IOfficeDocumentAdapter documentAdapter;
             // Requires OutlookApplication to be set, because its Name is read for the trace
             // without a null check.
-            using (DmsRecorder.RecordScope(
-                reason: Reasons.Verbose,
-                opcode: OutlookAdaptersModule.CreateSpecificDocumentAdapter,
-                additionalData: OutlookApplication.Name,
-                instance: this))
+            using (DmsRecorder.RecordScope(Reasons.Verbose, OutlookAdaptersModule.CreateSpecificDocumentAdapter, OutlookApplication.Name, null, this))
             {
                 // Each call creates a new adapter that points back to this application adapter and
                 // holds the native item given. No existing adapter is reused.
@@ -472,11 +479,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 throw new MemberAccessException("NO Outlook-application given!");
             }
 
-            using (IRecorderScope rs = DmsRecorder.RecordScope(
-                reason: Reasons.Verbose,
-                opcode: OutlookAdaptersModule.GetActiveDocument,
-                additionalData: OutlookApplication.Name,
-                instance: this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Verbose, OutlookAdaptersModule.GetActiveDocument, OutlookApplication.Name, null, this))
             {
                 Inspector activeInspector = null;
                 try
@@ -576,11 +579,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             bool prerequisitesMet = false;
 
             // addToDocument appears only in the trace. The check is the same for both use-cases.
-            using (IRecorderScope rs = DmsRecorder.RecordScope(
-                reason: Reasons.Trace,
-                opcode: OutlookAdaptersModule.CheckArchivePrerequisites,
-                additionalData: string.Format("add-to-doc use-case = {0}", addToDocument),
-                instance: this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Trace, OutlookAdaptersModule.CheckArchivePrerequisites, string.Format("add-to-doc use-case = {0}", addToDocument), null, this))
             {
                 try
                 {
@@ -677,7 +676,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 // like None. ProcessSendModeConfiguration then archives nothing.
                 if (!this._sendMode.HasValue)
                 {
-                    this._sendMode = OutlookSendMode.None;
+                    this._sendMode = OutlookSendMode.NotSet;
                 }
 
                 return this._sendMode.Value;
@@ -710,10 +709,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 throw new ArgumentNullException(nameof(item), "NO Outlook-item given!");
             }
 
-            using (IRecorderScope rs = DmsRecorder.RecordScope(
-                reason: Reasons.Trace,
-                opcode: OutlookAdaptersModule.IsItemValid,
-                instance: this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Trace, OutlookAdaptersModule.IsItemValid, null, null, this))
             {
                 // check mail, but message-class is unknown OR unreliable for "OUT-read" monitoring because
                 // the message is already "READ"
@@ -762,10 +758,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 throw new ArgumentNullException(nameof(item), "NO Outlook-item given!");
             }
 
-            using (IRecorderScope rs = DmsRecorder.RecordScope(
-                reason: Reasons.Trace,
-                opcode: OutlookAdaptersModule.CheckForDmsOutlookItem,
-                instance: this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Trace, OutlookAdaptersModule.CheckForDmsOutlookItem, null, null, this))
             {
                 try
                 {
@@ -820,14 +813,10 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 throw new ArgumentNullException(nameof(item), "NO Outlook-item given!");
             }
 
-            using (IRecorderScope rs = DmsRecorder.RecordScope(
-                reason: Reasons.Trace,
-                opcode: OutlookAdaptersModule.ProcessSendModeConfiguration,
-                additionalData: sendMode.ToString(),
-                instance: this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Trace, OutlookAdaptersModule.ProcessSendModeConfiguration, sendMode.ToString(), null, this))
             {
                 // archive items only in BOTH or SEND mode
-                if ((sendMode == OutlookSendMode.Both) || (sendMode == OutlookSendMode.Sent))
+                if ((sendMode == OutlookSendMode.SendAndCreateVersion) || (sendMode == OutlookSendMode.CreateVersionOnly))
                 {
                     // CreateSpecificDocumentAdapter is called directly here, and its adapter goes
                     // straight to ArchiveNewDocument. In the Read and None modes, only the skip is
@@ -859,10 +848,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         {
             IList<IOfficeDocumentAdapter> selectedItems = null;
 
-            using (IRecorderScope rs = DmsRecorder.RecordScope(
-                reason: Reasons.Trace,
-                opcode: OutlookAdaptersModule.CheckArchiveSelectedPrerequisites,
-                instance: this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Trace, OutlookAdaptersModule.CheckArchiveSelectedPrerequisites, null, null, this))
             {
                 Explorer archiveMailExplorer = null;
                 Outlook.Selection mailSelection = null;
@@ -1009,11 +995,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             }
 
             emaItems = 0;
-            using (IRecorderScope rs = DmsRecorder.RecordScope(
-                reason: Reasons.Trace,
-                opcode: OutlookAdaptersModule.ParseSelection,
-                additionalData: string.Format("selection-count = {0}", selection.Count),
-                instance: this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Trace, OutlookAdaptersModule.ParseSelection, string.Format("selection-count = {0}", selection.Count), null, this))
             {
                 // Outlook collections are 1-based, so the loop runs from 1 to Count inclusive.
                 if (selection.Count > 0)
@@ -1095,11 +1077,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             }
 
             bool isEmaMail;
-            using (IRecorderScope rs = DmsRecorder.RecordScope(
-                reason: Reasons.Trace,
-                opcode: OutlookAdaptersModule.IsEmaMail,
-                additionalData: selectedMail.Subject,
-                instance: this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Trace, OutlookAdaptersModule.IsEmaMail, selectedMail.Subject, null, this))
             {
                 UserProperties userProps = null;
                 UserProperty userProp = null;
@@ -1170,9 +1148,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 throw new MemberAccessException("NO Outlook-application given!");
             }
 
-            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Trace,
-                OutlookAdaptersModule.GetCurrentItemFromSelection,
-                instance: this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Trace, OutlookAdaptersModule.GetCurrentItemFromSelection, null, null, this))
             {
                 // determine via selection
                 Explorer selectionExplorer = null;
@@ -1220,7 +1196,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             // same item is then validated as an IPM.Note mail and archived according to SendMode.
             // Because CheckForDmsOutlookItem swallows non-system errors, the second step runs even
             // when the first one fails.
-            using (var rs = DmsRecorder.RecordScope(Reasons.Trace, OutlookAdaptersModule.OnSentMailsItemAdd, instance: this))
+            using (var rs = DmsRecorder.RecordScope(Reasons.Trace, OutlookAdaptersModule.OnSentMailsItemAdd, null, null, this))
             {
                 // E-Mails are deliveried as message items (IPM.Note)...
                 if (item != null)

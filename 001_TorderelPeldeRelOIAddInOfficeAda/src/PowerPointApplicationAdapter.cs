@@ -64,15 +64,52 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             get
             {
                 // Fixed value that does not depend on whether an application is attached.
-                return DOfC_AR.OiApplication.PPT;
+                return DOfC_AR.OiApplication.PowerPoint;
             }
         }
         #endregion --Properties
 
         #region --Methods
+
+        public override void SubscribeOfficeIntegrationEvents()
+        {
+            using (var scope = DmsRecorder.RecordScope(Reasons.Diagnostics, AdaptersModule.SubscribeOfficeIntegrationEvents, "PowerPoint-AppEvents", null, this))
+            {
+                if (this.PowerPointApplication != null)
+                {
+                    this.PowerPointApplication.PresentationOpen += PPTApp_PresentationOpen;
+                    this.PowerPointApplication.PresentationClose += PPTApp_PresentationClose;
+                    this.PowerPointApplication.PresentationBeforeSave += PPTApp_PresentationBeforeSave;
+                    scope.RecordInformation("Events for PowerPoint SUBSCRIBED");
+                }
+                else
+                {
+                    DmsRecorder.RecordError(Reasons.Diagnostics, AdaptersModule.SubscribeOfficeIntegrationEvents, null, "ERROR: PowerPointApplication == null!");
+                }
+            }
+        }
+
+        public override void UnsubscribeOfficeIntegrationEvents()
+        {
+            using (var scope = DmsRecorder.RecordScope(Reasons.Diagnostics, AdaptersModule.UnsubscribeOfficeIntegrationEvents, "PowerPoint-AppEvents", null, this))
+            {
+                if (this.PowerPointApplication != null)
+                {
+                    this.PowerPointApplication.PresentationOpen -= PPTApp_PresentationOpen;
+                    this.PowerPointApplication.PresentationClose -= PPTApp_PresentationClose;
+                    this.PowerPointApplication.PresentationBeforeSave -= PPTApp_PresentationBeforeSave;
+                    OiEntryPoint.Disconnect();
+                    scope.RecordInformation("Events for PowerPoint UNSUBSCRIBED");
+                }
+                else
+                {
+                    DmsRecorder.RecordError(Reasons.Diagnostics, AdaptersModule.UnsubscribeOfficeIntegrationEvents, null, "native PowerPoint-application is <null>!");
+                }
+            }
+        }
         public override string GetDefaultSaveExtension()
         {
-            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointGetDefaultSaveExtension, sourceObject: this))
+            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointGetDefaultSaveExtension, null, null, this))
             {
                 // The value is fixed and upper-case with a leading dot, the same form as the keys
                 // in SupportedFileTypes; the scope records it before it is returned.
@@ -91,7 +128,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         public override void ToggleEvents(bool enableEvents)
         {
             // The requested flag is only recorded in the scope; no event subscription is changed.
-            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointToggleEvents, enableEvents.ToString(), sourceObject: this))
+            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointToggleEvents, enableEvents.ToString(), null, this))
             {
                 // It will NOT be supported, for now at least
                 recorderScope.RecordInformation(string.Format("NOT supported in {0}!", this.ApplicationName));
@@ -104,7 +141,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             if (string.IsNullOrEmpty(fullFileName)) { throw new Sys.ArgumentNullException("fullFileName", "NO full-filename given!"); }
 
             var ret = false;
-            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointIsFileSupported, fullFileName, sourceObject: this))
+            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointIsFileSupported, fullFileName, null, this))
             {
                 // The actual lookup is done by CheckIsFileSupported with this scope. The result is
                 // then written as the scope's return value, e.g. "Supported in Microsoft
@@ -126,7 +163,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             if (!this.IsFileSupported(fullFileName)) { throw new Sys.ArgumentException(string.Format("Der Dateityp '{0}' der angegebenen Datei ", Path.GetExtension(fullFileName)) + string.Format("'{0}' wird in der aktuellen Office-Anwendung '{1}' ", fullFileName, this.ApplicationName) + "nicht unterstützt.", "fullFileName"); }
 
 
-            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointOpenDocument, fullFileName, sourceObject: this))
+            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointOpenDocument, fullFileName, null, this))
             {
                 // The Presentations collection is fetched before the try so the finally block can
                 // always hand it to Nar, also on the template path where it is never used.
@@ -198,7 +235,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 
             // Reads PowerPointApplication.Name for the log entry, so the application must be
             // attached when this runs.
-            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeApplication, AdaptersModule.CreateSpecificDocumentAdapter, this.PowerPointApplication.Name, sourceObject: this))
+            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeApplication, AdaptersModule.CreateSpecificDocumentAdapter, this.PowerPointApplication.Name, null, this))
             {
                 // The native object is stored as given, without a type check, and the adapter
                 // keeps a back-reference to this application adapter.
@@ -214,7 +251,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         protected override DOfC_AR.IOfficeDocumentAdapter GetActiveDocument()
         {
             DOfC_AR.IOfficeDocumentAdapter doc = null;
-            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeApplication, AdaptersModule.GetActiveDocument, "Microsoft PowerPoint", sourceObject: this))
+            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeApplication, AdaptersModule.GetActiveDocument, "Microsoft PowerPoint", null, this))
             {
                 // The native presentation is wrapped through CreateDocumentAdapter only when
                 // non-null; otherwise the method returns null and records "<null>" as the scope
@@ -243,7 +280,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             bool retVal = false;
             PPT.Presentations pptDocs = null;
 
-            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointCheckArchivePrerequisites, sourceObject: this))
+            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointCheckArchivePrerequisites, null, null, this))
             {
                 try
                 {
@@ -259,7 +296,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                     {
                         // No document open at all
                         recorderScope.RecordInformation(string.Format("WARNING: doc-count {0}", pptDocs.Count));
-                        this.ShowInformationMessage("Es ist kein Dokument zur Ablage vorhanden!", this.OiTitle);
+                        this.ShowInformationMessage("Es ist kein Dokument zur Ablage vorhanden!", OiTitle);
                     }
                 }
                 catch (Sys.Exception ex) when (!ex.IsSystemException())
@@ -268,9 +305,9 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                     // are recorded, shown as a technical-error box asking the user to save and
                     // restart PowerPoint, and swallowed, leaving retVal false; all others
                     // propagate after the finally block.
-                    DmsRecorder.RecordError(Reasons.OfficeIntegration, AdaptersModule.PowerPointCheckArchivePrerequisites, sourceException: ex);
+                    DmsRecorder.RecordError(Reasons.OfficeIntegration, AdaptersModule.PowerPointCheckArchivePrerequisites, null, ex);
 
-                    this.ShowErrorMessage("Es ist ein technischer Fehler aufgetreten.\nBitte speichern Sie Ihre Änderungen temporär, beenden Sie dann die Anwendung Microsoft PowerPoint und wiederholen Sie den Vorgang.", this.OiTitle);
+                    this.ShowErrorMessage("Es ist ein technischer Fehler aufgetreten.\nBitte speichern Sie Ihre Änderungen temporär, beenden Sie dann die Anwendung Microsoft PowerPoint und wiederholen Sie den Vorgang.", OiTitle);
                 }
                 finally
                 {
@@ -290,7 +327,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             bool retVal = false;
             PPT.Presentations pptDoc = null;
 
-            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointCheckInsertPrerequisites, sourceObject: this))
+            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointCheckInsertPrerequisites, null, null, this))
             {
                 try
                 {
@@ -303,16 +340,16 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                     {
                         // No document open at all
                         recorderScope.RecordInformation(string.Format("WARNING: doc-count {0}", pptDoc.Count));
-                        this.ShowInformationMessage("Es ist kein Dokument zur Ablage vorhanden!", this.OiTitle);
+                        this.ShowInformationMessage("Es ist kein Dokument zur Ablage vorhanden!", OiTitle);
                     }
                 }
                 catch (Sys.Exception ex) when (!ex.IsSystemException())
                 {
                     // Handled the same way as in CheckArchivePrerequisites: the error is recorded,
                     // the technical-error box is shown and the method returns false.
-                    DmsRecorder.RecordError(Reasons.OfficeIntegration, AdaptersModule.PowerPointCheckInsertPrerequisites, sourceException: ex);
+                    DmsRecorder.RecordError(Reasons.OfficeIntegration, AdaptersModule.PowerPointCheckInsertPrerequisites, null, ex);
 
-                    this.ShowErrorMessage("Es ist ein technischer Fehler aufgetreten.\nBitte speichern Sie Ihre Änderungen temporär, beenden Sie dann die Anwendung Microsoft PowerPoint und wiederholen Sie den Vorgang.", this.OiTitle);
+                    this.ShowErrorMessage("Es ist ein technischer Fehler aufgetreten.\nBitte speichern Sie Ihre Änderungen temporär, beenden Sie dann die Anwendung Microsoft PowerPoint und wiederholen Sie den Vorgang.", OiTitle);
                 }
                 finally
                 {
@@ -346,7 +383,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             // exception is not caught by the handler below.
             if (presentation == null) { throw new Sys.ArgumentNullException("presentation", "presentation is <null> (MUST in event!)"); }
 
-            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointPresentationOpen, "presentation {0}", sourceObject: this, fmtParams: presentation.FullName))
+            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointPresentationOpen, "presentation {0}", null, this))
             {
                 DOfC_AR.IOfficeDocumentAdapter doc = null;
 
@@ -364,8 +401,8 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                     // Non-system failures are recorded twice, once as an error and once as info
                     // text with the message, and then swallowed so they do not escape the event
                     // handler.
-                    DmsRecorder.RecordError(Reasons.OfficeIntegration, AdaptersModule.PowerPointPresentationOpen, sourceException: ex);
-                    DmsRecorder.Record(Reasons.OfficeIntegration, AdaptersModule.PowerPointPresentationOpen, infoText: string.Format("DocumentOpen - Exception: {0}", ex.Message));
+                    DmsRecorder.RecordError(Reasons.OfficeIntegration, AdaptersModule.PowerPointPresentationOpen, null, ex);
+                    DmsRecorder.Record(Reasons.OfficeIntegration, AdaptersModule.PowerPointPresentationOpen, string.Format("DocumentOpen - Exception: {0}", ex.Message));
                 }
                 finally
                 {
@@ -379,7 +416,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         {
             if (presentation == null) { throw new Sys.ArgumentNullException("presentation", "NO presentation given (<null>)!"); }
 
-            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointPresentationBeforeClose, "presentation: {0}", sourceObject: this, fmtParams: presentation.FullName))
+            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointPresentationBeforeClose, "presentation: {0}", null, this))
             {
                 DOfC_AR.IOfficeDocumentAdapter doc = null;
 
@@ -397,8 +434,8 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 }
                 catch (Sys.Exception ex) when (!ex.IsSystemException())
                 {
-                    DmsRecorder.RecordError(Reasons.OfficeIntegration, AdaptersModule.PowerPointPresentationBeforeClose, sourceException: ex);
-                    DmsRecorder.Record(Reasons.OfficeIntegration, AdaptersModule.PowerPointPresentationBeforeClose, infoText: string.Format("DocumentBeforeClose - Exception: {0}", ex.Message));
+                    DmsRecorder.RecordError(Reasons.OfficeIntegration, AdaptersModule.PowerPointPresentationBeforeClose, null, ex);
+                    DmsRecorder.Record(Reasons.OfficeIntegration, AdaptersModule.PowerPointPresentationBeforeClose, string.Format("DocumentBeforeClose - Exception: {0}", ex.Message));
                 }
                 finally
                 {
@@ -412,7 +449,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         {
             if (presentation == null) { throw new Sys.ArgumentNullException("presentation", "presentation is <null> (MUST in event!)"); }
 
-            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointPresentationBeforeSave, "presentation: {0}", sourceObject: this, fmtParams: presentation.FullName))
+            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointPresentationBeforeSave, "presentation: {0}", null, this))
             {
                 DOfC_AR.IOfficeDocumentAdapter doc = null;
 
@@ -423,17 +460,17 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                     // cancel is passed by reference, so a value set by the business layer flows
                     // back to the caller of this handler. NativeSaveAsGuardian.IsInNativeSaveAs is
                     // read at this moment, and the third argument is always false.
-                    this.OiEntryPoint.DocumentBeforeSave(doc, this.NativeSaveAsGuardian.IsInNativeSaveAs, false, ref cancel);
+                    this.OiEntryPoint.DocumentBeforeSave(doc, NativeSaveAsGuardian.IsInNativeSaveAs, false, ref cancel);
                     // Logs the fixed false and the current cancel value, e.g. "business finished
                     // False | True" when the business layer set cancel.
                     recorderScope.RecordInformation(string.Format("business finished {0} | {1}", false, cancel));
                 }
                 catch (Sys.Exception ex) when (!ex.IsSystemException())
                 {
-                    DmsRecorder.RecordError(Reasons.OfficeIntegration, AdaptersModule.PowerPointPresentationBeforeSave, sourceException: ex);
+                    DmsRecorder.RecordError(Reasons.OfficeIntegration, AdaptersModule.PowerPointPresentationBeforeSave, null, ex);
                     // On a handled exception, cancel keeps whatever value it held when the call
                     // threw.
-                    DmsRecorder.Record(Reasons.OfficeIntegration, AdaptersModule.PowerPointPresentationBeforeSave, infoText: string.Format("DocumentBeforeSave - Exception: {0}", ex.Message));
+                    DmsRecorder.Record(Reasons.OfficeIntegration, AdaptersModule.PowerPointPresentationBeforeSave, string.Format("DocumentBeforeSave - Exception: {0}", ex.Message));
                 }
                 finally
                 {

@@ -10,7 +10,6 @@
  * return null and the null-guarded operations throw MemberAccessException.
  */
 using Torderel.PeldeRel.AppComponents.Interfaces.OfficeIntegration;
-using Torderel.PeldeRel.OI.AddIn.OfficeAdapters.DmsOfficeIntegrationServices;
 using Torderel.PeldeRel.OI.AddIn.OfficeAdapters.OpCodes;
 using Torderel.PeldeRel.Shared.Interfaces;
 using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
@@ -304,7 +303,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             throw;
           }
 
-          DmsRecorder.RecordError(Reasons.IntoDms, DocumentAdaptersModule.PowerPointSave, null, null);
+          DmsRecorder.RecordError(Reasons.IntoDms, DocumentAdaptersModule.PowerPointSave, null, ex);
           throw;
         }
       }
@@ -349,7 +348,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             throw;
           }
 
-          DmsRecorder.RecordError(Reasons.IntoDms, DocumentAdaptersModule.PowerPointClose, null, null);
+          DmsRecorder.RecordError(Reasons.IntoDms, DocumentAdaptersModule.PowerPointClose, null, ex);
           throw;
         }
       }
@@ -626,7 +625,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
       // Only a DocumentLinkAdapter carries a native hyperlink. Any other link type yields null
       // here, and the update is then just recorded and skipped.
       DocumentLinkAdapter documentLinkAdapter = documentLink as DocumentLinkAdapter;
-      Hyperlink nativeHyperLink = documentLinkAdapter?.NativeHyperLink;
+      Hyperlink nativeHyperLink = documentLinkAdapter?.NativeHyperLink as Hyperlink;
       scope.RecordInformation(string.Format("native hyper-link = {0}", nativeHyperLink != null ? "OK" : "<null>"));
 
       if (nativeHyperLink != null)

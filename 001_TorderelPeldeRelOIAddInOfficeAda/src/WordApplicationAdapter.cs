@@ -70,6 +70,39 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
       }
       #endregion
       #region base-methods
+
+      public override void SubscribeOfficeIntegrationEvents()
+      {
+         using (IRecorderScope recorderScope = DmsRecorder.RecordScope(Reasons.Diagnostics, OPC.SubscribeOfficeIntegrationEvents, "Word-AppEvents", null, this))
+         {
+            if (WordApplication != null)
+            {
+               WordApplication.DocumentOpen += DocumentOpen;
+               WordApplication.DocumentBeforeClose += DocumentBeforeClose;
+               WordApplication.DocumentBeforeSave += DocumentBeforeSave;
+               recorderScope.RecordInformation("Events for Word SUBSCRIBED");
+            }
+            else
+               DmsRecorder.RecordError(Reasons.Diagnostics, OPC.SubscribeOfficeIntegrationEvents, null, "ERROR: WordApplication == null!");
+         }
+      }
+
+      public override void UnsubscribeOfficeIntegrationEvents()
+      {
+         using (IRecorderScope recorderScope = DmsRecorder.RecordScope(Reasons.Diagnostics, OPC.UnsubscribeOfficeIntegrationEvents, "Word-AppEvents", null, this))
+         {
+            if (WordApplication != null)
+            {
+               WordApplication.DocumentOpen -= DocumentOpen;
+               WordApplication.DocumentBeforeClose -= DocumentBeforeClose;
+               WordApplication.DocumentBeforeSave -= DocumentBeforeSave;
+               OiEntryPoint.Disconnect();
+               recorderScope.RecordInformation("Events for Word UNSUBSCRIBED");
+            }
+            else
+               DmsRecorder.RecordError(Reasons.Diagnostics, OPC.UnsubscribeOfficeIntegrationEvents, null, "native Word-application is <null>!");
+         }
+      }
       /// <summary>
       /// Reads Word's DefaultSaveFormat and turns it into a dot-prefixed extension, recording the
       /// result in the scope. Traced through the branches: null, empty or whitespace-only becomes

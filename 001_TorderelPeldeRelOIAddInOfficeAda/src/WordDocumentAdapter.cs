@@ -11,7 +11,6 @@
  */
 using Torderel.PeldeRel.AppComponents.Interfaces.OfficeIntegration;
 using Torderel.PeldeRel.OI.AddIn.OfficeAdapters.OpCodes;
-using Torderel.PeldeRel.OI.Toolbox;
 using Torderel.PeldeRel.Shared.Interfaces;
 using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
 using Torderel.PeldeRel.Shared.Saperion.Data;
@@ -251,7 +250,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                     {
                         throw;
                     }
-                    DmsRecorder.RecordError(Reasons.HI, OpCodes.DocumentAdaptersModule.WordSaveAs);
+                    DmsRecorder.RecordError(Reasons.HI, OpCodes.DocumentAdaptersModule.WordSaveAs, null, e);
                     throw;
                 }
             }
@@ -290,7 +289,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                     {
                         throw;
                     }
-                    DmsRecorder.RecordError(Reasons.HI, OpCodes.DocumentAdaptersModule.WordSave);
+                    DmsRecorder.RecordError(Reasons.HI, OpCodes.DocumentAdaptersModule.WordSave, null, e);
                     throw;
                 }
             }
@@ -334,7 +333,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                     {
                         throw;
                     }
-                    DmsRecorder.RecordError(Reasons.HI, OpCodes.DocumentAdaptersModule.WordClose);
+                    DmsRecorder.RecordError(Reasons.HI, OpCodes.DocumentAdaptersModule.WordClose, null, e);
                     throw;
                 }
             }
@@ -449,7 +448,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                         scope.RecordInformation(string.Format("PROCESSING field = {0}", fieldNameToCheck));
 
                         // 1. try with actual WORD - 'form-fields'
-                        fieldValue = GetFieldValueFromFields(fieldName, out fieldProcessed);
+                        fieldValue = GetFieldValueFromFields(fieldNameToCheck, out fieldProcessed);
                         scope.RecordInformation(string.Format("by 'Fields' : value = {0} | processed = {1}", fieldValue, fieldProcessed));
 
                         // Each later source runs only while the earlier ones did not handle the
@@ -458,14 +457,14 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                         if (fieldProcessed == false)
                         {
                             // 2. try with WORD - 'form-fields'
-                            fieldValue = GetFieldValueFromFormFields(fieldName, out fieldProcessed);
+                            fieldValue = GetFieldValueFromFormFields(fieldNameToCheck, out fieldProcessed);
                             scope.RecordInformation(string.Format("by 'FormFields' : value = {0} | processed = {1}", fieldValue, fieldProcessed));
                         }
 
                         if (fieldProcessed == false)
                         {
                             // 3. try with WORD - 'bookmarks'
-                            fieldValue = GetFieldValueFromBookmarks(fieldName, out fieldProcessed);
+                            fieldValue = GetFieldValueFromBookmarks(fieldNameToCheck, out fieldProcessed);
                             scope.RecordInformation(string.Format("by 'Bookmarks' : value = {0} | processed = {1}", fieldValue, fieldProcessed));
                         }
                     }
@@ -782,7 +781,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 // as yields null for other adapter types, and the null-conditional then keeps
                 // oldVersionHyperlink null instead of throwing.
                 DocumentLinkAdapter link = (documentLink as DocumentLinkAdapter);
-                Hyperlink oldVersionHyperlink = link?.NativeHyperLink;
+                Hyperlink oldVersionHyperlink = link?.NativeHyperLink as Hyperlink;
                 scope.RecordInformation(string.Format("native hyper-link = {0}", oldVersionHyperlink != null ? "OK" : "<null>"));
 
                 if (oldVersionHyperlink != null)
@@ -1180,7 +1179,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                             }
                             // On a non-system failure the error is recorded and the name
                             // originally passed in is returned.
-                            DmsRecorder.RecordError(Reasons.HI, OpCodes.DocumentAdaptersModule.WordGuardTemporaryWrlClipboardFile);
+                            DmsRecorder.RecordError(Reasons.HI, OpCodes.DocumentAdaptersModule.WordGuardTemporaryWrlClipboardFile, null, exception);
                             result = fullFileName;
                         }
                     }

@@ -17,7 +17,7 @@ using System.Threading;
 using Torderel.PeldeRel.AppComponents.Interfaces.OfficeIntegration;
 using Torderel.PeldeRel.AppComponents.Interfaces.OfficeIntegration.OiProfileTypes;
 using Torderel.PeldeRel.OI.UseCases.PrivateInterfaces.Business;
-using Torderel.PeldeRel.OI.UseCases.PrivateInterfaces.OpCodes;
+using static Torderel.PeldeRel.OI.UseCases.PrivateInterfaces.OpCodes;
 using Torderel.PeldeRel.OI.UseCases.PrivateInterfaces.Presentation;
 using Torderel.PeldeRel.Shared.Interfaces;
 using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;

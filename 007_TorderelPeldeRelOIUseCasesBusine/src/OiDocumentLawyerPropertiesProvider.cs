@@ -144,7 +144,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                                 throw;
                             }
 
-                            DmsRecorder.RecordError(Reasons.Business, Reasons.CreateLawyerDocumentProperties, Message: null, Exception: ex);
+                            DmsRecorder.RecordError(Reasons.Business, Reasons.CreateLawyerDocumentProperties, null, ex);
                             // The user-facing message names the original file and keeps the caught
                             // exception as the inner exception.
                             throw (
@@ -266,7 +266,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                         throw;
                     }
 
-                    DmsRecorder.RecordError(Reasons.Business, Reasons.PerformInitialFilingFinalization, Message: null, Exception: ex);
+                    DmsRecorder.RecordError(Reasons.Business, Reasons.PerformInitialFilingFinalization, null, ex);
                 }
             }
         }
@@ -454,7 +454,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                         throw;
                     }
 
-                    DmsRecorder.RecordError(Reasons.Business, Reasons.UpdateLawyerMasterData, Message: null, Exception: ex);
+                    DmsRecorder.RecordError(Reasons.Business, Reasons.UpdateLawyerMasterData, null, ex);
 
                     // The OiUseCaseException raised just above is rethrown as it is, so it is not
                     // wrapped a second time.
@@ -578,7 +578,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                 {
                     // Parse and IO errors are logged and answered with false instead of
                     // propagating; the filter lets system exceptions pass through.
-                    DmsRecorder.RecordError(Reasons.Business, Reasons.GuardLawyerXmlFile, Message: null, Exception: ex);
+                    DmsRecorder.RecordError(Reasons.Business, Reasons.GuardLawyerXmlFile, null, ex);
                     result = false;
                 }
 
@@ -626,7 +626,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                         throw;
                     }
 
-                    DmsRecorder.RecordError(Reasons.Business, Reasons.PerformInitialFilingFinalization, Message: null, Exception: ex);
+                    DmsRecorder.RecordError(Reasons.Business, Reasons.PerformInitialFilingFinalization, null, ex);
                 }
             }
         }

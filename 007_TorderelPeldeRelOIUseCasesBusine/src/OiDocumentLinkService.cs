@@ -250,7 +250,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                 {
                     // A direct cast: a profile of another type raises InvalidCastException here,
                     // and that exception goes through the catch below.
-                    var oiProfile = (OiProfileTypes.OiProfileInsert)oiDocument.Profile;
+                    var oiProfile = (AppComponents.Interfaces.OfficeIntegration.OiProfileTypes.OiProfileInsert)oiDocument.Profile;
 
                     scope.RecordInformation($"AttachAsOriginalFile = {oiProfile.AttachAsOriginalFile}");
 
@@ -927,7 +927,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
 
                     // Loads with the flags (false, true), while the root lookup uses (false,
                     // false). Afterwards LeafUid receives the same XHDOC.
-                    DocumentHandler.GetDmsDocumentInformation(leafDocument, false, true); // don't retrieve folder-information
+                    DocumentHandler.GetDocumentProperties(leafDocument, false, true); // don't retrieve folder-information
 
                     scope.RecordInformation("leaf-document LOADED!");
 
@@ -993,7 +993,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                             // XHDOC.
                             rootDocument.XhDoc = rootXhDoc;
 
-                            DocumentHandler.GetDmsDocumentInformation(rootDocument, false, false);
+                            DocumentHandler.GetDocumentProperties(rootDocument, false, false);
 
                             scope.RecordInformation($"root-doc '{rootXhDoc}' ('{rootDocument.Subject}') RETRIEVED!");
                         }
@@ -1075,11 +1075,12 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                     using (var connectionHandler = dbManager.GetConnectionHandler())
                     {
                         // retrieve root-XHDOC from I_BELEG- or DOKU-table
-                        using (var sqlCommand = new SqlCommand("select " + docContext + ".xhdoc from " + docContext + ", xrevise where " + docContext + ".sysrowid = xrevise.docrowid " + "and xrevise.xdest = @LEAFXHOC and " + docContext + ".sysindexstate <= 65000",
-                            connectionHandler.SqlConnection, connectionHandler.SqlTransaction))
+                        using (var sqlCommand = connectionHandler.SqlConnection.CreateCommand())
                         {
+                            sqlCommand.CommandText = "select " + docContext + ".xhdoc from " + docContext + ", xrevise where " + docContext + ".sysrowid = xrevise.docrowid " + "and xrevise.xdest = @LEAFXHOC and " + docContext + ".sysindexstate <= 65000";
+                            sqlCommand.Transaction = connectionHandler.SqlTransaction;
                             // add leaf-XHDOC as parameter to SQL-statement
-                            sqlCommand.Parameters.AddWithValue("@LEAFXHOC", leafDocument.XhDoc);
+                            var leafParameter = sqlCommand.CreateParameter(); leafParameter.ParameterName = "@LEAFXHOC"; leafParameter.Value = leafDocument.XhDoc; sqlCommand.Parameters.Add(leafParameter);
 
                             using (var reader = sqlCommand.ExecuteReader())
                             {
@@ -1577,7 +1578,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                     // without folder data.
                     subDocument.XhDoc = leafXhDoc;
 
-                    DocumentHandler.GetDmsDocumentInformation(subDocument, false, true); // don't get folder-information
+                    DocumentHandler.GetDocumentProperties(subDocument, false, true); // don't get folder-information
 
                     scope.RecordInformation("sub-document LOADED!");
                 }

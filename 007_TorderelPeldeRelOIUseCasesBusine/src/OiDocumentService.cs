@@ -137,7 +137,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                     {
                         throw;
                     }
-                    DmsRecorder.RecordError(Reasons.Debug, OpCodes.UseCaseBusinessModule.GetFileNameForDocument, errorException: ex);
+                    DmsRecorder.RecordError(Reasons.Debug, OpCodes.UseCaseBusinessModule.GetFileNameForDocument, null, ex);
                     throw new OiUseCaseException($"Für das Dokument {oiDocument.DocumentAdapter.Name} im Rahmen der Aktion '{oiDocument.UseCase.GetUseCaseName()}' "
                                                  + "konnte kein Dateiname ermittelt werden.", ex);
                 }

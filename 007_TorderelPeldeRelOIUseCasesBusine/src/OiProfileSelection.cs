@@ -22,7 +22,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
    using Shared.Interfaces.Recorder.Implementation;
    using Shared.Saperion;
    using OI.UseCases.PrivateInterfaces.Business;
-   using OI.UseCases.PrivateInterfaces.OpCodes;
+   using static OI.UseCases.PrivateInterfaces.OpCodes;
    using OI.UseCases.PrivateInterfaces.Presentation;
   
   

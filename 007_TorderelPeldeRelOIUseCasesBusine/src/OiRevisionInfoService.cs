@@ -19,7 +19,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
    using Shared.Interfaces.Recorder.Implementation;
    using OI.UseCases.PrivateInterfaces.Business;
    using OI.UseCases.PrivateInterfaces.Exceptions;
-   using OI.UseCases.PrivateInterfaces.OpCodes;
+   using static OI.UseCases.PrivateInterfaces.OpCodes;
    using OI.UseCases.PrivateInterfaces.Presentation;
   
   

@@ -21,7 +21,7 @@ using Torderel.PeldeRel.OI.UseCases.PrivateInterfaces.Extensions;
 using Torderel.PeldeRel.OI.UseCases.PrivateInterfaces.Presentation;
 using Torderel.PeldeRel.Shared.Interfaces;
 using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
-using Torderel.PeldeRel.OI.UseCases.PrivateInterfaces.OpCodes;
+using static Torderel.PeldeRel.OI.UseCases.PrivateInterfaces.OpCodes;
 
 
 namespace Torderel.PeldeRel.OI.UseCases.Business.Services
@@ -120,7 +120,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
 
             DmsRecorder.RecordError(Reasons.OfficeIntegration,
                                     UseCaseBusinessModule.GuardOiUseCase,
-                                    ex: ex);
+                                    null, ex);
 
             // The failure guard is not granted, so disposing it never releases the shared record.
             return OiUseCaseGuard.GetTechnicalFailureGuard(application, useCase);
@@ -185,7 +185,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
 
             DmsRecorder.RecordError(Reasons.OfficeIntegration,
                                     UseCaseBusinessModule.UnguardOiUseCase,
-                                    ex: ex);
+                                    null, ex);
 
             // The failure reaches the caller as an OiUseCaseException with a retry recommendation
             // and the use case name in its German message. The original exception is kept as the
@@ -246,7 +246,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                 throw;
               }
 
-              DmsRecorder.RecordError(Reasons.OfficeIntegration, UseCaseBusinessModule.GuardianDispose, ex: ex);
+              DmsRecorder.RecordError(Reasons.OfficeIntegration, UseCaseBusinessModule.GuardianDispose, null, ex);
             }
           }
         }
@@ -302,7 +302,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
 
         DmsRecorder.RecordError(Reasons.OfficeIntegration,
                                 UseCaseBusinessModule.ProvideEndUserFeedback,
-                                ex: ex);
+                                null, ex);
 
         // This wrapped exception propagates to the catch in GuardOiUseCase, which turns it into a
         // failure guard.
@@ -352,7 +352,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
 
           DmsRecorder.RecordError(Reasons.OfficeIntegration,
                                   UseCaseBusinessModule.IsRequestedOiUseCaseTheSameAsCurrent,
-                                  ex: ex);
+                                  null, ex);
 
           // After an error, the request is treated as different, so GuardOiUseCase still tries to
           // warn the user.

@@ -129,7 +129,7 @@ namespace Torderel.PeldeRel.AppComponents.Base.Services
 
 			// This check runs before the recorder scope opens, so the exception leaves no trace
 			// entry for this call.
-			if (application == OiApplication.NO_SPECIFIED) throw new ArgumentException("NO OI-application specified!", "application");
+			if (application == OiApplication.None) throw new ArgumentException("NO OI-application specified!", "application");
 
 			using (IRecorderScope recScope = DmsRecorder.RecordScope(Reasons.Logging, BaseServicesModule.GetOfficeComponent, application.ToString(), null, this))
 			{

@@ -1,6 +1,6 @@
 /*
- * Gives a work item what the application components resolve through it: the framework's messages,
- * resources, work items and type catalog, the [Service] classes of this assembly and the
+ * Gives a work item what the application components resolve through it: the framework's
+ * configuration, plug-ins, messages, resources, work items and type catalog, the [Service] classes of this assembly and the
  * [DmsService] classes of the DMS data layer (Torderel.PeldeRel.Shared.Base), each built on its
  * first request.
  */
@@ -9,6 +9,7 @@ namespace Torderel.PeldeRel.AppComponents.Business
     using System.Linq;
     using System.Reflection;
     using Torderel.Framework.Collections;
+    using Torderel.Framework.ConfigurationModel;
     using Torderel.Framework.Messages;
     using Torderel.Framework.PlugInModel;
     using Torderel.Framework.ResourceDataModel;
@@ -28,6 +29,16 @@ namespace Torderel.PeldeRel.AppComponents.Business
             if (!workItem.Services.Contains(typeof(IResourceDataManager)))
             {
                 workItem.Services.Add<IResourceDataManager>(new ResourceDataManager());
+            }
+
+            if (!workItem.Services.Contains(typeof(IConfigurationManager)))
+            {
+                workItem.Services.Add<IConfigurationManager>(new ConfigurationManager());
+            }
+
+            if (!workItem.Services.Contains(typeof(IPlugInManager)))
+            {
+                workItem.Services.Add<IPlugInManager>(new PlugInManager());
             }
 
             if (!workItem.Services.Contains(typeof(IWorkItemManager)))

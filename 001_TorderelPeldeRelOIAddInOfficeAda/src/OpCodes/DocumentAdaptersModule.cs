@@ -69,5 +69,9 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters.OpCodes
         public static readonly OPCode WordSaveAs = Create(47);
         public static readonly OPCode WordTryToQuitApplication = Create(48);
         public static readonly OPCode WordUpdateDocumentPropertyFields = Create(49);
+        public static readonly OPCode WordGetDocumentPropertyValueFromVariables = Create(50);
+        public static readonly OPCode WordGetFieldValueFromBookmarks = Create(51);
+        public static readonly OPCode WordGetFieldValueFromFormFields = Create(52);
+        public static readonly OPCode WordToggleEvents = Create(53);
     }
 }

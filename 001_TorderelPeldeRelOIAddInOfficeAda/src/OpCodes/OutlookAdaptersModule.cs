@@ -56,5 +56,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters.OpCodes
         public static readonly OPCode Save = Create(34);
         public static readonly OPCode SaveAs = Create(35);
         public static readonly OPCode ToggleEvents = Create(36);
+        public static readonly OPCode SubscribeOfficeIntegrationEvents = Create(37);
+        public static readonly OPCode UnsubscribeOfficeIntegrationEvents = Create(38);
     }
 }

@@ -17,7 +17,7 @@ namespace Torderel.PeldeRel.AppComponents.Base.Services.OpCodes
     {
         #region constants
 
-        private const Module MODULE = Module.BASE_SERVICES_MODULE;
+        private const Module MODULE = Module.BaseServices;
 
         #endregion constants
 

@@ -32,9 +32,9 @@ namespace Torderel.PeldeRel.AppComponents.Presentation.DataBrowseDialog
             var searchPanel = new Panel { Dock = DockStyle.Top, Height = 26 };
             searchPanel.Controls.Add(_search);
             searchPanel.Controls.Add(find);
-            var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(460, 6) };
-            var cancel = new Button { Text = "Abbrechen", DialogResult = DialogResult.Cancel, Location = new Point(548, 6) };
-            var buttons = new Panel { Dock = DockStyle.Bottom, Height = 36 };
+            var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Right, Width = 88 };
+            var cancel = new Button { Text = "Abbrechen", DialogResult = DialogResult.Cancel, Dock = DockStyle.Right, Width = 88 };
+            var buttons = new Panel { Dock = DockStyle.Bottom, Height = 30, Padding = new Padding(4) };
             buttons.Controls.Add(ok);
             buttons.Controls.Add(cancel);
             _rows.CellDoubleClick += (sender, e) => { DialogResult = DialogResult.OK; };

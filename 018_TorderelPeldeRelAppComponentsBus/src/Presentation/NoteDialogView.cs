@@ -26,9 +26,9 @@ namespace Torderel.PeldeRel.AppComponents.Presentation.NoteDialog
                 Height = 48,
                 Text = string.Format("Betreff: {0}\nDokument-Nr.: {1}\nStand: {2}", state.Subject, state.Number, state.ModifyStamp)
             };
-            var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Anchor = AnchorStyles.Right | AnchorStyles.Top, Location = new Point(304, 6) };
-            var cancel = new Button { Text = "Abbrechen", DialogResult = DialogResult.Cancel, Anchor = AnchorStyles.Right | AnchorStyles.Top, Location = new Point(392, 6) };
-            var buttons = new Panel { Dock = DockStyle.Bottom, Height = 36 };
+            var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Right, Width = 88 };
+            var cancel = new Button { Text = "Abbrechen", DialogResult = DialogResult.Cancel, Dock = DockStyle.Right, Width = 88 };
+            var buttons = new Panel { Dock = DockStyle.Bottom, Height = 30, Padding = new Padding(4) };
             buttons.Controls.Add(ok);
             buttons.Controls.Add(cancel);
             Controls.Add(_note);

@@ -16,6 +16,7 @@ namespace Microsoft.Office.Interop.Excel
         public int Count { get { return 1; } }
         public object Text { get; set; } = string.Empty;
         public Range this[int index] { get { return this; } }
+        public Range Next { get { return new Range(Worksheet, Row, Column + 1); } }
 
         public Range FindNext(object After = null) { return null; }
         public object Activate() { return true; }

@@ -1,5 +1,5 @@
 -- Demo master data for the mask jobs C4-C6 (SaperionClient ... ABLAGE_SB): one company with branch and
--- subject group, a client, an order and a case file of that client, area/folder/register, a user.
+-- subject group, a client, an order and a case file of that client, area/folder/register, a topic.
 -- psql "postgresql://dms:dms@127.0.0.1/dms" -f stubs/SaperionClient/scripts/c4-masterdata.sql
 delete from n_kzl_unternehmen where kzl_unt_id = 7;
 insert into n_kzl_unternehmen (kzl_unt_id, kzl_unt_nr, kzl_unt_bez, sysindexstate) values (7, 'U07', 'Kanzlei Nord', 0);
@@ -22,3 +22,6 @@ delete from n_arp_ordner where arp_ordner_id = 50;
 insert into n_arp_ordner (arp_ordner_id, arp_ordner_bez, arp_bereich_link, arp_bereich_bez, sysindexstate) values (50, 'Steuererklaerungen', 5, 'Steuern', 0);
 delete from n_arp_register where arp_register_id = 500;
 insert into n_arp_register (arp_register_id, arp_register_bez, arp_ordner_link, sysindexstate) values (500, 'Einkommensteuer', 50, 0);
+delete from n_betreff_ext where betreff_ext = 'Einkommensteuer';
+insert into n_betreff_ext (betreff_ext, wi_bez, formatregel, arp_bereich_id, arp_ordner_id, arp_register_id, sysindexstate)
+values ('Einkommensteuer', 'ESt', 'BETREFF_EXT+" "+WI_BEZ', 5, 50, 500, 0);

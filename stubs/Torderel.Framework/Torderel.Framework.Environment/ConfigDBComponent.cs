@@ -15,5 +15,6 @@ namespace Torderel.Framework.Environment
 
         public bool IsSuccessfullyInstalled() { return _component.IsSuccessfullyInstalled(); }
         public string ProgPath { get { return _component.ProgPath; } }
+        public string LogPath { get { return _component.LogPath; } }
     }
 }

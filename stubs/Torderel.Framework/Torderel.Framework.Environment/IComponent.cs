@@ -5,5 +5,6 @@ namespace Torderel.Framework.Environment
     {
         bool IsSuccessfullyInstalled();
         string ProgPath { get; }
+        string LogPath { get; }
     }
 }

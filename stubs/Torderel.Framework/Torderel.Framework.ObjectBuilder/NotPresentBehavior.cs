@@ -5,6 +5,7 @@ namespace Torderel.Framework.ObjectBuilder
     {
         CreateNew,
         ReturnNull,
-        Throw
+        Throw,
+        Create
     }
 }

@@ -4,5 +4,7 @@ namespace Torderel.Framework.Utility
     public interface ITokenReplacer
     {
         string ReplaceTokens(string text);
+
+        string ReplaceTokens(string text, System.Collections.Generic.IDictionary<string, string> additionalTokens);
     }
 }

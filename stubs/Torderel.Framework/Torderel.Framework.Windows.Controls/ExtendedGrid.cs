@@ -80,9 +80,82 @@ namespace Torderel.Framework.Windows.Controls
             get { return new GridSelection(SelectedRows.Cast<DataGridViewRow>().OrderBy(r => r.Index).Select(r => new GridRow(r)).ToList()); }
         }
 
+        public bool ShowNoDataPrompt { get; set; }
+        public bool AutoColumnFormatting { get; set; }
+
+        /// <summary>
+        /// Whether a person may sort by clicking a column header.
+        /// </summary>
+        public bool AllowSort
+        {
+            get { return Columns.Cast<DataGridViewColumn>().All(c => c.SortMode != DataGridViewColumnSortMode.NotSortable); }
+            set
+            {
+                foreach (DataGridViewColumn column in Columns)
+                    column.SortMode = value ? DataGridViewColumnSortMode.Automatic : DataGridViewColumnSortMode.NotSortable;
+            }
+        }
+
+        public IList<ColumnSort> SortedColumns { get; private set; } = new List<ColumnSort>();
+
+        public event EventHandler<RowInitializeEventArgs> RowInitialize;
+
+        public IList<GridColumn> GetColumns()
+        {
+            return GetColumns(0);
+        }
+
+        public IList<GridRow> GetRows()
+        {
+            return Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => new GridRow(r)).ToList();
+        }
+
+        /// <summary>
+        /// The row that shows the list object at the given index of the bound list.
+        /// </summary>
+        public GridRow GetRowWithListIndex(int listIndex)
+        {
+            var list = ListOf(DataSource);
+            if (list == null || listIndex < 0 || listIndex >= list.Count)
+                return null;
+            var item = list[listIndex];
+            var row = Rows.Cast<DataGridViewRow>().FirstOrDefault(r => ReferenceEquals(r.DataBoundItem, item) || Equals(r.DataBoundItem, item));
+            return row == null ? null : new GridRow(row);
+        }
+
+        /// <summary>
+        /// Sorts the rows by the given keys, the first one leading, where the bound list can sort.
+        /// </summary>
+        public void AddSortedColumns(int band, ColumnSort[] columnSorts)
+        {
+            SortedColumns = new List<ColumnSort>(columnSorts ?? new ColumnSort[0]);
+            RefreshSort(band);
+        }
+
+        public void RefreshSort(int band)
+        {
+            var first = SortedColumns.FirstOrDefault(c => Columns.Contains(c.ColumnKey));
+            var bindingList = DataSource as IBindingList ?? (DataSource as BindingSource);
+            if (first == null || bindingList == null || !bindingList.SupportsSorting)
+                return;
+            Sort(Columns[first.ColumnKey], first.Descending ? ListSortDirection.Descending : ListSortDirection.Ascending);
+        }
+
+        private static System.Collections.IList ListOf(object dataSource)
+        {
+            var bindingSource = dataSource as BindingSource;
+            if (bindingSource != null)
+                return bindingSource.List;
+            var listSource = dataSource as IListSource;
+            return listSource != null ? listSource.GetList() : dataSource as System.Collections.IList;
+        }
+
         protected override void OnDataBindingComplete(DataGridViewBindingCompleteEventArgs e)
         {
             base.OnDataBindingComplete(e);
+            if (RowInitialize != null)
+                foreach (var row in GetRows())
+                    RowInitialize(this, new RowInitializeEventArgs(row));
             object source = DataSource is BindingSource ? ((BindingSource)DataSource).DataSource : DataSource;
             DataTable table = source as DataTable;
             foreach (DataGridViewColumn column in Columns)

@@ -1,10 +1,22 @@
 // Stand-in for Torderel.Framework (WinForms "Extended" controls): a column of an ExtendedGrid.
+using System.Collections;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 namespace Torderel.Framework.Windows.Controls
 {
     public class GridColumn
     {
+        private sealed class Extras
+        {
+            public AbstractGridCellTextComparer TextComparer;
+            public IComparer SortComparer;
+            public GridColumnStyle Style;
+            public Activation CellActivation;
+        }
+
+        private static readonly ConditionalWeakTable<DataGridViewColumn, Extras> ExtrasOf = new ConditionalWeakTable<DataGridViewColumn, Extras>();
+
         private readonly DataGridViewColumn _column;
 
         public GridColumn(DataGridViewColumn column)
@@ -26,6 +38,50 @@ namespace Torderel.Framework.Windows.Controls
         {
             get { return Equals(_column.Tag, true); }
             set { _column.Tag = value; }
+        }
+
+        public string Format
+        {
+            get { return _column.DefaultCellStyle.Format; }
+            set { _column.DefaultCellStyle.Format = value; }
+        }
+
+        /// <summary>
+        /// The search matcher of the column; kept per column like every setting below.
+        /// </summary>
+        public AbstractGridCellTextComparer GridCellTextComparer
+        {
+            get { return ExtrasOf.GetOrCreateValue(_column).TextComparer; }
+            set { ExtrasOf.GetOrCreateValue(_column).TextComparer = value; }
+        }
+
+        public IComparer SortComparer
+        {
+            get { return ExtrasOf.GetOrCreateValue(_column).SortComparer; }
+            set { ExtrasOf.GetOrCreateValue(_column).SortComparer = value; }
+        }
+
+        public GridColumnStyle ColumnStyle
+        {
+            get { return ExtrasOf.GetOrCreateValue(_column).Style; }
+            set
+            {
+                ExtrasOf.GetOrCreateValue(_column).Style = value;
+                if (value == GridColumnStyle.Date && string.IsNullOrEmpty(Format))
+                    Format = "dd.MM.yyyy";
+                else if (value == GridColumnStyle.Currency && string.IsNullOrEmpty(Format))
+                    Format = "N2";
+            }
+        }
+
+        public Activation CellActivation
+        {
+            get { return ExtrasOf.GetOrCreateValue(_column).CellActivation; }
+            set
+            {
+                ExtrasOf.GetOrCreateValue(_column).CellActivation = value;
+                _column.ReadOnly = value != Activation.AllowEdit;
+            }
         }
     }
 }

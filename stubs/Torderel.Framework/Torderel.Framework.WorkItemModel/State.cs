@@ -1,5 +1,6 @@
 // Stand-in for Torderel.Framework (work-item model): the named values a work item keeps.
 using System;
+using Torderel.Framework.StateModel;
 using System.Collections.Generic;
 
 namespace Torderel.Framework.WorkItemModel

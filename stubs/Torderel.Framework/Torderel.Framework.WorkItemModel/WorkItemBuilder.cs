@@ -3,6 +3,7 @@
 // state), and joins their published and subscribed events.
 using System;
 using System.Linq;
+using Torderel.Framework.StateModel;
 using System.Reflection;
 using Torderel.Framework.ObjectBuilder;
 using Torderel.Framework.ServiceModel;

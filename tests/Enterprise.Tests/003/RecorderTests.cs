@@ -19,13 +19,14 @@ namespace Enterprise.Tests.P003
         [Fact]
         public void RecordsToRealTimeTraceAndEnvironmentTracersFilteredBySettings()
         {
-            var lines = RunInFreshDomain(new[] { "LiveRecording", "NoSuchReason" }, Record);
+            var lines = RunInFreshDomain(new[] { "LiveRecording", "SaperionOffice", "NoSuchReason" }, Record);
 
             Assert.Contains(lines, l => l.Contains("TRACE performance record"));
             Assert.Contains(lines, l => l.Contains("TRACE live record"));
             Assert.Contains(lines, l => l.Contains("BEGIN enabled scope"));
             Assert.Contains(lines, l => l.Contains("EXTRA 42"));
             Assert.DoesNotContain(lines, l => l.Contains("disabled scope"));
+            Assert.Contains(lines, l => l.Contains("BEGIN combined scope"));
             Assert.Contains(lines, l => l.Contains("TRACE Format-ERROR"));
             Assert.Contains(lines, l => l.Contains("ERROR DmsRecorderErrorException: failed 7"));
             Assert.Contains("ADAPTER Error cat failed {0} 7", lines);
@@ -38,7 +39,7 @@ namespace Enterprise.Tests.P003
 
             Assert.Contains(lines, l => l.Contains("TRACE performance record"));
             Assert.DoesNotContain(lines, l => l.Contains("live record"));
-            Assert.DoesNotContain(lines, l => l.Contains("enabled scope"));
+            Assert.DoesNotContain(lines, l => l.Contains("enabled scope") || l.Contains("combined scope"));
             Assert.Contains(lines, l => l.Contains("ERROR DmsRecorderErrorException: failed 7"));
         }
 
@@ -54,6 +55,9 @@ namespace Enterprise.Tests.P003
             using (var scope = DmsRecorder.RecordScope(Reasons.LiveRecording, ConfigDbModule.GetComponentLogPath, "enabled scope"))
                 scope.SetScopeReturnValue(42);
             using (DmsRecorder.RecordScope(Reasons.Debug, ConfigDbModule.GetComponentLogPath, "disabled scope"))
+            {
+            }
+            using (DmsRecorder.RecordScope(Reasons.Saperion | Reasons.Office, ConfigDbModule.GetComponentLogPath, "combined scope", null, null))
             {
             }
             DmsRecorder.RecordError(Reasons.Error | Reasons.Diagnostic, ConfigDbModule.GetComponentDataPath, "cat", "failed {0}", 7);

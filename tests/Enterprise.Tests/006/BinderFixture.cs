@@ -26,9 +26,9 @@ namespace Enterprise.Tests.P006
 
         public BinderFixture()
         {
-            string root = new[] { AppDomain.CurrentDomain.BaseDirectory, Environment.CurrentDirectory }
-                .SelectMany(start => Enumerable.Repeat(0, 8).Select((_, up) => Path.GetFullPath(Path.Combine(start, string.Concat(Enumerable.Repeat("../", up))))))
-                .First(dir => Directory.Exists(Path.Combine(dir, "006_PeldeRelCustomVorgangsmappe")));
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(root, "006_PeldeRelCustomVorgangsmappe")))
+                root = Path.GetDirectoryName(root);
             string data = Directory.CreateDirectory(Path.Combine(Work, "data")).FullName;
             foreach (string file in new[] { "Vorgangsmappe.xml", "SapLib.xml" })
                 File.Copy(Path.Combine(root, "006_PeldeRelCustomVorgangsmappe", "config", file), Path.Combine(data, file));

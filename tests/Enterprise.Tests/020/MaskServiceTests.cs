@@ -11,6 +11,7 @@ using Torderel.PeldeRel.Shared.Interfaces.Services;
 using Torderel.PeldeRel.Shared.Saperion;
 using Torderel.PeldeRel.Shared.Saperion.Interfaces.Presentation;
 using Torderel.PeldeRel.Shared.Saperion.Presentation;
+using Npgsql;
 using Xunit;
 using ApiMask = Torderel.PeldeRel.Shared.Saperion.LowLevel.Api.Mask;
 
@@ -136,6 +137,7 @@ namespace Enterprise.Tests.P020
             Assert.True(metaInformation.FieldHasFixedPreset(_mask, "ERLEDIGUNG_BEZ"));
             Assert.Equal("IF @AUFTRAG_VERANTW <> \"\" ? @AUFTRAG_VERANTW : @KZL_NL_BEZ", metaInformation.GetFixedPresetFromField(_mask, "ERLEDIGUNG_BEZ"));
             Assert.False(metaInformation.FieldHasFixedPreset(_mask, "MANDANT_ID"));
+            File.Delete(cacheFile);
         }
 
         [Fact]
@@ -168,6 +170,26 @@ namespace Enterprise.Tests.P020
             Assert.Equal(6, credentials.Password.Length);
             Assert.False(secondLogin);
             Assert.Throws<DmsPresentationException>(() => service.GetCredentials());
+        }
+
+        [Fact]
+        public void InitBuildsTheTemporaryTopicFromTheTopicsFormatRule()
+        {
+            string topic = "Thema " + _tag;
+            string connectionString = Environment.GetEnvironmentVariable("PELDEREL_DMS_DB") ?? "Host=127.0.0.1;Username=dms;Password=dms;Database=dms";
+            using (var connection = new NpgsqlConnection(connectionString))
+            using (var command = new NpgsqlCommand("insert into n_betreff_ext (betreff_ext, formatregel, sysindexstate) values (@topic, 'WI_BEZ+\" \"+BETREFF_EXT', 0)", connection))
+            {
+                connection.Open();
+                command.Parameters.AddWithValue("topic", topic);
+                command.ExecuteNonQuery();
+            }
+
+            _mask.SetField("BETREFF_EXT", topic);
+            _mask.SetField("WI_BEZ", "Bescheid");
+            DmsServiceProvider.GetService<IDmsMaskHandler>().Init(_nativeMask, 0, null);
+
+            Assert.Equal("Bescheid " + topic, _mask.Field("TMP_BETREFF_SAVED"));
         }
 
         [Fact]

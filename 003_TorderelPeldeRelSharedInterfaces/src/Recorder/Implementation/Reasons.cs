@@ -96,7 +96,7 @@ namespace Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation
         NativeObject = 0x4C0,
         Neutral = 0x4D0,
         NoOne = 0x4E0,
-        Office = 0x4F0,
+        Office = 0x2000,
         OfficeAdapter = 0x500,
         OfficeAdapterDetails = 0x510,
         OfficeAdapters = 0x520,
@@ -119,7 +119,7 @@ namespace Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation
         RecorderLogically = 0x630,
         RecorderPerformanceContext = 0x640,
         RecorderZeroCase = 0x650,
-        Saperion = 0x660,
+        Saperion = 0x1000,
         SaperionCall = 0x670,
         ServiceCall = 0x680,
         ShutDown = 0x690,
@@ -139,6 +139,10 @@ namespace Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation
         exception = 0x770,
         first = 0x780,
         ConvertLawyerDocumentProperties2OfficeDocumentProperties = 0x790,
-        Resources = 0x7A0
+        Resources = 0x7A0,
+
+        // Saperion and Office are bits of their own, so that the scopes recorded for both at once
+        // have a named combination to be registered under.
+        SaperionOffice = Saperion | Office
     }
 }

@@ -230,7 +230,7 @@ namespace Torderel.PeldeRel.AppComponents.Base.Services.OfficeIntegration.OiProf
         {
             // The argument checks run before the recorder scope is opened, so these two exceptions
             // are thrown without an entry or error record.
-            if (application == OiApplication.Unknown)
+            if (application == OiApplication.None)
             {
                 throw new ArgumentException("INVALID application!", "application");
             }
@@ -946,7 +946,7 @@ namespace Torderel.PeldeRel.AppComponents.Base.Services.OfficeIntegration.OiProf
                     oiProfileArchiveMail.AttachmentsRule = DmsServiceProvider.GetService<IDmsTypeConverter>().ConvertTo<string, AttachmentsRuleType>(configurationHandler.GetConfigurationValue(key, "AttachmentsRule", ""));
                     if (oiProfileArchiveMail.AttachmentsRule == AttachmentsRuleType.Invalid)
                     {
-                        oiProfileArchiveMail.AttachmentsRule = AttachmentsRuleType.ArchiveExceptAttachmentsList;
+                        oiProfileArchiveMail.AttachmentsRule = AttachmentsRuleType.BlackList;
                     }
 
                     // AttachmentsList is kept as the raw configured string; it is not split here.

@@ -60,6 +60,10 @@ namespace Torderel.PeldeRel.AppComponents.Interfaces.OfficeIntegration
     public class OiOutlookSettings
     {
         public string SaveFormat { get; set; }
+
+        public int AttachmentPathDeleteRepeatCount { get; set; }
+
+        public int AttachmentPathDeleteTimeout { get; set; }
     }
 
     public class OiDiagnosticsSettings

@@ -2,7 +2,7 @@
 // the work item that builds the object.
 using System;
 
-namespace Torderel.Framework.WorkItemModel
+namespace Torderel.Framework.StateModel
 {
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Parameter)]
     public sealed class StateAttribute : Attribute

@@ -1,7 +1,7 @@
 // Stand-in for Torderel.Framework (work-item model): the key and new value of a changed state entry.
 using System;
 
-namespace Torderel.Framework.WorkItemModel
+namespace Torderel.Framework.StateModel
 {
     public class StateChangedEventArgs : EventArgs
     {

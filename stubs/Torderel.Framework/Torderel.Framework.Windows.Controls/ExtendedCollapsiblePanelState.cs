@@ -1,0 +1,10 @@
+// Stand-in for Torderel.Framework (WinForms "Extended" controls): whether a collapsible panel is open.
+
+namespace Torderel.Framework.Windows.Controls
+{
+    public enum ExtendedCollapsiblePanelState
+    {
+        Expanded,
+        Collapsed
+    }
+}

@@ -1,0 +1,58 @@
+// Stand-in for Torderel.Framework (WinForms "Extended" controls): the text box with a caption.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Torderel.Framework.Windows.Controls
+{
+    /// <summary>
+    /// A text box with a caption; Text, ReadOnly and the text box settings go to the inner box.
+    /// A date box shows and takes dates as dd.MM.yyyy.
+    /// </summary>
+    public class ExtendedTextBox : ExtendedCaptionControl
+    {
+        public enum TextBoxTypes
+        {
+            Text,
+            Date,
+            Numeric
+        }
+
+        private readonly TextBox _textBox = new TextBox();
+
+        public ExtendedTextBox()
+        {
+            _textBox.TextChanged += (sender, e) => OnTextChanged(e);
+            SetEditor(_textBox);
+        }
+
+        [Browsable(true)]
+        public override string Text
+        {
+            get { return _textBox.Text; }
+            set { _textBox.Text = value ?? string.Empty; }
+        }
+
+        [Browsable(true)]
+        public new event EventHandler TextChanged
+        {
+            add { base.TextChanged += value; }
+            remove { base.TextChanged -= value; }
+        }
+
+        public bool ReadOnly { get { return _textBox.ReadOnly; } set { _textBox.ReadOnly = value; } }
+        public bool Multiline { get { return _textBox.Multiline; } set { _textBox.Multiline = value; PerformLayout(); } }
+        public int MaxLength { get { return _textBox.MaxLength; } set { _textBox.MaxLength = value; } }
+        public ScrollBars ScrollBars { get { return _textBox.ScrollBars; } set { _textBox.ScrollBars = value; } }
+        public bool WordWrap { get { return _textBox.WordWrap; } set { _textBox.WordWrap = value; } }
+        public override Color ForeColor { get { return _textBox.ForeColor; } set { _textBox.ForeColor = value; } }
+        public TextBoxTypes TextBoxType { get; set; }
+        public NullConversionType NullConversion { get; set; }
+        public FormatType TorderelFormatType { get; set; }
+        public string FormatString { get; set; }
+        public string InputMask { get; set; }
+        public int CaptionPaddingX { get; set; }
+        public int CaptionPaddingY { get; set; }
+    }
+}
