@@ -1,4 +1,4 @@
-// Stand-in for Torderel.Framework (smart parts): creates smart parts (views) of a type for a work item.
+// Stand-in for Torderel.Framework (smart parts): creates smart parts (views) for a work item.
 using System;
 using Torderel.Framework.WorkItemModel;
 
@@ -6,6 +6,10 @@ namespace Torderel.Framework.PresentationModel.SmartParts
 {
     public interface ISmartPartManager
     {
-        object AddNewSmartPart(string id, Type smartPartType, WorkItem workItem);
+        ISmartPart AddNewSmartPart(string id, Type smartPartType, WorkItem workItem);
+
+        ISmartPart AddNewSmartPart(string id, string smartPartKey, WorkItem workItem);
+
+        TSmartPart AddNewSmartPart<TSmartPart>(string id, WorkItem workItem);
     }
 }
