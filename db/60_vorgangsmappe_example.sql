@@ -26,3 +26,17 @@ begin
     end if;
   end loop;
 end $$;
+
+-- Like the archive's own tables, each table the binder's connector files into gives a new row its
+-- UNIQUE_DOK_ID, which the binder's URL PELDEREL://<table>/<UNIQUE_DOK_ID> is made of.
+alter table i_archiv alter column unique_dok_id set default upper(gen_random_uuid()::text);
+alter table i_beleg alter column unique_dok_id set default upper(gen_random_uuid()::text);
+alter table i_kammer alter column unique_dok_id set default upper(gen_random_uuid()::text);
+
+-- The archive administrator may change the connector's options: a group whose role profile has
+-- the administration command (the seventh flag) set.
+insert into sap_profile (name, commands, description) values ('VORGANGSMAPPE_ADMIN', '0000001', 'Vorgangsmappe: Optionen')
+  on conflict do nothing;
+insert into sap_group (name, full_name, role) values ('VORGANGSMAPPE_ADMIN', 'Vorgangsmappe-Administration', 'VORGANGSMAPPE_ADMIN')
+  on conflict do nothing;
+insert into sap_group_member (group_name, member, kind) values ('VORGANGSMAPPE_ADMIN', 'ADMIN', 'U') on conflict do nothing;

@@ -32,7 +32,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
 
 		public IDictionary<string, string> GetLiveOcrTargets()
 		{
-			ocrTargets.Add("Torderel.PeldeRel.DocTrayPlugIn.ViewerExtension", ResourceDataManager.Get<string>("DocumentViewer.LiveOCR", "Torderel.PeldeRel.DocTrayPlugIn.Resources.Default"));
+			ocrTargets["Torderel.PeldeRel.DocTrayPlugIn.ViewerExtension"] = ResourceDataManager.Get<string>("DocumentViewer.LiveOCR", "Torderel.PeldeRel.DocTrayPlugIn.Resources.Default");
 			return ocrTargets;
 		}
 

@@ -1356,10 +1356,6 @@ namespace PeldeRel.Custom.Vorgangsmappe
                 if (saved)
                 {
                     _bSomethingChanged = false;
-                    KonfigDB connKonfigDB = new KonfigDB("K0000204");
-                    // Records _binderDocument.FileName, which Save has already pointed at the same
-                    // temporary file passed in as strFile.
-                    connKonfigDB.AddRecentFile(_binderDocument.FileName);
                     UpdateRecentFilesMenuItems();
                     UpdateTitle();
                 }
@@ -2941,7 +2937,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
                 }
                 // Each save uses a new file in the temp folder named from the current time
                 // (ddMMyyyy_HHmmss), and FileName now points there, which SaveTree's UpdateTitle
-                // and recent-files entry then use.
+                // then uses; the temporary file is not a recent file.
                 _binderDocument.FileName = Path.Combine(tmpDir, "Vorgangsmappe", "Vorgang_") +
                                           DateTime.Now.ToString("ddMMyyyy_HHmmss") + ".bnd";
                 _binderDocument.FileExt = FileOps.GetFileExtension(_binderDocument.FileName);

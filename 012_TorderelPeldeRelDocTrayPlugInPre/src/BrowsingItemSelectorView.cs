@@ -12,7 +12,6 @@ using System.Windows.Forms;
 using Torderel.Framework.PlugInModel;
 using Torderel.Framework.PresentationModel.SmartParts;
 using Torderel.Framework.ServiceModel;
-using DmsConstants = Torderel.PeldeRel.DocTrayPlugIn.Public.Interface.DmsConstants;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
 {

@@ -26,7 +26,7 @@ using Torderel.Framework.PresentationModel.SmartParts;
 using Torderel.Framework.ResourceDataModel;
 using Torderel.Framework.ServiceModel;
 using Torderel.Framework.Validation;
-using Torderel.Framework.Windows.Controls.ExtendedControls;
+using Torderel.Framework.Windows.Controls;
 using Torderel.Framework.WorkItemModel;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation

@@ -8,7 +8,6 @@
  * by position numbers, so the sort order follows the attribute numbers and not the order of the
  * properties.
  */
-using Torderel.PeldeRel.DocTrayPlugIn.Public.Abstract;
 using Torderel.Framework.PlugInModel;
 using Torderel.Framework.ResourceDataModel;
 using Torderel.Framework.ServiceModel;

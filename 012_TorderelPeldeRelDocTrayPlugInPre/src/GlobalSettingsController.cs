@@ -34,7 +34,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
           if (actionSourceHost == null)
           {
             //workItem kann null sein?! siehe Guidelines bei WorkItem
-            for (var workItem = WorkItem; workItem != null && actionSourceHost == null; workItem = workItem.Parent)
+            for (Torderel.Framework.WorkItemModel.WorkItem workItem = WorkItem; workItem != null && actionSourceHost == null; workItem = workItem.Parent)
             {
               var sourceHosts = workItem.Items.FindByType<IActionSourceHost>();
               if (sourceHosts.Count == 1)

@@ -374,7 +374,7 @@ namespace Torderel.PeldeRel.AppComponents.Office.Extension
 				// present.
 				if (!string.IsNullOrEmpty(orderYear))
 				{
-					DmsRecorder.Record(Reasons.Infos, OpCodes.OfficeExtensionModule.ProvideDmsDocument, "Auftragsjahr = {0}", new object[] { str });
+					DmsRecorder.Record(Reasons.Infos, OpCodes.OfficeExtensionModule.ProvideDmsDocument, "Auftragsjahr = {0}", new object[] { orderYear });
 
 					document.DMSFuBParameter.Auftragsjahr = orderYear;
 				}
@@ -406,7 +406,7 @@ namespace Torderel.PeldeRel.AppComponents.Office.Extension
 				else
 				{
 					document.Monat = DateTime.Now.ToString("MM", CultureInfo.InvariantCulture);
-					DmsRecorder.Record(Reasons.Infos, OpCodes.OfficeExtensionModule.ProvideDmsDocument, "UniqueDokID = {0}", new object[] { document.Monat });
+					DmsRecorder.Record(Reasons.Infos, OpCodes.OfficeExtensionModule.ProvideDmsDocument, "Veranlagungsmonat = {0}", new object[] { document.Monat });
 				}
 
 				// The template path prefers the letter's TemplateFullname and falls back to the
@@ -736,7 +736,7 @@ namespace Torderel.PeldeRel.AppComponents.Office.Extension
 		/// </summary>
 		private static void ReleaseComInstance(object? comInstance)
 		{
-			if (comInstance != null)
+			if (comInstance != null && Marshal.IsComObject(comInstance))
 			{
 				Marshal.ReleaseComObject(comInstance);
 			}
@@ -939,7 +939,7 @@ namespace Torderel.PeldeRel.AppComponents.Office.Extension
 						// the last.
 						ReleaseComInstance(dmsDokument);
 
-						dmsDokument = dmsDocumentColl.Item(collPosition);
+						dmsDokument = collPosition <= dmsDocumentColl.Count ? dmsDocumentColl.Item(collPosition) : null;
 					}
 
 					if (CheckForDocumentStore(massletter[documentIndex]))

@@ -571,14 +571,8 @@ namespace Torderel.PeldeRel.AppComponents.Office.Extension
         /// </param>
         public void Initialize(IMassLetter massletter)
         {
-            // _isKanContext is static, so its value is shared by every instance. Once it is true
-            // it stays true for all later Initialize calls, because this early return skips the
-            // re-evaluation.
-            if (_isKanContext)
-            {
-                return;
-            }
-
+            // _isKanContext is static, so its value is shared by every instance; each Initialize
+            // sets it again from the mass letter it is given.
             _isKanContext = false;
             // The flag becomes true only when the mass letter's metadata contains
             // KANCountTextPart.

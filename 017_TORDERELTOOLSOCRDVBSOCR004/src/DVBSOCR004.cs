@@ -447,6 +447,7 @@ namespace TORDEREL.TOOLS.OCR.DVBSOCR004
                 {
                     WriteLogging.Write(WriteLogging.LogMessageLevel.Information, "OCR01.002.01", "DoOCR", "Abbruch wegen falscher Parm " + iRC.ToString(CultureInfo.InvariantCulture));
                     recOCR.OCR_Result = tsErrorText;
+                    timer.Enabled = true;
                     return iRC;
                 }
 
@@ -475,6 +476,7 @@ namespace TORDEREL.TOOLS.OCR.DVBSOCR004
                 if (iRC != 0)
                 {
                     WriteLogging.Write(WriteLogging.LogMessageLevel.Information, "OCR01.002.01", "DoOCR", "Initialisierung fehlgeschlagen: " + iRC.ToString(CultureInfo.InvariantCulture));
+                    timer.Enabled = true;
                     return iRC;
                 }
 
@@ -549,6 +551,7 @@ namespace TORDEREL.TOOLS.OCR.DVBSOCR004
 
                 WriteLogging.Write(WriteLogging.LogMessageLevel.Information, "OCR01.002.99", "DoOCR", "Exception Error: " + e.Message);
                 // Return the code of the stage that threw, not the exception.
+                timer.Enabled = true;
                 return tRetVal;
             }
         }
@@ -752,7 +755,7 @@ namespace TORDEREL.TOOLS.OCR.DVBSOCR004
                 WriteLogging.Write(WriteLogging.LogMessageLevel.Information, "OCR01.015.99", "Quit", "Der Prozess wird zerstört");
 
                 WriteLogging.Write(WriteLogging.LogMessageLevel.Information, "OCR01.015.99", "Quit", "Der Prozess wird zerstört");
-                if (!proc.HasExited)
+                if (proc != null && !proc.HasExited)
                     proc.Kill();
                 proc = null;
             }

@@ -7,6 +7,7 @@ namespace Torderel.PeldeRel.Shared.Interfaces.DomainModel
 
     public interface IAccessList : IDmsBaseDto
     {
+        string Name { get; set; }
         string Description { get; set; }
     }
 }

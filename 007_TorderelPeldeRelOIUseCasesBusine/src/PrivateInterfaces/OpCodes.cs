@@ -148,6 +148,7 @@ namespace Torderel.PeldeRel.OI.UseCases.PrivateInterfaces
         public sealed class UseCaseWorkflowsModule
         {
             public static readonly OPCode IsLawyerContextDocument = Create(1);
+            public static readonly OPCode RunUseCase = Create(2);
 
             private static OPCode Create(int code)
             {

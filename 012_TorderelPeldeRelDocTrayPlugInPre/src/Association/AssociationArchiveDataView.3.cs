@@ -14,15 +14,10 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
 
 using Torderel.PeldeRel.DocTrayPlugIn.Common;
-using Torderel.PeldeRel.DocTrayPlugIn.Domain;
-using Torderel.PeldeRel.DocTrayPlugIn.Presentation.Common;
-using Torderel.PeldeRel.DocTrayPlugIn.Presentation.Extensions;
 using Torderel.Framework;
 using Torderel.Framework.PresentationModel;
 using Torderel.Framework.PresentationModel.SmartParts;
 using Torderel.Framework.Windows.Controls;
-using Torderel.Framework.Windows.Controls.ExtendedControls;
-using Torderel.Framework.Windows.Controls.ExtendedGrid;
 using Torderel.Framework.Windows.Controls.ExtenderProviders;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Association

@@ -16,28 +16,18 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using Torderel.Arbeitsplatz.IEO.InstalledEnvironmentManager.Interface;
-using Torderel.PeldeRel.DocTrayPlugIn.Public.Interface.Visualize.Images;
 using Torderel.Framework;
 using Torderel.Framework.Diagnostics;
 using Torderel.Framework.EventModel;
-using Torderel.Framework.MicroKernel;
 using Torderel.Framework.Messages;
 using Torderel.Framework.ObjectBuilder;
-using Torderel.Framework.PresentationModel.Common;
 using Torderel.Framework.PresentationModel.SmartParts;
 
 using Torderel.Framework.ResourceDataModel;
 using Torderel.Framework.ServiceModel;
 using Torderel.Framework.Windows.Controls;
-using Torderel.Framework.Windows.Controls.ComplexControls;
-using Torderel.Framework.Windows.Controls.ExtendedControls;
-using Torderel.Framework.Windows.Controls.ExtendedGrid;
 using Torderel.Framework.Windows.Controls.ExtenderProviders;
 using Torderel.PeldeRel.DocTrayPlugIn.Interface;
-using Torderel.PeldeRel.DocTrayPlugIn.Interface.Match;
-using Torderel.PeldeRel.DocTrayPlugIn.Interface.ToolWindow;
-using Torderel.PeldeRel.DocTrayPlugIn.Interface.Document;
 
 using Torderel.Framework.Windows.Forms;
 

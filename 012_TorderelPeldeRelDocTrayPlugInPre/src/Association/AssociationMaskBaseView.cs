@@ -21,7 +21,6 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Association
     using Torderel.Framework.ObjectBuilder;
     using Torderel.Framework.PresentationModel;
     using Torderel.Framework.PresentationModel.SmartParts;
-    using Torderel.Framework.Windows.Core.Helper;
     using Torderel.Framework.Windows.Controls.ExtenderProviders;
     using Torderel.Framework.Windows.Controls;
 
@@ -30,9 +29,6 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Association
     using System.Drawing;
     using System.Windows.Forms;
     using System.Windows.Markup;
-    using Torderel.TorderelDokumentekorb.PlugIn.ViewInterface;
-    using Torderel.Framework.Exceptions;
-    using Torderel.Framework.Windows.Core;
 
     #endregion
 
@@ -508,7 +504,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Association
         {
             this.components = new System.ComponentModel.Container();
             this.markerProvider = new Torderel.Framework.Windows.Controls.ExtenderProviders.MarkerProvider();
-            this.presentationProvider = new Torderel.PeldeRel.DocTrayPlugIn.Presentation.Association.PresentationProvider(this.components);
+            this.presentationProvider = new Torderel.PeldeRel.DocTrayPlugIn.Presentation.PresentationProvider(this.components);
             this.informationProvider = new System.Windows.Forms.ErrorProvider(this.components);
             this.warningProvider = new System.Windows.Forms.ErrorProvider(this.components);
             this.errorProvider = new System.Windows.Forms.ErrorProvider(this.components);

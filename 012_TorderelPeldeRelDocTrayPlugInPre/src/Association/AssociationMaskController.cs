@@ -8,7 +8,6 @@
 using System.ComponentModel;
 using System.Windows.Forms;
 using PeldeRel.Dokumentekorb.Common;
-using PeldeRel.Dokumentekorb.Interface.Presentation;
 using Torderel.Framework.Diagnostics;
 using Torderel.Framework.EventModel;
 using Torderel.Framework.PresentationModel;

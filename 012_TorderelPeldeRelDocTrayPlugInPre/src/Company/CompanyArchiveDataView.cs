@@ -17,10 +17,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Torderel.Framework;
-using PeldeRel.Dokumentekorb.Presentation;
 using PeldeRel.Dokumentekorb.Data;
-using Torderel.Framework.Interface;
-using Torderel.Framework.MicroKernel;
 using Torderel.Framework.PresentationModel.SmartParts;
 using Torderel.Framework.ServiceModel;
 using Torderel.Framework.Windows.Controls;
@@ -30,7 +27,6 @@ using Torderel.Framework.Diagnostics;
 
 using Torderel.Arbeitsplatz.IEO.InstalledEnvironmentManager.Services;
 
-using Torderel.PeldeRel.DocTrayPlugIn.Interface.CustomValue;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company
 {

@@ -4,37 +4,22 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Torderel.Framework;
-using Torderel.Framework.ClientServices.ExceptionHandling;
 using Torderel.Framework.Diagnostics;
 using Torderel.Framework.Events.PresentationModel.ShellWorkspace;
 using Torderel.Framework.Extenders;
-using Torderel.Framework.GlobalWindowsEvents;
-using Torderel.Framework.MicroKernel;
 using Torderel.Framework.PresentationModel;
 using Torderel.Framework.PresentationModel.SmartParts;
 using Torderel.Framework.PresentationModel.Workspaces;
 using Torderel.Framework.ServiceModel;
-using Torderel.Framework.UserService;
 using Torderel.Framework.WorkItemModel;
-using Torderel.Framework.WorkItemModel.Components;
-using Torderel.Framework.WorkItemModel.Services;
 using Torderel.Framework.Windows;
 using Torderel.Framework.Windows.Controls;
-using Torderel.Framework.Windows.Controls.ComplexControls;
-using Torderel.Framework.Windows.Controls.ExtendedControls;
-using Torderel.Framework.Windows.Controls.ExtendedGrid;
 using Torderel.Framework.Windows.Controls.ExtenderProviders;
-using Torderel.Framework.Windows.Controls.Interface;
 using Torderel.Framework.Windows.Forms;
-using Torderel.Arbeitsplatz.IEO.InstalledEnvironmentManager.Public.Interface;
 using Torderel.PeldeRel.DocTrayPlugIn.Business;
 using Torderel.PeldeRel.DocTrayPlugIn.Common;
-using Torderel.PeldeRel.DocTrayPlugIn.Contracts;
 using Torderel.PeldeRel.DocTrayPlugIn.Interface;
-using Torderel.PeldeRel.DocTrayPlugIn.Interface.Services.Metadata;
 using Torderel.PeldeRel.DocTrayPlugIn.Presentation.Properties;
-using Torderel.PeldeRel.DocTrayPlugIn.Presentation.Services;
-using PeldeRel.Dokumentekorb.Public.Interface;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company
 {

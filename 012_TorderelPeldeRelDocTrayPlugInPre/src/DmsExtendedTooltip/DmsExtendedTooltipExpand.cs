@@ -13,6 +13,11 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.DmsExtendedTooltip
 		/// <summary>
 		/// Expands to the left.
 		/// </summary>
-		ToLeft
+		ToLeft,
+
+		/// <summary>
+		/// Expands to the right (same as ToRight).
+		/// </summary>
+		Right = ToRight
 	}
 }

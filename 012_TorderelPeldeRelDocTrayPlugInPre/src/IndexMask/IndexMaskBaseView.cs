@@ -16,16 +16,12 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.IndexMask
 
 	using Torderel.PeldeRel.DocTrayPlugIn.Common;
 	using Torderel.PeldeRel.DocTrayPlugIn.Interface;
-	using Torderel.PeldeRel.DocTrayPlugIn.Presentation.Common;
 	using Torderel.PeldeRel.DocTrayPlugIn.Public.Interface;
-	using Torderel.PeldeRel.DocTrayPlugIn.PublicExtension.Interface;
 	using Torderel.Framework.Collections;
 	using Torderel.Framework.PresentationModel;
 	using Torderel.Framework.PresentationModel.SmartParts;
 	using Torderel.Framework.ServiceModel;
 	using Torderel.Framework.Windows.Controls;
-	using Torderel.Framework.Windows.Controls.ExtendedControls;
-	using Torderel.Framework.Windows.Controls.ExtendedGrid;
 	using Torderel.Framework.Windows.Controls.ExtenderProviders;
 	using Torderel.Framework.Diagnostics;
 

@@ -231,13 +231,13 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.IndexMask
                 // it changes content and not configuration.
                 Controller.IndexMaskPresentation.PropertyChanged += (sender, e) =>
                 {
-                    if (e.PropertyName == nameof(IndexMaskPresentation.IndexDataFormConfigurationKey)
-                        || e.PropertyName == nameof(IndexMaskPresentation.MaskConfigurationKey)
+                    if (e.PropertyName == nameof(IIndexMaskPresentation.IndexDataFormConfigurationKey)
+                        || e.PropertyName == nameof(IIndexMaskPresentationExtender.MaskConfigurationKey)
                         || extenderMaskConfigurationKeys.Contains(e.PropertyName))
                     {
                         this.UpdateFormConfiguration(e.PropertyName);
                     }
-                    else if (e.PropertyName == nameof(IndexMaskPresentation.IsZugferdInvoice))
+                    else if (e.PropertyName == nameof(IIndexMaskPresentation.IsZugferdInvoice))
                     {
                         this.CalculateHeight(null);
                     }

@@ -95,7 +95,7 @@ namespace Torderel.PeldeRel.AppComponents.DmsBase.Diagnostics.Business
             const string configDiagFileName = "Torderel.PeldeRel.AppComponents.Diagostics.TorderelProDiag.PlugIn.Configuration.config";
             var configFileName = GetProgPath(progId) + "\\" + configDiagFileName;
 
-            var serializer = new XmlSerializer(typeof(ProDiagConfiguration));
+            var serializer = new System.Xml.Serialization.XmlSerializer(typeof(ProDiagConfiguration));
             ProDiagConfiguration configuration;
             // File.ReadAllText throws if the file is missing or unreadable, and the exception
             // propagates to the caller, including through Configuration.

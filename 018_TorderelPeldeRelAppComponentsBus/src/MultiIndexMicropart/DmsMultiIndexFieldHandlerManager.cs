@@ -75,8 +75,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart
       using (var recorderScope = DmsRecorder.RecordScope(
             Reasons.Internal,
             MultiIndexDialogModule.RequestInitialEditingData,
-            additionalText: TraceCategory.Microparts,
-            sender: this
+            null, TraceCategory.Microparts,
+            this
           ))
       {
         try
@@ -172,8 +172,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart
       using (var recorderScope = DmsRecorder.RecordScope(
             Reasons.Internal,
             MultiIndexDialogModule.RequestInitialEditingData,
-            additionalText: TraceCategory.Microparts,
-            sender: this
+            null, TraceCategory.Microparts,
+            this
           ))
       {
         try
@@ -263,8 +263,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart
       using (var recorderScope = DmsRecorder.RecordScope(
             Reasons.Internal,
             MultiIndexDialogModule.RequestInitialEditingData,
-            additionalText: TraceCategory.Microparts,
-            sender: this
+            null, TraceCategory.Microparts,
+            this
           ))
       {
         try
@@ -358,8 +358,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart
             Reasons.Internal,
             MultiIndexDialogModule.BusinessRequestFieldGroupForField,
             field.PhysicalName,
-            additionalText: TraceCategory.Microparts,
-            sender: this
+            null, TraceCategory.Microparts,
+            this
           ))
       {
         try
@@ -448,8 +448,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart
             Reasons.Internal,
             MultiIndexDialogModule.BusinessRequestHierarchicalDataItemForField,
             currentField.PhysicalName,
-            additionalText: TraceCategory.Microparts,
-            sender: this
+            null, TraceCategory.Microparts,
+            this
           ))
       {
         try
@@ -557,8 +557,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart
             Reasons.Internal,
             MultiIndexDialogModule.BusinessRequestFieldForHierarchicalDataItem,
             dataItem.Name,
-            additionalText: TraceCategory.Microparts,
-            sender: this
+            null, TraceCategory.Microparts,
+            this
           ))
       {
         try
@@ -836,8 +836,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart
             Reasons.Internal,
             MultiIndexDialogModule.BusinessValidateFieldValueForField,
             field.PhysicalName,
-            additionalText: TraceCategory.Microparts,
-            sender: this
+            null, TraceCategory.Microparts,
+            this
           ))
       {
         try
@@ -914,8 +914,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart
       using (DmsRecorder.RecordScope(
             Reasons.Internal,
             MultiIndexDialogModule.BusinessFieldHandlerManagerReset,
-            additionalText: TraceCategory.Microparts,
-            sender: this
+            null, TraceCategory.Microparts,
+            this
           ))
       {
         try

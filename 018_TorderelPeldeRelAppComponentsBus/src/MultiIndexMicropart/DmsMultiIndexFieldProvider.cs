@@ -21,7 +21,6 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart
     using Torderel.PeldeRel.Shared.Interfaces.Services;
     using Torderel.PeldeRel.Shared.Saperion;
     using Torderel.PeldeRel.Shared.Saperion.Data;
-    using Torderel.Framework.MicroKernel;
     using Torderel.Framework.PlugInModel;
 
     /// <summary>

@@ -16,6 +16,7 @@ using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
 using Torderel.Framework.ConfigurationModel;
 // REMINDER: needed for '<ServiceAttribute>'
 using Torderel.Framework.PlugInModel;
+using OpCodes = Torderel.PeldeRel.AppComponents.PrivateInterface.OpCodes;
 
 namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart
 {

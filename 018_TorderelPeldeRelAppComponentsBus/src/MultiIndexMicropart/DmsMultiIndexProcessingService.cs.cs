@@ -20,6 +20,7 @@ using Torderel.Framework.ConfigurationModel;
 // REMINDER: needed for '<ServiceAttribute>'
 using Torderel.Framework.PlugInModel;
 using Torderel.Framework.PresentationModel;
+using OpCodes = Torderel.PeldeRel.AppComponents.PrivateInterface.OpCodes;
 
 namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart
 {

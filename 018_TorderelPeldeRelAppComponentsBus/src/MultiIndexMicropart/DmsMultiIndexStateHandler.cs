@@ -245,7 +245,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart
                     DmsRecorder.RecordError(
                         reasons: Reasons.Error,
                         opCode: MultiIndexDialogModule.BusinessRemoveMultiIndexValueField,
-                        category: "Torderel.PeldeRel.AppComponents.TraceCategory.Microparts",
+                        configuration: "Torderel.PeldeRel.AppComponents.TraceCategory.Microparts",
                         exception: dmsError);
                     if (dmsError.IsOfType<DmsAppComponentsBusinessException>())
                     {

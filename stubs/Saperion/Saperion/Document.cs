@@ -470,6 +470,8 @@ namespace Saperion
             var args = new List<object> { HexUID, Archive.CurrentUserName };
             args.AddRange(fields.Select(f => (object)_index[f]));
             _sysRowId = Convert.ToInt64(Archive.Scalar("insert into " + _dbname + " (xhdoc, sysmodifyuser" + columns + ") values (@p0, @p1" + values + ") returning sysrowid", args.ToArray()));
+            // The table fills fields of its own (such as UNIQUE_DOK_ID) on insert: read them back.
+            ReadIndex(Archive.Query("select * from " + _dbname + " where sysrowid = @p0", _sysRowId.Value).First());
             _docId = Convert.ToInt64(Archive.Scalar("insert into sap_document (hex_uid, ddc, sysrowid, name, acl, doc_type, format_name, index_form, link_target) " +
                                                     "values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8) returning doc_id",
                 HexUID, _dbname.ToUpperInvariant(), _sysRowId.Value, Name, ACL, _docType, FormatName, IndexForm, _linkTarget));

@@ -1,5 +1,5 @@
 // Stand-in for the archive's typed interop (TORDEREL.DMS.Saperion): hands on to a Saperion.Cursor,
-// or walks a given list of documents.
+// or walks a given list of documents; a new cursor stands on its first record.
 using System.Collections.Generic;
 
 namespace TORDEREL.DMS.Saperion
@@ -10,9 +10,13 @@ namespace TORDEREL.DMS.Saperion
         private readonly List<IDocument> _documents;
         private int _position;
 
+        /// <summary>
+        /// Like the archive's own cursors, a new cursor stands on its first record.
+        /// </summary>
         public CursorFace(global::Saperion.Cursor cursor)
         {
             _cursor = cursor;
+            _cursor.First();
         }
 
         public CursorFace(params IDocument[] documents)

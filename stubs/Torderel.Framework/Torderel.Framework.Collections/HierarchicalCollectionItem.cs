@@ -1,5 +1,5 @@
-// Stand-in for Torderel.Framework (collections): one entry of a selector list: its data
-// object and how it is presented.
+// Stand-in for Torderel.Framework (collections): one entry of a selector list or tree: its data
+// object, how it is presented and its children.
 using System;
 using Torderel.Framework.PresentationModel;
 
@@ -7,12 +7,16 @@ namespace Torderel.Framework.Collections
 {
     public class HierarchicalCollectionItem : ICloneable
     {
-        public HierarchicalCollectionItem(HierarchicalCollectionItem parent)
+        public HierarchicalCollectionItem(HierarchicalCollection parentCollection)
         {
-            Parent = parent;
+            ParentCollection = parentCollection;
         }
 
-        public HierarchicalCollectionItem Parent { get; private set; }
+        public HierarchicalCollection ParentCollection { get; private set; }
+
+        public HierarchicalCollectionItem Parent { get; set; }
+
+        public HierarchicalCollection Children { get; } = new HierarchicalCollection();
 
         public object Data { get; set; }
 
@@ -20,7 +24,7 @@ namespace Torderel.Framework.Collections
 
         public object Clone()
         {
-            return new HierarchicalCollectionItem(Parent) { Data = Data, Presentation = Presentation == null ? null : (IPresentation)((Presentation as ICloneable)?.Clone() ?? Presentation) };
+            return new HierarchicalCollectionItem(ParentCollection) { Data = Data, Presentation = Presentation == null ? null : (IPresentation)((Presentation as ICloneable)?.Clone() ?? Presentation) };
         }
     }
 }

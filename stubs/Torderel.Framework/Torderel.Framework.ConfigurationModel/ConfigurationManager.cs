@@ -36,8 +36,7 @@ namespace Torderel.Framework.ConfigurationModel
             return _sections.ContainsKey(name);
         }
 
-        // A context is known once something asked for it by key; no stored configuration is read
-        // here, so reading one into an object finds nothing.
+        // A context is known once something asked for it by key.
         public IConfigurationContext GetConfigurationContext(string key)
         {
             IConfigurationContext context;
@@ -56,8 +55,25 @@ namespace Torderel.Framework.ConfigurationModel
 
         public bool TryRead<T>(out T value, IConfigurationContext context)
         {
+            return TryRead(out value, context.Key);
+        }
+
+        // A context's or section's configuration is the file <name>.config beside the program: the
+        // XML form of the type that T's ConfigurationSerializable attribute names (T built from
+        // it), else of T itself. No file, nothing read.
+        public bool TryRead<T>(out T value, string sectionName)
+        {
             value = default(T);
-            return false;
+            var file = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, sectionName + ".config");
+            if (!System.IO.File.Exists(file))
+                return false;
+            var serializable = (ConfigurationSerializableAttribute)Attribute.GetCustomAttribute(typeof(T), typeof(ConfigurationSerializableAttribute));
+            using (var reader = System.IO.File.OpenRead(file))
+            {
+                var data = new System.Xml.Serialization.XmlSerializer(serializable == null ? typeof(T) : serializable.SerializableType).Deserialize(reader);
+                value = serializable == null ? (T)data : (T)Activator.CreateInstance(typeof(T), data);
+            }
+            return true;
         }
     }
 }

@@ -9,5 +9,6 @@ namespace Torderel.Framework.ConfigurationModel
         void AddSection(string scope, string name, string version, string sectionHandlerName, string storageProviderName);
         bool ContainsSection(string name);
         bool TryRead<T>(out T value, IConfigurationContext context);
+        bool TryRead<T>(out T value, string sectionName);
     }
 }

@@ -10,5 +10,7 @@ namespace Torderel.Framework.Diagnostics
         object ReturnValue { get; set; }
 
         void SetReturnValue(object returnValue);
+
+        void SetMethodReturnValue(object returnValue);
     }
 }

@@ -26,6 +26,11 @@ namespace Torderel.Framework.Diagnostics
 
             public object ReturnValue { get; set; }
 
+            public void SetMethodReturnValue(object returnValue)
+            {
+                SetReturnValue(returnValue);
+            }
+
             public void SetReturnValue(object returnValue)
             {
                 ReturnValue = returnValue;
@@ -48,6 +53,11 @@ namespace Torderel.Framework.Diagnostics
         public static bool ShouldTrace(Level level)
         {
             return level != Level.None && level <= MaximumLevel;
+        }
+
+        public static bool ShouldTrace(Level level, string category)
+        {
+            return ShouldTrace(level);
         }
 
         public static bool IsTracingEnabled()
@@ -80,9 +90,9 @@ namespace Torderel.Framework.Diagnostics
             return (instance == null ? string.Empty : instance.GetType().Name + " ") + "(" + args + ")";
         }
 
-        public static IMethodTrace TraceMethod(Level level, string category, object instance, params object[] arguments)
+        public static IMethodTrace TraceMethod(Level level, string source, object sender, params object[] methodParameterValues)
         {
-            return new MethodTrace(level, category, CallerName(2) + " " + Describe(instance, arguments));
+            return new MethodTrace(level, source, CallerName(2) + " " + Describe(sender, methodParameterValues));
         }
 
         public static IMethodTrace TraceMethod(string category, object instance, params object[] arguments)

@@ -22,7 +22,7 @@ namespace Torderel.Framework.Environment
             {
                 var component = manager.ConfigDB.GetComponent(componentId);
                 if (component != null)
-                    result = new ConfigDBComponent(component);
+                    result = new ConfigDBComponent(componentId, component);
             });
             return result;
         }

@@ -5,6 +5,7 @@ namespace Torderel.Framework.Messages
     {
         string Id { get; }
         string Text { get; set; }
+        string Severity { get; set; }
         string MessageId { get; }
         string TextWithReplacedParameters { get; }
         string FormattedTextWithReplacedParameters { get; }

@@ -8,6 +8,16 @@ namespace Torderel.Framework.Messages
 {
     public class MessageManager : IMessageManager
     {
+        private readonly System.Collections.Generic.List<IMessageListener> _listeners = new System.Collections.Generic.List<IMessageListener>();
+
+        /// <summary>
+        /// Messages go to the listener added last instead of a message box.
+        /// </summary>
+        public void AddMessageListener(string key, IMessageListener messageListener)
+        {
+            _listeners.Add(messageListener);
+        }
+
         public IMessageObject GetMessageObject(string messageId)
         {
             return GetMessageObject(messageId, MessageNotFoundBehaviour.Exception);
@@ -20,10 +30,52 @@ namespace Torderel.Framework.Messages
 
         public void Show(WorkItem workItem, IMessageObject messageObject)
         {
-            if (System.Environment.UserInteractive)
+            if (_listeners.Count > 0)
+                _listeners[_listeners.Count - 1].Show(messageObject);
+            else if (System.Environment.UserInteractive)
                 MessageBox.Show(messageObject.FormattedTextWithReplacedParameters, messageObject.MessageId);
             else
                 System.Diagnostics.Trace.WriteLine(messageObject.MessageId + ": " + messageObject.FormattedTextWithReplacedParameters);
+        }
+
+        public void Show(WorkItem workItem, string messageId, params object[] textParams)
+        {
+            var messageObject = GetMessageObject(messageId);
+            messageObject.SetTextParams(textParams);
+            Show(workItem, messageObject);
+        }
+
+        public void Show(IMessageObject messageObject)
+        {
+            Show(null, messageObject);
+        }
+
+        public void Show(string messageId, params object[] textParams)
+        {
+            Show(null, messageId, textParams);
+        }
+    
+        /// <summary>
+        /// Asks the user: Yes and No in a message box; without a user (or with a listener) the
+        /// message is passed on and the answer is None.
+        /// </summary>
+        public T Show<T>(WorkItem workItem, IMessageObject messageObject)
+        {
+            if (_listeners.Count > 0 || !System.Environment.UserInteractive)
+            {
+                Show(workItem, messageObject);
+                return default(T);
+            }
+
+            var answer = MessageBox.Show(messageObject.FormattedTextWithReplacedParameters, messageObject.MessageId, MessageBoxButtons.YesNo);
+            return (T)(object)(answer == DialogResult.Yes ? MessageResult.Yes : MessageResult.No);
+        }
+
+        public T Show<T>(string messageId, params object[] textParams)
+        {
+            var messageObject = GetMessageObject(messageId);
+            messageObject.SetTextParams(textParams);
+            return Show<T>(null, messageObject);
         }
     }
 }

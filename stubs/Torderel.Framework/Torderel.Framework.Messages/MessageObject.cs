@@ -25,6 +25,11 @@ namespace Torderel.Framework.Messages
 
         public string Text { get; set; }
 
+        /// <summary>
+        /// The name of the MessageSeverity value.
+        /// </summary>
+        public string Severity { get; set; } = MessageSeverity.Error.ToString();
+
         public string TextWithReplacedParameters
         {
             get

@@ -45,13 +45,15 @@ namespace Torderel.Framework.PlugInModel
         }
 
         /// <summary>
-        /// Loads a plug-in named within a configuration context: an assembly of that name, or a
-        /// part of the product (a namespace segment run such as AppComponents.Workflow) that a
-        /// loaded assembly already holds.
+        /// Loads a plug-in named within a configuration context: an assembly of that name, a
+        /// plug-in described by its configuration file (name.config beside the program) whose
+        /// classes are loaded, or a part of the product (a namespace segment run such as
+        /// AppComponents.Workflow) that a loaded assembly already holds.
         /// </summary>
         public void LoadPlugIn(Torderel.Framework.ConfigurationModel.IConfigurationContext context, string plugInName)
         {
-            if (!IsPlugInLoaded(plugInName) && AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).Any(a => HoldsPart(a, plugInName)))
+            if (!IsPlugInLoaded(plugInName) && (System.IO.File.Exists(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, plugInName + ".config"))
+                || AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).Any(a => HoldsPart(a, plugInName))))
                 _loaded.Add(plugInName);
             LoadPlugIn(plugInName);
         }

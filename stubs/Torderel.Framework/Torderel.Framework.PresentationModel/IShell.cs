@@ -6,5 +6,6 @@ namespace Torderel.Framework.PresentationModel
         string Title { get; }
 
         object PlatformObject { get; }
+        Torderel.Framework.PresentationModel.SmartParts.IWindow MainWindow { get; }
     }
 }

@@ -16,7 +16,7 @@ namespace Torderel.Framework.Validation
 
         object ParentItem { get; set; }
 
-        IList<object> AdditionalValues { get; }
+        IDictionary<string, object> AdditionalValues { get; }
 
         IValidationResultCollection SubResults { get; }
     }

@@ -4,6 +4,7 @@ namespace Torderel.Framework.Windows.Controls
     public enum Activation
     {
         AllowEdit,
-        NoEdit
+        NoEdit,
+        Disabled
     }
 }

@@ -3,6 +3,7 @@ namespace Torderel.Framework.Windows.Controls
 {
     public enum CalcFrequency
     {
-        DuringDataRetrieval
+        DuringDataRetrieval,
+        Realtime
     }
 }

@@ -7,6 +7,7 @@ namespace Torderel.Framework.Windows.Controls
         None,
         Left,
         Top,
-        UpperLeft
+        UpperLeft,
+        Right
     }
 }

@@ -11,5 +11,7 @@ namespace Torderel.Framework.Windows.Controls
         }
 
         public GridRow Row { get; private set; }
+
+        public GridRow CurrentRow { get { return Row; } }
     }
 }

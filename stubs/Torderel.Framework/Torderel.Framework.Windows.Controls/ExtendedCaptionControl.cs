@@ -53,7 +53,10 @@ namespace Torderel.Framework.Windows.Controls
 
         public bool AutoSetTextAlign { get; set; }
 
-        public bool SeparateCaptionLabel { get; set; }
+        /// <summary>
+        /// A label elsewhere on the form that shows the caption instead of the control's own.
+        /// </summary>
+        public Label SeparateCaptionLabel { get; set; }
 
         public string ToolTip { get; set; }
 
@@ -67,10 +70,16 @@ namespace Torderel.Framework.Windows.Controls
         {
             if (_editor == null)
                 return;
-            bool noCaption = _captionAlign == CaptionAlignment.None || string.IsNullOrEmpty(_captionLabel.Text);
+            bool noCaption = _captionAlign == CaptionAlignment.None || SeparateCaptionLabel != null || string.IsNullOrEmpty(_captionLabel.Text);
             _captionLabel.Visible = !noCaption;
             if (noCaption)
                 _editor.SetBounds(0, 0, Width, _editor.Dock == DockStyle.Fill || _editor is TextBoxBase && ((TextBoxBase)_editor).Multiline ? Height : _editor.Height);
+            else if (_captionAlign == CaptionAlignment.Right)
+            {
+                int captionWidth = Math.Min(_captionWidth, Math.Max(0, Width - 20));
+                _editor.SetBounds(0, 0, Width - captionWidth, _editor.Height);
+                _captionLabel.SetBounds(Width - captionWidth, 0, captionWidth, Math.Min(Height, 21));
+            }
             else if (_captionAlign == CaptionAlignment.Top)
             {
                 _captionLabel.SetBounds(0, 0, Width, 16);

@@ -42,7 +42,20 @@ namespace Torderel.Framework.Windows.Controls
         public ExtendedImageItems ImageItems { get; } = new ExtendedImageItems();
         public ExtendedCollapsiblePanelStyle PanelStyle { get; set; }
         public int CurveRadius { get; set; }
+        public int CollapsedRemainingPanelHeight { get; set; }
         public StringAlignment VertAlignment { get; set; }
+
+        /// <summary>The height of the open panel.</summary>
+        public int ExpandedHeight
+        {
+            get { return _panelState == ExtendedCollapsiblePanelState.Collapsed ? _expandedHeight : Height; }
+            set
+            {
+                _expandedHeight = value;
+                if (_panelState != ExtendedCollapsiblePanelState.Collapsed)
+                    Height = value;
+            }
+        }
 
         public ExtendedCollapsiblePanelState PanelState
         {

@@ -5,6 +5,7 @@ namespace Torderel.Framework.Windows.Controls
     public enum ExtendedCollapsiblePanelState
     {
         Expanded,
-        Collapsed
+        Collapsed,
+        Expand = Expanded
     }
 }

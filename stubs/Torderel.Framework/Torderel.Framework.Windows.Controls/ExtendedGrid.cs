@@ -19,7 +19,7 @@ namespace Torderel.Framework.Windows.Controls
 
         public ExtendedGrid()
         {
-            SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            base.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             ReadOnly = true;
             AllowUserToAddRows = false;
             AllowUserToDeleteRows = false;
@@ -77,10 +77,59 @@ namespace Torderel.Framework.Windows.Controls
 
         public GridSelection Selection
         {
-            get { return new GridSelection(SelectedRows.Cast<DataGridViewRow>().OrderBy(r => r.Index).Select(r => new GridRow(r)).ToList()); }
+            get { return new GridSelection(SelectedRows.Cast<DataGridViewRow>().OrderBy(r => r.Index).Select(r => new GridRow(r)).ToList()) { SelectionMode = SelectionMode }; }
         }
 
         public bool ShowNoDataPrompt { get; set; }
+        public bool SingleBand { get; set; } = true;
+        public int BandsCount { get { return 1; } }
+        public DataSourceChangedOptions DataSourceChangedOption { get; set; }
+        public bool DeferredCalculationsEnabled { get; set; }
+        public object DefaultSettings { get; set; }
+        public object UniversalLayoutGridSettings { get; set; }
+        public object UniversalLayoutGridSettingsContext { get; set; }
+        public bool AllowGroupBy { get; set; }
+        public bool AutoScroll { get; set; }
+
+        public event EventHandler<CellEventArgs> AfterCellActivate;
+
+        /// <summary>
+        /// One row or several at once.
+        /// </summary>
+        public new GridSelectionMode SelectionMode
+        {
+            get { return MultiSelect ? GridSelectionMode.SelectMultipleRows : GridSelectionMode.SelectSingleRow; }
+            set { MultiSelect = value == GridSelectionMode.SelectMultipleRows; }
+        }
+
+        public void ScrollGridRowIntoView(GridRow row)
+        {
+            if (row != null && row.Index >= 0 && row.Index < Rows.Count && Rows[row.Index].Visible)
+                FirstDisplayedScrollingRowIndex = row.Index;
+        }
+
+        public void PerformAutoSize(int band, PerformAutoSizeType type, bool visibleRowsOnly)
+        {
+            AutoResizeColumns(type == PerformAutoSizeType.Header ? DataGridViewAutoSizeColumnsMode.ColumnHeader
+                : visibleRowsOnly ? DataGridViewAutoSizeColumnsMode.DisplayedCells : DataGridViewAutoSizeColumnsMode.AllCells);
+        }
+
+        public IList<GridRow> GetRows(int band)
+        {
+            return GetRows();
+        }
+
+        public void RefreshSort()
+        {
+            RefreshSort(0);
+        }
+
+        protected override void OnCurrentCellChanged(EventArgs e)
+        {
+            base.OnCurrentCellChanged(e);
+            if (CurrentCell != null)
+                AfterCellActivate?.Invoke(this, new CellEventArgs(new GridCell(CurrentCell)));
+        }
         public bool AutoColumnFormatting { get; set; }
 
         /// <summary>
@@ -153,6 +202,11 @@ namespace Torderel.Framework.Windows.Controls
         protected override void OnDataBindingComplete(DataGridViewBindingCompleteEventArgs e)
         {
             base.OnDataBindingComplete(e);
+            if (DataSourceChangedOption == DataSourceChangedOptions.SelectFirstRow && Rows.Count > 0 && e.ListChangedType == System.ComponentModel.ListChangedType.Reset)
+            {
+                ClearSelection();
+                Rows[0].Selected = true;
+            }
             if (RowInitialize != null)
                 foreach (var row in GetRows())
                     RowInitialize(this, new RowInitializeEventArgs(row));
@@ -170,7 +224,7 @@ namespace Torderel.Framework.Windows.Controls
         protected override void OnSelectionChanged(EventArgs e)
         {
             base.OnSelectionChanged(e);
-            SelectionChanged?.Invoke(this, new SelectionChangedEventArgs());
+            SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(Selection));
         }
 
         protected override void OnCellDoubleClick(DataGridViewCellEventArgs e)

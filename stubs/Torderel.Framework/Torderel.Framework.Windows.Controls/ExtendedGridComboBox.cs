@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
-using Torderel.Framework.WorkItemModel;
+using Torderel.Framework.PresentationModel;
 
 namespace Torderel.Framework.Windows.Controls
 {
@@ -14,7 +14,7 @@ namespace Torderel.Framework.Windows.Controls
     /// list, so its columns carry the captions, search matchers and sort keys; a text typed into the
     /// box selects the first row that one of the search columns matches.
     /// </summary>
-    public class ExtendedGridComboBox : ExtendedCaptionControl
+    public class ExtendedGridComboBox : ExtendedCaptionControl, IExtendedDflContext
     {
         private readonly ComboBox _comboBox = new ComboBox { DropDownStyle = ComboBoxStyle.DropDown, FormattingEnabled = true };
         private readonly ExtendedGrid _dropDownControl = new ExtendedGrid { BindingContext = new BindingContext() };
@@ -37,12 +37,18 @@ namespace Torderel.Framework.Windows.Controls
             SetEditor(_comboBox);
         }
 
-        public event CancelEventHandler BeforeShowDropDown;
+        public event EventHandler<CancelEventArgs> BeforeShowDropDown;
         public event EventHandler SelectedValueChanged;
         public event EventHandler SelectedItemChanged;
 
         public ExtendedGrid DropDownControl { get { return _dropDownControl; } }
-        public WorkItem OwnerWorkItem { get; set; }
+
+        public bool ColumnHeadersVisible
+        {
+            get { return _dropDownControl.ColumnHeadersVisible; }
+            set { _dropDownControl.ColumnHeadersVisible = value; }
+        }
+        public UIWorkItem OwnerWorkItem { get; set; }
         public bool AutoComplete { get; set; }
         public bool NavigatorMode { get; set; }
         public SearchColumnsOption SearchColumnsOption { get; set; }
@@ -210,7 +216,10 @@ namespace Torderel.Framework.Windows.Controls
         {
             var list = ListOf(_dataSource);
             var keys = _searchColumns.Length > 0 ? _searchColumns : new[] { DisplayMember };
-            var columns = _dropDownControl.GetColumns().Where(c => keys.Contains(c.Key)).ToList();
+            var columns = _dropDownControl.GetColumns()
+                .Where(c => (SearchColumnsOption & SearchColumnsOption.AllColumns) != 0
+                            || (SearchColumnsOption & SearchColumnsOption.Visible) != 0 && c.Visible
+                            || keys.Contains(c.Key)).ToList();
             for (int i = 0; i < list.Count; i++)
             {
                 var row = _dropDownControl.GetRowWithListIndex(i);

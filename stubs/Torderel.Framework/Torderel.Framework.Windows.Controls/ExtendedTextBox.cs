@@ -14,7 +14,8 @@ namespace Torderel.Framework.Windows.Controls
     {
         public enum TextBoxTypes
         {
-            Text,
+            Default,
+            Text = Default,
             Date,
             Numeric
         }
@@ -40,6 +41,8 @@ namespace Torderel.Framework.Windows.Controls
             add { base.TextChanged += value; }
             remove { base.TextChanged -= value; }
         }
+
+        public Control InnerControl { get { return _textBox; } }
 
         public bool ReadOnly { get { return _textBox.ReadOnly; } set { _textBox.ReadOnly = value; } }
         public bool Multiline { get { return _textBox.Multiline; } set { _textBox.Multiline = value; PerformLayout(); } }

@@ -18,6 +18,8 @@ namespace Torderel.Framework.Windows.Controls
 
         public int Index { get { return _row.Index; } }
 
+        public bool IsFilteredOut { get { return !_row.Visible; } }
+
         /// <summary>
         /// The list object the row shows.
         /// </summary>

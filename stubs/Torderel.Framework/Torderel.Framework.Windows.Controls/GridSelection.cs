@@ -12,5 +12,7 @@ namespace Torderel.Framework.Windows.Controls
         }
 
         public IList<GridRow> Rows { get; private set; }
+
+        public GridSelectionMode SelectionMode { get; set; }
     }
 }

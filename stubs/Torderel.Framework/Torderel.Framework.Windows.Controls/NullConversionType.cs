@@ -7,6 +7,7 @@ namespace Torderel.Framework.Windows.Controls
         Unchanged,
         Null,
         EmptyString,
-        EmptyStringToNull
+        EmptyStringToNull,
+        Zero
     }
 }

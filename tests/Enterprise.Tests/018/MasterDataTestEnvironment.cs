@@ -7,12 +7,13 @@ using Torderel.PeldeRel.AppComponents.Business;
 using Torderel.PeldeRel.Shared.Base.PrivateInterfaces;
 using Torderel.PeldeRel.Shared.Interfaces;
 using Torderel.PeldeRel.Shared.Interfaces.Services;
+using Torderel.PeldeRel.Shared.Interfaces.Services.Data;
 
 namespace Enterprise.Tests.P018
 {
     /// <summary>
     /// What the master-data transfer needs around it: the configuration database names the master
-    /// data product EO as installed and the transfer's log folder; the master-data service reads
+    /// data product EO as installed and the transfer's log and export folders; the master-data service reads
     /// the files the tests write (MasterData/&lt;element&gt;.xml); the DMS system row names the
     /// classic master-data system with the GUID assignment done.
     /// </summary>
@@ -32,7 +33,7 @@ namespace Enterprise.Tests.P018
             foreach (string component in new[] { "EO", "K0005198" })
             {
                 configDb.Root.Elements("Component").Where(c => (string)c.Attribute("id") == component).Remove();
-                configDb.Root.Add(new XElement("Component", new XAttribute("id", component), new XAttribute("logPath", Path.GetTempPath())));
+                configDb.Root.Add(new XElement("Component", new XAttribute("id", component), new XAttribute("logPath", Path.GetTempPath()), new XAttribute("configPath", Path.GetTempPath()), new XAttribute("userConfigPath", Path.GetTempPath())));
             }
 
             configDb.Save(store);
@@ -51,6 +52,21 @@ namespace Enterprise.Tests.P018
         }
 
         public static string MasterDataFolder => Path.Combine(Environment.GetEnvironmentVariable("TORDEREL_SDD_DATA"), "MasterData");
+
+        public static void DeleteClients(string guidOrIdentifierPrefix)
+        {
+            using (var handler = DmsServiceProvider.GetService<IDmsDataModelConnectionManager>().GetConnectionHandler())
+            using (var command = handler.SqlConnection.CreateCommand())
+            {
+                command.Transaction = handler.SqlTransaction;
+                command.CommandText = "DELETE FROM N_MANDANT WHERE MANDANT_ID LIKE @prefix OR MANDANT_GUID LIKE @prefix";
+                var parameter = command.CreateParameter();
+                parameter.ParameterName = "prefix";
+                parameter.Value = guidOrIdentifierPrefix + "%";
+                command.Parameters.Add(parameter);
+                command.ExecuteNonQuery();
+            }
+        }
 
         public static void WriteRecords(string element, params XElement[] records)
         {

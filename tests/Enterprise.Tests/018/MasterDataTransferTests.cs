@@ -18,11 +18,24 @@ namespace Enterprise.Tests.P018
     /// the MasterDataTransfer program wires them.
     /// </summary>
     [Collection("P018")]
-    public class MasterDataTransferTests
+    public class MasterDataTransferTests : IDisposable
     {
+        private const string GuidPrefix = "18181818-";
+
+        private static Guid NewGuid()
+        {
+            return new Guid(GuidPrefix + Guid.NewGuid().ToString().Substring(9));
+        }
+
+        public void Dispose()
+        {
+            MasterDataTestEnvironment.DeleteClients(GuidPrefix);
+            MasterDataTestEnvironment.DeleteClients("P18");
+        }
+
         private static XElement Client(Guid guid, string identifier, string name, string source = null)
         {
-            var client = new XElement("Client", new XAttribute("Guid", guid), new XAttribute("Identifier", identifier), new XAttribute("Number", identifier), new XAttribute("Name", name), new XAttribute("Location", "Berlin"));
+            var client = new XElement("Client", new XAttribute("Guid", guid), new XAttribute("Identifier", identifier), new XAttribute("Number", identifier.Substring(identifier.Length - 5)), new XAttribute("Name", name), new XAttribute("Location", "Berlin"));
             if (source != null)
             {
                 client.Add(new XAttribute("Source", source));
@@ -44,7 +57,7 @@ namespace Enterprise.Tests.P018
         public void TransferWritesTheClientAndRewritesItOnlyWhenItChanged()
         {
             var workItem = MasterDataTestEnvironment.Prepare();
-            var guid = Guid.NewGuid();
+            var guid = NewGuid();
             string id = "P18" + DateTime.Now.Ticks % 100000000;
             MasterDataTestEnvironment.WriteRecords("Client", Client(guid, id, "Meier GmbH"));
             var clients = DmsServiceProvider.GetService<IClientPersistenceService>();
@@ -65,7 +78,7 @@ namespace Enterprise.Tests.P018
         [Fact]
         public void TransferIsRefusedUntilTheGuidAssignmentRanAndWhenTheInstalledSystemDiffers()
         {
-            var guid = Guid.NewGuid();
+            var guid = NewGuid();
             MasterDataTestEnvironment.WriteRecords("Client", Client(guid, "P18R" + DateTime.Now.Ticks % 100000, "Schulz KG"));
             var workItem = MasterDataTestEnvironment.Prepare(guidAssignmentDone: false);
             Assert.Throws<DmsAppComponentsBusinessException>(() => TransferClient(workItem, guid));
@@ -81,12 +94,12 @@ namespace Enterprise.Tests.P018
         public void DocTrayGetsAClientTransferredOnDemand()
         {
             MasterDataTestEnvironment.Prepare();
-            var guid = Guid.NewGuid();
+            var guid = NewGuid();
             MasterDataTestEnvironment.WriteRecords("Client", Client(guid, "P18D" + DateTime.Now.Ticks % 100000, "Hansen OHG"));
             var docTray = DmsServiceProvider.GetService<IDocTrayMasterDataTransferService>();
 
             Assert.Equal("Hansen OHG", docTray.GetClient(guid).Name);
-            Assert.Null(docTray.GetClient(Guid.NewGuid()));
+            Assert.Null(docTray.GetClient(NewGuid()));
         }
 
         [Fact]
@@ -99,7 +112,7 @@ namespace Enterprise.Tests.P018
             client.Identifier = id;
             client.Name = "Altmandant";
             clients.InsertClient(client);
-            var guid = Guid.NewGuid();
+            var guid = NewGuid();
             MasterDataTestEnvironment.WriteRecords("Client", Client(guid, id, "Altmandant", "ZMSD"));
 
             var result = workItem.Services.Get<IGuidAssignManager>(true).ExecuteAssignGuid(null);

@@ -4,7 +4,9 @@ using System.Linq;
 using System.Windows.Forms;
 using Torderel.Framework.WorkItemModel;
 using Torderel.PeldeRel.AppComponents.Interfaces.DataBrowseDialog;
+using Torderel.PeldeRel.AppComponents.Interfaces.DomainModel;
 using Torderel.PeldeRel.AppComponents.Presentation.DataBrowseDialog;
+using Torderel.PeldeRel.AppComponents.Presentation.MultiIndexDialog;
 using Torderel.PeldeRel.AppComponents.Presentation.NoteDialog;
 using Torderel.PeldeRel.AppComponents.PrivateInterface.Business.Microparts;
 using Torderel.PeldeRel.AppComponents.PrivateInterface.Presentation.Services;
@@ -16,8 +18,8 @@ using Xunit;
 namespace Enterprise.Tests.P018
 {
     /// <summary>
-    /// The dialogs of the application components: data browse (D5), report list export (D6) and
-    /// the note behind 009's notice (D7); a timer plays the user in the shown window.
+    /// The dialogs of the application components: multi-index (D4), data browse (D5), report list
+    /// export (D6) and the note behind 009's notice (D7); a timer plays the user in the shown window.
     /// </summary>
     [Collection("P018")]
     public class MicropartDialogTests
@@ -25,14 +27,17 @@ namespace Enterprise.Tests.P018
         private static void WhenShown<TForm>(Action<TForm> user) where TForm : Form
         {
             var timer = new Timer { Interval = 200 };
+            TForm seen = null;
             timer.Tick += (sender, e) =>
             {
-                var form = Application.OpenForms.OfType<TForm>().FirstOrDefault(f => f.Visible);
-                if (form != null)
+                var form = Application.OpenForms.OfType<TForm>().FirstOrDefault(f => f.Visible && f.IsHandleCreated);
+                if (form != null && form == seen)
                 {
                     timer.Stop();
                     user(form);
                 }
+
+                seen = form;
             };
             timer.Start();
         }
@@ -81,6 +86,31 @@ namespace Enterprise.Tests.P018
             Assert.Contains("Rechnung <4711>;abgelegt", csv);
             Assert.Contains("Bescheid;" + Environment.NewLine, csv);
             Assert.Contains("Rechnung &lt;4711&gt;", File.ReadAllText(Directory.GetFiles(folder, "*.htm*").Single()));
+        }
+
+        [Fact]
+        public void MultiIndexDialogOffersTheConfiguredFieldsAndTakesAClientWithItsDependentFields()
+        {
+            MasterDataTestEnvironment.Prepare();
+            string[] offered = null;
+            string[] taken = null;
+            WhenShown<MultiIndexDialogView>(view =>
+            {
+                var fields = view.Controls.OfType<Panel>().SelectMany(panel => panel.Controls.OfType<ComboBox>()).First(combo => combo.DisplayMember == "DisplayName");
+                offered = fields.Items.Cast<MultiIndexField>().Select(field => field.PhysicalName).ToArray();
+                fields.SelectedItem = fields.Items.Cast<MultiIndexField>().First(field => field.PhysicalName == "MANDANT_NR");
+                var values = view.Controls.OfType<Panel>().SelectMany(panel => panel.Controls.OfType<ComboBox>()).First(combo => combo != fields);
+                values.SelectedIndex = values.Items.Count - 1;
+                view.Controls.OfType<Panel>().SelectMany(panel => panel.Controls.OfType<Button>()).First(button => button.Text == "Übernehmen").PerformClick();
+                taken = view.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Select(item => item.Text).ToArray();
+                view.DialogResult = DialogResult.Cancel;
+            });
+
+            Assert.False(DmsServiceProvider.GetService<IDmsMultiIndexDialogService>().ShowMultiIndexMask(new MultiIndexRequestData { ArchiveName = "I_ARCHIV", SelectedDocumentsCount = 1 }));
+
+            Assert.Contains("MANDANT_NR", offered);
+            Assert.Contains("BETREFF", offered);
+            Assert.Contains("Mandant", taken);
         }
 
         [Fact]

@@ -384,6 +384,14 @@ namespace Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation
         }
 
         /// <summary>
+        /// Warning to performance and environment trace, without a configuration parameter.
+        /// </summary>
+        public static void RecordWarning(Reasons reasons, OPCode opCode, string text)
+        {
+            RecordWarning(reasons, opCode, null, text);
+        }
+
+        /// <summary>
         /// Warning to performance and environment trace.
         /// </summary>
         /// <param name="reasons">What we are doing at this moment; <see cref="Reasons"/></param>
@@ -509,6 +517,22 @@ namespace Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation
             {
                 RecordError(configuration, exception);
             }
+        }
+
+        /// <summary>
+        /// Error to performance and environment trace, without a configuration parameter.
+        /// </summary>
+        public static void RecordError(Reasons reasons, OPCode opCode, string text)
+        {
+            RecordError(reasons, opCode, null, text);
+        }
+
+        /// <summary>
+        /// Error record of an exception, without a configuration parameter.
+        /// </summary>
+        public static void RecordError(Reasons reasons, OPCode opCode, Exception exception)
+        {
+            RecordError(reasons, opCode, null, exception);
         }
 
         #endregion

@@ -10,15 +10,12 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using Torderel.PeldeRel.DocTrayPlugIn.Association.Extender;
 using Torderel.PeldeRel.DocTrayPlugIn.Interface.Presentation;
-using PeldeRel.Components.InformationProvider.Presentation;
 using Torderel.Framework.Diagnostics;
 using Torderel.Framework.PresentationModel.SmartParts;
 using Torderel.Framework.ResourceDataModel;
 using Torderel.Framework.ServiceModel;
 using Torderel.Framework.Windows.Controls;
-using DokumentekorbUI.Helferlein;
 
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Association.Extender

@@ -27,7 +27,6 @@ using Torderel.Framework.ServiceModel;
 using Torderel.Framework.ObjectBuilder;
 using Torderel.Framework.Dms;
 using Torderel.PeldeRel.DocTrayPlugIn.Public;
-using Torderel.PeldeRel.DocTrayPlugIn.Presentation.DataItems;
 using PeldeRel.Dokumentekorb.Public;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Association.MasterData

@@ -12,7 +12,6 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company.Extender
   using System.ComponentModel;
   using System.Linq;
   using Torderel.PeldeRel.DocTrayPlugIn.Interface.Presentation;
-  using Torderel.PeldeRel.DocTrayPlugIn.Resources;
   using Torderel.Framework.Diagnostics;
   using Torderel.Framework.Extenders;
   using Torderel.Framework.PresentationModel.SmartParts;

@@ -16,7 +16,6 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company.Extender {
     using Torderel.Arbeitsplatz.IEO.InstalledEnvironmentManager.Services;
     using Torderel.PeldeRel.DocTrayPlugIn.Interface.Presentation;
     using Torderel.Framework.Diagnostics;
-    using Torderel.Framework.PresentationModel.Forms;
     using Torderel.Framework.PresentationModel.SmartParts;
     using Torderel.Framework.ServiceModel;
     using Torderel.Framework.Windows.Controls;

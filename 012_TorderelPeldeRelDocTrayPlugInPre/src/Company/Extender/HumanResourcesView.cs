@@ -11,16 +11,13 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using Torderel.Arbeitsplatz.IEO.InstalledEnvironmentManager.Services;
-using Torderel.CollabUserInterfaces.TorderelUIElements;
 using Torderel.PeldeRel.DocTrayPlugIn.Interface.Presentation;
-using PeldeRel.DomainModel.MasterData.HumanResources;
 using Torderel.Framework.Diagnostics;
 using Torderel.Framework.Extenders;
 using Torderel.Framework.PresentationModel;
 using Torderel.Framework.PresentationModel.SmartParts;
 using Torderel.Framework.ServiceModel;
 using Torderel.Framework.Windows.Controls;
-using Torderel.Framework.Windows.Controls.Common;
 using Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company.Extender

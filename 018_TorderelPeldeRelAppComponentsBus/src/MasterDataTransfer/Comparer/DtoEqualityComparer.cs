@@ -1,6 +1,6 @@
 /*
- * Compares two master-data objects by what a transfer copies: every readable property of the
- * object's interface, except the DMS's own bookkeeping (the database id and the Sys* columns).
+ * Compares two master-data objects by what a transfer copies: every readable property that the
+ * object's interface declares (not the change tracking of the DMS data objects), except the DMS's own bookkeeping (its ids and the Sys* columns).
  * Texts compare case-insensitively with empty equal to null; a referenced master-data object
  * compares by its Guid. A transfer writes an object only when this comparison finds a difference.
  */
@@ -14,10 +14,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 
     public abstract class DtoEqualityComparer<T> : IEqualityComparer<T> where T : class
     {
-        private static readonly PropertyInfo[] ComparedProperties = new[] { typeof(T) }
-            .Concat(typeof(T).GetInterfaces())
-            .SelectMany(t => t.GetProperties())
-            .Where(p => p.CanRead && p.GetIndexParameters().Length == 0 && p.Name != "Id" && !p.Name.StartsWith("Sys", StringComparison.Ordinal))
+        private static readonly PropertyInfo[] ComparedProperties = typeof(T).GetProperties()
+            .Where(p => p.CanRead && p.GetIndexParameters().Length == 0 && p.Name != "Id" && p.Name != "Identifier" && !p.Name.StartsWith("Sys", StringComparison.Ordinal))
             .ToArray();
 
         public bool Equals(T x, T y)

@@ -13,12 +13,10 @@ using System.Linq;
 using System.Linq.Expressions;
 
 using Torderel.PeldeRel.AppComponents.Interfaces.DataBrowseDialog;
-using Torderel.PeldeRel.AppComponents.Interfaces.FieldHandler;
 using Torderel.PeldeRel.Shared.Interfaces;
 using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
 using Torderel.PeldeRel.Shared.Interfaces.Services.Extensions;
 using Torderel.PeldeRel.Shared.Saperion.Interfaces;
-using Torderel.Framework.MicroKernel;
 
 namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHandlers
 {
@@ -33,14 +31,14 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
 				// these interface types resolve, not classes that implement them.
 				return _dtoToContextMapping ?? (_dtoToContextMapping = new Dictionary<Type, AllowedContexts>
 				{
-					{ typeof(IClient), AllowedContexts.Client },
-					{ typeof(ICaseFile), AllowedContexts.CaseFile },
-					{ typeof(IOrder), AllowedContexts.Order },
-					{ typeof(IDebCred), AllowedContexts.DebCred },
+					{ typeof(IClient), AllowedContexts.Clients },
+					{ typeof(ICaseFile), AllowedContexts.CaseFiles },
+					{ typeof(IOrder), AllowedContexts.Orders },
+					{ typeof(IDebCred), AllowedContexts.DebCreds },
 					{ typeof(ICompanyNominalAccount), AllowedContexts.CompanyNominalAccount },
-					{ typeof(ICompanyCostUnit), AllowedContexts.CompanyCostUnit },
-					{ typeof(ICompanyCostCentre), AllowedContexts.CompanyCostCentre },
-					{ typeof(IEmployee), AllowedContexts.Employee }
+					{ typeof(ICompanyCostUnit), AllowedContexts.CompanyCostUnits },
+					{ typeof(ICompanyCostCentre), AllowedContexts.CompanyCostCentres },
+					{ typeof(IEmployee), AllowedContexts.Employees }
 				});
 			}
 		}

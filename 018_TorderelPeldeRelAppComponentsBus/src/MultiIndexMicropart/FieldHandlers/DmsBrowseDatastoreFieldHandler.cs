@@ -28,6 +28,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
     /// <summary>
     /// The field-handler for browsing a Data-Store via BrowseDatastoreDialog.
     /// </summary>
+    [Torderel.Framework.Collections.TypeCatalogEntry("MultiIndex.DmsBrowseDatastoreFieldHandler")]
     public sealed class DmsBrowseDatastoreFieldHandler : DmsBaseFieldHandler, IMultiIndexFieldHandler
     {
         //*** Constants ***

@@ -16,17 +16,16 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.Linq;
-using Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHandlers.DataRowExtension;
 using Torderel.PeldeRel.AppComponents.Interfaces.DomainModel;
 using Torderel.PeldeRel.AppComponents.PrivateInterface;
-using Torderel.PeldeRel.AppComponents.PrivateInterface.DmsSessionDependency.ModuleCreation.Decorators;
 using Torderel.PeldeRel.AppComponents.PrivateInterface.OpCodes.MultiIndexDialog;
 using Torderel.PeldeRel.Shared.Interfaces;
 using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
 using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
 using Torderel.PeldeRel.Shared.Interfaces.Services;
 using Torderel.PeldeRel.Shared.Interfaces.Services.Data;
-using Torderel.PeldeRel.Shared.Interfaces.StringResources;
+using Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHandlers.DataRowExtension;
+using OpCodes = Torderel.PeldeRel.AppComponents.PrivateInterface.OpCodes;
 
 #endregion
 
@@ -36,6 +35,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
     /// Handles input of the fields of Client and Order 
     /// => uses both to fill other dependent fields
     /// </summary>
+    [Torderel.Framework.Collections.TypeCatalogEntry("MultiIndex.DmsCasefileClientOrderFieldHandler")]
     public sealed class DmsCasefileClientOrderFieldHandler : DmsBrowseBaseFieldHandler, IMultiIndexFieldHandler, IMultiIndexBrowsableFieldHandler
     {
         #region Constants and Variables

@@ -24,6 +24,7 @@ using System.Linq;
 namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHandlers
 {
     /// <summary> Handler für alle Felder der Artikel im GenericMultiIndex Dialog </summary>
+    [Torderel.Framework.Collections.TypeCatalogEntry("MultiIndex.DmsCommodityFieldHandler")]
     public sealed class DmsCommodityFieldHandler : DmsBaseFieldHandler, IMultiIndexFieldHandler
     {
         #region CONSTANTS

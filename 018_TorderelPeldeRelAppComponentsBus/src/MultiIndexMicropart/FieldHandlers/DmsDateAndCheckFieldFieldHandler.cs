@@ -16,6 +16,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
     /// <summary>
     /// The DmsDateAndCheckFieldFieldHandler provides business for DATE and CHECK fields.
     /// </summary>
+    [Torderel.Framework.Collections.TypeCatalogEntry("MultiIndex.DmsDateAndCheckFieldFieldHandler")]
     public sealed class DmsDateAndCheckFieldFieldHandler : DmsBaseFieldHandler, IMultiIndexFieldHandler, IMultiIndexFieldValueValidator {
         /// <summary>
         /// Shared by all instances and filled on first read through FieldToGroupNameMapping. Both

@@ -23,6 +23,7 @@ using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
 
 namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHandlers
 {
+  [Torderel.Framework.Collections.TypeCatalogEntry("MultiIndex.DmsDebCredFieldHandler")]
   public sealed class DmsDebCredFieldHandler :
     DmsBrowseBaseFieldHandler,
     IMultiIndexFieldHandler,

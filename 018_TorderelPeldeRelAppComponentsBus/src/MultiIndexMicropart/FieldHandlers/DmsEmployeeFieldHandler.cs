@@ -18,9 +18,11 @@ using Torderel.PeldeRel.AppComponents.PrivateInterface.OpCodes.MultiIndexDialog;
 using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
 using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
 using Torderel.PeldeRel.Shared.Interfaces.Services.Data;
+using OpCodes = Torderel.PeldeRel.AppComponents.PrivateInterface.OpCodes;
 
 namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHandlers
 {
+    [Torderel.Framework.Collections.TypeCatalogEntry("MultiIndex.DmsEmployeeFieldHandler")]
     public sealed class DmsEmployeeFieldHandler : DmsBrowseBaseFieldHandler, IMultiIndexFieldHandler, IMultiIndexBrowsableFieldHandler
     {
         /// <summary>

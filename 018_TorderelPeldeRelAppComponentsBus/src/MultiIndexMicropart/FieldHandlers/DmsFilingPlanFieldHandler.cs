@@ -22,14 +22,14 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
 
     using Torderel.PeldeRel.AppComponents.Interfaces.DomainModel;
     using Torderel.PeldeRel.AppComponents.PrivateInterface;
-    using Torderel.PeldeRel.AppComponents.PrivateInterface.Services;
-    using Torderel.PeldeRel.AppComponents.PrivateInterface.Workflow.MultiIndexDialog;
     using Torderel.PeldeRel.Shared.Interfaces;
     using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
     using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
     using Torderel.PeldeRel.Shared.Interfaces.Services;
     using Torderel.PeldeRel.Shared.Interfaces.Services.Data;
     using Torderel.Framework.Collections;
+    using Torderel.PeldeRel.AppComponents.PrivateInterface.Workflow.MultiIndexDialog;
+    using OpCodes = Torderel.PeldeRel.AppComponents.PrivateInterface.OpCodes;
 
     #endregion usings
 
@@ -39,6 +39,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
     /// first call is reused for every later call on the same instance, so changes in the data store
     /// after that point are not reflected by this instance.
     /// </summary>
+    [Torderel.Framework.Collections.TypeCatalogEntry("MultiIndex.DmsFilingPlanFieldHandler")]
     public sealed class DmsFilingPlanFieldHandler : DmsBaseFieldHandler, IMultiIndexFieldHandler, IMultiIndexHierarchicalDataViewProvider
     {
         #region constants

@@ -34,6 +34,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
     /// <summary>
     /// This is DmsLookupTableFieldHandler class.
     /// </summary>
+    [Torderel.Framework.Collections.TypeCatalogEntry("MultiIndex.DmsLookupTableFieldHandler")]
     public sealed class DmsLookupTableFieldHandler : DmsBaseFieldHandler, IMultiIndexFieldHandler
     {
         #region Constants and enums

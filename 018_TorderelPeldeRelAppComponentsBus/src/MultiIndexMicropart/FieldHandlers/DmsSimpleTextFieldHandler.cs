@@ -28,6 +28,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
     /// <summary>
     /// This is DmsSimpleTextFieldHandler class.
     /// </summary>
+    [Torderel.Framework.Collections.TypeCatalogEntry("MultiIndex.DmsSimpleTextFieldHandler")]
     public sealed class DmsSimpleTextFieldHandler : DmsBaseMicropartService, IMultiIndexFieldHandler, IMultiIndexFieldValueValidator
     {
         #region Fields and properties

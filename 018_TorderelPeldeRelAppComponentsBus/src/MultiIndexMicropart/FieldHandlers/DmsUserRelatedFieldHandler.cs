@@ -23,10 +23,12 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
     using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
     using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
     using Torderel.PeldeRel.Shared.Interfaces.Services.Data;
+    using OpCodes = Torderel.PeldeRel.AppComponents.PrivateInterface.OpCodes;
 
     /// <summary>
     /// DmsUserRelatedFieldHandler
     /// </summary>
+    [Torderel.Framework.Collections.TypeCatalogEntry("MultiIndex.DmsUserRelatedFieldHandler")]
     public sealed class DmsUserRelatedFieldHandler : DmsBaseFieldHandler, IMultiIndexFieldHandler
     {
         #region Methods

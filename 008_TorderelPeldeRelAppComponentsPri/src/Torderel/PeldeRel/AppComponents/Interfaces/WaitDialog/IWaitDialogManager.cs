@@ -9,5 +9,7 @@ namespace Torderel.PeldeRel.AppComponents.Interfaces.WaitDialog
         IWaitDialog CreateWaitDialogInOwnThread(object owner, bool topMost, bool cancelable, int showDelay, string text, int maximum, bool showSubStatusText);
 
         IWaitDialog CreateWaitDialogInOwnThreadIndeterminateShowSubStatusText(object owner, bool topMost, bool cancelable, int showDelay, string text, bool showSubStatusTextOnly);
+
+        IWaitDialogInOwnThread CreateWaitDialogInOwnThreadIndeterminateNoDfl(object owner, bool topMost, bool cancelable, string caption, string text, int showDelay);
     }
 }

@@ -11,7 +11,6 @@
  * exceptions, and records and swallows all others.
  */
 using Torderel.PeldeRel.Shared.Interfaces;
-using Torderel.PeldeRel.Shared.Interfaces.Exceptions;
 using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
 using Torderel.PeldeRel.AppComponents.Interfaces.OfficeIntegration;
 using Torderel.PeldeRel.OI.AddIn.OfficeAdapters.OpCodes;

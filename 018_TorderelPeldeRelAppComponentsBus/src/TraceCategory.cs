@@ -1,7 +1,7 @@
 /*
  * The trace categories of the application components.
  */
-namespace Torderel.PeldeRel.AppComponents.PrivateInterface
+namespace Torderel.PeldeRel.AppComponents.Business
 {
     public static class TraceCategory
     {

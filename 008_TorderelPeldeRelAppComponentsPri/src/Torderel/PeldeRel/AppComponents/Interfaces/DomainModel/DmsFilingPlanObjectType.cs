@@ -1,0 +1,13 @@
+/*
+ * The levels of the filing plan: area, folder, register.
+ */
+namespace Torderel.PeldeRel.AppComponents.Interfaces.DomainModel
+{
+    public enum DmsFilingPlanObjectType
+    {
+        Unknown,
+        Area,
+        Folder,
+        Register
+    }
+}

@@ -1,0 +1,15 @@
+/*
+ * The company mask extender of the order processing section; its view binds to it.
+ */
+namespace Torderel.PeldeRel.DocTrayPlugIn.Interface.Presentation
+{
+    using Torderel.PeldeRel.DocTrayPlugIn.Public.Interface.Data.Dms;
+    using System.ComponentModel;
+    using System.Collections.Generic;
+    using Torderel.PeldeRel.DocTrayPlugIn.Presentation;
+
+    public interface IOrderProcessingExtender : IIndexMaskPresentationExtender
+    {
+        BindingList<IDmsBaseField> OrderFiles { get; set; }
+    }
+}

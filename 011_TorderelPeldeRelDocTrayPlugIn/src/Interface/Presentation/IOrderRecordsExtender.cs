@@ -1,0 +1,11 @@
+/*
+ * The company mask extender of the order records section; its view binds to it.
+ */
+namespace Torderel.PeldeRel.DocTrayPlugIn.Interface.Presentation
+{
+    using Torderel.PeldeRel.DocTrayPlugIn.Presentation;
+
+    public interface IOrderRecordsExtender : IIndexMaskPresentationExtender
+    {
+    }
+}

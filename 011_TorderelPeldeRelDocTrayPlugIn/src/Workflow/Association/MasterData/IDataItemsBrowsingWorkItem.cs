@@ -1,0 +1,26 @@
+/*
+ * The work item that lets a person browse master data items and pick one.
+ */
+namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association.MasterData
+{
+    using Torderel.PeldeRel.DocTrayPlugIn.Data.Dms;
+    using System.Collections.Generic;
+    using System;
+
+    public interface IDataItemsBrowsingWorkItem
+    {
+        IIdentifier SelectedItem { get; set; }
+
+        IList<IPerson> GetPersonDataItems();
+
+        IList<ILehrgang> GetCourseOfLectureDataItems();
+
+        IList<IEreignis> GetOccassionDataItems();
+
+        IList<IAktenzeichen> GetReferenceNumberDataItems();
+
+        void ExecuteOk();
+
+        void ExecuteCancel();
+    }
+}

@@ -1,0 +1,16 @@
+/*
+ * The mask configuration page binds to it: the configured controls of one mask.
+ */
+namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
+{
+    using Torderel.PeldeRel.DocTrayPlugIn.Business;
+    using System.Collections.Generic;
+    using System.ComponentModel;
+
+    public interface IMaskConfigurationPresentation : INotifyPropertyChanged
+    {
+        BindingList<IMaskControlConfiguration> ControlConfiguration { get; set; }
+
+        void RefreshControlConfiguration();
+    }
+}

@@ -1,0 +1,87 @@
+// Stand-in for the document-tray host program. Usage: DocTrayHost <verb> [arguments]
+//   connect                 G1: connect the plug-in, list its import folders and live-OCR targets,
+//                           hand the viewer extension an OCR result
+//   globalsettings          G7: show the global settings page in the settings window; OK runs the
+//                           page's save action (as the page's own save button does), then the saved
+//                           settings are printed
+// Each verb prints what the plug-in answers; the exit code is 0 when the job ran, 1 when it failed,
+// 2 on a wrong command line.
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using PeldeRel.Dokumentekorb.Common;
+using PeldeRel.Dokumentekorb.Public;
+using Torderel.Framework.SettingsModel;
+
+namespace PeldeRel.Dokumentekorb.Host
+{
+    internal static class Program
+    {
+        [STAThread]
+        private static int Main(string[] args)
+        {
+            if (args.Length == 0)
+            {
+                Console.Error.WriteLine("Usage: DocTrayHost connect [ocr text] | globalsettings");
+                return 2;
+            }
+
+            using (var host = new TrayHost())
+            {
+                switch (args[0].ToLowerInvariant())
+                {
+                    case "connect":
+                        return Connect(host, args.Length > 1 ? args[1] : "live OCR text");
+                    case "globalsettings":
+                        return GlobalSettings(host);
+                    default:
+                        Console.Error.WriteLine("Unknown verb " + args[0]);
+                        return 2;
+                }
+            }
+        }
+
+        private static int Connect(TrayHost host, string ocrText)
+        {
+            Console.WriteLine("Plug-ins connected: " + string.Join(", ", host.PlugIns.Select(p => p.GetType().FullName)));
+            foreach (var import in host.GetExtensions<IDocTrayImportExtension>())
+            {
+                foreach (var folder in import.GetPlugInImportFolders())
+                    Console.WriteLine("Import folder: " + folder.Path + " masks " + string.Join(";", folder.FileMasks) + " (" + folder.UserHintImportBehavior + ")"
+                                      + (folder.BackupPath == null ? string.Empty : " backup " + folder.BackupPath));
+            }
+
+            var listener = host.RootWorkItem.Items.AddNew<OcrNoteListener>();
+            foreach (var viewer in host.GetExtensions<IDocTrayViewerExtension>())
+            {
+                foreach (var target in viewer.GetLiveOcrTargets())
+                {
+                    Console.WriteLine("Live-OCR target: " + target.Key + " = " + target.Value);
+                    viewer.ProcessLiveOcrResult(target.Key, ocrText);
+                }
+                Console.WriteLine("OCR note event: " + (listener.LastNote ?? "(none)"));
+            }
+            return 0;
+        }
+    
+        private static int GlobalSettings(TrayHost host)
+        {
+            var workItem = host.RunWorkItem("Torderel.PeldeRel.DocTrayPlugIn.Workflow.GlobalSettingsWorkItem");
+            var view = workItem.Items.Select(i => i.Value).OfType<Control>().Single();
+            using (var form = new Form { Text = "Globale Einstellungen", Width = 640, Height = 400, StartPosition = FormStartPosition.CenterScreen })
+            {
+                var ok = new Button { Text = "OK", Dock = DockStyle.Bottom, DialogResult = DialogResult.OK };
+                view.Dock = DockStyle.Fill;
+                form.Controls.Add(view);
+                form.Controls.Add(ok);
+                form.AcceptButton = ok;
+                if (form.ShowDialog() == DialogResult.OK && !host.ActionManager.Execute("PeldeRel.Dokumentekorb.DiagPro.PlugIn.ActionKey.SaveGlobalSettings"))
+                    return 1;
+            }
+
+            var settings = host.RootWorkItem.Services.Get<ISettingsManager>(true).ReadSettings<GlobalSettings>("PeldeRel.Dokumentekorb.SettingsContext.Enterprise", "PeldeRel.Settings.GlobalSettings");
+            Console.WriteLine("Saved settings: UseLegacyBetreff=" + settings.UseLegacyBetreff + ", EnableEditBetreff=" + settings.EnableEditBetreff + ", IsDirty=" + settings.IsDirty);
+            return 0;
+        }
+    }
+}

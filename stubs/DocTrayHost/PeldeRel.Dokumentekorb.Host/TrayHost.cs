@@ -1,0 +1,101 @@
+// Stand-in for the document-tray host: the host's root work item with the services the host hands
+// its plug-ins (framework managers, the data service, the DMS connection, the installed editions),
+// the document-tray plug-in loaded from the host's folder (Torderel.PeldeRel.DocTrayPlugIn*.dll)
+// through the framework's plug-in model and connected, and the plug-in's extensions as the host
+// finds them: classes that implement an extension interface, and work items registered for one.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Torderel.Arbeitsplatz.IEO.InstalledEnvironmentManager.Services;
+using Torderel.Framework.Data;
+using Torderel.Framework.Diagnostics;
+using Torderel.Framework.Environment;
+using Torderel.Framework.Messages;
+using Torderel.Framework.PlugInModel;
+using Torderel.Framework.PresentationModel.SmartParts;
+using Torderel.Framework.ResourceDataModel;
+using Torderel.Framework.SettingsModel;
+using Torderel.Framework.WorkItemModel;
+using Torderel.Sdd.Data.ClientInterfaces;
+using Torderel.Sdd.UI.ClientInterfaces;
+
+namespace PeldeRel.Dokumentekorb.Host
+{
+    public sealed class TrayHost : IDisposable
+    {
+        private readonly IList<IPlugIn> plugIns;
+
+        public TrayHost()
+        {
+            RootWorkItem = new WorkItem();
+            var services = RootWorkItem.Services;
+            services.Add<IMessageManager>(new MessageManager());
+            services.Add<IEnvironmentManager>(new EnvironmentManager());
+            services.Add<IResourceDataManager>(new ResourceDataManager());
+            services.Add<IBenchmarkTraceService>(new BenchmarkTraceService());
+            var dataFolder = new DataFolder();
+            services.Add<IDataObjectCollectionAccess>(dataFolder);
+            services.Add<IRequestHandler>(dataFolder);
+            services.Add<IRequestHelper>(new RequestHelper());
+            services.Add<IWindowPresentationService>(new WindowPresentationService(dataFolder));
+            services.Add<IConnectionManager>(new ConnectionManager());
+            services.Add<IInstalledEnvironmentManager>(new InstalledEnvironmentManager());
+            services.Add<ISmartPartManager>(new SmartPartManager());
+            services.Add<ISettingsManager>(new SettingsManager());
+            ActionManager = RootWorkItem.Items.AddNew<ActionManager>();
+
+            var folder = AppDomain.CurrentDomain.BaseDirectory;
+            PlugInAssemblies = Directory.GetFiles(folder, "Torderel.PeldeRel.DocTrayPlugIn*.dll")
+                .OrderBy(f => f, StringComparer.OrdinalIgnoreCase)
+                .Select(Assembly.LoadFrom)
+                .ToArray();
+            plugIns = PlugInLoader.Load(RootWorkItem, PlugInAssemblies);
+            foreach (var plugIn in plugIns)
+                plugIn.Connect();
+        }
+
+        public WorkItem RootWorkItem { get; private set; }
+
+        public ActionManager ActionManager { get; private set; }
+
+        public Assembly[] PlugInAssemblies { get; private set; }
+
+        public IList<IPlugIn> PlugIns
+        {
+            get { return plugIns; }
+        }
+
+        /// <summary>
+        /// The plug-in's classes that implement the extension interface T, built in the root work item.
+        /// </summary>
+        public IList<T> GetExtensions<T>() where T : class
+        {
+            var workItems = PlugInLoader.GetExtensions<T>(RootWorkItem, PlugInAssemblies);
+            var others = PlugInAssemblies.SelectMany(a => a.GetTypes())
+                .Where(t => t.IsClass && !t.IsAbstract && typeof(T).IsAssignableFrom(t) && !typeof(WorkItem).IsAssignableFrom(t))
+                .Select(t => (T)RootWorkItem.Items.AddNew(t));
+            return workItems.Concat(others).ToList();
+        }
+
+        /// <summary>
+        /// The plug-in's work item registered under the id, built in the root work item and run.
+        /// </summary>
+        public WorkItem RunWorkItem(string id)
+        {
+            var type = PlugInAssemblies.SelectMany(a => a.GetTypes())
+                .Single(t => t.GetCustomAttributes(typeof(WorkItemAttribute), false).Cast<WorkItemAttribute>().Any(w => w.Id == id));
+            var workItem = RootWorkItem.WorkItems.AddNew(type, id);
+            workItem.Run();
+            return workItem;
+        }
+
+        public void Dispose()
+        {
+            foreach (var plugIn in plugIns)
+                plugIn.Disconnect();
+            RootWorkItem.Dispose();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for Torderel.Framework (action model): the actions a work item offers, by key.
+
+namespace Torderel.Framework.ActionModel
+{
+    public interface IActionSourceHost
+    {
+        IActionSource GetActionSource(string actionKey);
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for Torderel.Framework (diagnostics): times named scopes of work for the trace.
+using System;
+
+namespace Torderel.Framework.Diagnostics
+{
+    public interface IBenchmarkTraceService
+    {
+        IDisposable TraceScope(string name);
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for Torderel.Framework (messages): a link in a message that a person clicked.
+using System;
+
+namespace Torderel.Framework.Messages
+{
+    public class LinkExecuteRequestEventArgs : EventArgs
+    {
+        public LinkExecuteRequestEventArgs(string link)
+        {
+            Link = link;
+        }
+
+        public string Link { get; private set; }
+    }
+}
