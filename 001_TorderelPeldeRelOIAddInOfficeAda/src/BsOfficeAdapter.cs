@@ -285,7 +285,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 {
                     // https://msdn.microsoft.com/en-us/library/System.Type.GetTypeFromProgID(v=vs.110).aspx
                     Type corRuntimeHostType =
-                        Type.GetTypeFromProgID("CLRMetaData.CorRuntimeHost");
+                        Torderel.PeldeRel.Shared.Interfaces.Utilities.ProgIdActivator.GetTypeFromProgID("CLRMetaData.CorRuntimeHost");
 
                     scope.RecordInformation(
                         string.Format(

@@ -20,6 +20,9 @@ namespace Torderel.PeldeRel.Shared.Saperion.Data
     {
         private static readonly string[] SystemFields = { "SYSROWID", "SYSINDEXSTATE", "SYSTIMESTAMP", "SYSMODIFYUSER", "SYSDOCTYPES" };
 
+        // the revision properties, which the revision comment of a new revision is written to
+        private static readonly string[] RevisionProperties = { "SvRevVersion", "SvRevComment" };
+
         private static string DocumentDirectory => Path.Combine(Path.GetTempPath(), "PELDEREL", "Documents");
 
         #region document operations
@@ -77,7 +80,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Data
                 fieldNames.Add(field.Name);
             }
             var properties = document.Properties.AsDmsDocumentPropertiesInternal();
-            foreach (string name in fieldNames.Concat(SystemFields))
+            foreach (string name in fieldNames.Concat(SystemFields).Concat(RevisionProperties))
             {
                 properties.AddOrUpdate(new DmsDocumentPropertyModifiable { NameProperty = name, StringValueProperty = nativeDocument.GetProperty(name), DataStoreInformationProperty = true });
             }

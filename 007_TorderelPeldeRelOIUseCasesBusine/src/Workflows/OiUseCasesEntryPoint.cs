@@ -105,6 +105,12 @@ namespace Torderel.PeldeRel.OI.UseCases.Workflows
                 {
                     return;
                 }
+                // In bulk mode all selected mails become one DMS document, else one document each.
+                if ((profile as OiProfileArchiveMail)?.BulkMode ?? false)
+                {
+                    ArchiveDocument(documentAdapters[0], OiUseCase.FileNew, profile, documentAdapters.Skip(1).ToList());
+                    return;
+                }
                 foreach (IOfficeDocumentAdapter documentAdapter in documentAdapters)
                 {
                     ArchiveDocument(documentAdapter, OiUseCase.FileNew, profile);
@@ -135,14 +141,6 @@ namespace Torderel.PeldeRel.OI.UseCases.Workflows
                 var oiDocument = new OiDocument(documentAdapter, OiUseCase.FileAdd) { Profile = profile, DmsDocument = rootDocument };
                 oiDocument.UseCaseData.OriginalDocumentFullName = documentAdapter.FullFileName;
                 oiDocument.UseCaseData.CurrentDdcName = profile.QueryProfile.Ddc;
-                // the revision properties of the archive document, which the revision info reads and writes
-                foreach (string revisionProperty in new[] { "SvRevVersion", "SvRevComment" }.Where(p => !rootDocument.Properties.Exists(p)))
-                {
-                    rootDocument.Properties.AsDmsDocumentPropertiesInternal().AddOrUpdate(new DmsDocumentPropertyModifiable
-                    {
-                        NameProperty = revisionProperty, StringValueProperty = ((IDocument)rootDocument.NativeDocument).GetProperty(revisionProperty)
-                    });
-                }
                 using (Service<IOiLockGuardian>().GuardLockState(OiLockState.Lock, rootDocument))
                 {
                     if (!Service<IOiRevisionInfoService>().AddRevisionInfo(oiDocument, rootDocument))
@@ -266,7 +264,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Workflows
 
         #region use cases
 
-        private void ArchiveDocument(IOfficeDocumentAdapter documentAdapter, OiUseCase useCase, OiProfileBase profile)
+        private void ArchiveDocument(IOfficeDocumentAdapter documentAdapter, OiUseCase useCase, OiProfileBase profile, IReadOnlyList<IOfficeDocumentAdapter> bulkDocuments = null)
         {
             OiApplication application = documentAdapter.ApplicationAdapter.Application;
             profile = profile ?? SelectArchiveProfile(application);
@@ -284,11 +282,20 @@ namespace Torderel.PeldeRel.OI.UseCases.Workflows
                 throw new OiUseCaseException($"Für die Ablage '{profile.Ddc}' konnte kein neues DMS-Dokument angelegt werden.");
             }
             oiDocument.DmsDocument = dmsDocument;
+            if (!string.IsNullOrEmpty(documentAdapter.FullFileName))
+            {
+                // a letter the lawyer program handed over brings its case-file properties along
+                Service<IOiDocumentLawyerPropertiesProvider>().CreateLawyerDocumentProperties(oiDocument, null);
+            }
             Service<IOiFieldMappingService>().ProcessFieldMappings(oiDocument);
             var mailProfile = profile as OiProfileArchiveMail;
             if (mailProfile != null)
             {
                 Service<IOiAttachmentsProvider>().SelectAttachments(oiDocument, mailProfile);
+            }
+            foreach (IOfficeDocumentAdapter bulkDocument in bulkDocuments ?? new IOfficeDocumentAdapter[0])
+            {
+                oiDocument.OutlookData.SavedFullNames.Add(SaveToTemporaryFile(new OiDocument(bulkDocument, useCase) { Profile = profile }));
             }
             oiDocument.UseCaseData.SaveAsFullName = SaveToTemporaryFile(oiDocument);
             string attachmentsPath = null;
@@ -314,6 +321,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Workflows
                 Service<IOiAttachmentsProvider>().RemoveAttachmentsPath(attachmentsPath);
             }
             FinishArchiving(oiDocument, dmsDocument, (profile as OiProfileArchive)?.ArchiveAndClose ?? false);
+            Service<IOiDocumentLawyerPropertiesProvider>().PerformInitialFilingFinalization(oiDocument);
         }
 
         /// <summary>
@@ -444,7 +452,6 @@ namespace Torderel.PeldeRel.OI.UseCases.Workflows
             catch (Exception ex) when (!ex.IsSystemException())
             {
                 DmsRecorder.RecordError(Reasons.OfficeIntegration, UseCaseWorkflowsModule.RunUseCase, null, ex);
-Console.Error.WriteLine("DEBUG " + ex);
                 var useCaseException = ex as OiUseCaseException;
                 MessageService.ShowErrorMessage(useCaseException != null
                     ? $"{useCaseException.DmsErrorNumber}\n\n{useCaseException.Message}".Trim()

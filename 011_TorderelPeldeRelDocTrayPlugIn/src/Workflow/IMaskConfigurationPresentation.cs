@@ -12,5 +12,11 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
         BindingList<IMaskControlConfiguration> ControlConfiguration { get; set; }
 
         void RefreshControlConfiguration();
+
+        BindingList<IConfigurableMaskPart> MaskParts { get; }
+
+        IAvailableMaskConfiguration SelectedConfiguration { get; set; }
+
+        bool IsDirty { get; }
     }
 }

@@ -2,8 +2,8 @@
  * Reads case files for the browse dialog through a data access service that is fetched lazily and
  * kept in a field. Both ReadBrowseCasefiles overloads go through CasefileDtoToBrowseCasefiles,
  * which replaces a null filter with an empty string, calls ReadCasefilesByFilter and converts each
- * ICaseFile into a BrowseCasefile. GetCasefileCount runs its own count query instead of counting
- * that list, and with no pre-filter its conditions differ from the read query.
+ * ICaseFile into a BrowseCasefile. GetCasefileCount runs its own count query, with the same
+ * conditions, instead of counting that list.
  * ReadCasefileByBrowseCasefile goes the other way, looking up the full ICaseFile by a browse row's
  * Id.
  */
@@ -115,11 +115,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.DataBrowseDialog
                     if (preFilter == null)
                     {
                         // Without a pre-filter, the free text may also match the client number or
-                        // the order year number, so this count can exceed the list
-                        // ReadBrowseCasefiles returns for the same text. For example, with the
-                        // text "2015" and an order whose YearNumber contains it, that order's case
-                        // files are counted here even when their reference number and rubrum do
-                        // not contain "2015", yet none of them is listed.
+                        // the order year number, as in ReadBrowseCasefiles.
                         string localFilter = string.Copy(filter); // localisierter Inhalt, der in die lambda rutscht
                         result = dataAccess.AsExtendedAccess().QueryOperator(
                             c => (c.CaseFileReference.Number.Contains(localFilter) ||
@@ -222,7 +218,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.DataBrowseDialog
                         // limit GetCasefileCount applies. ToList enumerates the result inside the
                         // try block, so failures there are recorded.
                         returnValue = dataAccess.Read(
-                            c => (c.CaseFileReference.Number.Contains(localFilter) || c.CaseFileReference.Rubrum.Contains(localFilter)) &&
+                            c => (c.CaseFileReference.Number.Contains(localFilter) || c.CaseFileReference.Rubrum.Contains(localFilter) ||
+                            c.Client.Number.Contains(localFilter) || c.Order.YearNumber.Contains(localFilter)) &&
                             c.SysIndexState < 65000).ToList();
                     }
                     else

@@ -711,9 +711,9 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
                             Namespace.TraceCategory,
                             "Invalid value for TransSingleComFields: {0}",
                             value);
-                        // The member name is written back, so later reads get a valid value
+                        // The default's number is written back, so later reads get a valid value
                         // instead of falling back again.
-                        PropertyPersistenceService.SetProperty("TransSingleComFields", TransferCompanyStructureColumns.Structure.ToString());
+                        PropertyPersistenceService.SetProperty("TransSingleComFields", ((int)TransferCompanyStructureColumns.Structure).ToString(System.Globalization.CultureInfo.InvariantCulture));
                         DmsRecorder.RecordError(
                             Reasons.Core,
                             OpCodes.CaseFileMasterDataTransferManagerModule.GetTransSingleCompanyFields,

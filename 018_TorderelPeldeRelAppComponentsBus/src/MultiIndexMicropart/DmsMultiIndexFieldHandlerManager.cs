@@ -358,7 +358,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart
             Reasons.Internal,
             MultiIndexDialogModule.BusinessRequestFieldGroupForField,
             field.PhysicalName,
-            null, TraceCategory.Microparts,
+            TraceCategory.Microparts,
             this
           ))
       {
@@ -448,7 +448,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart
             Reasons.Internal,
             MultiIndexDialogModule.BusinessRequestHierarchicalDataItemForField,
             currentField.PhysicalName,
-            null, TraceCategory.Microparts,
+            TraceCategory.Microparts,
             this
           ))
       {
@@ -557,7 +557,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart
             Reasons.Internal,
             MultiIndexDialogModule.BusinessRequestFieldForHierarchicalDataItem,
             dataItem.Name,
-            null, TraceCategory.Microparts,
+            TraceCategory.Microparts,
             this
           ))
       {
@@ -836,7 +836,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart
             Reasons.Internal,
             MultiIndexDialogModule.BusinessValidateFieldValueForField,
             field.PhysicalName,
-            null, TraceCategory.Microparts,
+            TraceCategory.Microparts,
             this
           ))
       {

@@ -1,7 +1,7 @@
 /*
  * The window of the multi-index dialog: a field, its value (typed, or chosen from the list its
- * handler offers) and "Übernehmen", which checks the value and adds it with the fields that change
- * with it; the values set so far; "Indizieren", which re-indexes the documents and lists the
+ * handler offers) and "Übernehmen", which checks the value (for a field that asks for it) and adds
+ * it with the fields that change with it; the values set so far; "Indizieren", which re-indexes the documents and lists the
  * outcome per document.
  */
 namespace Torderel.PeldeRel.AppComponents.Presentation.MultiIndexDialog
@@ -84,7 +84,7 @@ namespace Torderel.PeldeRel.AppComponents.Presentation.MultiIndexDialog
 
             var row = _value.SelectedItem as DataRowView;
             var valueField = new MultiIndexValueField(Field) { Value = _value.Text, DataObject = row == null ? null : row.Row, ValueObject = row == null ? (object)_value.Text : row.Row };
-            if (!_fieldHandlers.ValidateFieldValueForField(Field, valueField.Value))
+            if (Field.ValidateOnLeave && !_fieldHandlers.ValidateFieldValueForField(Field, valueField.Value))
             {
                 _status.Text = string.Format("Der Wert '{0}' ist für {1} nicht gültig.", valueField.Value, Field.DisplayName);
                 return;

@@ -9,9 +9,10 @@ using Torderel.Framework.EventModel;
 
 namespace PeldeRel.Dokumentekorb.Host
 {
-    public sealed class ActionManager : IActionSourceHost
+    public sealed class ActionManager : IActionSourceHost, IActionManager
     {
         private readonly List<object> contexts = new List<object>();
+        private readonly List<Action> statusBindings = new List<Action>();
 
         [EventSubscription("topic://IActionManager/ActivateActionContext")]
         public void OnActivateActionContext(object sender, ActionContextEventArgs e)
@@ -24,6 +25,12 @@ namespace PeldeRel.Dokumentekorb.Host
         public void OnRemoveActionContext(object sender, ActionContextEventArgs e)
         {
             contexts.Remove(e.ActionContext);
+        }
+
+        public void QueryStatus(object actionContext)
+        {
+            foreach (var binding in statusBindings.ToList())
+                binding();
         }
 
         public IActionSource GetActionSource(string actionKey)
@@ -81,8 +88,9 @@ namespace PeldeRel.Dokumentekorb.Host
 
             public void AddNewActionStatusBinding(object target, string targetProperty, string statusProperty)
             {
-                var status = manager.QueryStatus(actionKey);
-                target.GetType().GetProperty(targetProperty).SetValue(target, typeof(CommandStatusQueryResult).GetProperty(statusProperty).GetValue(status));
+                Action apply = () => target.GetType().GetProperty(targetProperty).SetValue(target, typeof(CommandStatusQueryResult).GetProperty(statusProperty).GetValue(manager.QueryStatus(actionKey)));
+                manager.statusBindings.Add(apply);
+                apply();
             }
 
             public void AddNewActionTargetBinding(object target, string eventName)

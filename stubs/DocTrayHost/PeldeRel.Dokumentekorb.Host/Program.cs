@@ -4,13 +4,19 @@
 //   globalsettings          G7: show the global settings page in the settings window; OK runs the
 //                           page's save action (as the page's own save button does), then the saved
 //                           settings are printed
+//   masksettings [role] [page id]
+//                           G7: sign in with the role (default Administrator), load the plug-in's
+//                           settings pages into the settings window (tree of mask parts and their
+//                           configurations), select the page, OK saves, then the tree is printed
 // Each verb prints what the plug-in answers; the exit code is 0 when the job ran, 1 when it failed,
 // 2 on a wrong command line.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using PeldeRel.Dokumentekorb.Common;
 using PeldeRel.Dokumentekorb.Public;
+using Torderel.Framework.MicroParts.SettingsDialog;
 using Torderel.Framework.SettingsModel;
 
 namespace PeldeRel.Dokumentekorb.Host
@@ -22,7 +28,7 @@ namespace PeldeRel.Dokumentekorb.Host
         {
             if (args.Length == 0)
             {
-                Console.Error.WriteLine("Usage: DocTrayHost connect [ocr text] | globalsettings");
+                Console.Error.WriteLine("Usage: DocTrayHost connect [ocr text] | globalsettings | masksettings [role] [page id]");
                 return 2;
             }
 
@@ -32,6 +38,8 @@ namespace PeldeRel.Dokumentekorb.Host
                 {
                     case "connect":
                         return Connect(host, args.Length > 1 ? args[1] : "live OCR text");
+                    case "masksettings":
+                        return MaskSettings(host, args.Length > 1 ? args[1] : "Administrator", args.Length > 2 ? args[2] : null);
                     case "globalsettings":
                         return GlobalSettings(host);
                     default:
@@ -82,6 +90,52 @@ namespace PeldeRel.Dokumentekorb.Host
             var settings = host.RootWorkItem.Services.Get<ISettingsManager>(true).ReadSettings<GlobalSettings>("PeldeRel.Dokumentekorb.SettingsContext.Enterprise", "PeldeRel.Settings.GlobalSettings");
             Console.WriteLine("Saved settings: UseLegacyBetreff=" + settings.UseLegacyBetreff + ", EnableEditBetreff=" + settings.EnableEditBetreff + ", IsDirty=" + settings.IsDirty);
             return 0;
+        }
+    
+        private static int MaskSettings(TrayHost host, string role, string pageId)
+        {
+            host.SignIn(Environment.UserName, role);
+            var extension = host.GetExtensions<IDocTraySettingsExtension>().Single();
+            var root = new SettingsDialogItem("PeldeRel.Dokumentekorb", "Dokumentenkorb", null, null);
+            extension.LoadSettingsWorkItems(root);
+            var pages = Flatten(root).Where(i => i.SmartPart != null).ToList();
+            foreach (var item in Flatten(root).Skip(1))
+                Console.WriteLine(item.Key + ": " + item.Description);
+            if (pages.Count == 0)
+            {
+                Console.WriteLine("No settings pages for role " + role + ".");
+                extension.DisposeSettingsWorkItems();
+                return 0;
+            }
+
+            var page = pages.FirstOrDefault(p => p.Key == pageId) ?? pages[0];
+            extension.UpdateSettingsPage(page.Key);
+            page.WorkItem.Activate();
+            var view = (Control)page.SmartPart;
+            DialogResult result;
+            using (var form = new Form { Text = "Einstellungen - " + page.Description, Width = 900, Height = 700, StartPosition = FormStartPosition.CenterScreen })
+            {
+                var ok = new Button { Text = "OK", Dock = DockStyle.Bottom, DialogResult = DialogResult.OK };
+                view.Dock = DockStyle.Fill;
+                form.Controls.Add(view);
+                form.Controls.Add(ok);
+                form.AcceptButton = ok;
+                result = form.ShowDialog();
+                form.Controls.Remove(view);
+            }
+
+            if (result == DialogResult.OK)
+                extension.SaveSettings();
+            Console.WriteLine((result == DialogResult.OK ? "Saved page " : "Closed page ") + page.Key);
+            extension.DisposeSettingsWorkItems();
+            return 0;
+        }
+
+        private static IEnumerable<SettingsDialogItem> Flatten(SettingsDialogItem item)
+        {
+            yield return item;
+            foreach (var child in item.Items.SelectMany(Flatten))
+                yield return child;
         }
     }
 }

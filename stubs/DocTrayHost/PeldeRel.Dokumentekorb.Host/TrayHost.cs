@@ -9,6 +9,8 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Torderel.Arbeitsplatz.IEO.InstalledEnvironmentManager.Services;
+using Torderel.Framework.ActionModel;
+using Torderel.Framework.ConfigurationModel;
 using Torderel.Framework.Data;
 using Torderel.Framework.Diagnostics;
 using Torderel.Framework.Environment;
@@ -16,6 +18,7 @@ using Torderel.Framework.Messages;
 using Torderel.Framework.PlugInModel;
 using Torderel.Framework.PresentationModel.SmartParts;
 using Torderel.Framework.ResourceDataModel;
+using Torderel.Framework.Security;
 using Torderel.Framework.SettingsModel;
 using Torderel.Framework.WorkItemModel;
 using Torderel.Sdd.Data.ClientInterfaces;
@@ -31,6 +34,8 @@ namespace PeldeRel.Dokumentekorb.Host
         {
             RootWorkItem = new WorkItem();
             var services = RootWorkItem.Services;
+            services.Add<IConfigurationManager>(new ConfigurationManager());
+            services.Add<IPlugInManager>(new PlugInManager());
             services.Add<IMessageManager>(new MessageManager());
             services.Add<IEnvironmentManager>(new EnvironmentManager());
             services.Add<IResourceDataManager>(new ResourceDataManager());
@@ -44,7 +49,9 @@ namespace PeldeRel.Dokumentekorb.Host
             services.Add<IInstalledEnvironmentManager>(new InstalledEnvironmentManager());
             services.Add<ISmartPartManager>(new SmartPartManager());
             services.Add<ISettingsManager>(new SettingsManager());
+            services.Add<ISecurityManager>(new SecurityManager());
             ActionManager = RootWorkItem.Items.AddNew<ActionManager>();
+            services.Add<IActionManager>(ActionManager);
 
             var folder = AppDomain.CurrentDomain.BaseDirectory;
             PlugInAssemblies = Directory.GetFiles(folder, "Torderel.PeldeRel.DocTrayPlugIn*.dll")
@@ -89,6 +96,18 @@ namespace PeldeRel.Dokumentekorb.Host
             var workItem = RootWorkItem.WorkItems.AddNew(type, id);
             workItem.Run();
             return workItem;
+        }
+
+        /// <summary>
+        /// Signs the user in to the user management with a built-in role (User, Operator,
+        /// Administrator), as the host does at start: the thread then carries the user's principal.
+        /// </summary>
+        public void SignIn(string userName, string role)
+        {
+            var types = PlugInAssemblies.SelectMany(a => a.GetTypes()).ToList();
+            var roleType = types.Single(t => t.FullName == "Torderel.PeldeRel.Interface.Nuko.NukoBuiltInRole");
+            var identity = Activator.CreateInstance(types.Single(t => t.FullName == "Torderel.PeldeRel.Interface.Nuko.NukoIdentity"), userName, Enum.Parse(roleType, role, true));
+            System.Threading.Thread.CurrentPrincipal = (System.Security.Principal.IPrincipal)Activator.CreateInstance(types.Single(t => t.FullName == "Torderel.PeldeRel.Interface.Nuko.NukoPrincipal"), identity);
         }
 
         public void Dispose()

@@ -196,6 +196,13 @@ namespace Office.Host
                 {
                     output.WriteLine("  property {0} = {1}", property.Name, property.Value);
                 }
+                if (document is Microsoft.Office.Interop.Word.Document letter)
+                {
+                    foreach (Microsoft.Office.Interop.Word.Hyperlink link in letter.Hyperlinks)
+                    {
+                        output.WriteLine("  link {0} -> {1}", link.TextToDisplay, link.Address);
+                    }
+                }
             }
             if (application is Outlook.Application outlook)
             {

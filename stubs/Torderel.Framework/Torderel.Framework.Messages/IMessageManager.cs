@@ -14,5 +14,6 @@ namespace Torderel.Framework.Messages
         void AddMessageListener(string key, IMessageListener messageListener);
         T Show<T>(WorkItem workItem, IMessageObject messageObject);
         T Show<T>(string messageId, params object[] textParams);
+        T Show<T>(WorkItem workItem, string messageId, MessageAnswerSet answerSet);
     }
 }

@@ -77,5 +77,10 @@ namespace Torderel.Framework.Messages
             messageObject.SetTextParams(textParams);
             return Show<T>(null, messageObject);
         }
+
+        public T Show<T>(WorkItem workItem, string messageId, MessageAnswerSet answerSet)
+        {
+            return Show<T>(workItem, GetMessageObject(messageId));
+        }
     }
 }

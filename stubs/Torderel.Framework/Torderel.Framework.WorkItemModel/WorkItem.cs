@@ -46,6 +46,14 @@ namespace Torderel.Framework.WorkItemModel
 
         public ManagedObjectCollection<WorkItem> WorkItems { get; private set; }
 
+        /// <summary>
+        /// The views among the work item's objects, by id.
+        /// </summary>
+        public ManagedObjectCollection<object> SmartParts
+        {
+            get { return Items; }
+        }
+
         public State State { get; private set; }
 
         public WorkspaceCollection Workspaces { get; private set; }
@@ -90,6 +98,10 @@ namespace Torderel.Framework.WorkItemModel
         {
             if (Status == WorkItemStatus.Terminated)
                 return;
+            var terminating = new System.ComponentModel.CancelEventArgs();
+            OnTerminating(terminating);
+            if (terminating.Cancel)
+                return;
             OnTerminating();
             foreach (var child in WorkItems)
                 child.Value.Terminate();
@@ -98,9 +110,21 @@ namespace Torderel.Framework.WorkItemModel
             Status = WorkItemStatus.Terminated;
             if (_parent != null && _parent.WorkItems.Contains(this))
                 _parent.WorkItems.Remove(this);
+            OnTerminated();
+        }
+
+        /// <summary>
+        /// Called first when the work item is to end; setting Cancel keeps it running.
+        /// </summary>
+        protected virtual void OnTerminating(System.ComponentModel.CancelEventArgs e)
+        {
         }
 
         protected virtual void OnTerminating()
+        {
+        }
+
+        protected virtual void OnTerminated()
         {
         }
 

@@ -1,6 +1,7 @@
 // Stand-in for Torderel.Framework (object builder): creates objects and fills their marked
 // constructor parameters and properties from a work item (services, dependencies, new objects,
-// state), and joins their published and subscribed events.
+// state), and joins their published and subscribed events and their [StateChanged] methods to the
+// work item's state.
 using System;
 using System.Linq;
 using Torderel.Framework.StateModel;
@@ -59,6 +60,19 @@ namespace Torderel.Framework.WorkItemModel
                 var value = stateAttribute != null ? context.State[stateAttribute.StateKey] : Resolve(context, property.PropertyType, attributes, property.Name);
                 if (value != null)
                     property.SetValue(item, value, null);
+            }
+            foreach (var method in item.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                foreach (StateChangedAttribute stateChanged in method.GetCustomAttributes(typeof(StateChangedAttribute), true))
+                {
+                    var handler = method;
+                    var key = stateChanged.StateKey;
+                    context.State.StateChanged += (sender, e) =>
+                    {
+                        if (e.Key == key)
+                            handler.Invoke(item, handler.GetParameters().Length == 0 ? new object[0] : new[] { sender, e });
+                    };
+                }
             }
             workItem.RootWorkItem.EventBroker.Register(item);
             var builtUp = item as IBuilderAware;

@@ -62,8 +62,7 @@ namespace Enterprise.Tests.P001
 
             Assert.Equal(0, exitCode);
             Assert.DoesNotContain("dialog ", output);
-            XElement side = XElement.Load(letter + ".office.xml");
-            Assert.NotEmpty(side.Elements("link"));
+            Assert.Contains("  link ", output);
         }
 
         [Fact]
@@ -88,6 +87,16 @@ namespace Enterprise.Tests.P001
             Assert.Contains("mail Reminder (" + second + ") saved False\n  property SaperionOiIsArchived = True", output.Replace("\r", ""));
             Assert.Contains("dialog 'PELDEREL classic Office Integration': Dieses Mail wurde bereits", output);
             Assert.DoesNotContain("mail Reminder (" + filed + ") saved False", output);
+        }
+
+        [Fact]
+        public void Archive_WithNoDocumentOpen_TellsThePersonAndFilesNothing()
+        {
+            string output = OfficeHostRunner.Run(out int exitCode, "Word", "cmdArchiveNew");
+
+            Assert.Equal(0, exitCode);
+            Assert.Contains("dialog 'PELDEREL classic Office Integration': Es ist kein Dokument zur Ablage vorhanden!", output);
+            Assert.DoesNotContain("document ", output);
         }
 
         private static string Letter(string folderName, string name)

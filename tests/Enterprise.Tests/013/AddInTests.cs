@@ -76,6 +76,7 @@ namespace Enterprise.Tests.P013
             string folder = OfficeHostRunner.WorkFolder("p013-send");
             string mail = Path.Combine(folder, "sent.msg");
             OfficeHostRunner.Run(out int _, "Outlook", "newmail", mail, "Sent offer", "client@example.com", "Offer sent.");
+            OfficeHostRunner.SetSetup("Outlook", "SendMode", "SendMessageOnly");
 
             string sendOnly = OfficeHostRunner.Run(out int sendOnlyExit, "Outlook", "send", mail, "--ribbon=Microsoft.Outlook.Mail.Compose");
             Assert.Contains("control cmdShowSendMode: label 'Nur senden'", sendOnly);

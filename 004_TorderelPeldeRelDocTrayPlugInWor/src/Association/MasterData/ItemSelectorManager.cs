@@ -25,7 +25,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association.MasterData
     using System.Collections.ObjectModel;
     using System.Linq;
     using System.Text;
-    using Torderel.PeldeRel.Data.Employee;
+    using Torderel.PeldeRel.DocTrayPlugIn.Data.Employee;
     using Torderel.PeldeRel.DocTrayPlugIn.Data.Dms;
     using Torderel.PeldeRel.DocTrayPlugIn.Interface.CommonComponent;
     using System.Reflection;

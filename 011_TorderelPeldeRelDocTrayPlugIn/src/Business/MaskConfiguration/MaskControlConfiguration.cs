@@ -7,7 +7,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Business
     using System;
 
     [Serializable]
-    public class MaskControlConfiguration : IMaskControlConfiguration
+    public class MaskControlConfiguration : IMaskControlConfiguration, IMaskControlConfigurationSerializable
     {
         public string Name { get; set; }
 
@@ -28,5 +28,10 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Business
         public string AssociatedControl { get; set; }
 
         public string Parent { get; set; }
+
+        public IMaskControlConfiguration SerializeCopy()
+        {
+            return (IMaskControlConfiguration)MemberwiseClone();
+        }
     }
 }

@@ -1,0 +1,155 @@
+using System.Diagnostics;
+using System.IO;
+using Enterprise.Tests.P010;
+using Enterprise.Tests.P013;
+using Npgsql;
+using Torderel.PeldeRel.AppComponents.Interfaces.OfficeIntegration;
+using Torderel.PeldeRel.OI.UseCases.PrivateInterfaces.Business;
+using Torderel.PeldeRel.Shared.Interfaces;
+using Xunit;
+
+namespace Enterprise.Tests.P007
+{
+    /// <summary>
+    /// The rules the use cases rest on: one use case at a time across the Office processes, a
+    /// document locked by someone else or a cancelled revision comment adds no revision, and a
+    /// mail profile's black list keeps attachments out of the archive. The use cases run from the
+    /// Office host stand-in (E2-E6 themselves are pressed in P001).
+    /// </summary>
+    [Collection("Archive session")]
+    public class OiUseCaseRuleTests
+    {
+        [Fact]
+        public void Guardian_RefusesASecondUseCaseWhileOneRuns_ButNotAfterItsProcessEnded()
+        {
+            var guardian = DmsServiceProvider.GetService<IOiUseCaseGuardian>();
+            using (IOiUseCaseGuard first = guardian.GuardOiUseCase(OiApplication.Word, OiUseCase.FileNew, false))
+            {
+                Assert.True(first.UseCaseAllowedToRun);
+                using (IOiUseCaseGuard second = guardian.GuardOiUseCase(OiApplication.Excel, OiUseCase.FileAdd, false))
+                {
+                    Assert.False(second.UseCaseAllowedToRun);
+                    Assert.False(second.TechnicalFailure);
+                    Assert.Equal(OiApplication.Word, second.CurrentRunningApplication);
+                    Assert.Equal(OiUseCase.FileNew, second.CurrentRunningUseCase);
+                }
+            }
+
+            // an Office process that ended during a use case leaves its entry behind
+            using (Process ended = Process.Start("true"))
+            {
+                ended.WaitForExit();
+                File.WriteAllText(Path.Combine(Path.GetTempPath(), "DMSclassicOiProcess_" + System.Environment.UserName + ".txt"),
+                    ended.Id + ";Outlook;FileNew");
+            }
+            using (IOiUseCaseGuard third = guardian.GuardOiUseCase(OiApplication.Excel, OiUseCase.FileAdd, false))
+            {
+                Assert.True(third.UseCaseAllowedToRun);
+            }
+        }
+
+        [Fact]
+        public void AddToDocument_LockedBySomeoneElse_OrRevisionCommentCancelled_AddsNoRevision()
+        {
+            string folder = OfficeHostRunner.WorkFolder("p007-add");
+            string target = Path.Combine(folder, "target.docx");
+            string addition = Path.Combine(folder, "addition.docx");
+            File.WriteAllText(target, "target");
+            File.WriteAllText(addition, "addition");
+            OfficeHostRunner.Run(out int _, "Word", "cmdArchiveNew", target);
+            string hexUid = Scalar("select xhdoc from i_archiv order by sysrowid desc limit 1");
+            string revisions = "select count(*) from xrevise x join sap_document d on d.sysrowid = x.docrowid and d.ddc = x.ddc where d.hex_uid = @p0";
+            string before = Scalar(revisions, hexUid);
+            try
+            {
+                OiSettingsAndProfilesTests.Execute("update sap_document set locked_by = 'Jemand Anderes' where hex_uid = @p0", hexUid);
+                string locked = OfficeHostRunner.Run(out int lockedExit, "Word", "cmdArchiveAdd", addition);
+                OiSettingsAndProfilesTests.Execute("update sap_document set locked_by = null where hex_uid = @p0", hexUid);
+
+                OiSettingsAndProfilesTests.Ini("MsOffice.Word.Add.1", "HideAddComment", "false");
+                string cancelled = OfficeHostRunner.Run(out int cancelledExit, "Word", "cmdArchiveAdd", addition, "--dialogs=Cancel");
+
+                Assert.Equal(0, lockedExit);
+                Assert.Contains("Jemand Anderes", locked);
+                Assert.Equal(0, cancelledExit);
+                Assert.Contains("Kommentar", cancelled);
+                Assert.Equal(before, Scalar(revisions, hexUid));
+            }
+            finally
+            {
+                OiSettingsAndProfilesTests.Execute("update sap_document set locked_by = null where hex_uid = @p0", hexUid);
+                OiSettingsAndProfilesTests.Ini("MsOffice.Word.Add.1", "HideAddComment", "true");
+            }
+        }
+
+        [Fact]
+        public void ArchiveMail_BlackListedAttachmentStaysOutOfTheArchive()
+        {
+            string folder = OfficeHostRunner.WorkFolder("p007-mail");
+            string mail = Path.Combine(folder, "offer.msg");
+            string note = Path.Combine(folder, "note.txt");
+            string offer = Path.Combine(folder, "offer.pdf");
+            File.WriteAllText(note, "note");
+            File.WriteAllText(offer, "%PDF offer");
+            OfficeHostRunner.Run(out int _, "Outlook", "newmail", mail, "Blacklist", "client@example.com", "Offer.", note, offer);
+            try
+            {
+                OiSettingsAndProfilesTests.Ini("MsOffice.Outlook.Archive.1", "AttachmentsRule", "BlackList");
+                OiSettingsAndProfilesTests.Ini("MsOffice.Outlook.Archive.1", "AttachmentsList", "TXT;EXE");
+
+                OfficeHostRunner.Run(out int exitCode, "Outlook", "cmdArchive", mail);
+
+                Assert.Equal(0, exitCode);
+                string files = Scalar("select string_agg(e.file_name, ';' order by e.file_name) from sap_element e join sap_document d on d.doc_id = e.doc_id "
+                    + "where d.hex_uid = (select xhdoc from i_archiv order by sysrowid desc limit 1)");
+                Assert.Contains("offer.pdf", files);
+                Assert.DoesNotContain("note.txt", files);
+            }
+            finally
+            {
+                OiSettingsAndProfilesTests.Ini("MsOffice.Outlook.Archive.1", "AttachmentsRule", "None");
+            }
+        }
+
+        [Fact]
+        public void ArchiveSelectedMails_InBulkMode_FilesOneDocumentWithEveryMail()
+        {
+            string folder = OfficeHostRunner.WorkFolder("p007-bulk");
+            string first = Path.Combine(folder, "first.msg");
+            string second = Path.Combine(folder, "second.msg");
+            OfficeHostRunner.Run(out int _, "Outlook", "newmail", first, "Bulk first", "client@example.com", "One.");
+            OfficeHostRunner.Run(out int _, "Outlook", "newmail", second, "Bulk second", "client@example.com", "Two.");
+            string documents = "select count(*) from i_archiv";
+            string before = Scalar(documents);
+            try
+            {
+                OiSettingsAndProfilesTests.Ini("MsOffice.Outlook.Archive.1", "BulkMode", "true");
+
+                OfficeHostRunner.Run(out int exitCode, "Outlook", "cmdArchive", first, second);
+
+                Assert.Equal(0, exitCode);
+                Assert.Equal(int.Parse(before) + 1, int.Parse(Scalar(documents)));
+                Assert.Equal("Bulk first.MSG;Bulk second.MSG", Scalar("select string_agg(e.file_name, ';' order by e.file_name) from sap_element e "
+                    + "join sap_document d on d.doc_id = e.doc_id where d.hex_uid = (select xhdoc from i_archiv order by sysrowid desc limit 1)"));
+            }
+            finally
+            {
+                OiSettingsAndProfilesTests.Ini("MsOffice.Outlook.Archive.1", "BulkMode", "false");
+            }
+        }
+
+        private static string Scalar(string sql, params object[] values)
+        {
+            using (var connection = new NpgsqlConnection(System.Environment.GetEnvironmentVariable("PELDEREL_DMS_DB") ?? "Host=127.0.0.1;Username=dms;Password=dms;Database=dms"))
+            using (var command = new NpgsqlCommand(sql, connection))
+            {
+                connection.Open();
+                for (int i = 0; i < values.Length; i++)
+                {
+                    command.Parameters.AddWithValue("p" + i, values[i]);
+                }
+                return System.Convert.ToString(command.ExecuteScalar());
+            }
+        }
+    }
+}
