@@ -441,10 +441,11 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
         private static void ClearError(IErrorProviderOwner errorProviderOwner, Control parentControl)
         {
             // Children are cleared before the control itself, and nested smart parts are skipped
-            // just as in ShowValidationIcon, so both walks cover the same controls.
+            // just as in ShowValidationIcon, so both walks cover the same controls. The children
+            // are taken first: under Mono an error provider adds its icon window to the parent.
             if (errorProviderOwner != null && parentControl != null && parentControl.Controls.Count > 0)
             {
-                foreach (Control childControl in parentControl.Controls.Cast<Control>().Where(childControl => !(childControl is ISmartPartInfoProvider)))
+                foreach (Control childControl in parentControl.Controls.Cast<Control>().Where(childControl => !(childControl is ISmartPartInfoProvider)).ToList())
                 {
                     ClearError(errorProviderOwner, childControl);
                 }

@@ -23,6 +23,12 @@ namespace PeldeRel.Dokumentekorb.Public
 
         string AnalyzerData { get; }
 
+        string Application { get; }
+
+        ZugferdStatus ZugferdStatus { get; }
+
+        string ZugferdResult { get; }
+
         ITrayContainer Container { get; }
 
         ITrayCachedFile GetCachedFile();

@@ -1,6 +1,6 @@
 // Stand-in for the document-tray host: a tray document made from a file a person names. Its index
 // data is kept beside the file (<file>.index.xml), its analyser data is read from
-// <file>.analyser.xml when that file exists.
+// <file>.analyser.xml and its ZUGFeRD result from <file>.zugferd.xml when those files exist.
 using System;
 using System.IO;
 using PeldeRel.Dokumentekorb.Public;
@@ -59,6 +59,22 @@ namespace PeldeRel.Dokumentekorb.Host
         public string AnalyzerData
         {
             get { return File.Exists(path + ".analyser.xml") ? File.ReadAllText(path + ".analyser.xml") : null; }
+        }
+
+        public string Application
+        {
+            get { return Path.GetExtension(path); }
+        }
+
+        // The tray's ZUGFeRD check result is read from <file>.zugferd.xml when that file exists.
+        public ZugferdStatus ZugferdStatus
+        {
+            get { return File.Exists(path + ".zugferd.xml") ? ZugferdStatus.Ok : ZugferdStatus.None; }
+        }
+
+        public string ZugferdResult
+        {
+            get { return File.Exists(path + ".zugferd.xml") ? File.ReadAllText(path + ".zugferd.xml") : null; }
         }
 
         public ITrayContainer Container

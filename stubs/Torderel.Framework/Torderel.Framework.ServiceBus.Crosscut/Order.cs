@@ -1,5 +1,4 @@
 // Stand-in for Torderel.Framework (service bus, crosscut data): an order as the order management returns it.
-using Torderel.Framework.ServiceBus.Contracts;
 
 namespace Torderel.Framework.ServiceBus.Crosscut
 {

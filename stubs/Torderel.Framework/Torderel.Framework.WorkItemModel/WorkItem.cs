@@ -74,6 +74,16 @@ namespace Torderel.Framework.WorkItemModel
         {
         }
 
+        // Called once the builder has injected the work item's dependencies.
+        internal void InitializeBuiltUp()
+        {
+            OnInitialized();
+        }
+
+        protected virtual void OnInitialized()
+        {
+        }
+
         public void Activate()
         {
             Status = WorkItemStatus.Active;

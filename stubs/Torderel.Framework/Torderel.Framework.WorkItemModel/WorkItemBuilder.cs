@@ -75,6 +75,8 @@ namespace Torderel.Framework.WorkItemModel
                 }
             }
             workItem.RootWorkItem.EventBroker.Register(item);
+            if (child != null && !ReferenceEquals(child, workItem))
+                child.InitializeBuiltUp();
             var builtUp = item as IBuilderAware;
             if (builtUp != null)
                 builtUp.OnBuiltUp(id);

@@ -1,7 +1,7 @@
 // Stand-in for Torderel.Framework (service bus): the results an operation returned.
 using System.Collections.Generic;
 
-namespace Torderel.Framework.ServiceBus.Contracts
+namespace Torderel.Framework.ServiceBus.Crosscut
 {
     public class OperationResult
     {

@@ -1,5 +1,6 @@
 // Stand-in for Torderel.Framework (service bus): one result of an operation.
-namespace Torderel.Framework.ServiceBus.Contracts
+
+namespace Torderel.Framework.ServiceBus.Crosscut
 {
     public class Result
     {

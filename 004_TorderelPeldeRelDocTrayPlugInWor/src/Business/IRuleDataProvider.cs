@@ -1,0 +1,9 @@
+/*
+ * An index mask as the rules engine reads and fills it.
+ */
+namespace Torderel.PeldeRel.DocTrayPlugIn.Business
+{
+    public interface IRuleDataProvider
+    {
+    }
+}
