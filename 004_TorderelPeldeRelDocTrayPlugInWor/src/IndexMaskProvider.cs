@@ -52,6 +52,8 @@ using Torderel.Framework.ServiceModel;
 using Torderel.Framework.StateModel;
 using Torderel.Framework.Validation;
 using Torderel.Framework.WorkItemModel;
+using WorkflowModule = Torderel.PeldeRel.DocTrayPlugIn.Interface.OfficeComponent.WorkflowModule;
+using IRegister = Torderel.PeldeRel.DocTrayPlugIn.Data.Dms.IRegister;
 
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow

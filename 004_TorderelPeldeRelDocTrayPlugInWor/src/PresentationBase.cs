@@ -66,6 +66,11 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
     public class PresentationBase
     {
         /// <summary>
+        /// Trace category of the derived presentations.
+        /// </summary>
+        protected static readonly string TraceCategory = Namespace.TraceCategory;
+
+        /// <summary>
         /// Die WorkItem-Instanz.
         /// </summary>
         protected readonly WorkItem WorkItem;
@@ -2044,7 +2049,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
             // Results; a result holding any other subclass fails to deserialize.
             var knownTypeList = new List<Type>()
             {
-                typeof(InvoiceInfo),typeof(Invoice),typeof(LegalCheckResult),typeof(Company)
+                typeof(InvoiceInfo),typeof(Invoice),typeof(LegalCheckResult),typeof(Torderel.ZUGFeRD.Interface.BusinessObjects.Company)
             };
 
             var dataContractSerializer = new System.Runtime.Serialization.DataContractSerializer(typeof(T), knownTypeList);

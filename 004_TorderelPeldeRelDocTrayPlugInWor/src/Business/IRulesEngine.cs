@@ -8,6 +8,8 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Business
     {
         bool IsEnabled { get; set; }
 
+        void InitRuleSetOffice();
+
         void AddTarget(IRuleDataProvider target);
 
         void ExecuteRules(IRuleDataProvider target, RuleTrigger trigger);

@@ -7,9 +7,9 @@ namespace PeldeRel.Dokumentekorb.Public
     {
         public IndexMaskBehaviorDataChangedEventArgs(IndexMaskBehaviorData indexMaskBehaviorData)
         {
-            IndexMaskBehaviorData = indexMaskBehaviorData;
+            NewIndexMaskBehaviorData = indexMaskBehaviorData;
         }
 
-        public IndexMaskBehaviorData IndexMaskBehaviorData { get; private set; }
+        public IndexMaskBehaviorData NewIndexMaskBehaviorData { get; private set; }
     }
 }

@@ -8,11 +8,17 @@
 //                           G7: sign in with the role (default Administrator), load the plug-in's
 //                           settings pages into the settings window (tree of mask parts and their
 //                           configurations), select the page, OK saves, then the tree is printed
+//   indexmask <file> [provider]
+//                           G2/G5: open the index mask (default IndexMaskProvider) in a window, point
+//                           it at a tray document made from the file (its analyser and ZUGFeRD data
+//                           read from <file>.analyser.xml / <file>.zugferd.xml), OK archives it
 // Each verb prints what the plug-in answers; the exit code is 0 when the job ran, 1 when it failed,
 // 2 on a wrong command line.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using Torderel.Framework.Windows.Forms;
 using System.Windows.Forms;
 using PeldeRel.Dokumentekorb.Common;
 using PeldeRel.Dokumentekorb.Public;
@@ -40,6 +46,10 @@ namespace PeldeRel.Dokumentekorb.Host
                         return Connect(host, args.Length > 1 ? args[1] : "live OCR text");
                     case "masksettings":
                         return MaskSettings(host, args.Length > 1 ? args[1] : "Administrator", args.Length > 2 ? args[2] : null);
+                    case "indexmask":
+                        if (args.Length < 2)
+                            break;
+                        return IndexMask(host, args[1], args.Length > 2 ? args[2] : "IndexMaskProvider");
                     case "globalsettings":
                         return GlobalSettings(host);
                     default:
@@ -47,6 +57,8 @@ namespace PeldeRel.Dokumentekorb.Host
                         return 2;
                 }
             }
+            Console.Error.WriteLine("Usage: DocTrayHost indexmask <file> [provider]");
+            return 2;
         }
 
         private static int Connect(TrayHost host, string ocrText)
@@ -72,6 +84,26 @@ namespace PeldeRel.Dokumentekorb.Host
             return 0;
         }
     
+        private static int IndexMask(TrayHost host, string file, string providerName)
+        {
+            var listener = new MessageListener();
+            using (var form = new Form { Text = "Dokumentenkorb - " + Path.GetFileName(file), Width = 900, Height = 800, StartPosition = FormStartPosition.CenterScreen })
+            {
+                var workspace = new DeckWorkspace { Dock = DockStyle.Fill };
+                var ok = new Button { Text = "Ablegen", Dock = DockStyle.Bottom, DialogResult = DialogResult.OK };
+                form.Controls.Add(workspace);
+                form.Controls.Add(ok);
+                var provider = host.ShowIndexMask(providerName, workspace, listener);
+                var document = new TrayDocument(file);
+                provider.ShowIndex(document);
+                if (form.ShowDialog() != DialogResult.OK)
+                    return 0;
+                var archived = provider.Archive(new List<ITrayDocument> { document });
+                Console.WriteLine("Archived: " + archived.Count + " document(s)");
+                return archived.Count == 1 ? 0 : 1;
+            }
+        }
+
         private static int GlobalSettings(TrayHost host)
         {
             var workItem = host.RunWorkItem("Torderel.PeldeRel.DocTrayPlugIn.Workflow.GlobalSettingsWorkItem");

@@ -14,10 +14,10 @@ namespace PeldeRel.Dokumentekorb.Host
         public TrayDocument(string path)
         {
             this.path = Path.GetFullPath(path);
-            Guid = Guid.NewGuid();
+            Guid = System.Guid.NewGuid();
         }
 
-        public Guid Guid { get; private set; }
+        public Guid? Guid { get; private set; }
 
         public string Id
         {

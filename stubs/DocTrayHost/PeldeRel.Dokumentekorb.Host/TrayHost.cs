@@ -21,6 +21,10 @@ using Torderel.Framework.ResourceDataModel;
 using Torderel.Framework.Security;
 using Torderel.Framework.SettingsModel;
 using Torderel.Framework.WorkItemModel;
+using Torderel.Framework.Validation;
+using Torderel.Framework.Collections;
+using Torderel.Framework.PresentationModel.Workspaces;
+using PeldeRel.Dokumentekorb.Public;
 using Torderel.Sdd.Data.ClientInterfaces;
 using Torderel.Sdd.UI.ClientInterfaces;
 
@@ -50,6 +54,12 @@ namespace PeldeRel.Dokumentekorb.Host
             services.Add<ISmartPartManager>(new SmartPartManager());
             services.Add<ISettingsManager>(new SettingsManager());
             services.Add<ISecurityManager>(new SecurityManager());
+            services.Add<IValidationManager>(new ValidationManager());
+            services.Add<ITypeCatalog>(new TypeCatalog());
+            Viewer = new TrayViewer();
+            services.Add<IDocTrayViewerManager>(Viewer);
+            services.Add<IDocTrayAutomationManager>(Viewer);
+            services.Add<IPeaManager>(Viewer);
             ActionManager = RootWorkItem.Items.AddNew<ActionManager>();
             services.Add<IActionManager>(ActionManager);
 
@@ -66,6 +76,8 @@ namespace PeldeRel.Dokumentekorb.Host
         public WorkItem RootWorkItem { get; private set; }
 
         public ActionManager ActionManager { get; private set; }
+
+        internal TrayViewer Viewer { get; private set; }
 
         public Assembly[] PlugInAssemblies { get; private set; }
 
@@ -108,6 +120,21 @@ namespace PeldeRel.Dokumentekorb.Host
             var roleType = types.Single(t => t.FullName == "Torderel.PeldeRel.Interface.Nuko.NukoBuiltInRole");
             var identity = Activator.CreateInstance(types.Single(t => t.FullName == "Torderel.PeldeRel.Interface.Nuko.NukoIdentity"), userName, Enum.Parse(roleType, role, true));
             System.Threading.Thread.CurrentPrincipal = (System.Security.Principal.IPrincipal)Activator.CreateInstance(types.Single(t => t.FullName == "Torderel.PeldeRel.Interface.Nuko.NukoPrincipal"), identity);
+        }
+
+        /// <summary>
+        /// The plug-in's index-mask provider of the given class (IndexMaskProvider, CompanyMaskProvider,
+        /// AssociationMaskProvider), built and run in the root work item and shown in the workspace
+        /// with the message listener, as the tray does when it opens its index mask.
+        /// </summary>
+        public ISingleSelectIndexMaskProvider ShowIndexMask(string providerName, IWorkspace workspace, IListMessageListener listener)
+        {
+            var type = PlugInAssemblies.SelectMany(a => a.GetTypes()).Single(t => t.Name == providerName && typeof(IIndexMaskProvider).IsAssignableFrom(t));
+            var provider = (WorkItem)RootWorkItem.WorkItems.AddNew(type);
+            provider.Run();
+            var maskProvider = (ISingleSelectIndexMaskProvider)provider;
+            maskProvider.ShowIndexMask(workspace, listener, new IndexMaskBehaviorData());
+            return maskProvider;
         }
 
         public void Dispose()

@@ -8,5 +8,7 @@ namespace Torderel.Framework.Collections
         Type GetRegisteredType(Type key);
 
         Type GetRegisteredType(string key);
+
+        System.Collections.Generic.IEnumerable<Type> GetRegisteredTypes();
     }
 }

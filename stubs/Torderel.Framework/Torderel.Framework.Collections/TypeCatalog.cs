@@ -19,6 +19,12 @@ namespace Torderel.Framework.Collections
                 .FirstOrDefault(t => t.GetCustomAttributes(typeof(TypeCatalogEntryAttribute), false).Cast<TypeCatalogEntryAttribute>().Any(e => e.Key == key));
         }
 
+        public System.Collections.Generic.IEnumerable<Type> GetRegisteredTypes()
+        {
+            return AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(Types)
+                .Where(t => t.GetCustomAttributes(typeof(TypeCatalogEntryAttribute), false).Length > 0).ToList();
+        }
+
         private static Type[] Types(System.Reflection.Assembly assembly)
         {
             try

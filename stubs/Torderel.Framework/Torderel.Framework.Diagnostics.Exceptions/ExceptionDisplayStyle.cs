@@ -4,6 +4,7 @@ namespace Torderel.Framework.Diagnostics.Exceptions
     public enum ExceptionDisplayStyle
     {
         All,
-        Message
+        Message,
+        Dialog
     }
 }

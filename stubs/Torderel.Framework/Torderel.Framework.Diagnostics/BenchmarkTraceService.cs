@@ -12,6 +12,11 @@ namespace Torderel.Framework.Diagnostics
             return new Scope(name);
         }
 
+        public IDisposable TraceScope(string format, params object[] args)
+        {
+            return new Scope(string.Format(format, args));
+        }
+
         private sealed class Scope : IDisposable
         {
             private readonly string name;

@@ -6,5 +6,7 @@ namespace Torderel.Framework.Diagnostics
     public interface IBenchmarkTraceService
     {
         IDisposable TraceScope(string name);
+
+        IDisposable TraceScope(string format, params object[] args);
     }
 }

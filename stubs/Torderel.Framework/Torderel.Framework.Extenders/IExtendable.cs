@@ -5,6 +5,6 @@ namespace Torderel.Framework.Extenders
 {
     public interface IExtendable
     {
-        IList<IExtender> Extenders { get; }
+        ICollection<IExtender> Extenders { get; }
     }
 }

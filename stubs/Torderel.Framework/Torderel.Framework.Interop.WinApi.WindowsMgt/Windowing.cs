@@ -31,6 +31,14 @@ namespace Torderel.Framework.Interop.WinApi.WindowsMgt
             return NativeEnableWindow(hWnd, enable != 0);
         }
 
+        public static int SendMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam)
+        {
+            return NativeSendMessage(hWnd, msg, wParam, lParam);
+        }
+
+        [DllImport("user32.dll", EntryPoint = "SendMessage")]
+        private static extern int NativeSendMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
+
         [DllImport("user32.dll", EntryPoint = "GetWindowLong", SetLastError = true)]
         private static extern IntPtr NativeGetWindowLong(IntPtr hWnd, int nIndex);
 

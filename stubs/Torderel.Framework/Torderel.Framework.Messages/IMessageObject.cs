@@ -10,5 +10,15 @@ namespace Torderel.Framework.Messages
         string TextWithReplacedParameters { get; }
         string FormattedTextWithReplacedParameters { get; }
         void SetTextParams(params object[] textParams);
+
+        string Identification { get; }
+
+        bool HiddenByDefault { get; set; }
+
+        string FormattedText { get; set; }
+
+        object Context { get; set; }
+
+        System.Collections.Generic.IList<string> Links { get; }
     }
 }

@@ -10,6 +10,14 @@ namespace Torderel.Framework.Messages
             Link = link;
         }
 
+        public LinkExecuteRequestEventArgs(string link, IMessageObject messageObject)
+            : this(link)
+        {
+            MessageObject = messageObject;
+        }
+
         public string Link { get; private set; }
+
+        public IMessageObject MessageObject { get; private set; }
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for Torderel.Framework (messages): the framework's message registry holds no texts
-// here, so every message id is known and its text is the id itself; Show puts the text in a
+// Stand-in for Torderel.Framework (messages): the message texts are those of the "*.Messages"
+// resource sets of the loaded assemblies; an id that none holds is its own text; Show puts the text in a
 // message box when a user is there, else writes it to the trace.
 using System.Windows.Forms;
 using Torderel.Framework.WorkItemModel;
@@ -25,7 +25,34 @@ namespace Torderel.Framework.Messages
 
         public IMessageObject GetMessageObject(string messageId, MessageNotFoundBehaviour notFoundBehaviour)
         {
-            return string.IsNullOrEmpty(messageId) && notFoundBehaviour == MessageNotFoundBehaviour.ReturnNull ? null : new MessageObject(messageId);
+            if (string.IsNullOrEmpty(messageId) && notFoundBehaviour == MessageNotFoundBehaviour.ReturnNull)
+                return null;
+            var messageObject = new MessageObject(messageId);
+            foreach (var messages in MessageSets())
+            {
+                var text = messages.GetString(messageId);
+                if (text == null)
+                    continue;
+                messageObject.Text = text;
+                messageObject.Severity = messages.GetString(messageId + ".Severity") ?? messageObject.Severity;
+                break;
+            }
+            return messageObject;
+        }
+
+        /// <summary>
+        /// The message texts that loaded assemblies carry as embedded "*.Messages" resource sets.
+        /// </summary>
+        private static System.Collections.Generic.IEnumerable<System.Resources.ResourceManager> MessageSets()
+        {
+            foreach (var assembly in System.AppDomain.CurrentDomain.GetAssemblies())
+            {
+                if (assembly.IsDynamic)
+                    continue;
+                foreach (var name in assembly.GetManifestResourceNames())
+                    if (name.EndsWith(".Messages.resources", System.StringComparison.Ordinal))
+                        yield return new System.Resources.ResourceManager(name.Substring(0, name.Length - ".resources".Length), assembly);
+            }
         }
 
         public void Show(WorkItem workItem, IMessageObject messageObject)

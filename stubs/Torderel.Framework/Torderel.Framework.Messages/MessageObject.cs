@@ -45,6 +45,26 @@ namespace Torderel.Framework.Messages
             get { return TextWithReplacedParameters; }
         }
 
+        public string Identification
+        {
+            get { return Id; }
+        }
+
+        public bool HiddenByDefault { get; set; }
+
+        public object Context { get; set; }
+
+        // Set, the formatted text replaces the text with its parameters.
+        public string FormattedText
+        {
+            get { return _formattedText ?? FormattedTextWithReplacedParameters; }
+            set { _formattedText = value; }
+        }
+
+        private string _formattedText;
+
+        public System.Collections.Generic.IList<string> Links { get; } = new System.Collections.Generic.List<string>();
+
         public void SetTextParams(params object[] textParams)
         {
             _textParams = textParams ?? new object[0];

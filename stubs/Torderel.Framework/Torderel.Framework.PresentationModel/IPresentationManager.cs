@@ -9,5 +9,7 @@ namespace Torderel.Framework.PresentationModel
         IEnumerable<IPresentation> Presentations { get; }
 
         IPresentation GetPresentation(string key, WorkItem workItem);
+
+        void UpdatePresentations(string resourceName);
     }
 }

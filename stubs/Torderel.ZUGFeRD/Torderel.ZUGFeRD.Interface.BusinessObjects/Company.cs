@@ -1,9 +1,10 @@
-// Stand-in for the ZUGFeRD service: a company named in an e-invoice.
+// Stand-in for the ZUGFeRD service: the company (client) an e-invoice was matched to.
 using Torderel.Framework.ServiceBus.Crosscut;
 
 namespace Torderel.ZUGFeRD.Interface.BusinessObjects
 {
     public class Company : Result
     {
+        public ulong Number { get; set; }
     }
 }

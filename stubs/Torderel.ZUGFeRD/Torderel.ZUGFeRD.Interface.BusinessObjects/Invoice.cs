@@ -10,7 +10,7 @@ namespace Torderel.ZUGFeRD.Interface.BusinessObjects
 
         public DateTime InvoiceDateFormatted { get; set; }
 
-        public decimal? AmountFormatted { get; set; }
+        public Amount AmountFormatted { get; set; }
 
         public bool IsTestInvoice { get; set; }
     }

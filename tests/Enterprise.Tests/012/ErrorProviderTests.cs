@@ -55,12 +55,18 @@ namespace Enterprise.Tests.P012
 
             new DmsErrorProviderPresentation(workItem, messageManager).ShowErrors(view, view, results);
 
-            Assert.False(string.IsNullOrEmpty(view.ErrorProvider.GetError(topic)));
+            // The message text of the plug-in gets the field's caption (here its bound property).
+            Assert.Equal("Der Text im Feld Topic ist zu lang.", view.ErrorProvider.GetError(topic));
             Assert.Equal(string.Empty, view.ErrorProvider.GetError(note));
             Assert.Equal(string.Empty, view.WarningProvider.GetError(topic));
 
-            new DmsErrorProviderPresentation(workItem, messageManager).ShowErrors(view, view, new ValidationResultCollection());
+            // A message of severity Warning goes to the warning provider.
+            new DmsErrorProviderPresentation(workItem, messageManager).ShowErrors(view, view, new ValidationResultCollection { new ValidationResult("DKO10067", indexData, "Note") });
+            Assert.False(string.IsNullOrEmpty(view.WarningProvider.GetError(note)));
             Assert.Equal(string.Empty, view.ErrorProvider.GetError(topic));
+
+            new DmsErrorProviderPresentation(workItem, messageManager).ShowErrors(view, view, new ValidationResultCollection());
+            Assert.Equal(string.Empty, view.WarningProvider.GetError(note));
         }
     }
 }

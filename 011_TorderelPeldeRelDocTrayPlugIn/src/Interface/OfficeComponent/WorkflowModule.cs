@@ -25,5 +25,6 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Interface.OfficeComponent
         public static readonly OPCode SetSelectedTopicRule = Create(11);
         public static readonly OPCode ArchiveDocument = Create(12);
         public static readonly OPCode AddNewDocumentToSaperion = Create(13);
+        public static readonly OPCode ShowCompanyMask = Create(14);
     }
 }
