@@ -242,7 +242,9 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 throw new ArgumentNullException("documentLinks", "NO document-links given!");
             }
 
-            using (var scope = DmsRecorder.RecordScope(Reasons.Communication, BaseAdaptersModule.UpdateDocumentLinks, string.Format("doc-links count = {0}", documentLinks.Count), null, this))
+            using (var scope = DmsRecorder.RecordScope(
+                Reasons.Communication, BaseAdaptersModule.UpdateDocumentLinks, 
+                string.Format("doc-links count = {0}", documentLinks.Count), instance: this))
             {
                 // Only links whose Modified flag is set reach DoUpdateOfModifiedLink. Unmodified
                 // links are skipped without a log entry, and the links are handled in the
@@ -342,7 +344,9 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 throw new ArgumentNullException("officeProperties", "NO Office-properties given!");
             }
 
-            using (var scope = DmsRecorder.RecordScope(Reasons.Communication, BaseAdaptersModule.SetDocumentProperties, string.Format("count = {0} | useDocVar = {1}", officeProperties.Count, useDocumentVariables), null, this))
+            using (var scope = DmsRecorder.RecordScope(
+                       Reasons.Communication, BaseAdaptersModule.SetDocumentProperties,
+                       string.Format("count = {0} | useDocVar = {1}", officeProperties.Count, useDocumentVariables), instance: this))
             {
                 // The dictionary keys are not used. Each value carries both its DMS name and its
                 // Office name together with the value to write.
@@ -473,7 +477,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 throw new ArgumentNullException("saveAction", "NO save-action given!");
             }
 
-            using (var scope = DmsRecorder.RecordScope(Reasons.Communication, BaseAdaptersModule.GuardSaveAction, null, null, this))
+            using (var scope = DmsRecorder.RecordScope(Reasons.Communication, BaseAdaptersModule.GuardSaveAction, instance: this))
             {
                 // Only the plain save slot is filled, so PerformBasicSaveAction takes its first
                 // branch. The null target name appears only in traces and in the error message,
@@ -505,7 +509,8 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 throw new ArgumentNullException("saveFullName", "NO target-filename for save-as given!");
             }
 
-            using (var scope = DmsRecorder.RecordScope(Reasons.Communication, BaseAdaptersModule.GuardSaveAsAction, string.Format("target for save-as: {0} | (WITHOUT locale)", saveFullName), null, this))
+            using (var scope = DmsRecorder.RecordScope(Reasons.Communication, BaseAdaptersModule.GuardSaveAsAction,
+                               string.Format("target for save-as: {0} | (WITHOUT locale)", saveFullName), instance: this))
             {
                 // Uses the two-argument save-as slot with the locale flag off. The timestamp check
                 // that follows still reads FullFileName, not saveFullName.
@@ -537,7 +542,8 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 throw new ArgumentNullException("saveFullName", "NO target-filename for save-as given!");
             }
 
-            using (var scope = DmsRecorder.RecordScope(Reasons.Communication, BaseAdaptersModule.GuardSaveAsAction, string.Format("target for save-as: {0} | local = {1}", saveFullName, local), null, this))
+            using (var scope = DmsRecorder.RecordScope(Reasons.Communication, BaseAdaptersModule.GuardSaveAsAction,
+                               string.Format("target for save-as: {0} | local = {1}", saveFullName, local), instance: this))
             {
                 // Uses the third delegate slot, so PerformBasicSaveAction also forwards the local
                 // flag to the native call.
@@ -773,7 +779,8 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 
             var result = false;
 
-            using (var scope = DmsRecorder.RecordScope(Reasons.Communication, BaseAdaptersModule.CompareTargetFileTimeStamp, fullFileName, null, this))
+            using (var scope = DmsRecorder.RecordScope(Reasons.Communication, BaseAdaptersModule.CompareTargetFileTimeStamp
+                                                                                          , fullFileName, instance: this))
             {
                 var fileInfo = new FileInfo(fullFileName);
                 // Access time is only logged. The decision uses LastWriteTime, which is local time
@@ -817,7 +824,8 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             }
 
             // The scope label shows the target name, which is null for plain saves.
-            using (var scope = DmsRecorder.RecordScope(Reasons.Communication, BaseAdaptersModule.PerformGuardedSaveAction, string.Format("targetFileName = {0}", targetFileName), null, this))
+            using (var scope = DmsRecorder.RecordScope(Reasons.Communication, BaseAdaptersModule.PerformGuardedSaveAction
+                                                                                         , string.Format("targetFileName = {0}", targetFileName), instance: this))
             {
                 var didSucceed = false;
 

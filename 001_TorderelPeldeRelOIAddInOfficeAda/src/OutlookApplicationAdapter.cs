@@ -239,7 +239,9 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         public override string GetDefaultSaveExtension()
         {
             string defaultSaveExt;
-            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Trace, OutlookAdaptersModule.GetDefaultSaveExtension, null, null, this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Trace,
+                OutlookAdaptersModule.GetDefaultSaveExtension,
+                instance: this))
             {
                 // Matches the single key registered in SupportedFileTypes, uppercase and with the
                 // leading dot.
@@ -1148,7 +1150,9 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 throw new MemberAccessException("NO Outlook-application given!");
             }
 
-            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Trace, OutlookAdaptersModule.GetCurrentItemFromSelection, null, null, this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Trace,
+                OutlookAdaptersModule.GetCurrentItemFromSelection,
+                instance: this))
             {
                 // determine via selection
                 Explorer selectionExplorer = null;
@@ -1196,7 +1200,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             // same item is then validated as an IPM.Note mail and archived according to SendMode.
             // Because CheckForDmsOutlookItem swallows non-system errors, the second step runs even
             // when the first one fails.
-            using (var rs = DmsRecorder.RecordScope(Reasons.Trace, OutlookAdaptersModule.OnSentMailsItemAdd, null, null, this))
+            using (var rs = DmsRecorder.RecordScope(Reasons.Trace, OutlookAdaptersModule.OnSentMailsItemAdd, instance: this))
             {
                 // E-Mails are deliveried as message items (IPM.Note)...
                 if (item != null)

@@ -46,7 +46,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             if (OutlookItem == null)
                 throw new MemberAccessException("NO Outlook-item given!");
 
-            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapter, OpCodes.OutlookAdaptersModule.ProvideAttachments, null, null, this))
+            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapter, OpCodes.OutlookAdaptersModule.ProvideAttachments, instance: this))
             {
                 // The collection is read once and handed to Nar in the finally block, whether or
                 // not enumeration fails.
@@ -107,7 +107,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             if (!File.Exists(fullName))
                 throw new ArgumentException($"phys. file {fullName} does NOT EXIST!", "fullName");
 
-            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapter, OpCodes.OutlookAdaptersModule.AddNewAttachment, $"{fullName} | {displayName}", null, this))
+            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapter, OpCodes.OutlookAdaptersModule.AddNewAttachment, $"{fullName} | {displayName}", instance: this))
             {
                 Microsoft.Office.Interop.Outlook.Attachments attachments = null;
                 Microsoft.Office.Interop.Outlook.Attachment addedAttachment = null;
@@ -153,7 +153,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         /// </remarks>
         public void RemoveProperty(string propertyKey)
         {
-            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapter, OpCodes.OutlookAdaptersModule.RemoveProperty, propertyKey, null, this))
+            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapter, OpCodes.OutlookAdaptersModule.RemoveProperty, propertyKey, instance: this))
             {
                 // A null or empty key makes the call a no-op apart from the recorder scope.
                 if (!string.IsNullOrEmpty(propertyKey))
@@ -314,7 +314,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             if (OutlookItem == null)
                 throw new MemberAccessException("NO native Outlook-item!");
 
-            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapter, OpCodes.OutlookAdaptersModule.SaveAs, saveFullName, null, this))
+            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapter, OpCodes.OutlookAdaptersModule.SaveAs, saveFullName, instance: this))
             {
                 try
                 {
@@ -395,7 +395,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             if (OutlookItem == null)
                 throw new MemberAccessException("NO native Outlook-item!");
 
-            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapter, OpCodes.OutlookAdaptersModule.Close, null, null, this))
+            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapter, OpCodes.OutlookAdaptersModule.Close, instance: this))
             {
                 try
                 {
@@ -492,7 +492,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             // The out flag is set to false before the scope opens. An empty name throws earlier,
             // before the flag is assigned, which is allowed because the method exits by exception.
             propertyProcessed = false;
-            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapter, OpCodes.OutlookAdaptersModule.GetProperty, propertyName, null, this))
+            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapter, OpCodes.OutlookAdaptersModule.GetProperty, propertyName, instance: this))
             {
                 Microsoft.Office.Interop.Outlook.UserProperties ups = null;
                 Microsoft.Office.Interop.Outlook.UserProperty up = null;
@@ -546,7 +546,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 throw new ArgumentNullException("fieldName", "NO valid field-name given!");
 
             fieldProcessed = false;
-            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapter, OpCodes.OutlookAdaptersModule.GetField, fieldName, null, this))
+            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapter, OpCodes.OutlookAdaptersModule.GetField, fieldName, instance: this))
             {
                 // Any item that is not a MailItem returns null with fieldProcessed left false,
                 // before any strategy is consulted.
@@ -607,7 +607,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         {
             // The scope text only records whether an item is present; with no item, Delete does
             // nothing.
-            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapter, OpCodes.OutlookAdaptersModule.Delete, $"Outlook-item = {(OutlookItem != null ? "Ok" : "<null>")}", null, this))
+            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapter, OpCodes.OutlookAdaptersModule.Delete, $"Outlook-item = {(OutlookItem != null ? "Ok" : "<null>")}", instance: this))
             {
                 //// guarded operation
                 try
@@ -682,7 +682,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             if (string.IsNullOrEmpty(propertyName))
                 throw new ArgumentNullException("propertyName", "NO property-name given!");
 
-            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapter, OpCodes.OutlookAdaptersModule.AddUserProperty, $"{propertyName} | {propertyValue}", null, this))
+            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapter, OpCodes.OutlookAdaptersModule.AddUserProperty, $"{propertyName} | {propertyValue}", instance: this))
             {
                 Microsoft.Office.Interop.Outlook.UserProperties ups = null;
                 Microsoft.Office.Interop.Outlook.UserProperty up = null;
@@ -750,7 +750,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             // olMSGUnicode is used when the setting is empty or cannot be parsed.
             var saveFormat = Microsoft.Office.Interop.Outlook.OlSaveAsType.olMSGUnicode;
 
-            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapter, OpCodes.OutlookAdaptersModule.NativeSaveAs, saveAsFullFileName, null, this))
+            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapter, OpCodes.OutlookAdaptersModule.NativeSaveAs, saveAsFullFileName, instance: this))
             {
                 try
                 {
@@ -827,7 +827,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         private string GetAttachmentsCount(string fieldName)
         {
             string result;
-            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapterDetails, OpCodes.OutlookAdaptersModule.GetAttachmentsCount, null, null, this))
+            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapterDetails, OpCodes.OutlookAdaptersModule.GetAttachmentsCount, instance: this))
             {
                 Microsoft.Office.Interop.Outlook.Attachments atts = null;
                 try
@@ -862,7 +862,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 throw new ArgumentNullException(nameof(fieldName), "NO field-name given!");
             string result = null;
 
-            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapterDetails, OpCodes.OutlookAdaptersModule.GetMailItemField, fieldName, null, this))
+            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapterDetails, OpCodes.OutlookAdaptersModule.GetMailItemField, fieldName, instance: this))
             {
                 var mailItem = OutlookItem as Microsoft.Office.Interop.Outlook.MailItem;
                 if (mailItem != null)
@@ -888,7 +888,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             if (string.IsNullOrEmpty(fieldName))
                 throw new ArgumentNullException(nameof(fieldName), "NO field-name given!");
 
-            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapterDetails, OpCodes.OutlookAdaptersModule.GetCreationTimePart, fieldName, null, this))
+            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapterDetails, OpCodes.OutlookAdaptersModule.GetCreationTimePart, fieldName, instance: this))
             {
                 // Future years are treated as invalid. Only the date part is replaced with today,
                 // while the time part stays empty.
@@ -923,7 +923,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             if ((mailItem == null) && (meetingItem == null))
                 throw new ArgumentNullException(nameof(fieldName), $"INVALID item-type for {fieldName}");
 
-            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapterDetails, OpCodes.OutlookAdaptersModule.GetCreationTimePart, fieldName, null, this))
+            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapterDetails, OpCodes.OutlookAdaptersModule.GetCreationTimePart, fieldName, instance: this))
             {
                 // The same future-year rule as in GetCreationTimePart applies, keyed on
                 // "ReceivedDate" and "ReceivedTime".
@@ -945,7 +945,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         private string GetParentFolderHierarchy(string fieldName)
         {
             string result;
-            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapterDetails, OpCodes.OutlookAdaptersModule.GetParentFolderHierarchy, fieldName, null, this))
+            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapterDetails, OpCodes.OutlookAdaptersModule.GetParentFolderHierarchy, fieldName, instance: this))
             {
                 // The item's parent folder starts the walk, and no name has been collected yet.
                 var folder = OutlookItem.Parent;
@@ -1003,7 +1003,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         private string GetAllRecipients(string fieldName)
         {
             string result = null;
-            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapterDetails, OpCodes.OutlookAdaptersModule.GetAllRecipients, fieldName, null, this))
+            using (var recorder = DmsRecorder.RecordScope(Reasons.OfficeAdapterDetails, OpCodes.OutlookAdaptersModule.GetAllRecipients, fieldName, instance: this))
             {
                 var mailItem = OutlookItem as Microsoft.Office.Interop.Outlook.MailItem;
                 if (mailItem != null)

@@ -109,7 +109,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         }
         public override string GetDefaultSaveExtension()
         {
-            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointGetDefaultSaveExtension, null, null, this))
+            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointGetDefaultSaveExtension, sourceObject: this))
             {
                 // The value is fixed and upper-case with a leading dot, the same form as the keys
                 // in SupportedFileTypes; the scope records it before it is returned.
@@ -128,7 +128,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         public override void ToggleEvents(bool enableEvents)
         {
             // The requested flag is only recorded in the scope; no event subscription is changed.
-            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointToggleEvents, enableEvents.ToString(), null, this))
+            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointToggleEvents, enableEvents.ToString(), sourceObject: this))
             {
                 // It will NOT be supported, for now at least
                 recorderScope.RecordInformation(string.Format("NOT supported in {0}!", this.ApplicationName));
@@ -141,7 +141,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             if (string.IsNullOrEmpty(fullFileName)) { throw new Sys.ArgumentNullException("fullFileName", "NO full-filename given!"); }
 
             var ret = false;
-            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointIsFileSupported, fullFileName, null, this))
+            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointIsFileSupported, fullFileName, sourceObject: this))
             {
                 // The actual lookup is done by CheckIsFileSupported with this scope. The result is
                 // then written as the scope's return value, e.g. "Supported in Microsoft
@@ -163,7 +163,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             if (!this.IsFileSupported(fullFileName)) { throw new Sys.ArgumentException(string.Format("Der Dateityp '{0}' der angegebenen Datei ", Path.GetExtension(fullFileName)) + string.Format("'{0}' wird in der aktuellen Office-Anwendung '{1}' ", fullFileName, this.ApplicationName) + "nicht unterstützt.", "fullFileName"); }
 
 
-            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointOpenDocument, fullFileName, null, this))
+            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointOpenDocument, fullFileName, sourceObject: this))
             {
                 // The Presentations collection is fetched before the try so the finally block can
                 // always hand it to Nar, also on the template path where it is never used.
@@ -235,7 +235,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 
             // Reads PowerPointApplication.Name for the log entry, so the application must be
             // attached when this runs.
-            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeApplication, AdaptersModule.CreateSpecificDocumentAdapter, this.PowerPointApplication.Name, null, this))
+            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeApplication, AdaptersModule.CreateSpecificDocumentAdapter, this.PowerPointApplication.Name, sourceObject: this))
             {
                 // The native object is stored as given, without a type check, and the adapter
                 // keeps a back-reference to this application adapter.
@@ -251,7 +251,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         protected override DOfC_AR.IOfficeDocumentAdapter GetActiveDocument()
         {
             DOfC_AR.IOfficeDocumentAdapter doc = null;
-            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeApplication, AdaptersModule.GetActiveDocument, "Microsoft PowerPoint", null, this))
+            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeApplication, AdaptersModule.GetActiveDocument, "Microsoft PowerPoint", sourceObject: this))
             {
                 // The native presentation is wrapped through CreateDocumentAdapter only when
                 // non-null; otherwise the method returns null and records "<null>" as the scope
@@ -280,7 +280,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             bool retVal = false;
             PPT.Presentations pptDocs = null;
 
-            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointCheckArchivePrerequisites, null, null, this))
+            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointCheckArchivePrerequisites, sourceObject: this))
             {
                 try
                 {
@@ -327,7 +327,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             bool retVal = false;
             PPT.Presentations pptDoc = null;
 
-            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointCheckInsertPrerequisites, null, null, this))
+            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointCheckInsertPrerequisites, sourceObject: this))
             {
                 try
                 {
@@ -383,7 +383,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             // exception is not caught by the handler below.
             if (presentation == null) { throw new Sys.ArgumentNullException("presentation", "presentation is <null> (MUST in event!)"); }
 
-            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointPresentationOpen, "presentation {0}", null, this))
+            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointPresentationOpen, "presentation {0}", sourceObject: this, fmtParams: presentation.FullName))
             {
                 DOfC_AR.IOfficeDocumentAdapter doc = null;
 
@@ -416,7 +416,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         {
             if (presentation == null) { throw new Sys.ArgumentNullException("presentation", "NO presentation given (<null>)!"); }
 
-            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointPresentationBeforeClose, "presentation: {0}", null, this))
+            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointPresentationBeforeClose, "presentation: {0}", sourceObject: this, fmtParams: presentation.FullName))
             {
                 DOfC_AR.IOfficeDocumentAdapter doc = null;
 
@@ -449,7 +449,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         {
             if (presentation == null) { throw new Sys.ArgumentNullException("presentation", "presentation is <null> (MUST in event!)"); }
 
-            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointPresentationBeforeSave, "presentation: {0}", null, this))
+            using (var recorderScope = DmsRecorder.RecordScope(Reasons.OfficeIntegration, AdaptersModule.PowerPointPresentationBeforeSave, "presentation: {0}", sourceObject: this, fmtParams: presentation.FullName))
             {
                 DOfC_AR.IOfficeDocumentAdapter doc = null;
 
