@@ -906,7 +906,9 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 
             // The scope text records only whether each delegate is set, as OK or <null>, and never
             // the delegates themselves.
-            using (var scope = DmsRecorder.RecordScope(Reasons.Communication, BaseAdaptersModule.PerformBasicSaveAction, string.Format("saveAction = {0} | saveAsAction = {1}",
+            using (var scope = DmsRecorder.RecordScope(
+                                        Reasons.Communication, BaseAdaptersModule.PerformBasicSaveAction,
+                                          string.Format("saveAction = {0} | saveAsAction = {1}",
                                              (saveAction != null) ? "OK" : "<null>", (saveAsAction != null) ? "OK" : "<null>") +
                                           string.Format(" | saveAsActionCulture = {0} | targetFileName = {1}", 
                                              (saveAsActionCulture != null) ? "OK" : "<null>", targetFileName), null, this))

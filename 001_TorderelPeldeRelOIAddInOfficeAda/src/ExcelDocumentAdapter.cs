@@ -664,7 +664,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                     if (DmsExceptionHelper.IsSystemException(ex))
                         throw;
 
-                    DmsRecorder.RecordError(Reasons.Informational, OpCodes.DocumentAdaptersModule.ExcelCreateDocumentLink, null, ex);
+                    DmsRecorder.RecordError(Reasons.Informational, OpCodes.DocumentAdaptersModule.ExcelCreateDocumentLink, exception: ex);
                 }
                 finally
                 {
@@ -742,7 +742,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 
                     // A non-system failure is recorded and swallowed; links collected before it
                     // are still returned.
-                    DmsRecorder.RecordError(Reasons.Informational, OpCodes.DocumentAdaptersModule.ExcelGetDocumentLinks, null, ex);
+                    DmsRecorder.RecordError(Reasons.Informational, OpCodes.DocumentAdaptersModule.ExcelGetDocumentLinks, exception: ex);
                 }
                 finally
                 {
@@ -930,7 +930,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                     if (DmsExceptionHelper.IsSystemException(ex))
                         throw;
 
-                    DmsRecorder.RecordError(Reasons.Informational, OpCodes.DocumentAdaptersModule.ExcelGetDocumentPropertyValueFromCustomDocumentProperties, null, ex);
+                    DmsRecorder.RecordError(Reasons.Informational, OpCodes.DocumentAdaptersModule.ExcelGetDocumentPropertyValueFromCustomDocumentProperties, exception: ex);
                 }
                 finally
                 {
@@ -983,7 +983,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 if (DmsExceptionHelper.IsSystemException(ex))
                     throw;
 
-                DmsRecorder.RecordError(Reasons.Informational, OpCodes.DocumentAdaptersModule.ExcelDeliverDocumentMetadata, null, ex);
+                DmsRecorder.RecordError(Reasons.Informational, OpCodes.DocumentAdaptersModule.ExcelDeliverDocumentMetadata, exception: ex);
             }
             finally
             {
@@ -1062,7 +1062,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 
                     // The failure is recorded and swallowed, and null is returned, so
                     // CreateDocumentLink leaves the cursor where it is.
-                    DmsRecorder.RecordError(Reasons.Informational, OpCodes.DocumentAdaptersModule.ExcelGetNextCellToSelect, null, ex);
+                    DmsRecorder.RecordError(Reasons.Informational, OpCodes.DocumentAdaptersModule.ExcelGetNextCellToSelect, exception: ex);
                 }
                 finally
                 {
@@ -1116,7 +1116,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                         if (DmsExceptionHelper.IsSystemException(ex))
                             throw;
 
-                        DmsRecorder.RecordError(Reasons.Informational, OpCodes.DocumentAdaptersModule.ExcelTryToQuitApplication, null, ex);
+                        DmsRecorder.RecordError(Reasons.Informational, OpCodes.DocumentAdaptersModule.ExcelTryToQuitApplication, exception: ex);
                     }
                     finally
                     {

@@ -9,7 +9,7 @@ namespace Torderel.PeldeRel.Shared.Saperion
         int MaxUse { get; set; }
         bool MaxUsePercent { get; set; }
         string Name { get; set; }
-        IMedium Medium { get; }
+        IMedium Medium { get; set; }
         bool Refresh();
         bool Delete();
     }

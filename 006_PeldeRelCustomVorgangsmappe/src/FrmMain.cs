@@ -3473,14 +3473,14 @@ namespace PeldeRel.Custom.Vorgangsmappe
                     extensionManager.LoadViewerExtensionPlugin();
                     extensionManager.ExtendContextMenu();
                 }
-        }
-        catch (Exception ex)
-        {
-            WriteLogLine("FrmMain_FrmMain: LiveOCR-Komponente konnte nicht vom DFL-Grundsystem ermittelt oder instanziert werden\n" + ex);
-        }
+            }
+            catch (Exception ex)
+            {
+                WriteLogLine("FrmMain_FrmMain: LiveOCR-Komponente konnte nicht vom DFL-Grundsystem ermittelt oder instanziert werden\n" + ex);
+            }
 
-        elementHost.Dock = DockStyle.Fill;
-        panPreview.Controls.Add(elementHost);
+            elementHost.Dock = DockStyle.Fill;
+            panPreview.Controls.Add(elementHost);
         }
 
         /// <summary>
@@ -3817,8 +3817,8 @@ namespace PeldeRel.Custom.Vorgangsmappe
             }
             else
             {
-                // External HTML data is refused only when it contains neither "guid=" nor
-                // "document"; the drop handler itself needs both.
+                // External HTML data is refused unless it contains both "guid=" and
+                // "document", as the drop handler needs both.
                 if (e.Data != null && e.Data.GetData(DataFormats.Html) is string)
                 {
                     var docsUrl = e.Data.GetData(DataFormats.Html) as string;
@@ -4313,8 +4313,8 @@ namespace PeldeRel.Custom.Vorgangsmappe
                 if (e.Data.GetDataPresent(DataFormats.Html))
                 {
                     var docsUrl = e.Data.GetData(DataFormats.Html) as string;
-                    // Same rules as the tree: external HTML data is refused only when it contains
-                    // neither "guid=" nor "document".
+                    // Same rules as the tree: external HTML data is refused unless it contains
+                    // both "guid=" and "document".
                     if (docsUrl != null && (!docsUrl.Contains("guid=") || !docsUrl.Contains("document")))
                     {
                         e.Effect = DragDropEffects.None;

@@ -136,7 +136,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                                 {
                                     throw;
                                 }
-                                DmsRecorder.RecordError(Reasons.Info, OpCodes.UseCaseBusiness2Module.ProcessFieldMappings, null, ex);
+                                DmsRecorder.RecordError(Reasons.Info, OpCodes.UseCaseBusiness2Module.ProcessFieldMappings, ex);
                             }
                         }
                         // Cleared so that the wrapping exception does not blame the last mapping
@@ -159,7 +159,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                     {
                         throw;
                     }
-                    DmsRecorder.RecordError(Reasons.Info, OpCodes.UseCaseBusiness2Module.ProcessFieldMappings, null, ex);
+                    DmsRecorder.RecordError(Reasons.Info, OpCodes.UseCaseBusiness2Module.ProcessFieldMappings, ex);
                     throw new OiUseCaseException(
                         @"Beim Verarbeiten der Feldzuordnungen aus dem aktuellen OI-Profil " +
                         $"'{oiDocument.Profile.Name}' ist ein schwerwiegender Fehler aufgetreten.\n\n" +
@@ -641,7 +641,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                     {
                         throw;
                     }
-                    DmsRecorder.RecordError(Reasons.Info, OpCodes.UseCaseBusiness2Module.ProcessFieldMappings, null, ex);
+                    DmsRecorder.RecordError(Reasons.Info, OpCodes.UseCaseBusiness2Module.ProcessFieldMappings, ex);
                 }
             }
         }

@@ -133,8 +133,7 @@ namespace PeldeRel.Custom.SapLib
             if (tempPath != string.Empty)
             {
                 // The timestamp goes down to milliseconds, so repeated calls each get their own
-                // folder under Vorgangsmappe\Viewer below the user's temp path. Path.GetTempPath
-                // ends with a separator, so plain concatenation forms a valid path.
+                // folder under Vorgangsmappe\Viewer below the user's temp path.
                 tempDir = Directory.CreateDirectory(Path.Combine(tempPath, "Vorgangsmappe", "Viewer", DateTime.Now.ToString("yyyy_MM_dd_HH_mm_ss_fff")));
                 // TableExists compares against the DMS database list exactly, so a table name from
                 // a URL with different casing is not found and nothing is copied.
@@ -552,7 +551,7 @@ namespace PeldeRel.Custom.SapLib
 
                     // Read the document status
                     DocumentStatus vfoStatus = GetDocStatus(document);
-                    // OK is stored as null so that callers can read a non-null status as "needs
+                    // Accessible is stored as null so that callers can read a non-null status as "needs
                     // attention".
                     if (vfoStatus != DocumentStatus.Accessible)
                     {

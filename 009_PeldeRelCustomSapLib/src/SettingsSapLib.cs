@@ -26,8 +26,7 @@ namespace PeldeRel.Custom.SapLib
     {
         /// <summary>
         /// Path of the XML file that is read only when the settings store has no usable
-        /// ShowAlwaysIndexMask entry; it is built by appending a backslash and the file name to
-        /// KonfigDB.DataPath.
+        /// ShowAlwaysIndexMask entry; it is the file SapLib.xml in KonfigDB.DataPath.
         /// </summary>
         private static readonly string _strFilename = Path.Combine(KonfigDB.DataPath, "SapLib.xml");
         /// <summary>

@@ -251,8 +251,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.Microparts
         [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "Argument_0")]
         private string GetTargetPathFromFolderBrowser(string targetPath)
         {
-            // Stays null when the browser is skipped, so with SkipFolderBrowser set this method
-            // returns null whatever targetPath holds.
+            // Stays targetPath when the browser is skipped (SkipFolderBrowser set).
             string folderTargetPath = targetPath;
 
             if (!Setup.Configuration.SkipFolderBrowser)

@@ -94,7 +94,7 @@ namespace PeldeRel.Dokumentekorb.Host
                 form.Controls.Add(workspace);
                 form.Controls.Add(ok);
                 var provider = host.ShowIndexMask(providerName, workspace, listener);
-                var document = new TrayDocument(file);
+                var document = host.OpenDocument(file);
                 provider.ShowIndex(document);
                 if (form.ShowDialog() != DialogResult.OK)
                     return 0;

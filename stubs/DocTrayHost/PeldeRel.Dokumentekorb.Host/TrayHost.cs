@@ -55,6 +55,8 @@ namespace PeldeRel.Dokumentekorb.Host
             services.Add<ISettingsManager>(new SettingsManager());
             services.Add<ISecurityManager>(new SecurityManager());
             services.Add<IValidationManager>(new ValidationManager());
+            services.Add<Torderel.Framework.PresentationModel.CommandBars.ICommandBarManager>(new CommandBars());
+            services.Add<Torderel.Framework.PresentationModel.IPresentationManager>(new Torderel.Framework.PresentationModel.PresentationManager());
             services.Add<ITypeCatalog>(new TypeCatalog());
             Viewer = new TrayViewer();
             services.Add<IDocTrayViewerManager>(Viewer);
@@ -135,6 +137,14 @@ namespace PeldeRel.Dokumentekorb.Host
             var maskProvider = (ISingleSelectIndexMaskProvider)provider;
             maskProvider.ShowIndexMask(workspace, listener, new IndexMaskBehaviorData());
             return maskProvider;
+        }
+
+        /// <summary>
+        /// A tray document made from the file (see TrayDocument).
+        /// </summary>
+        public ITrayDocument OpenDocument(string path)
+        {
+            return new TrayDocument(path);
         }
 
         public void Dispose()

@@ -81,8 +81,22 @@ namespace Saperion.Client
                 throw new FormatException("Not a statement: " + expression);
             object target = names[call.Groups[1].Value];
             object[] arguments = Arguments(call.Groups[3].Value, names).ToArray();
-            return target.GetType().InvokeMember(call.Groups[2].Value, BindingFlags.InvokeMethod | BindingFlags.GetProperty | Members, null, target,
-                arguments.Length == 0 ? null : arguments);
+            try
+            {
+                return target.GetType().InvokeMember(call.Groups[2].Value, BindingFlags.InvokeMethod | BindingFlags.GetProperty | Members, null, target,
+                    arguments.Length == 0 ? null : arguments);
+            }
+            catch (MissingMethodException)
+            {
+                // As the client's late binding does, a number is converted to the parameter's type (short, an enum).
+                MethodInfo method = target.GetType().GetMethods(Members).FirstOrDefault(m =>
+                    string.Equals(m.Name, call.Groups[2].Value, StringComparison.OrdinalIgnoreCase) && m.GetParameters().Length == arguments.Length);
+                if (method == null)
+                    throw;
+                return method.Invoke(target, method.GetParameters().Select((p, i) => !(arguments[i] is int) ? arguments[i]
+                    : p.ParameterType.IsEnum ? Enum.ToObject(p.ParameterType, arguments[i])
+                    : p.ParameterType.IsPrimitive ? Convert.ChangeType(arguments[i], p.ParameterType) : arguments[i]).ToArray());
+            }
         }
 
         private static IEnumerable<object> Arguments(string text, IDictionary<string, object> names)

@@ -1,0 +1,58 @@
+// Stand-in for Torderel.Framework (presentation model): the presentations of an application, by key.
+// A presentation's text comes from the resources named by UpdatePresentations (a key's entry in the
+// first resource that holds it, the key's last dotted part when none does).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Resources;
+using Torderel.Framework.WorkItemModel;
+
+namespace Torderel.Framework.PresentationModel
+{
+    public class PresentationManager : IPresentationManager
+    {
+        private readonly Dictionary<string, Presentation> _presentations = new Dictionary<string, Presentation>();
+        private readonly List<ResourceManager> _resources = new List<ResourceManager>();
+
+        public IEnumerable<IPresentation> Presentations
+        {
+            get { return _presentations.Values; }
+        }
+
+        public IPresentation GetPresentation(string key, WorkItem workItem)
+        {
+            Presentation presentation;
+            if (!_presentations.TryGetValue(key, out presentation))
+            {
+                _presentations[key] = presentation = new Presentation(key, this);
+                presentation.Text = TextOf(key);
+            }
+            return presentation;
+        }
+
+        public void UpdatePresentations(string resourceName)
+        {
+            var assembly = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic)
+                .FirstOrDefault(a => a.GetManifestResourceNames().Contains(resourceName + ".resources"));
+            if (assembly != null)
+                _resources.Add(new ResourceManager(resourceName, assembly));
+            foreach (var presentation in _presentations.Values)
+            {
+                presentation.Text = TextOf(presentation.Key);
+                presentation.Update();
+            }
+        }
+
+        private string TextOf(string key)
+        {
+            foreach (var resource in _resources)
+            {
+                var text = resource.GetString(key);
+                if (text != null)
+                    return text;
+            }
+            var dot = key.LastIndexOf('.');
+            return dot < 0 ? key : key.Substring(dot + 1);
+        }
+    }
+}
