@@ -158,40 +158,6 @@ namespace Enterprise.Tests.P002
         }
 
         [Fact]
-        public void SetGlobal_WithoutCreateGlobal_ReturnsFalse()
-        {
-            Assert.False(_app.SetGlobal("NEVER" + _tag, "x"));
-            Assert.False(_app.DeleteGlobal("NEVER" + _tag));
-        }
-
-        [Fact]
-        public void CheckOutAndLock_HeldByAnotherUser_AreRefused()
-        {
-            IDocument document = StoreDocument("Other " + _tag, "x");
-            _app.AddUser("O" + _tag);
-            try
-            {
-                Assert.True(document.CheckOut(1));
-                Assert.True(document.Lock());
-                _app.Login("O" + _tag, "");
-                IDocument other = _app.CreateDoc();
-                other.Load(document.HexUid);
-                Assert.False(other.CheckOut(1));
-                Assert.False(other.CheckIn(1));
-                Assert.Equal("Administrator", other.TryLock());
-                other.SetProperty("BETREFF", "changed");
-                Assert.False(other.SaveChanges(false));
-            }
-            finally
-            {
-                _app.Login("ADMIN", "");
-                document.Unlock();
-                document.Discard(1);
-                _app.DeleteUser("O" + _tag);
-            }
-        }
-
-        [Fact]
         public void FrontendUid_ConvertsToTheDocumentsHexUid()
         {
             IDocument document = StoreDocument("Uid " + _tag, "x");

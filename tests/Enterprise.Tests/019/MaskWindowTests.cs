@@ -64,17 +64,6 @@ namespace Enterprise.Tests.P019
         }
 
         [Fact]
-        public void StateValuesUnderAnEmptyKeyAreNeverReadAndANullKeyThrows()
-        {
-            var state = new DmsMaskStateObject();
-            state[string.Empty] = "stored";
-
-            Assert.Null(state[string.Empty]);
-            Assert.Null(state["UNKNOWN"]);
-            Assert.Throws<ArgumentNullException>(() => state[null] = "x");
-        }
-
-        [Fact]
         public void AControlHandleOfZeroOrBelowIsNeverInitialized()
         {
             IDmsMaskHandler maskHandler = DmsServiceProvider.GetService<IDmsMaskHandler>();

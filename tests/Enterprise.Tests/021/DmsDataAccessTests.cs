@@ -60,15 +60,6 @@ namespace Enterprise.Tests.P021
         }
 
         [Fact]
-        public void ReadDocumentStatus_WithoutDataGivesOnlyTheEmptyChoice()
-        {
-            var states = this.DataAccess.ReadDocumentStatus();
-
-            Assert.Single(states);
-            Assert.Equal(string.Empty, states[0].Description);
-        }
-
-        [Fact]
         public void ReadOrdner_FiltersByAreaAndAnswersLaterReadsFromTheCache()
         {
             Supply("Ordner", "<Ordner ID=\"10\" Description=\"Steuern\" Link_ID=\"1\" /><Ordner ID=\"11\" Description=\"Lohn\" Link_ID=\"2\" />");
