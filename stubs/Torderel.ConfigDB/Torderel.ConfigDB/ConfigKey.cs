@@ -34,7 +34,7 @@ namespace Torderel.ConfigDB
         public IConfigEntry GetEntry(string entryName)
         {
             var element = Find("Entry", entryName);
-            return element == null ? null : new ConfigEntry(element);
+            return element == null ? null : new ConfigEntry(_store, element);
         }
 
         private XElement Find(string elementName, string name)
