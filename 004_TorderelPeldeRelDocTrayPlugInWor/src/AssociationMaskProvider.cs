@@ -22,8 +22,8 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
         using Torderel.PeldeRel.DocTrayPlugIn.Data.Dms;
         using Torderel.PeldeRel.DocTrayPlugIn.Interface;
         using Torderel.PeldeRel.DocTrayPlugIn.Interface.Common;
-        using PeldeRel.Dokumentekorb.Common;
-        using PeldeRel.Dokumentekorb.Public;
+        using global::PeldeRel.Dokumentekorb.Common;
+        using global::PeldeRel.Dokumentekorb.Public;
         using Torderel.Framework.Diagnostics;
         using Torderel.Framework.Diagnostics.RealTimeTracing;
         using Torderel.Framework.Extenders;
@@ -33,6 +33,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
         using Torderel.Framework.Validation;
         using Torderel.Framework.WorkItemModel;
         using Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association;
+        using AssociationComponent = Torderel.PeldeRel.DocTrayPlugIn.Interface.AssociationComponent;
 
         /// <summary>
         /// Registered as a work item for IIndexMaskProvider, so the host finds this provider

@@ -33,6 +33,7 @@ using Torderel.Framework.PresentationModel.SmartParts;
 using Torderel.Framework.PresentationModel.Workspaces;
 using Torderel.Framework.Validation;
 using Torderel.Framework.WorkItemModel;
+using CompanyComponent = Torderel.PeldeRel.DocTrayPlugIn.Interface.CompanyComponent;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
 {

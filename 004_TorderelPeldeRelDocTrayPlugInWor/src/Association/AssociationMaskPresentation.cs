@@ -9,8 +9,8 @@
  */
 namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association
 {
-    using PeldeRel.Dokumentekorb.Data;
-    using PeldeRel.Dokumentekorb.Public;
+    using global::PeldeRel.Dokumentekorb.Data;
+    using global::PeldeRel.Dokumentekorb.Public;
     using Torderel.PeldeRel.DocTrayPlugIn.Business;
     using Torderel.PeldeRel.DocTrayPlugIn.Common;
     using Torderel.PeldeRel.DocTrayPlugIn.Data;
@@ -19,6 +19,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association
     using Torderel.PeldeRel.DocTrayPlugIn.Presentation;
     using Torderel.PeldeRel.DocTrayPlugIn.Resources;
     using Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association.MasterData;
+    using AssociationComponent = Torderel.PeldeRel.DocTrayPlugIn.Interface.AssociationComponent;
     using Torderel.PeldeRel.Shared.Interfaces;
     using Torderel.PeldeRel.Shared.Interfaces.Services;
     using Torderel.Framework.Collections;

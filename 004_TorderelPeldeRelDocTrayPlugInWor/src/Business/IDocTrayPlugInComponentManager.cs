@@ -5,5 +5,6 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Business
 {
     public interface IDocTrayPlugInComponentManager
     {
+        bool IsBuchungsassistentInstalled { get; }
     }
 }

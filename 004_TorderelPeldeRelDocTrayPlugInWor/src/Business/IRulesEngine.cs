@@ -10,7 +10,11 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Business
 
         void InitRuleSetOffice();
 
+        void InitRuleSetAssosication();
+
         void AddTarget(IRuleDataProvider target);
+
+        void RemoveTarget(IRuleDataProvider target);
 
         void ExecuteRules(IRuleDataProvider target, RuleTrigger trigger);
     }

@@ -34,7 +34,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Business
         /// <summary>
         /// Waits for the running login; true when the user is logged in, else DKO10004 is shown.
         /// </summary>
-        public static bool WaitForLogInAndShowMessage(ISaperionAccessController controller, IMessageManager messageManager, UIWorkItem workItem)
+        public static bool WaitForLogInAndShowMessage(this ISaperionAccessController controller, IMessageManager messageManager, UIWorkItem workItem)
         {
             LogInState state;
             bool loggedIn = controller.IsUserLogged;

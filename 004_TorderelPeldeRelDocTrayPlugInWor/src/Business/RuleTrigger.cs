@@ -5,6 +5,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Business
 {
     public enum RuleTrigger
     {
-        NewIndexData
+        NewIndexData,
+        FormLoad
     }
 }

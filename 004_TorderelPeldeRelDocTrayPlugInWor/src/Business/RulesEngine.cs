@@ -25,10 +25,21 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Business
             _rules.Clear();
         }
 
+        public void InitRuleSetAssosication()
+        {
+            RuleSet = "Association";
+            _rules.Clear();
+        }
+
         public void AddTarget(IRuleDataProvider target)
         {
             if (!_targets.Contains(target))
                 _targets.Add(target);
+        }
+
+        public void RemoveTarget(IRuleDataProvider target)
+        {
+            _targets.Remove(target);
         }
 
         public void ExecuteRules(IRuleDataProvider target, RuleTrigger trigger)

@@ -38,6 +38,7 @@ using Torderel.Framework.WorkItemModel;
 using Torderel.Framework.Utility;
 using Torderel.Framework.EventModel;
 using Torderel.ZUGFeRD.Interface.BusinessObjects;
+using RealTimeTracing = Torderel.Framework.Diagnostics.RealTimeTracing;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company
 {
@@ -1456,7 +1457,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company
 
                 // Exceptions that IsSystemException recognizes are rethrown; any other failure is
                 // only traced, and area, folder and register keep whatever was assigned before it.
-                if (!PeldeRel.Dokumentekorb.Public.DocTrayExceptionHelper.IsSystemException(ex))
+                if (!global::PeldeRel.Dokumentekorb.Public.DocTrayExceptionHelper.IsSystemException(ex))
                     return;
 
                 throw;

@@ -39,6 +39,12 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
 
         string IndexDataFormConfigurationKey { get; }
 
+        string SelectedDmsUser { get; set; }
+
+        string Note { get; set; }
+
+        Dictionary<string, string> BuildCompanyArchiveData(Guid? documentGuid);
+
         bool ConfirmConfigurationValue(string controlName, ConfiguredProperty configuredProperty, bool preferredValue);
 
         IEnumerable<TExtender> GetActiveExtenders<TExtender>() where TExtender : class, IExtender;

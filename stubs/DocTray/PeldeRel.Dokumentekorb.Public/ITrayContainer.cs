@@ -1,7 +1,5 @@
 // Stand-in for the document-tray host (PeldeRel.Dokumentekorb.Public): documents filed together as
 // one, with index data of their own.
-using System.Collections.Generic;
-
 namespace PeldeRel.Dokumentekorb.Public
 {
     public interface ITrayContainer
@@ -14,6 +12,6 @@ namespace PeldeRel.Dokumentekorb.Public
 
         string AnalyzerData { get; }
 
-        IList<ITrayDocument> Documents { get; }
+        ITrayDocumentCollection Documents { get; }
     }
 }

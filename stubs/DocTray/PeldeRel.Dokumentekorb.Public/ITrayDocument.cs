@@ -7,7 +7,7 @@ namespace PeldeRel.Dokumentekorb.Public
 {
     public interface ITrayDocument
     {
-        Guid? Guid { get; }
+        Guid? Guid { get; set; }
 
         string Id { get; }
 

@@ -38,6 +38,43 @@ namespace PeldeRel.Dokumentekorb.Host
             return new ActionSource(this, actionKey);
         }
 
+        public bool IsActive { get; set; } = true;
+
+        private readonly Dictionary<string, IActionSourceHost> sourceHosts = new Dictionary<string, IActionSourceHost>();
+
+        /// <summary>
+        /// A work item's own action source host by id; its actions run through this manager's contexts.
+        /// </summary>
+        public IActionSourceHost AddNewActionSourceHost(string id, Torderel.Framework.WorkItemModel.WorkItem workItem)
+        {
+            var host = new SourceHost(this);
+            sourceHosts[id] = host;
+            return host;
+        }
+
+        public void RemoveActionSourceHost(IActionSourceHost actionSourceHost, Torderel.Framework.WorkItemModel.WorkItem workItem)
+        {
+            foreach (var pair in sourceHosts.Where(p => p.Value == actionSourceHost).ToList())
+                sourceHosts.Remove(pair.Key);
+        }
+
+        private sealed class SourceHost : IActionSourceHost
+        {
+            private readonly ActionManager manager;
+
+            public SourceHost(ActionManager manager)
+            {
+                this.manager = manager;
+            }
+
+            public bool IsActive { get; set; }
+
+            public IActionSource GetActionSource(string actionKey)
+            {
+                return manager.GetActionSource(actionKey);
+            }
+        }
+
         /// <summary>
         /// The status of the action: executable when a context serves it and its status methods say so.
         /// </summary>

@@ -12,6 +12,7 @@
 //                           G2/G5: open the index mask (default IndexMaskProvider) in a window, point
 //                           it at a tray document made from the file (its analyser and ZUGFeRD data
 //                           read from <file>.analyser.xml / <file>.zugferd.xml), OK archives it
+//   companymask <file>      G3: the same with the company mask and its extenders
 // Each verb prints what the plug-in answers; the exit code is 0 when the job ran, 1 when it failed,
 // 2 on a wrong command line.
 using System;
@@ -50,6 +51,8 @@ namespace PeldeRel.Dokumentekorb.Host
                         if (args.Length < 2)
                             break;
                         return IndexMask(host, args[1], args.Length > 2 ? args[2] : "IndexMaskProvider");
+                    case "associationmask": return AssociationMask.Run(host, args);
+                    case "companymask": return args.Length < 2 ? 2 : IndexMask(host, args[1], "CompanyMaskProvider");
                     case "globalsettings":
                         return GlobalSettings(host);
                     default:
@@ -87,13 +90,16 @@ namespace PeldeRel.Dokumentekorb.Host
         private static int IndexMask(TrayHost host, string file, string providerName)
         {
             var listener = new MessageListener();
-            using (var form = new Form { Text = "Dokumentenkorb - " + Path.GetFileName(file), Width = 900, Height = 800, StartPosition = FormStartPosition.CenterScreen })
+            var form = host.MainWindow;
+            form.Text = "Dokumentenkorb - " + Path.GetFileName(file);
             {
                 var workspace = new DeckWorkspace { Dock = DockStyle.Fill };
                 var ok = new Button { Text = "Ablegen", Dock = DockStyle.Bottom, DialogResult = DialogResult.OK };
                 form.Controls.Add(workspace);
                 form.Controls.Add(ok);
                 var provider = host.ShowIndexMask(providerName, workspace, listener);
+                // The tray sizes its index-mask pane once the window is up (the mask measures only visible fields).
+                form.Shown += (sender, e) => form.Height += 1;
                 var document = host.OpenDocument(file);
                 provider.ShowIndex(document);
                 if (form.ShowDialog() != DialogResult.OK)

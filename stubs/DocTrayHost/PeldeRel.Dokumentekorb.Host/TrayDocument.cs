@@ -17,7 +17,7 @@ namespace PeldeRel.Dokumentekorb.Host
             Guid = System.Guid.NewGuid();
         }
 
-        public Guid? Guid { get; private set; }
+        public Guid? Guid { get; set; }
 
         public string Id
         {

@@ -58,6 +58,13 @@ namespace PeldeRel.Dokumentekorb.Host
             services.Add<Torderel.Framework.PresentationModel.CommandBars.ICommandBarManager>(new CommandBars());
             services.Add<Torderel.Framework.PresentationModel.IPresentationManager>(new Torderel.Framework.PresentationModel.PresentationManager());
             services.Add<ITypeCatalog>(new TypeCatalog());
+            services.Add<Torderel.Framework.Utility.ITokenReplacer>(new Torderel.Framework.Utility.TokenReplacer());
+            services.Add<Torderel.Framework.Dataelements.IDataelementManager>(new Torderel.Framework.Dataelements.DataelementManager());
+            MainWindow = new System.Windows.Forms.Form { Text = "Dokumentenkorb", Width = 900, Height = 800, StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen };
+            services.Add<IShellWorkItem>(new Shell(MainWindow));
+            services.Add<Torderel.Framework.PresentationModel.Help.IHelpManager>(new Torderel.Framework.PresentationModel.Help.HelpManager());
+            services.AddNew<ValidationMessageMapper, IValidationMessageMapper>();
+            services.Add(Torderel.PeldeRel.Shared.Interfaces.DmsServiceProvider.GetService<Torderel.PeldeRel.AppComponents.Interfaces.WaitDialog.IWaitDialogManager>());
             Viewer = new TrayViewer();
             services.Add<IDocTrayViewerManager>(Viewer);
             services.Add<IDocTrayAutomationManager>(Viewer);
@@ -78,6 +85,11 @@ namespace PeldeRel.Dokumentekorb.Host
         public WorkItem RootWorkItem { get; private set; }
 
         public ActionManager ActionManager { get; private set; }
+
+        /// <summary>
+        /// The tray's window, the shell's main window.
+        /// </summary>
+        public System.Windows.Forms.Form MainWindow { get; private set; }
 
         internal TrayViewer Viewer { get; private set; }
 
@@ -152,6 +164,7 @@ namespace PeldeRel.Dokumentekorb.Host
             foreach (var plugIn in plugIns)
                 plugIn.Disconnect();
             RootWorkItem.Dispose();
+            MainWindow.Dispose();
         }
     }
 }

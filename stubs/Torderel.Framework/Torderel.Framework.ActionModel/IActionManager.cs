@@ -5,5 +5,9 @@ namespace Torderel.Framework.ActionModel
     public interface IActionManager
     {
         void QueryStatus(object actionContext);
+
+        IActionSourceHost AddNewActionSourceHost(string id, WorkItemModel.WorkItem workItem);
+
+        void RemoveActionSourceHost(IActionSourceHost actionSourceHost, WorkItemModel.WorkItem workItem);
     }
 }

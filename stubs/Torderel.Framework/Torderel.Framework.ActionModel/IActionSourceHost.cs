@@ -4,6 +4,8 @@ namespace Torderel.Framework.ActionModel
 {
     public interface IActionSourceHost
     {
+        bool IsActive { get; set; }
+
         IActionSource GetActionSource(string actionKey);
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for Torderel.Framework (collections): the type catalog is every class of the loaded
 // assemblies that carries a TypeCatalogEntryAttribute, found by the attribute's key (a type's full
-// name or a plain string).
+// name or a plain string); a smart part is also found by the key of its SmartPartAttribute.
 using System;
 using System.Linq;
 
@@ -16,7 +16,8 @@ namespace Torderel.Framework.Collections
         public Type GetRegisteredType(string key)
         {
             return AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(Types)
-                .FirstOrDefault(t => t.GetCustomAttributes(typeof(TypeCatalogEntryAttribute), false).Cast<TypeCatalogEntryAttribute>().Any(e => e.Key == key));
+                .FirstOrDefault(t => t.GetCustomAttributes(typeof(TypeCatalogEntryAttribute), false).Cast<TypeCatalogEntryAttribute>().Any(e => e.Key == key)
+                    || t.GetCustomAttributes(typeof(PresentationModel.SmartParts.SmartPartAttribute), false).Cast<PresentationModel.SmartParts.SmartPartAttribute>().Any(e => e.Key == key));
         }
 
         public System.Collections.Generic.IEnumerable<Type> GetRegisteredTypes()

@@ -83,11 +83,19 @@ namespace Torderel.Framework.Messages
         }
     
         /// <summary>
-        /// Asks the user: Yes and No in a message box; without a user (or with a listener) the
-        /// message is passed on and the answer is None.
+        /// The host's own way to ask the user a question (set by the host program); when set, it
+        /// answers every question.
+        /// </summary>
+        public System.Func<IMessageObject, MessageResult> Ask { get; set; }
+
+        /// <summary>
+        /// Asks the user: the host's Ask when set, else Yes and No in a message box; without a user
+        /// (or with a listener) the message is passed on and the answer is None.
         /// </summary>
         public T Show<T>(WorkItem workItem, IMessageObject messageObject)
         {
+            if (Ask != null && typeof(T) == typeof(MessageResult))
+                return (T)(object)Ask(messageObject);
             if (_listeners.Count > 0 || !System.Environment.UserInteractive)
             {
                 Show(workItem, messageObject);

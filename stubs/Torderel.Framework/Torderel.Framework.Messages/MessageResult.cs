@@ -7,6 +7,7 @@ namespace Torderel.Framework.Messages
         Ok,
         Cancel,
         Yes,
-        No
+        No,
+        Retry
     }
 }

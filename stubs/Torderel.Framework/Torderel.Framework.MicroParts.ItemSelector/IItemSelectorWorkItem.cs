@@ -11,6 +11,8 @@ namespace Torderel.Framework.MicroParts.ItemSelector
 
         string SettingsKey { get; set; }
 
+        ItemSelectorOptions Options { get; set; }
+
         Timer Timer { get; }
 
         void Run(IWorkspace workspace, ItemSelectorOptions options, string smartPartName);

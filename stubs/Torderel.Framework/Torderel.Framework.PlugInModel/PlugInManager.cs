@@ -21,7 +21,16 @@ namespace Torderel.Framework.PlugInModel
             bool known = AppDomain.CurrentDomain.GetAssemblies().Any(a => string.Equals(a.GetName().Name, plugInName, StringComparison.OrdinalIgnoreCase))
                          || typeof(PlugInManager).Assembly.GetTypes().Any(t => t.Namespace == plugInName);
             if (!known)
-                Assembly.Load(plugInName);
+            {
+                try
+                {
+                    Assembly.Load(plugInName);
+                }
+                catch (System.IO.IOException ex)
+                {
+                    throw new PlugInException("Plug-in " + plugInName + " could not be loaded.", ex);
+                }
+            }
             _loaded.Add(plugInName);
         }
 

@@ -11,5 +11,7 @@ namespace Torderel.Framework.PresentationModel.SmartParts
         ISmartPart AddNewSmartPart(string id, string smartPartKey, WorkItem workItem);
 
         TSmartPart AddNewSmartPart<TSmartPart>(string id, WorkItem workItem);
+
+        void RemoveSmartPart(ISmartPart smartPart, WorkItem workItem);
     }
 }

@@ -35,6 +35,16 @@ namespace Torderel.Framework.PresentationModel.SmartParts
             return (TSmartPart)(smartPart is TSmartPart ? smartPart : smartPart.PlatformObject);
         }
 
+        /// <summary>
+        /// Takes the view out of the work item's items and disposes it.
+        /// </summary>
+        public void RemoveSmartPart(ISmartPart smartPart, WorkItem workItem)
+        {
+            var view = smartPart.IsAdapter ? smartPart.PlatformObject : smartPart;
+            workItem.Items.Remove(view);
+            (view as IDisposable)?.Dispose();
+        }
+
         private static Type FindType(Func<SmartPartAttribute, bool> byAttribute, Func<Type, bool> byType)
         {
             Type fallback = null;

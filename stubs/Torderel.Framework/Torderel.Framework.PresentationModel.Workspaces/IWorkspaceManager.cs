@@ -6,5 +6,7 @@ namespace Torderel.Framework.PresentationModel.Workspaces
     public interface IWorkspaceManager
     {
         IWorkspace AddNewWorkspace(string id, string workspaceType, WorkItem workItem);
+
+        void RemoveWorkspace(IWorkspace workspace, WorkItem workItem);
     }
 }

@@ -7,6 +7,8 @@ namespace Torderel.Framework.Validation
 
         IValidationResultCollection CreateNewValidationResultCollection();
 
+        IValidationResult CreateNewValidationResult(string messageId);
+
         IValidationResultCollection Validate(object target, ValidationParameters parameters);
     }
 }

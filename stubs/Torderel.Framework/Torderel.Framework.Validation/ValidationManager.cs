@@ -19,6 +19,11 @@ namespace Torderel.Framework.Validation
             return new ValidationResultCollection();
         }
 
+        public IValidationResult CreateNewValidationResult(string messageId)
+        {
+            return new ValidationResult { MessageId = messageId };
+        }
+
         public IValidationResultCollection Validate(object target, ValidationParameters parameters)
         {
             var results = CreateNewValidationResultCollection();

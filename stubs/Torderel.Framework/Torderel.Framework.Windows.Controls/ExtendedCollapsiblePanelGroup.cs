@@ -23,6 +23,40 @@ namespace Torderel.Framework.Windows.Controls
         {
         }
 
+        /// <summary>
+        /// Mono's ErrorProvider puts its icon windows into the parent's controls, where Windows keeps
+        /// them apart: they stay out of the group, which holds its panels alone.
+        /// </summary>
+        protected override ControlCollection CreateControlsInstance()
+        {
+            return new PanelCollection(this);
+        }
+
+        private sealed class PanelCollection : ControlCollection
+        {
+            public PanelCollection(Control owner)
+                : base(owner)
+            {
+            }
+
+            public override void Add(Control value)
+            {
+                if (!IsErrorWindow(value))
+                    base.Add(value);
+            }
+
+            public override void SetChildIndex(Control child, int newIndex)
+            {
+                if (!IsErrorWindow(child))
+                    base.SetChildIndex(child, newIndex);
+            }
+
+            private static bool IsErrorWindow(Control control)
+            {
+                return control != null && control.GetType().DeclaringType == typeof(ErrorProvider);
+            }
+        }
+
         protected override void OnLayout(LayoutEventArgs levent)
         {
             int top = -VerticalScroll.Value;

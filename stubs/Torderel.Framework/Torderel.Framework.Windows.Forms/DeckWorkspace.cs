@@ -14,6 +14,8 @@ namespace Torderel.Framework.Windows.Forms
     /// </summary>
     public class DeckWorkspace : Panel, IWorkspace
     {
+        public event EventHandler<WorkspaceEventArgs> SmartPartClosed;
+
         public WorkItem WorkItem { get; set; }
 
         public IWorkspaceManager WorkspaceManager { get; set; }
@@ -45,6 +47,7 @@ namespace Torderel.Framework.Windows.Forms
                 return;
             Controls.Remove(control);
             ActiveSmartPart = Controls.Count > 0 ? Controls[0] : null;
+            SmartPartClosed?.Invoke(this, new WorkspaceEventArgs(smartPart));
         }
 
         private static Control ControlOf(object smartPart)

@@ -34,6 +34,20 @@ namespace Torderel.Framework.WorkItemModel
             _workspaces[name] = workspace;
         }
 
+        /// <summary>
+        /// Registers a workspace as a dependency of the owning work item, so the objects built in it
+        /// get it injected; the key drops it again.
+        /// </summary>
+        public DependencyResolutionLocatorKey RegisterDependency(System.Type type, string id, object dependency)
+        {
+            return _owner.Items.RegisterDependency(type, id, dependency);
+        }
+
+        public void UnregisterDependency(DependencyResolutionLocatorKey key)
+        {
+            _owner.Items.UnregisterDependency(key);
+        }
+
         public IEnumerable<T> FindByType<T>()
         {
             return _workspaces.Values.OfType<T>();

@@ -13,5 +13,7 @@ namespace Torderel.ZUGFeRD.Interface.BusinessObjects
         public Amount AmountFormatted { get; set; }
 
         public bool IsTestInvoice { get; set; }
+
+        public TradeParty Seller { get; set; }
     }
 }

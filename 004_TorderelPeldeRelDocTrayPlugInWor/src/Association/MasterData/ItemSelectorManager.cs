@@ -28,6 +28,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association.MasterData
     using Torderel.PeldeRel.DocTrayPlugIn.Data.Employee;
     using Torderel.PeldeRel.DocTrayPlugIn.Data.Dms;
     using Torderel.PeldeRel.DocTrayPlugIn.Interface.CommonComponent;
+    using CommonComponent = Torderel.PeldeRel.DocTrayPlugIn.Interface.CommonComponent;
     using System.Reflection;
     using Torderel.PeldeRel.DocTrayPlugIn.Presentation;
     using System.ComponentModel;

@@ -32,6 +32,11 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
 		#region Fields
 
 		/// <summary>
+		/// Trace category of the extenders.
+		/// </summary>
+		protected static readonly string TraceCategory = Globals.TraceCategory;
+
+		/// <summary>
 		/// Repräsentiert den UI Work Item der Modulsitzung.
 		/// </summary>
 		protected readonly UIWorkItem workItem;
@@ -309,6 +314,29 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
 
 				return results;
 			}
+		}
+
+		/// <summary>
+		/// Accepts every rule-driven value; the company extenders set nothing by rule themselves.
+		/// </summary>
+		public bool SetValueByRule(string property, object value)
+		{
+			return true;
+		}
+
+		/// <summary>
+		/// The company extenders read their configuration when their lists refresh.
+		/// </summary>
+		public void DetermineConfigurationAndVisibility()
+		{
+		}
+
+		/// <summary>
+		/// Lets every message be shown.
+		/// </summary>
+		public bool ConfirmMessageDisplay(IMessageObject messageObject)
+		{
+			return true;
 		}
 	}
 }

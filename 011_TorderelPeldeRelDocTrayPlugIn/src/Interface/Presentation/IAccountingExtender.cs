@@ -7,5 +7,12 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Interface.Presentation
 
     public interface IAccountingExtender : IIndexMaskPresentationExtender
     {
+        double? InvoiceAmount { get; set; }
+
+        string SelectedImpersonalAccount { get; set; }
+
+        string SelectedCostCenter { get; set; }
+
+        string SelectedCostUnit { get; set; }
     }
 }

@@ -6,10 +6,27 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Interface.Presentation
 {
     using System.ComponentModel;
     using Torderel.PeldeRel.DocTrayPlugIn.Data.Dms;
+    using Torderel.PeldeRel.DocTrayPlugIn.Interface.Business.Dms;
 
-    public interface IInvoiceControlStep
+    public interface IInvoiceControlStep : INotifyPropertyChanged
     {
-        string Key { get; }
+        string Key { get; set; }
+
+        string Caption { get; set; }
+
+        int Number { get; set; }
+
+        bool SetResponsible { get; set; }
+
+        string SelectedControlUser { get; set; }
+
+        IInvoiceProcess ActiveInvoiceProcess { get; set; }
+
+        string ArchiveInfo { get; set; }
+
+        void ExcludeUser(IBenutzer employee);
+
+        void ResetUsers();
 
         bool StepChecked { get; set; }
 

@@ -6,6 +6,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association.MasterData
     using Torderel.PeldeRel.DocTrayPlugIn.Data.Dms;
     using System.Collections.Generic;
     using System;
+    using System.Windows.Forms;
 
     public interface IDataItemsBrowsingWorkItem
     {
@@ -18,6 +19,14 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association.MasterData
         IList<IEreignis> GetOccassionDataItems();
 
         IList<IAktenzeichen> GetReferenceNumberDataItems();
+
+        void SetPersonDataItems(IList<IPerson> value);
+
+        void SetCourseOfLectureDataItems(IList<ILehrgang> value);
+
+        void SetOccassionDataItems(IList<IEreignis> value);
+
+        DialogResult RunDialog();
 
         void ExecuteOk();
 

@@ -1,0 +1,9 @@
+/*
+ * A validator extender (loaded with the index-mask extensions) that refuses a date of the company mask that lies in the past.
+ */
+namespace Torderel.PeldeRel.DocTrayPlugIn.Business
+{
+    public interface IPastDateNotValidExtender : ICustomIndexDataValidatorExtender
+    {
+    }
+}

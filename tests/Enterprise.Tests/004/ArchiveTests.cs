@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Xml.Linq;
+using Npgsql;
+using PeldeRel.Dokumentekorb.Host;
+using PeldeRel.Dokumentekorb.Public;
+using Torderel.Framework.WorkItemModel;
+using Torderel.Framework.Windows.Forms;
+using Torderel.PeldeRel.DocTrayPlugIn.Presentation;
+using Xunit;
+
+namespace Enterprise.Tests.P004
+{
+    /// <summary>
+    /// Filing a tray document with the tax-consultancy mask (G2) on the example master data and
+    /// DMS users that the README hands the host.
+    /// </summary>
+    [Collection("Archive session")]
+    public class ArchiveTests
+    {
+        private static readonly string ConnectionString = Environment.GetEnvironmentVariable("PELDEREL_DMS_DB") ?? "Host=127.0.0.1;Username=dms;Password=dms;Database=dms";
+
+        [Fact]
+        public void Archive_FilesTheDocumentIntoTheArchiveWithItsIndexValues()
+        {
+            var example = Example();
+            Environment.SetEnvironmentVariable("TORDEREL_SDD_DATA", Path.Combine(example, "Torderel.Sdd", "example"));
+            var store = Path.Combine(Path.GetTempPath(), "p004-archive-configdb.xml");
+            new XDocument(new XElement("ConfigDB", new XElement("Component", new XAttribute("id", "EO")),
+                new XElement("Component", new XAttribute("id", "K0005198"), new XAttribute("logPath", Path.GetTempPath()), new XAttribute("configPath", Path.GetTempPath())),
+                new XElement("Component", new XAttribute("id", "K0005201"), new XAttribute("installed", "true"),
+                new XAttribute("progPath", Path.GetTempPath()), new XAttribute("logPath", Path.GetTempPath())))).Save(store);
+            Environment.SetEnvironmentVariable("PELDEREL_CONFIGDB", store);
+            Execute(File.ReadAllText(Path.Combine(example, "DocTrayHost", "example", "dms-users.sql")));
+            var file = Path.Combine(Path.GetTempPath(), "p004-archive.pdf");
+            File.WriteAllText(file, "%PDF-1.4");
+            File.Delete(file + ".index.xml");
+            var topic = "Bescheid " + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+            var messages = new StringWriter();
+            var recorder = new System.Diagnostics.TextWriterTraceListener(messages);
+            System.Diagnostics.Trace.Listeners.Add(recorder);
+            using (var host = new TrayHost())
+            using (var form = new System.Windows.Forms.Form())
+            {
+                var workspace = new DeckWorkspace();
+                form.Controls.Add(workspace);
+                var provider = host.ShowIndexMask("IndexMaskProvider", workspace, new MessageListener());
+                form.Show();
+                var document = host.OpenDocument(file);
+                provider.ShowIndex(document);
+                var presentation = (IIndexMaskPresentation)((WorkItem)provider).State["PeldeRel.Dokumentekorb.Presentation.StateKey.IndexMaskPresentation"];
+                presentation.SelectedClientNumber = 10001;
+                presentation.SelectedBereich = "1";
+                presentation.SelectedDocumentStatus = "1";
+                presentation.SelectedEmployee = 4711;
+                presentation.Topic = topic;
+
+                var archived = provider.Archive(new List<ITrayDocument> { document });
+
+                System.Diagnostics.Trace.Listeners.Remove(recorder);
+                form.Close();
+                Assert.True(archived.Count == 1, "not archived: " + messages);
+            }
+
+            using (var connection = new NpgsqlConnection(ConnectionString))
+            using (var command = new NpgsqlCommand("select mandant from i_archiv where betreff = @betreff", connection))
+            {
+                connection.Open();
+                command.Parameters.AddWithValue("betreff", topic);
+                Assert.Equal("10001", command.ExecuteScalar());
+            }
+        }
+
+        private static string Example([CallerFilePath] string source = "")
+        {
+            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(source), "..", "..", "..", "stubs"));
+        }
+
+        private static void Execute(string sql)
+        {
+            using (var connection = new NpgsqlConnection(ConnectionString))
+            using (var command = new NpgsqlCommand(sql, connection))
+            {
+                connection.Open();
+                command.ExecuteNonQuery();
+            }
+        }
+    }
+}

@@ -1,0 +1,93 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using PeldeRel.Dokumentekorb.Host;
+using Torderel.Framework.WorkItemModel;
+using Torderel.Framework.Windows.Forms;
+using Torderel.PeldeRel.DocTrayPlugIn.Presentation;
+using Torderel.Sdd.UI.ClientInterfaces;
+using Xunit;
+
+namespace Enterprise.Tests.P004
+{
+    /// <summary>
+    /// Browsing the master data to fill the mask's client field (G6): the mask's browse button
+    /// opens the data service's browse dialog, and the client picked there fills the field.
+    /// </summary>
+    [Collection("Archive session")]
+    public class BrowseTests
+    {
+        [Fact]
+        public void BrowseClient_FillsTheClientFieldWithTheClientPickedInTheBrowseDialog()
+        {
+            Environment.SetEnvironmentVariable("TORDEREL_SDD_DATA", Example());
+            var store = Path.Combine(Path.GetTempPath(), "p004-browse-configdb.xml");
+            new XDocument(new XElement("ConfigDB", new XElement("Component", new XAttribute("id", "K0005201"), new XAttribute("installed", "true"),
+                new XAttribute("progPath", Path.GetTempPath()), new XAttribute("logPath", Path.GetTempPath())))).Save(store);
+            Environment.SetEnvironmentVariable("PELDEREL_CONFIGDB", store);
+            var file = Path.Combine(Path.GetTempPath(), "p004-browse.pdf");
+            File.WriteAllText(file, "%PDF-1.4");
+            File.Delete(file + ".index.xml");
+
+            using (var host = new TrayHost())
+            using (var form = new Form())
+            {
+                var browser = new PickingBrowser("6f1c2a10-0000-4000-8000-000000010002");
+                host.RootWorkItem.Services.Remove<IWindowPresentationService>();
+                host.RootWorkItem.Services.Add<IWindowPresentationService>(browser);
+                var workspace = new DeckWorkspace { Dock = DockStyle.Fill };
+                form.Controls.Add(workspace);
+                var provider = host.ShowIndexMask("IndexMaskProvider", workspace, new MessageListener());
+                provider.ShowIndex(host.OpenDocument(file));
+                form.Show();
+
+                Find(form, "btnBrowseTaxClient").PerformClick();
+
+                Assert.Equal("BrowsingType://Torderel.Sdd.Ui.Browsing/Clients", browser.BrowsingType);
+                var presentation = (IIndexMaskPresentation)((WorkItem)provider).State["PeldeRel.Dokumentekorb.Presentation.StateKey.IndexMaskPresentation"];
+                Assert.Equal(10002UL, presentation.SelectedClientNumber);
+                form.Close();
+            }
+        }
+
+        private static Button Find(Control parent, string name)
+        {
+            return (Button)parent.Controls.Find(name, true).Single();
+        }
+
+        private static string Example([CallerFilePath] string source = "")
+        {
+            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(source), "..", "..", "..", "stubs", "Torderel.Sdd", "example"));
+        }
+
+        /// <summary>
+        /// The person at the browse dialog: picks the entry with the given id.
+        /// </summary>
+        private sealed class PickingBrowser : IWindowPresentationService
+        {
+            private readonly string id;
+
+            public PickingBrowser(string id)
+            {
+                this.id = id;
+            }
+
+            public string BrowsingType { get; private set; }
+
+            public bool ShowBrowsing(BrowsingInfo browsingInfo)
+            {
+                return ShowBrowsing(browsingInfo, null);
+            }
+
+            public bool ShowBrowsing(BrowsingInfo browsingInfo, object owner)
+            {
+                BrowsingType = browsingInfo.BrowsingType;
+                browsingInfo.Ids = new object[] { id };
+                return true;
+            }
+        }
+    }
+}
