@@ -29,8 +29,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.Microparts
     /// </summary>
     [ServiceDependency(Required = true)]
     // A service built by the DMS service provider rather than by a work item (a macro's or a
-    // connector's call) gets the host's work item, or else a work item of its own.
-    public WorkItem WorkItem { get { return _workItem ?? (_workItem = EnvironmentSupport.WorkItem as WorkItem ?? AppComponentsServices.AddTo(new WorkItem())); } set { _workItem = value; } }
+    // connector's call) gets the host's work item, or else a work item of its own, with the services it asks for.
+    public WorkItem WorkItem { get { return _workItem ?? (_workItem = AppComponentsServices.AddTo(EnvironmentSupport.WorkItem as WorkItem ?? new WorkItem())); } set { _workItem = value; } }
 
     private WorkItem _workItem;
 
