@@ -23,7 +23,7 @@ namespace Enterprise.Tests.P004
     {
         private static readonly string ConnectionString = Environment.GetEnvironmentVariable("PELDEREL_DMS_DB") ?? "Host=127.0.0.1;Username=dms;Password=dms;Database=dms";
 
-        [Fact(Skip = "G2 open: filing stops in 018's master-data transfer check (DMS90009, EO not seen as installed)")]
+        [Fact(Skip = "G2 open: under the stand-in host, filing stops after the DMS-user check of the responsible employee")]
         public void Archive_FilesTheDocumentIntoTheArchiveWithItsIndexValues()
         {
             var example = Example();
