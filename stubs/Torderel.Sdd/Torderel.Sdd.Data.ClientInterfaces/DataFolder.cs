@@ -118,6 +118,8 @@ namespace Torderel.Sdd.Data.ClientInterfaces
                     return r => FieldValue(r, name) != null && Regex.IsMatch(FieldValue(r, name), pattern, RegexOptions.IgnoreCase);
                 case "LESS":
                     return r => Compare(FieldValue(r, name), expected) < 0;
+                case "GREATER THAN":
+                    return r => FieldValue(r, name) != null && Compare(FieldValue(r, name), expected) > 0;
                 default:
                     return r => string.Equals(FieldValue(r, name), expected, StringComparison.OrdinalIgnoreCase);
             }

@@ -23,7 +23,7 @@ namespace Enterprise.Tests.P004
     {
         private static readonly string ConnectionString = Environment.GetEnvironmentVariable("PELDEREL_DMS_DB") ?? "Host=127.0.0.1;Username=dms;Password=dms;Database=dms";
 
-        [Fact(Skip = "G2 open: under the stand-in host, filing stops after the DMS-user check of the responsible employee")]
+        [Fact(Skip = "G2 open: the DMS-user check and filing now pass (document lands in I_ARCHIV), but the selected client 10001 of the Sdd example has no record in the master-data example (stubs/Torderel.Sdd/example/MasterData/Client.xml), so GetClient/transfer yields an empty client and MANDANT_NR is not filed")]
         public void Archive_FilesTheDocumentIntoTheArchiveWithItsIndexValues()
         {
             var example = Example();
@@ -67,7 +67,7 @@ namespace Enterprise.Tests.P004
             }
 
             using (var connection = new NpgsqlConnection(ConnectionString))
-            using (var command = new NpgsqlCommand("select mandant from i_archiv where betreff = @betreff", connection))
+            using (var command = new NpgsqlCommand("select mandant_nr from i_archiv where betreff = @betreff", connection))
             {
                 connection.Open();
                 command.Parameters.AddWithValue("betreff", topic);
