@@ -56,6 +56,11 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
         /// fetch the fallback message.
         /// </summary>
         private readonly IMessageManager _messageManager;
+        /// <summary>
+        /// The controls that got an icon. Under Mono an error provider adds an icon window to the
+        /// parent of every control it is asked about, so only these are cleared again.
+        /// </summary>
+        private static readonly HashSet<Control> ControlsWithIcon = new HashSet<Control>();
 
         #region Constructor
         /// <summary>
@@ -311,6 +316,8 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
 
                             if (errorProvider != null)
                             {
+                                // Mono refuses the blink rate 0 of a provider that never blinks.
+                                if (errorProvider.BlinkRate == 0) errorProvider.BlinkRate = 250;
                                 // DMSPLAT-2201 Neues Hilfepanel: Schließt sich nicht, verschiebt Inhalt (Proxy: In Clean System Eigenschaften Panel "Allgemein->Jurist", Fehlermeldung "3001002" anzeigen)
                                 ExtendedTextBox extendedTextBox = parentControl as ExtendedTextBox;
                                 // For an ExtendedTextBox, icon placement depends on the caption.
@@ -326,6 +333,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
                                     {
                                         errorProvider.SetIconAlignment(parentControl, ErrorIconAlignment.MiddleLeft);
                                         errorProvider.SetError(parentControl, message);
+                                        ControlsWithIcon.Add(parentControl);
                                     }
                                     else
                                     {
@@ -334,6 +342,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
                                             errorProvider.SetIconPadding(extendedTextBox.InnerControl, 2 + existingPadding);
                                             errorProvider.SetIconAlignment(extendedTextBox.InnerControl, ErrorIconAlignment.MiddleLeft);
                                             errorProvider.SetError(extendedTextBox.InnerControl, message);
+                                            ControlsWithIcon.Add(extendedTextBox.InnerControl);
                                         }
                                     }
                                 }
@@ -344,6 +353,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
                                     errorProvider.SetIconPadding(parentControl, 2);
                                     errorProvider.SetIconAlignment(parentControl, ErrorIconAlignment.MiddleLeft);
                                     errorProvider.SetError(parentControl, message);
+                                    ControlsWithIcon.Add(parentControl);
                                 }
 
                                 // Expanding any collapsed panels up the parent chain keeps the new
@@ -451,7 +461,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
                 }
             }
 
-            if (errorProviderOwner == null || parentControl == null) return;
+            if (errorProviderOwner == null || parentControl == null || !ControlsWithIcon.Remove(parentControl)) return;
             // Setting an empty error string removes that control's icon on each of the three
             // providers. Providers that are null are skipped.
             if (errorProviderOwner.ErrorProvider != null) errorProviderOwner.ErrorProvider.SetError(parentControl, string.Empty);

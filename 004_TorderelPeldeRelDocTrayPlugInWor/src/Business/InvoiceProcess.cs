@@ -16,7 +16,10 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Business
 
         public string StateAfterCheck { get; set; }
 
-        public float AmountAdditionalCheck { get; set; }
+        /// <summary>
+        /// -1 (the default): no additional check.
+        /// </summary>
+        public float AmountAdditionalCheck { get; set; } = -1;
 
         public bool IsDefault { get; set; }
 
@@ -24,11 +27,11 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Business
 
         public List<CompanySetting> Selection { get; set; } = new List<CompanySetting>();
 
-        [XmlIgnore]
-        public int InvoiceStepCount
-        {
-            get { return Steps.Count; }
-        }
+        /// <summary>
+        /// The regular steps; a step definition after them is the additional check of an amount
+        /// from AmountAdditionalCheck on.
+        /// </summary>
+        public int InvoiceStepCount { get; set; }
 
         [XmlIgnore]
         public IList<IInvoiceStepDefinition> StepDefinitions

@@ -1,5 +1,5 @@
 // Stand-in for the document-tray host: the tray's data-quality window, here a list of messages that
-// are printed as they are shown.
+// are printed as they are shown, the field's caption filled into the text's placeholder.
 using System;
 using PeldeRel.Dokumentekorb.Public;
 using Torderel.Framework.Messages;
@@ -18,7 +18,8 @@ namespace PeldeRel.Dokumentekorb.Host
         public void Show(IMessageObject messageObject, string caption)
         {
             messages.Add(messageObject);
-            Console.WriteLine("Data quality (" + caption + "): " + messageObject.Id + " " + messageObject.FormattedText);
+            var text = string.IsNullOrEmpty(caption) ? messageObject.FormattedText : messageObject.FormattedText.Replace("{0}", caption);
+            Console.WriteLine("Data quality (" + caption + "): " + messageObject.Id + " " + text);
         }
     }
 }

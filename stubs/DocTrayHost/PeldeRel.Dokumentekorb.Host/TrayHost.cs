@@ -49,6 +49,10 @@ namespace PeldeRel.Dokumentekorb.Host
             services.Add<IRequestHandler>(dataFolder);
             services.Add<IRequestHelper>(new RequestHelper());
             services.Add<IWindowPresentationService>(new WindowPresentationService(dataFolder));
+            services.Add<Torderel.Irw.BusinessComponents.Common.External.Stammdaten.Interface.IBusinessPartnerManager>(
+                new Torderel.Irw.BusinessComponents.Common.External.Stammdaten.Interface.BusinessPartnerManager(dataFolder));
+            services.Add<IApplicationIdleService>(new ApplicationIdleService());
+            services.Add<IWorkItemManager>(new WorkItemManager());
             services.Add<IConnectionManager>(new ConnectionManager());
             services.Add<IInstalledEnvironmentManager>(new InstalledEnvironmentManager());
             services.Add<ISmartPartManager>(new SmartPartManager());
@@ -62,6 +66,7 @@ namespace PeldeRel.Dokumentekorb.Host
             services.Add<Torderel.Framework.Dataelements.IDataelementManager>(new Torderel.Framework.Dataelements.DataelementManager());
             MainWindow = new System.Windows.Forms.Form { Text = "Dokumentenkorb", Width = 900, Height = 800, StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen };
             services.Add<IShellWorkItem>(new Shell(MainWindow));
+            RootWorkItem.Workspaces.Add(new ShellWorkspace((Shell)services.Get<IShellWorkItem>(true)), "ShellWorkspace");
             services.Add<Torderel.Framework.PresentationModel.Help.IHelpManager>(new Torderel.Framework.PresentationModel.Help.HelpManager());
             services.AddNew<ValidationMessageMapper, IValidationMessageMapper>();
             services.Add(Torderel.PeldeRel.Shared.Interfaces.DmsServiceProvider.GetService<Torderel.PeldeRel.AppComponents.Interfaces.WaitDialog.IWaitDialogManager>());

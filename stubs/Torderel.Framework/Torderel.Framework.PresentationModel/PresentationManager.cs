@@ -1,6 +1,7 @@
 // Stand-in for Torderel.Framework (presentation model): the presentations of an application, by key.
-// A presentation's text comes from the resources named by UpdatePresentations (a key's entry in the
-// first resource that holds it, the key's last dotted part when none does).
+// A presentation's text comes from the resources named by UpdatePresentations (the key's "<key>_Text"
+// entry, else its own entry, in the first resource that holds it, then in the resource sets of the loaded
+// assemblies; the key's last dotted part when none does).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -45,9 +46,11 @@ namespace Torderel.Framework.PresentationModel
 
         private string TextOf(string key)
         {
-            foreach (var resource in _resources)
+            var loaded = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(a => a.GetManifestResourceNames()
+                .Where(n => n.EndsWith(".resources", StringComparison.Ordinal)).Select(n => new ResourceManager(n.Substring(0, n.Length - ".resources".Length), a)));
+            foreach (var resource in _resources.Concat(loaded))
             {
-                var text = resource.GetString(key);
+                var text = resource.GetString(key + "_Text") ?? resource.GetString(key);
                 if (text != null)
                     return text;
             }

@@ -22,9 +22,16 @@ namespace Torderel.Framework.Windows.Controls
         private object _pendingValue;
         private bool _hasPendingValue;
         private string[] _displayMembers;
+        // Kept here, not on the inner combo box: Mono takes the property of a bound list's first
+        // item for every item, which fails on lists of different classes behind one interface.
+        private string _displayMember;
+        private string _valueMember;
         private string _displayMemberSeparator;
         private string[] _searchColumns = new string[0];
         private int currentGridRowIndex = -1;
+        // Set while a new list is put in: the selection the box makes for itself then is no choice
+        // to hand on as a changed value.
+        private bool _replacingDataSource;
 
         public ExtendedGridComboBox()
         {
@@ -59,24 +66,32 @@ namespace Torderel.Framework.Windows.Controls
             set
             {
                 _dataSource = value;
-                _comboBox.DataSource = null;
-                _dropDownControl.DataSource = value;
-                _comboBox.DataSource = value;
-                _comboBox.SelectedIndex = -1;
+                _replacingDataSource = true;
+                try
+                {
+                    _comboBox.DataSource = null;
+                    _dropDownControl.DataSource = value;
+                    _comboBox.DataSource = value;
+                    _comboBox.SelectedIndex = -1;
+                }
+                finally
+                {
+                    _replacingDataSource = false;
+                }
                 ApplyPendingValue();
             }
         }
 
         public string DisplayMember
         {
-            get { return _comboBox.DisplayMember; }
-            set { _comboBox.DisplayMember = value; }
+            get { return _displayMember ?? string.Empty; }
+            set { _displayMember = value; _comboBox.Refresh(); }
         }
 
         public string ValueMember
         {
-            get { return _comboBox.ValueMember; }
-            set { _comboBox.ValueMember = value; }
+            get { return _valueMember ?? string.Empty; }
+            set { _valueMember = value; }
         }
 
         [Browsable(true)]
@@ -111,7 +126,7 @@ namespace Torderel.Framework.Windows.Controls
                     return _pendingValue;
                 if (_comboBox.SelectedIndex < 0)
                     return null;
-                return string.IsNullOrEmpty(ValueMember) ? _comboBox.SelectedItem : _comboBox.SelectedValue;
+                return PropertyValue(_comboBox.SelectedItem, ValueMember);
             }
             set
             {
@@ -184,13 +199,16 @@ namespace Torderel.Framework.Windows.Controls
             currentGridRowIndex = _comboBox.SelectedIndex;
             _hasPendingValue = false;
             SelectedItemChanged?.Invoke(this, EventArgs.Empty);
-            SelectedValueChanged?.Invoke(this, EventArgs.Empty);
+            if (!_replacingDataSource)
+                SelectedValueChanged?.Invoke(this, EventArgs.Empty);
         }
 
         private void ComboBoxFormat(object sender, ListControlConvertEventArgs e)
         {
             if (_displayMembers != null && _displayMembers.Length > 0 && e.ListItem != null)
                 e.Value = string.Join(_displayMemberSeparator ?? " ", _displayMembers.Select(m => Convert.ToString(PropertyValue(e.ListItem, m))));
+            else if (!string.IsNullOrEmpty(DisplayMember) && e.ListItem != null)
+                e.Value = Convert.ToString(PropertyValue(e.ListItem, DisplayMember));
         }
 
         /// <summary>

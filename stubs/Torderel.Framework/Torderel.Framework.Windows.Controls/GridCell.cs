@@ -1,5 +1,6 @@
 // Stand-in for Torderel.Framework (WinForms "Extended" controls): a cell of an ExtendedGrid.
 using System;
+using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace Torderel.Framework.Windows.Controls
@@ -13,9 +14,25 @@ namespace Torderel.Framework.Windows.Controls
             _cell = cell;
         }
 
-        public object Value { get { return _cell.Value; } }
+        /// <summary>
+        /// A bound cell reads the property of its own row's item: Mono takes the property of the
+        /// list's first item for every row, which fails on lists of different classes behind one
+        /// interface.
+        /// </summary>
+        public object Value
+        {
+            get
+            {
+                var item = _cell.RowIndex < 0 ? null : _cell.OwningRow.DataBoundItem;
+                var member = _cell.OwningColumn == null ? null : _cell.OwningColumn.DataPropertyName;
+                if (item == null || string.IsNullOrEmpty(member))
+                    return _cell.Value;
+                var property = TypeDescriptor.GetProperties(item).Find(member, true);
+                return property == null ? null : property.GetValue(item);
+            }
+        }
 
-        public string Text { get { return Convert.ToString(_cell.FormattedValue ?? _cell.Value); } }
+        public string Text { get { return _cell.RowIndex >= 0 && _cell.OwningRow.DataBoundItem != null ? Convert.ToString(Value) : Convert.ToString(_cell.FormattedValue ?? _cell.Value); } }
 
         public GridColumn Column { get { return new GridColumn(_cell.OwningColumn); } }
 

@@ -16,14 +16,14 @@ namespace Enterprise.Tests.P004
 {
     /// <summary>
     /// Filing a tray document with the tax-consultancy mask (G2) on the example master data and
-    /// DMS users that the README hands the host.
+    /// DMS users that the README hands the host, with its follow-up task.
     /// </summary>
     [Collection("Archive session")]
     public class ArchiveTests
     {
         private static readonly string ConnectionString = Environment.GetEnvironmentVariable("PELDEREL_DMS_DB") ?? "Host=127.0.0.1;Username=dms;Password=dms;Database=dms";
 
-        [Fact(Skip = "G2 open: the DMS-user check and filing now pass (document lands in I_ARCHIV), but the selected client 10001 of the Sdd example has no record in the master-data example (stubs/Torderel.Sdd/example/MasterData/Client.xml), so GetClient/transfer yields an empty client and MANDANT_NR is not filed")]
+        [Fact]
         public void Archive_FilesTheDocumentIntoTheArchiveWithItsIndexValues()
         {
             var example = Example();
@@ -35,10 +35,16 @@ namespace Enterprise.Tests.P004
                 new XAttribute("progPath", Path.GetTempPath()), new XAttribute("logPath", Path.GetTempPath())))).Save(store);
             Environment.SetEnvironmentVariable("PELDEREL_CONFIGDB", store);
             Execute(File.ReadAllText(Path.Combine(example, "DocTrayHost", "example", "dms-users.sql")));
+            // The client is not in the DMS yet: filing brings it over from the master data on demand.
+            Execute("delete from n_mandant where mandant_guid = @guid", "6f1c2a10-0000-4000-8000-000000010001");
             var file = Path.Combine(Path.GetTempPath(), "p004-archive.pdf");
             File.WriteAllText(file, "%PDF-1.4");
             File.Delete(file + ".index.xml");
             var topic = "Bescheid " + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+            // A tray process has one index-mask presentation (IndexMaskFactory); this test starts as a new tray.
+            typeof(Torderel.PeldeRel.DocTrayPlugIn.Workflow.IndexMask.IndexMaskPresentation).Assembly.GetType("Torderel.PeldeRel.DocTrayPlugIn.Workflow.IndexMask.IndexMaskFactory")
+                .GetField("indexMaskPresentation", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
 
             var messages = new StringWriter();
             var recorder = new System.Diagnostics.TextWriterTraceListener(messages);
@@ -58,6 +64,7 @@ namespace Enterprise.Tests.P004
                 presentation.SelectedDocumentStatus = "1";
                 presentation.SelectedEmployee = 4711;
                 presentation.Topic = topic;
+                ((Torderel.PeldeRel.DocTrayPlugIn.Workflow.IndexMask.IndexMaskPresentation)presentation).CreateTaskLinks = true;
 
                 var archived = provider.Archive(new List<ITrayDocument> { document });
 
@@ -72,6 +79,8 @@ namespace Enterprise.Tests.P004
                 connection.Open();
                 command.Parameters.AddWithValue("betreff", topic);
                 Assert.Equal("10001", command.ExecuteScalar());
+                command.CommandText = "select client_uid from doctray_task where document_title = @betreff";
+                Assert.Equal("6f1c2a10-0000-4000-8000-000000010001", command.ExecuteScalar());
             }
         }
 
@@ -80,12 +89,14 @@ namespace Enterprise.Tests.P004
             return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(source), "..", "..", "..", "stubs"));
         }
 
-        private static void Execute(string sql)
+        private static void Execute(string sql, string guid = null)
         {
             using (var connection = new NpgsqlConnection(ConnectionString))
             using (var command = new NpgsqlCommand(sql, connection))
             {
                 connection.Open();
+                if (guid != null)
+                    command.Parameters.AddWithValue("guid", guid);
                 command.ExecuteNonQuery();
             }
         }

@@ -1,12 +1,17 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Xml.Linq;
+using Npgsql;
 using PeldeRel.Dokumentekorb.Host;
 using Torderel.Framework.WorkItemModel;
 using Torderel.Framework.Windows.Forms;
 using Torderel.PeldeRel.DocTrayPlugIn.Interface.Presentation;
 using Torderel.PeldeRel.DocTrayPlugIn.Presentation;
+using Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company;
+using Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender;
 using Xunit;
 
 namespace Enterprise.Tests.P004
@@ -16,20 +21,37 @@ namespace Enterprise.Tests.P004
     /// document whose index data the mask and its extenders take over.
     /// </summary>
     [Collection("Archive session")]
-    public class CompanyMaskTests
+    public class CompanyMaskTests : IDisposable
     {
+        // The README's example: the data service's example data, the example company configuration
+        // and the invoice filing location (area Unternehmen, folder Rechnungswesen).
+        private static readonly string[] Names = { "TORDEREL_SETTINGS", "TORDEREL_SDD_DATA", "Dms.Company.InvoiceArea", "Dms.Company.InvoiceFolder" };
+        private readonly string[] previous = Names.Select(Environment.GetEnvironmentVariable).ToArray();
         private readonly string folder;
 
         public CompanyMaskTests()
         {
             var store = Path.Combine(Path.GetTempPath(), "p004-companymask-configdb.xml");
-            new XDocument(new XElement("ConfigDB", new XElement("Component", new XAttribute("id", "K0005201"), new XAttribute("installed", "true"),
+            new XDocument(new XElement("ConfigDB", new XElement("Component", new XAttribute("id", "Buchungsassistent")),
+                new XElement("Component", new XAttribute("id", "K0005201"), new XAttribute("installed", "true"),
                 new XAttribute("progPath", Path.GetTempPath()), new XAttribute("logPath", Path.GetTempPath())))).Save(store);
             Environment.SetEnvironmentVariable("PELDEREL_CONFIGDB", store);
-            folder = Path.Combine(Path.GetTempPath(), "p004-companymask");
-            if (Directory.Exists(folder))
-                Directory.Delete(folder, true);
+            folder = Path.Combine(Path.GetTempPath(), "p004-companymask-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
+            var context = Path.Combine(folder, "settings", "PeldeRel.Dokumentekorb.SettingsContext.Enterprise");
+            Directory.CreateDirectory(context);
+            foreach (var settingsFile in Directory.GetFiles(Path.Combine(Stubs(), "DocTrayHost", "example", "Settings", "PeldeRel.Dokumentekorb.SettingsContext.Enterprise")))
+                File.Copy(settingsFile, Path.Combine(context, Path.GetFileName(settingsFile)));
+            var values = new[] { Path.Combine(folder, "settings"), Path.Combine(Stubs(), "Torderel.Sdd", "example"), "3", "30" };
+            for (int i = 0; i < Names.Length; i++)
+                Environment.SetEnvironmentVariable(Names[i], values[i]);
+        }
+
+        public void Dispose()
+        {
+            for (int i = 0; i < Names.Length; i++)
+                Environment.SetEnvironmentVariable(Names[i], previous[i]);
+            Directory.Delete(folder, true);
         }
 
         [Fact]
@@ -67,6 +89,71 @@ namespace Enterprise.Tests.P004
                 Assert.Equal("03.02.2026", stored["ContractsView.ContractStartDate"]);
                 Assert.Null(stored["ContractsView.ContractEndDate"]);
             }
+        }
+
+        [Fact]
+        public void Archive_FilesTheDocumentWithItsCompanyAndTheFieldsOfTheSectionItsFolderShows()
+        {
+            var file = NewFile("vertrag-archiv.pdf", "IndexMask.Note", "Vertrag");
+            var contract = "V-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (var host = new TrayHost())
+            using (var form = new System.Windows.Forms.Form())
+            {
+                var workspace = new DeckWorkspace();
+                form.Controls.Add(workspace);
+                var provider = host.ShowIndexMask("CompanyMaskProvider", workspace, new MessageListener());
+                form.Show();
+                var document = host.OpenDocument(file);
+                provider.ShowIndex(document);
+                var presentation = (CompanyMaskPresentation)Presentation(provider);
+                presentation.SelectedCompany = "10001";
+                presentation.SelectedBereich = "3";
+                presentation.SelectedOrdner = "31";
+                var contracts = presentation.Extenders.OfType<ContractsExtender>().Single();
+                Assert.True(contracts.Visible, "the folder Vertragswesen shows the contracts section");
+                contracts.ContractNumber = contract;
+
+                Assert.Equal(1, provider.Archive(new List<global::PeldeRel.Dokumentekorb.Public.ITrayDocument> { document }).Count);
+                form.Close();
+            }
+
+            using (var connection = new NpgsqlConnection(Environment.GetEnvironmentVariable("PELDEREL_DMS_DB") ?? "Host=127.0.0.1;Username=dms;Password=dms;Database=dms"))
+            using (var command = new NpgsqlCommand("select mandant_nr, arp_ordner_bez from i_archiv where vertrags_nr = @contract", connection))
+            {
+                connection.Open();
+                command.Parameters.AddWithValue("contract", contract);
+                using (var reader = command.ExecuteReader())
+                {
+                    Assert.True(reader.Read());
+                    Assert.Equal("10001", reader.GetString(0));
+                    Assert.Equal("Vertragswesen", reader.GetString(1));
+                }
+            }
+        }
+
+        [Fact]
+        public void ShowIndex_TakesCompanyInvoiceLocationAndInvoiceDataFromTheZugferdResult()
+        {
+            var file = NewFile("zugferd.pdf", "IndexMask.Note", null);
+            File.Copy(Path.Combine(Stubs(), "DocTrayHost", "example", "rechnung.pdf.zugferd.xml"), file + ".zugferd.xml");
+            using (var host = new TrayHost())
+            using (var workspace = new DeckWorkspace())
+            {
+                var provider = host.ShowIndexMask("CompanyMaskProvider", workspace, new MessageListener());
+                provider.ShowIndex(host.OpenDocument(file));
+                var presentation = (CompanyMaskPresentation)Presentation(provider);
+                Assert.True(presentation.IsZugferdInvoice);
+                Assert.Equal("10002", presentation.SelectedCompany);
+                Assert.Equal("30", presentation.SelectedOrdner);
+                var accounting = presentation.Extenders.OfType<AccountingExtender>().Single();
+                Assert.Equal("RE-2026-0815", accounting.InvoiceNumber);
+                Assert.Equal(1190.0, accounting.InvoiceAmount);
+            }
+        }
+
+        private static string Stubs([CallerFilePath] string source = "")
+        {
+            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(source), "..", "..", "..", "stubs"));
         }
 
         private string NewFile(string name, string key, string value)

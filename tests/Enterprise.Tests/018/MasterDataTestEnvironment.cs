@@ -37,10 +37,8 @@ namespace Enterprise.Tests.P018
             }
 
             configDb.Save(store);
-            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("TORDEREL_SDD_DATA")))
-            {
-                Environment.SetEnvironmentVariable("TORDEREL_SDD_DATA", Path.Combine(Path.GetTempPath(), "p018-sdd"));
-            }
+            // The tests write their own records; a data folder another test named (the example data) stays untouched.
+            Environment.SetEnvironmentVariable("TORDEREL_SDD_DATA", Path.Combine(Path.GetTempPath(), "p018-sdd"));
 
             Directory.CreateDirectory(MasterDataFolder);
             var systemRows = DmsServiceProvider.GetService<ISysTorderelPersistenceService>();

@@ -32,6 +32,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company.Extender
                 {
                     var stepView = Controller.WorkItem.Items.AddNew<ControlStepView>();
                     stepView.RequestedInvoiceStepKey = step.Key;
+                    stepView.SetCaption(step.Caption);
                     flowLayoutControlSteps.Controls.Add(stepView);
                     controlSteps.Add(stepView);
                 }
