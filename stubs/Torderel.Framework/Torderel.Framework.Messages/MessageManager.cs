@@ -1,6 +1,7 @@
 // Stand-in for Torderel.Framework (messages): the message texts are those of the "*.Messages"
 // resource sets of the loaded assemblies; an id that none holds is its own text; Show puts the text in a
-// message box when a user is there, else writes it to the trace.
+// message box when a user is there, else writes it to the trace. A message listener is kept under the key
+// it is added with; Show names no key, so no listener takes the place of the message box.
 using System.Windows.Forms;
 using Torderel.Framework.WorkItemModel;
 
@@ -8,14 +9,14 @@ namespace Torderel.Framework.Messages
 {
     public class MessageManager : IMessageManager
     {
-        private readonly System.Collections.Generic.List<IMessageListener> _listeners = new System.Collections.Generic.List<IMessageListener>();
+        private readonly System.Collections.Generic.Dictionary<string, IMessageListener> _listeners = new System.Collections.Generic.Dictionary<string, IMessageListener>();
 
         /// <summary>
-        /// Messages go to the listener added last instead of a message box.
+        /// Keeps the listener under its key.
         /// </summary>
         public void AddMessageListener(string key, IMessageListener messageListener)
         {
-            _listeners.Add(messageListener);
+            _listeners[key] = messageListener;
         }
 
         public IMessageObject GetMessageObject(string messageId)
@@ -35,9 +36,9 @@ namespace Torderel.Framework.Messages
                     continue;
                 messageObject.Text = text;
                 messageObject.Severity = messages.GetString(messageId + ".Severity") ?? messageObject.Severity;
-                break;
+                return messageObject;
             }
-            return messageObject;
+            return notFoundBehaviour == MessageNotFoundBehaviour.ReturnNull ? null : messageObject;
         }
 
         /// <summary>
@@ -57,9 +58,7 @@ namespace Torderel.Framework.Messages
 
         public void Show(WorkItem workItem, IMessageObject messageObject)
         {
-            if (_listeners.Count > 0)
-                _listeners[_listeners.Count - 1].Show(messageObject);
-            else if (System.Environment.UserInteractive)
+            if (System.Environment.UserInteractive)
                 MessageBox.Show(messageObject.FormattedTextWithReplacedParameters, messageObject.MessageId);
             else
                 System.Diagnostics.Trace.WriteLine(messageObject.MessageId + ": " + messageObject.FormattedTextWithReplacedParameters);
@@ -90,13 +89,13 @@ namespace Torderel.Framework.Messages
 
         /// <summary>
         /// Asks the user: the host's Ask when set, else Yes and No in a message box; without a user
-        /// (or with a listener) the message is passed on and the answer is None.
+        /// the message is passed on and the answer is None.
         /// </summary>
         public T Show<T>(WorkItem workItem, IMessageObject messageObject)
         {
             if (Ask != null && typeof(T) == typeof(MessageResult))
                 return (T)(object)Ask(messageObject);
-            if (_listeners.Count > 0 || !System.Environment.UserInteractive)
+            if (!System.Environment.UserInteractive)
             {
                 Show(workItem, messageObject);
                 return default(T);

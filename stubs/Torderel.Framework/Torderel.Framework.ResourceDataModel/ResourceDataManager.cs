@@ -1,6 +1,6 @@
 // Stand-in for Torderel.Framework (resource data): a resource set is the embedded .resources of
-// that name in a loaded assembly; a key that no set holds yields the key itself (texts) or the
-// type's default (other resources).
+// that name in a loaded assembly; a key that no set holds yields the type's default (null), and
+// the caller chooses its own fallback.
 using System;
 using System.Linq;
 using System.Resources;
@@ -27,8 +27,6 @@ namespace Torderel.Framework.ResourceDataModel
                         return (T)value;
                 }
             }
-            if (typeof(T) == typeof(string))
-                return (T)(object)key;
             return default(T);
         }
 

@@ -26,25 +26,13 @@ namespace Enterprise.Tests.P004
         [Fact]
         public void Archive_FilesTheDocumentIntoTheArchiveWithItsIndexValues()
         {
-            var example = Example();
-            Environment.SetEnvironmentVariable("TORDEREL_SDD_DATA", Path.Combine(example, "Torderel.Sdd", "example"));
-            var store = Path.Combine(Path.GetTempPath(), "p004-archive-configdb.xml");
-            new XDocument(new XElement("ConfigDB", new XElement("Component", new XAttribute("id", "EO")),
-                new XElement("Component", new XAttribute("id", "K0005198"), new XAttribute("logPath", Path.GetTempPath()), new XAttribute("configPath", Path.GetTempPath())),
-                new XElement("Component", new XAttribute("id", "K0005201"), new XAttribute("installed", "true"),
-                new XAttribute("progPath", Path.GetTempPath()), new XAttribute("logPath", Path.GetTempPath())))).Save(store);
-            Environment.SetEnvironmentVariable("PELDEREL_CONFIGDB", store);
-            Execute(File.ReadAllText(Path.Combine(example, "DocTrayHost", "example", "dms-users.sql")));
+            var example = NewTray();
             // The client is not in the DMS yet: filing brings it over from the master data on demand.
             Execute("delete from n_mandant where mandant_guid = @guid", "6f1c2a10-0000-4000-8000-000000010001");
             var file = Path.Combine(Path.GetTempPath(), "p004-archive.pdf");
             File.WriteAllText(file, "%PDF-1.4");
             File.Delete(file + ".index.xml");
             var topic = "Bescheid " + Guid.NewGuid().ToString("N").Substring(0, 8);
-
-            // A tray process has one index-mask presentation (IndexMaskFactory); this test starts as a new tray.
-            typeof(Torderel.PeldeRel.DocTrayPlugIn.Workflow.IndexMask.IndexMaskPresentation).Assembly.GetType("Torderel.PeldeRel.DocTrayPlugIn.Workflow.IndexMask.IndexMaskFactory")
-                .GetField("indexMaskPresentation", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
 
             var messages = new StringWriter();
             var recorder = new System.Diagnostics.TextWriterTraceListener(messages);
@@ -82,6 +70,56 @@ namespace Enterprise.Tests.P004
                 command.CommandText = "select client_uid from doctray_task where document_title = @betreff";
                 Assert.Equal("6f1c2a10-0000-4000-8000-000000010001", command.ExecuteScalar());
             }
+        }
+
+        [Fact]
+        public void Archive_WithoutADmsUserAsResponsible_TellsThePersonAndFilesNothing()
+        {
+            NewTray();
+            var file = Path.Combine(Path.GetTempPath(), "p004-archive-nouser.pdf");
+            File.WriteAllText(file, "%PDF-1.4");
+            File.Delete(file + ".index.xml");
+            var messages = new StringWriter();
+            var recorder = new System.Diagnostics.TextWriterTraceListener(messages);
+            System.Diagnostics.Trace.Listeners.Add(recorder);
+            using (var host = new TrayHost())
+            using (var workspace = new DeckWorkspace())
+            {
+                var provider = host.ShowIndexMask("IndexMaskProvider", workspace, new MessageListener());
+                var document = host.OpenDocument(file);
+                provider.ShowIndex(document);
+                var presentation = (IIndexMaskPresentation)((WorkItem)provider).State["PeldeRel.Dokumentekorb.Presentation.StateKey.IndexMaskPresentation"];
+                presentation.SelectedClientNumber = 10001;
+                presentation.SelectedBereich = "1";
+                presentation.SelectedDocumentStatus = "1";
+                presentation.Topic = "Bescheid";
+
+                Assert.Empty(provider.Archive(new List<ITrayDocument> { document }));
+            }
+
+            // Without a user at the screen the message box goes to the trace.
+            System.Diagnostics.Trace.Listeners.Remove(recorder);
+            Assert.Contains("DKO10012", messages.ToString());
+        }
+
+        /// <summary>
+        /// The README's configuration, data service and DMS users; a tray process has one index-mask
+        /// presentation (IndexMaskFactory), and each test starts as a new tray.
+        /// </summary>
+        private static string NewTray()
+        {
+            var example = Example();
+            Environment.SetEnvironmentVariable("TORDEREL_SDD_DATA", Path.Combine(example, "Torderel.Sdd", "example"));
+            var store = Path.Combine(Path.GetTempPath(), "p004-archive-configdb.xml");
+            new XDocument(new XElement("ConfigDB", new XElement("Component", new XAttribute("id", "EO")),
+                new XElement("Component", new XAttribute("id", "K0005198"), new XAttribute("logPath", Path.GetTempPath()), new XAttribute("configPath", Path.GetTempPath())),
+                new XElement("Component", new XAttribute("id", "K0005201"), new XAttribute("installed", "true"),
+                new XAttribute("progPath", Path.GetTempPath()), new XAttribute("logPath", Path.GetTempPath())))).Save(store);
+            Environment.SetEnvironmentVariable("PELDEREL_CONFIGDB", store);
+            Execute(File.ReadAllText(Path.Combine(example, "DocTrayHost", "example", "dms-users.sql")));
+            typeof(Torderel.PeldeRel.DocTrayPlugIn.Workflow.IndexMask.IndexMaskPresentation).Assembly.GetType("Torderel.PeldeRel.DocTrayPlugIn.Workflow.IndexMask.IndexMaskFactory")
+                .GetField("indexMaskPresentation", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+            return example;
         }
 
         private static string Example([CallerFilePath] string source = "")

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Xml.Linq;
 using PeldeRel.Dokumentekorb.Host;
 using PeldeRel.Dokumentekorb.Public;
@@ -72,6 +73,28 @@ namespace Enterprise.Tests.P004
                 provider.ShowIndex(host.OpenDocument(stored));
                 Assert.Equal("Bescheid 2025", Presentation(provider).TopicExtension);
             }
+        }
+
+        [Fact]
+        public void TopicRules_ComeFromTheDataServiceAndTheChosenRuleNamesTheTopic()
+        {
+            Environment.SetEnvironmentVariable("TORDEREL_SDD_DATA", Example());
+            using (var host = new TrayHost())
+            using (var workspace = new DeckWorkspace())
+            {
+                var provider = host.ShowIndexMask("IndexMaskProvider", workspace, new MessageListener());
+                provider.ShowIndex(host.OpenDocument(NewFile("abrechnung.pdf")));
+                var presentation = Presentation(provider);
+
+                presentation.SelectedTopicRule = presentation.TopicRules.Single(r => r.Description == "Lohnabrechnung").ID;
+                presentation.TopicExtension = "März 2026";
+                Assert.Equal("Lohnabrechnung März 2026", presentation.Topic);
+            }
+        }
+
+        private static string Example([CallerFilePath] string source = "")
+        {
+            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(source), "..", "..", "..", "stubs", "Torderel.Sdd", "example"));
         }
 
         private string NewFile(string name)
