@@ -1,8 +1,9 @@
 /*
  * Keeps the mask configurations (through the settings manager) and applies them: a control named
- * in a configuration is shown or hidden as configured, unless the presentation's confirmation
- * delegate decides otherwise; mandatory controls are those whose Mandatory flag the delegate
- * confirms. A program part without a stored configuration keeps its controls as designed.
+ * in a configuration is shown or hidden, and enabled or disabled, as configured, unless the
+ * presentation's confirmation delegate decides otherwise; mandatory controls are those whose
+ * Mandatory flag the delegate confirms. A program part without a stored configuration keeps its
+ * controls as designed.
  */
 namespace Torderel.PeldeRel.DocTrayPlugIn.Business
 {
@@ -63,6 +64,9 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Business
                     control.Visible = confirmConfigurationDelegate == null
                         ? controlConfiguration.Visible
                         : confirmConfigurationDelegate(controlConfiguration.Name, ConfiguredProperty.Visible, controlConfiguration.Visible);
+                    control.Enabled = confirmConfigurationDelegate == null
+                        ? controlConfiguration.Visible
+                        : confirmConfigurationDelegate(controlConfiguration.Name, ConfiguredProperty.Enabled, controlConfiguration.Visible);
                 }
             }
 
