@@ -98,10 +98,10 @@ namespace PeldeRel.Dokumentekorb.Host
                 form.Controls.Add(workspace);
                 form.Controls.Add(ok);
                 var provider = host.ShowIndexMask(providerName, workspace, listener);
-                // The tray sizes its index-mask pane once the window is up (the mask measures only visible fields).
-                form.Shown += (sender, e) => form.Height += 1;
+                // The tray sizes its index-mask pane once the window is up (the mask measures only visible fields)
+                // and selects the document there, when the mask has loaded its lists.
                 var document = host.OpenDocument(file);
-                provider.ShowIndex(document);
+                form.Shown += (sender, e) => { form.Height += 1; provider.ShowIndex(document); };
                 if (form.ShowDialog() != DialogResult.OK)
                     return 0;
                 var archived = provider.Archive(new List<ITrayDocument> { document });

@@ -65,6 +65,11 @@ namespace PeldeRel.Dokumentekorb.Host
             services.Add<Torderel.Framework.Utility.ITokenReplacer>(new Torderel.Framework.Utility.TokenReplacer());
             services.Add<Torderel.Framework.Dataelements.IDataelementManager>(new Torderel.Framework.Dataelements.DataelementManager());
             MainWindow = new System.Windows.Forms.Form { Text = "Dokumentenkorb", Width = 900, Height = 800, StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen };
+            // The masks are laid out for a font that measures 6 x 13 pixels (their AutoScaleDimensions).
+            // Mono's default font measures 7 x 14: the masks would grow by 7/6 while Mono leaves their
+            // MinimumSize and MaximumSize (500 wide) unscaled, which cuts their fields off on the right.
+            // At 7.5 points the default family measures 6 x 13, so the masks keep their design sizes.
+            MainWindow.Font = new System.Drawing.Font(MainWindow.Font.FontFamily, 7.5f);
             services.Add<IShellWorkItem>(new Shell(MainWindow));
             RootWorkItem.Workspaces.Add(new ShellWorkspace((Shell)services.Get<IShellWorkItem>(true)), "ShellWorkspace");
             services.Add<Torderel.Framework.PresentationModel.Help.IHelpManager>(new Torderel.Framework.PresentationModel.Help.HelpManager());

@@ -9,7 +9,8 @@ namespace Torderel.Framework.PresentationModel.SmartParts
     /// <summary>
     /// Creates smart parts: by type, by the key of their [SmartPart] attribute, or by an interface
     /// that a [SmartPart(typeof(...))] class serves. The new view is added to the work item's items,
-    /// which fills its dependencies. A view that is no ISmartPart comes back in an adapter.
+    /// which fills its dependencies; its data bindings follow their sources' change notices
+    /// (BindingChangeNotices). A view that is no ISmartPart comes back in an adapter.
     /// </summary>
     public class SmartPartManager : ISmartPartManager
     {
@@ -20,6 +21,7 @@ namespace Torderel.Framework.PresentationModel.SmartParts
             if (smartPartType.IsInterface || smartPartType.IsAbstract)
                 smartPartType = FindType(a => a.SmartPartType == smartPartType, t => smartPartType.IsAssignableFrom(t));
             var view = workItem.Items.AddNew(smartPartType, id);
+            Torderel.Framework.Windows.Forms.BindingChangeNotices.Follow(view as System.Windows.Forms.Control);
             return view as ISmartPart ?? new SmartPartAdapter(view);
         }
 

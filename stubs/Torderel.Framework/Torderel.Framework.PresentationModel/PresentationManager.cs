@@ -1,7 +1,7 @@
 // Stand-in for Torderel.Framework (presentation model): the presentations of an application, by key.
 // A presentation's text comes from the resources named by UpdatePresentations (the key's "<key>_Text"
 // entry, else its own entry, in the first resource that holds it, then in the resource sets of the loaded
-// assemblies; the key's last dotted part when none does).
+// assemblies; the key's last dotted part when none does); its image is the "<key>_Image" entry found the same way.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,6 +27,7 @@ namespace Torderel.Framework.PresentationModel
             {
                 _presentations[key] = presentation = new Presentation(key, this);
                 presentation.Text = TextOf(key);
+                presentation.Image = ImageOf(key);
             }
             return presentation;
         }
@@ -40,15 +41,26 @@ namespace Torderel.Framework.PresentationModel
             foreach (var presentation in _presentations.Values)
             {
                 presentation.Text = TextOf(presentation.Key);
+                presentation.Image = ImageOf(presentation.Key);
                 presentation.Update();
             }
         }
 
-        private string TextOf(string key)
+        private IEnumerable<ResourceManager> Resources()
         {
             var loaded = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(a => a.GetManifestResourceNames()
                 .Where(n => n.EndsWith(".resources", StringComparison.Ordinal)).Select(n => new ResourceManager(n.Substring(0, n.Length - ".resources".Length), a)));
-            foreach (var resource in _resources.Concat(loaded))
+            return _resources.Concat(loaded);
+        }
+
+        private System.Drawing.Image ImageOf(string key)
+        {
+            return Resources().Select(r => r.GetObject(key + "_Image") as System.Drawing.Image).FirstOrDefault(i => i != null);
+        }
+
+        private string TextOf(string key)
+        {
+            foreach (var resource in Resources())
             {
                 var text = resource.GetString(key + "_Text") ?? resource.GetString(key);
                 if (text != null)

@@ -80,13 +80,10 @@ namespace Torderel.Framework.Windows.Controls
                 _editor.SetBounds(0, 0, Width - captionWidth, _editor.Height);
                 _captionLabel.SetBounds(Width - captionWidth, 0, captionWidth, Math.Min(Height, 21));
             }
-            else if (_captionAlign == CaptionAlignment.Top)
-            {
-                _captionLabel.SetBounds(0, 0, Width, 16);
-                _editor.SetBounds(0, 17, Width, Math.Max(_editor.Height, Height - 17 > 0 && _editor is TextBoxBase && ((TextBoxBase)_editor).Multiline ? Height - 17 : _editor.Height));
-            }
             else
             {
+                // Left, Top and UpperLeft: the caption stands in a column of CaptionWidth beside the
+                // editor, at its first line (the masks give such controls one line's height).
                 int captionWidth = Math.Min(_captionWidth, Math.Max(0, Width - 20));
                 _captionLabel.SetBounds(0, 0, captionWidth, Math.Min(Height, 21));
                 _editor.SetBounds(captionWidth, 0, Width - captionWidth, _editor is TextBoxBase && ((TextBoxBase)_editor).Multiline ? Height : _editor.Height);

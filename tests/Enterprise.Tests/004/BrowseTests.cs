@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using PeldeRel.Dokumentekorb.Host;
 using Torderel.Framework.WorkItemModel;
+using Torderel.Framework.Windows.Controls;
 using Torderel.Framework.Windows.Forms;
 using Torderel.PeldeRel.DocTrayPlugIn.Presentation;
 using Torderel.Sdd.UI.ClientInterfaces;
@@ -87,9 +88,11 @@ namespace Enterprise.Tests.P004
                 var presentation = (CompanyMaskPresentation)((WorkItem)provider).State["PeldeRel.Dokumentekorb.Presentation.StateKey.CompanyMaskPresentation"];
                 presentation.SelectedCompany = "10001";
 
-                // What the "..." button beside the business partner does (CompanyArchiveDataView).
-                presentation.SelectBusinessPartnerByBrowsing();
+                // The "..." button beside the business partner, enabled once the company is chosen;
+                // the partner combo box shows the pick.
+                Find(form, "btnBrowseCompanyPartner").PerformClick();
                 Assert.Equal("2", presentation.SelectedBusinessPartner);
+                Assert.Equal("2", ((ExtendedGridComboBox)form.Controls.Find("cmbBusinessPartner", true).Single()).SelectedValue);
 
                 pick = new Guid("8a3e5b20-0000-4000-8000-000000070001");
                 presentation.SelectedBusinessPartnerType = "K";
