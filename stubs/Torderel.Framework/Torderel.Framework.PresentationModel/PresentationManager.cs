@@ -14,6 +14,8 @@ namespace Torderel.Framework.PresentationModel
     {
         private readonly Dictionary<string, Presentation> _presentations = new Dictionary<string, Presentation>();
         private readonly List<ResourceManager> _resources = new List<ResourceManager>();
+        private readonly List<ResourceManager> _loadedResources = new List<ResourceManager>();
+        private readonly HashSet<System.Reflection.Assembly> _seenAssemblies = new HashSet<System.Reflection.Assembly>();
 
         public IEnumerable<IPresentation> Presentations
         {
@@ -46,11 +48,18 @@ namespace Torderel.Framework.PresentationModel
             }
         }
 
+        /// <summary>
+        /// The named resources, then those of the loaded assemblies; each resource set of an assembly gets
+        /// one resource manager, made when the assembly is first seen, so its texts are read once.
+        /// </summary>
         private IEnumerable<ResourceManager> Resources()
         {
-            var loaded = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(a => a.GetManifestResourceNames()
-                .Where(n => n.EndsWith(".resources", StringComparison.Ordinal)).Select(n => new ResourceManager(n.Substring(0, n.Length - ".resources".Length), a)));
-            return _resources.Concat(loaded);
+            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic && _seenAssemblies.Add(a)))
+            {
+                _loadedResources.AddRange(assembly.GetManifestResourceNames().Where(n => n.EndsWith(".resources", StringComparison.Ordinal))
+                    .Select(n => new ResourceManager(n.Substring(0, n.Length - ".resources".Length), assembly)));
+            }
+            return _resources.Concat(_loadedResources);
         }
 
         private System.Drawing.Image ImageOf(string key)

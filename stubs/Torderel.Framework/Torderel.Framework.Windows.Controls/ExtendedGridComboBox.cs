@@ -256,7 +256,7 @@ namespace Torderel.Framework.Windows.Controls
             return -1;
         }
 
-        private static object PropertyValue(object item, string member)
+        internal static object PropertyValue(object item, string member)
         {
             if (item == null || string.IsNullOrEmpty(member))
                 return item;

@@ -1,6 +1,5 @@
 // Stand-in for Torderel.Framework (WinForms "Extended" controls): a cell of an ExtendedGrid.
 using System;
-using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace Torderel.Framework.Windows.Controls
@@ -27,8 +26,7 @@ namespace Torderel.Framework.Windows.Controls
                 var member = _cell.OwningColumn == null ? null : _cell.OwningColumn.DataPropertyName;
                 if (item == null || string.IsNullOrEmpty(member))
                     return _cell.Value;
-                var property = TypeDescriptor.GetProperties(item).Find(member, true);
-                return property == null ? null : property.GetValue(item);
+                return ExtendedGridComboBox.PropertyValue(item, member);
             }
         }
 
