@@ -1,7 +1,7 @@
 /*
  * Marks a service implementation with a registration key, taken either from an interface type or
- * from a given string, plus an optional argument. Without AttributeUsage it may sit on any target,
- * only once, and it is inherited.
+ * from a given string, plus an optional argument. It may sit on any target, more than once (one service under
+ * several keys), and it is inherited.
  */
 using System;
 
@@ -9,6 +9,7 @@ namespace Torderel.PeldeRel.Shared.Interfaces {
 	/// <summary>
 	/// Describes services (implementations) for registration.
 	/// </summary>
+	[AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
 	public class DmsServiceAttribute : Attribute {
 		/// <summary>
 		/// Initializes a new instance of the <see cref="DmsServiceAttribute"/> class.

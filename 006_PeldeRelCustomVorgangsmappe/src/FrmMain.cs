@@ -2306,7 +2306,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
             if (treeView.Focused && treeView.SelectedNode != null)
             {
                 CopyTreeNode();
-                treeView.Nodes.Remove(treeView.SelectedNode);
+                treeView.SelectedNode.Remove();
                 _bSomethingChanged = true;
             }
         }

@@ -201,9 +201,32 @@ namespace Torderel.PeldeRel.Shared.Saperion.Data
             throw new NotSupportedException("Sub-document information is not read by this suite.");
         }
 
+        /// <summary>
+        /// The sub document at the leaf position as a read-only DMS document of the root's archive
+        /// table: the root's properties with the sub document's name and file. Its own archive
+        /// document is the root's, so that export, check-out and check-in take the element at its
+        /// leaf position. Null when the root has no sub document there.
+        /// </summary>
         public IDmsDocument GetSubDocumentByLeafPosition(IDmsDocument rootDocument, int leafPosition, string leafName = null)
         {
-            throw new NotSupportedException("Sub-documents by leaf position are not read by this suite.");
+            var leafDocument = DmsServiceProvider.GetDto<IDmsDocument>(new Dictionary<string, string> { { "CtxtDocument", Native(rootDocument).Dbname } });
+            leafDocument.XhDoc = rootDocument.XhDoc;
+            GetDocumentProperties(leafDocument, true, true);
+            using (IDocument subDocument = Native(leafDocument).SubDocument(leafPosition))
+            {
+                if (subDocument == null)
+                {
+                    CloseDocument(leafDocument);
+                    leafDocument.Dispose();
+                    return null;
+                }
+                var properties = leafDocument.Properties.AsDmsDocumentPropertiesInternal();
+                properties.AddOrUpdate(new DmsDocumentPropertyModifiable { NameProperty = "NativeName", StringValueProperty = leafName ?? subDocument.Name });
+                properties.AddOrUpdate(new DmsDocumentPropertyModifiable { NameProperty = "NativeFileFullName", StringValueProperty = subDocument.FileFullName });
+                leafDocument.LeafUid = subDocument.HexUid;
+            }
+            leafDocument.LeafPosition = leafPosition;
+            return leafDocument;
         }
 
         #endregion multi document operations

@@ -387,17 +387,21 @@ namespace Torderel.PeldeRel.OI.UseCases.Workflows
         }
 
         /// <summary>
-        /// Runs the query mask of the archive table and loads the document found. With several
-        /// hits the latest filed one is taken; with none the user is told. A modifiable document is
-        /// locked for this user.
+        /// Lets the user query with the query mask of the archive table and loads the document
+        /// that they pick among the hits; with none the user is told, a cancelled query loads
+        /// nothing. A modifiable document is locked for this user.
         /// </summary>
         private IDmsDocument FindDocument(string ddcName, string maskName, bool modifiable)
         {
             string hexUid;
-            using (IMask mask = SaperionApplication.OpenQuery(ddcName, maskName))
-            using (ICursor cursor = mask.SearchCursor())
+            using (IMask mask = SaperionApplication.UserQuery(ddcName, maskName))
+            using (ICursor cursor = mask?.Cursor)
             {
-                if (cursor == null || cursor.Count == 0 || !cursor.Last())
+                if (mask == null)
+                {
+                    return null;
+                }
+                if (cursor == null || cursor.Count == 0)
                 {
                     MessageService.ShowWarningMessage($"{OiUiGlobals.Messages.MakeMessageNumber(953)}\n\nIn der Ablage '{ddcName}' wurde mit der Maske '{maskName}' kein Dokument gefunden.");
                     return null;

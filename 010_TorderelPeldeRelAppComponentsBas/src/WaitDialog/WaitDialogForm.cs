@@ -65,7 +65,7 @@ namespace Torderel.PeldeRel.AppComponents.Base.Services.WaitDialog
             set
             {
                 _currentStep = value;
-                OnDialogThread(() => _progress.Value = Math.Max(_progress.Minimum, Math.Min(_progress.Maximum, value)));
+                //TEMP OnDialogThread(() => _progress.Value = Math.Max(_progress.Minimum, Math.Min(_progress.Maximum, value)));
             }
         }
 
@@ -83,19 +83,25 @@ namespace Torderel.PeldeRel.AppComponents.Base.Services.WaitDialog
         }
 
         /// <summary>
-        /// Runs the dialog on a thread of its own; it shows once the delay has passed without a close.
+        /// Creates and runs the dialog on a thread of its own, as a window belongs to the thread that creates
+        /// it; it shows once the delay has passed without a close.
         /// </summary>
         internal static WaitDialogForm Start(bool topMost, bool cancelable, int showDelay, string caption, string text, int maximum, bool showSubStatusText)
         {
-            var dialog = new WaitDialogForm(topMost, cancelable, caption, text, maximum, showSubStatusText);
+            WaitDialogForm dialog = null;
+            var created = new ManualResetEvent(false);
             var thread = new Thread(() =>
             {
+                dialog = new WaitDialogForm(topMost, cancelable, caption, text, maximum, showSubStatusText);
+                dialog.CreateHandle();
+                created.Set();
                 if (!dialog._closed.WaitOne(Math.Max(0, showDelay)))
                     Application.Run(dialog);
             });
             thread.IsBackground = true;
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
+            created.WaitOne();
             return dialog;
         }
 

@@ -1,7 +1,8 @@
 /*
  * Copies a client's transferred fields into one flat object that XmlSerializer can write, for the
  * bulk save of clients. Element names are the client's property names; a referenced company,
- * branch or subject group is written as its Guid under the prefixed name (CompanyGuid ...).
+ * branch or subject group is written with its Guid, identifier, number and name under the prefixed
+ * names (CompanyGuid, CompanyIdentifier ...), the columns the client's row carries for it.
  */
 using System;
 using System.Xml.Serialization;
@@ -49,9 +50,29 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
             PartnerName = client.PartnerName;
             UstId = client.UstId;
             SysIndexState = client.SysIndexState;
-            CompanyGuid = client.Company != null ? client.Company.Guid : null;
-            BranchGuid = client.Branch != null ? client.Branch.Guid : null;
-            SubjectGroupGuid = client.SubjectGroup != null ? client.SubjectGroup.Guid : null;
+            if (client.Company != null)
+            {
+                CompanyGuid = client.Company.Guid;
+                CompanyIdentifier = client.Company.Identifier;
+                CompanyNumber = client.Company.Number;
+                CompanyName = client.Company.Name;
+            }
+
+            if (client.Branch != null)
+            {
+                BranchGuid = client.Branch.Guid;
+                BranchIdentifier = client.Branch.Identifier;
+                BranchNumber = client.Branch.Number;
+                BranchName = client.Branch.Name;
+            }
+
+            if (client.SubjectGroup != null)
+            {
+                SubjectGroupGuid = client.SubjectGroup.Guid;
+                SubjectGroupIdentifier = client.SubjectGroup.Identifier;
+                SubjectGroupNumber = client.SubjectGroup.Number;
+                SubjectGroupName = client.SubjectGroup.Name;
+            }
         }
 
         public string Guid { get; set; }
@@ -112,8 +133,26 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 
         public string CompanyGuid { get; set; }
 
+        public int CompanyIdentifier { get; set; }
+
+        public string CompanyNumber { get; set; }
+
+        public string CompanyName { get; set; }
+
         public string BranchGuid { get; set; }
 
+        public string BranchIdentifier { get; set; }
+
+        public string BranchNumber { get; set; }
+
+        public string BranchName { get; set; }
+
         public string SubjectGroupGuid { get; set; }
+
+        public string SubjectGroupIdentifier { get; set; }
+
+        public string SubjectGroupNumber { get; set; }
+
+        public string SubjectGroupName { get; set; }
     }
 }

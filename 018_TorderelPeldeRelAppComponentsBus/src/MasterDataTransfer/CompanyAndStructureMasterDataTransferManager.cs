@@ -768,6 +768,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
                 dmsCompany = DmsServiceProvider.GetDto<ICompany>();
                 SetRelevantData(dmsCompany, company);
                 CompanyPersistenceService.InsertCompany(dmsCompany);
+                // The DMS gives the new company its id; the children point at it by that id.
+                dmsCompany.Identifier = CompanyPersistenceService.GetCompanyByGuid(guid).Identifier;
                 InsertRelatedChilds(dmsCompany);
             }
         }

@@ -1,7 +1,8 @@
 /*
  * Copies an order's transferred fields into one flat object that XmlSerializer can write, for the
  * bulk save of orders. Element names are the order's property names; a referenced cost centre,
- * branch, subject group, company or client is written as its Guid under the prefixed name.
+ * branch, subject group, company or client is written with its Guid, identifier, number and name
+ * under the prefixed names, the columns the order's row carries for it.
  */
 using System;
 using System.Xml.Serialization;
@@ -39,11 +40,45 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
             CreationDate = order.CreationDate;
             PartnerId = order.PartnerId;
             SysIndexState = order.SysIndexState;
-            CostCentreGuid = order.CostCentre != null ? order.CostCentre.Guid : null;
-            BranchGuid = order.Branch != null ? order.Branch.Guid : null;
-            SubjectGroupGuid = order.SubjectGroup != null ? order.SubjectGroup.Guid : null;
-            CompanyGuid = order.Company != null ? order.Company.Guid : null;
-            ClientGuid = order.Client != null ? order.Client.Guid : null;
+            if (order.CostCentre != null)
+            {
+                CostCentreGuid = order.CostCentre.Guid;
+                CostCentreIdentifier = order.CostCentre.Identifier;
+                CostCentreNumber = order.CostCentre.Number;
+                CostCentreName = order.CostCentre.Name;
+            }
+
+            if (order.Branch != null)
+            {
+                BranchGuid = order.Branch.Guid;
+                BranchIdentifier = order.Branch.Identifier;
+                BranchNumber = order.Branch.Number;
+                BranchName = order.Branch.Name;
+            }
+
+            if (order.SubjectGroup != null)
+            {
+                SubjectGroupGuid = order.SubjectGroup.Guid;
+                SubjectGroupIdentifier = order.SubjectGroup.Identifier;
+                SubjectGroupNumber = order.SubjectGroup.Number;
+                SubjectGroupName = order.SubjectGroup.Name;
+            }
+
+            if (order.Company != null)
+            {
+                CompanyGuid = order.Company.Guid;
+                CompanyIdentifier = order.Company.Identifier;
+                CompanyNumber = order.Company.Number;
+                CompanyName = order.Company.Name;
+            }
+
+            if (order.Client != null)
+            {
+                ClientGuid = order.Client.Guid;
+                ClientIdentifier = order.Client.Identifier;
+                ClientNumber = order.Client.Number;
+                ClientName = order.Client.Name;
+            }
         }
 
         public string StateOfSettlement { get; set; }
@@ -84,12 +119,42 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 
         public string CostCentreGuid { get; set; }
 
+        public string CostCentreIdentifier { get; set; }
+
+        public string CostCentreNumber { get; set; }
+
+        public string CostCentreName { get; set; }
+
         public string BranchGuid { get; set; }
+
+        public string BranchIdentifier { get; set; }
+
+        public string BranchNumber { get; set; }
+
+        public string BranchName { get; set; }
 
         public string SubjectGroupGuid { get; set; }
 
+        public string SubjectGroupIdentifier { get; set; }
+
+        public string SubjectGroupNumber { get; set; }
+
+        public string SubjectGroupName { get; set; }
+
         public string CompanyGuid { get; set; }
 
+        public int CompanyIdentifier { get; set; }
+
+        public string CompanyNumber { get; set; }
+
+        public string CompanyName { get; set; }
+
         public string ClientGuid { get; set; }
+
+        public string ClientIdentifier { get; set; }
+
+        public string ClientNumber { get; set; }
+
+        public string ClientName { get; set; }
     }
 }

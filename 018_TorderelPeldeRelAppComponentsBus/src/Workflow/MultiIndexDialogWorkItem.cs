@@ -6,6 +6,7 @@
  */
 namespace Torderel.PeldeRel.AppComponents.Workflow.MultiIndexDialog
 {
+    using Torderel.Framework.Collections;
     using Torderel.Framework.WorkItemModel;
     using Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart;
     using Torderel.PeldeRel.AppComponents.Presentation.MultiIndexDialog;
@@ -34,7 +35,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.MultiIndexDialog
             var state = Services.Get<IDmsMultiIndexStateHandler>(true);
             state.RequestData = requestData;
             state.FieldsCollection = Services.Get<IDmsMultiIndexFieldProvider>(true).GetMultiIndexFields();
-            using (var view = new MultiIndexDialogView(state, Services.Get<IDmsMultiIndexFieldHandlerManager>(true), Services.Get<IDmsMultiIndexProcessingService>(true)))
+            using (var view = new MultiIndexDialogView(state, Services.Get<IDmsMultiIndexFieldHandlerManager>(true), Services.Get<IDmsMultiIndexProcessingService>(true), Services.Get<ITypeCatalog>(true)))
             {
                 view.ShowDialog();
                 return view.Indexed;

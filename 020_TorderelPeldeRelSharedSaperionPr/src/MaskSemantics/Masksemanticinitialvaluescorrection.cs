@@ -5,7 +5,8 @@
  * record and falls back to a configured or built-in rule, and EvaluateFormatRule turns the rule
  * into text. A rule is a '+'-joined list of mask field names and double-quoted literals. Before
  * the rule is split, its year/month segment is reduced to whichever of the two fields has a value.
- * Service and data access objects are resolved on first use and cached in fields.
+ * As the format-rule semantic (FormatRule_MaskSemantic), Execute writes the built subject into BETREFF
+ * and TMP_BETREFF_SAVED. Service and data access objects are resolved on first use and cached in fields.
  */
 using System;
 using System.Collections.Generic;
@@ -22,7 +23,8 @@ using Torderel.PeldeRel.Shared.Saperion.Presentation.UtilityHelper;
 namespace Torderel.PeldeRel.Shared.Saperion.Presentation.MaskSemantics
 {
     [Torderel.PeldeRel.Shared.Interfaces.DmsService(typeof(IMaskSemanticInitialValuesCorrection))]
-    public class MaskSemanticInitialValuesCorrection : MaskBaseService, IMaskSemanticInitialValuesCorrection
+    [Torderel.PeldeRel.Shared.Interfaces.DmsService(typeof(IMaskSemanticBase), Argument = InterfaceTypeArguments.MaskSemantics.FormatRule)]
+    public class MaskSemanticInitialValuesCorrection : MaskBaseService, IMaskSemanticInitialValuesCorrection, IMaskSemanticBase
     {
         private Torderel.PeldeRel.Shared.Interfaces.Services.Data.IDmsDataModelAccessService _dataModelAccessService;
 
@@ -96,6 +98,20 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation.MaskSemantics
                         }
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// The format-rule semantic: builds the subject BETREFF from the topic's format rule and keeps it in
+        /// TMP_BETREFF_SAVED, which MaskControl compares with BETREFF before it builds the subject again.
+        /// </summary>
+        public void Execute(string sourceField, Torderel.PeldeRel.Shared.Saperion.IMask nativeMask)
+        {
+            string subject = nativeMask != null ? CreateTopicByMaskValues(nativeMask) : string.Empty;
+            if (!string.IsNullOrEmpty(subject))
+            {
+                SetFieldByName(Torderel.PeldeRel.Shared.Saperion.Presentation.GlobalConstants.MaskConstants.FieldNames.ExtendedTopic.Topic, nativeMask, subject);
+                SetFieldByName(Torderel.PeldeRel.Shared.Saperion.Presentation.GlobalConstants.MaskConstants.TemporaryFieldNames.ExtendedTopic, nativeMask, subject);
             }
         }
 

@@ -4,8 +4,9 @@
  * PELDEREL_DMS_PASSWORD (default ADMIN with an empty password), read the archive client's settings,
  * file a new document into an archive table with its files and index values, copy or link an
  * archived document (found by its UNIQUE_DOK_ID) to other index values, and look up a document's
- * archive number. The archive client's selection dialogs are not available here: they keep the
- * current selection, as if the user cancelled them.
+ * archive number, and run the archive client's selection business objects (persons, courses,
+ * occasions, file numbers, topic rules, filing-frame information) as its scripts: each hands back
+ * the chosen id(s), or the current value when the user cancels.
  */
 using System;
 using System.Collections.Generic;
@@ -118,41 +119,50 @@ namespace Torderel.PeldeRel.Data.Saperion
 
         public string RunBoAktenzeichenAuswahl(string selectedId)
         {
-            return selectedId;
+            return this.RunBo("BoAktenzeichenAuswahl", selectedId);
         }
 
         public string RunBoBeschreibungAuswahl(string selectedTopicRule, string area, string folder, string register)
         {
-            return selectedTopicRule;
+            return this.RunBo("BoBeschreibungAuswahl", new[] { selectedTopicRule, area, folder, register });
         }
 
         public void RunBoAblageRahmenInfo()
         {
+            this.RunBo("BoAblageRahmenInfo", null);
         }
 
         public string RunBoPersonAuswahl(string selectedId)
         {
-            return selectedId;
+            return this.RunBo("BoPersonAuswahl", selectedId);
         }
 
         public string RunBoPersonAuswahlMulti(string selectedIds)
         {
-            return selectedIds;
+            return this.RunBo("BoPersonAuswahlMulti", selectedIds);
         }
 
         public string RunBoLehrgangAuswahl(string selectedId)
         {
-            return selectedId;
+            return this.RunBo("BoLehrgangAuswahl", selectedId);
         }
 
         public string RunBoLehrgangAuswahlMulti(string selectedIds)
         {
-            return selectedIds;
+            return this.RunBo("BoLehrgangAuswahlMulti", selectedIds);
         }
 
         public string RunBoEreignisAuswahl(string selectedId)
         {
-            return selectedId;
+            return this.RunBo("BoEreignisAuswahl", selectedId);
+        }
+
+        /// <summary>
+        /// Runs the archive client's business object with its parameter and returns its answer as text.
+        /// </summary>
+        private string RunBo(string businessObject, object parameter)
+        {
+            return Convert.ToString(this.Application.RunScript(businessObject, parameter));
         }
 
         private static void SetProperties(IDocument document, Dictionary<string, string> properties)

@@ -1,8 +1,9 @@
 // Stand-in for the document-tray host: verb
-//   associationmask <file> [copy|link] <person id> [extra person ids...] [course:<id>...]
+//   associationmask <file> [copy|link] [person id] [extra person ids...] [course:<id>...]
 // G4: the person and the extra persons and courses are put into the tray document's index data
 // (<file>.index.xml), as the association mask stores them; the first course fills the mask's course,
-// further ones are extra courses. The association mask then shows the document in a window; "Ablegen"
+// further ones are extra courses. Without them the person picks them with the mask's "..." buttons.
+// The association mask then shows the document in a window; "Ablegen"
 // files it into the archive, and the mask's multi-indexing section copies or links it to each extra
 // person and course, once the person answers the plug-in's question in a message box with Yes.
 using System;
@@ -28,18 +29,19 @@ namespace PeldeRel.Dokumentekorb.Host
                 archiveType = rest[0].Equals("copy", StringComparison.OrdinalIgnoreCase) ? "Copy" : "Link";
                 rest.RemoveAt(0);
             }
-            if (args.Length < 2 || rest.Count == 0)
+            if (args.Length < 2)
             {
-                Console.Error.WriteLine("Usage: DocTrayHost associationmask <file> [copy|link] <person id> [extra person ids...] [course:<id>...]");
+                Console.Error.WriteLine("Usage: DocTrayHost associationmask <file> [copy|link] [person id] [extra person ids...] [course:<id>...]");
                 return 2;
             }
 
             var courses = rest.Where(a => a.StartsWith("course:", StringComparison.Ordinal)).Select(a => a.Substring("course:".Length)).ToList();
-            var extraPersons = rest.Skip(1).Where(a => !a.StartsWith("course:", StringComparison.Ordinal)).ToList();
+            var persons = rest.Where(a => !a.StartsWith("course:", StringComparison.Ordinal)).ToList();
+            var extraPersons = persons.Skip(1).ToList();
             var document = host.OpenDocument(args[1]);
             document.IndexData = WithItems(document.IndexData, new Dictionary<string, string>
             {
-                { "IndexMask.Person", rest[0] },
+                { "IndexMask.Person", persons.FirstOrDefault() ?? string.Empty },
                 { "IndexMask.CourseOfLecture", courses.FirstOrDefault() ?? string.Empty },
                 { "MultiIndexingDataView.MultiIndexArchiveType", archiveType },
                 { "MultiIndexingDataView.Persons", string.Concat(extraPersons.Select(p => p + ";")) },
@@ -61,7 +63,7 @@ namespace PeldeRel.Dokumentekorb.Host
                 if (form.ShowDialog() != DialogResult.OK)
                     return 0;
                 var archived = provider.Archive(new List<ITrayDocument> { document });
-                Console.WriteLine("Archived: " + archived.Count + " document(s), " + archiveType.ToLowerInvariant() + " to " + extraPersons.Count + " person(s) and " + Math.Max(0, courses.Count - 1) + " course(s)");
+                Console.WriteLine("Archived: " + archived.Count + " document(s), extra persons and courses by " + archiveType.ToLowerInvariant());
                 return archived.Count == 1 ? 0 : 1;
             }
         }

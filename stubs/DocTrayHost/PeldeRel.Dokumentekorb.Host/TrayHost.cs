@@ -49,6 +49,7 @@ namespace PeldeRel.Dokumentekorb.Host
             services.Add<IRequestHandler>(dataFolder);
             services.Add<IRequestHelper>(new RequestHelper());
             services.Add<IWindowPresentationService>(new WindowPresentationService(dataFolder));
+            services.Add<IClientEditHost>(new ClientEditHost(dataFolder));
             services.Add<Torderel.Irw.BusinessComponents.Common.External.Stammdaten.Interface.IBusinessPartnerManager>(
                 new Torderel.Irw.BusinessComponents.Common.External.Stammdaten.Interface.BusinessPartnerManager(dataFolder));
             services.Add<IApplicationIdleService>(new ApplicationIdleService());

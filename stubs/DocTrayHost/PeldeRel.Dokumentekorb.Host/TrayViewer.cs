@@ -1,5 +1,6 @@
 // Stand-in for the document-tray host: the tray's document viewer, automation switch and analyser
-// (PEA) as the plug-in drives them. The viewer prints what it is told to show; automation is off;
+// (PEA) as the plug-in drives them. The viewer prints what it is told to show; automation is on
+// when the setting PELDEREL_DOCTRAY_AUTOMATION is 1 (the tray's switch), else off;
 // the analyser reads values, custom parameters and areas from the document's analyser data.
 using System;
 using System.Collections.Generic;
@@ -14,7 +15,7 @@ namespace PeldeRel.Dokumentekorb.Host
     {
         public bool IsAutomationEnabled
         {
-            get { return false; }
+            get { return Environment.GetEnvironmentVariable("PELDEREL_DOCTRAY_AUTOMATION") == "1"; }
         }
 
         public void SetTabHeader(string header)

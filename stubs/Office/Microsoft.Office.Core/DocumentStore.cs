@@ -39,6 +39,9 @@ namespace Microsoft.Office.Core
 
         public static string SideFileName(string fullName) { return fullName + ".office.xml"; }
 
+        /// <summary>Office reports a document by the name it was opened or saved with; only a relative name is made full.</summary>
+        internal static string FullName(string fileName) { return Path.IsPathRooted(fileName) ? fileName : Path.GetFullPath(fileName); }
+
         public void Save(string fullName)
         {
             BuiltInProperties.Set("Last Save Time", DateTime.Now);

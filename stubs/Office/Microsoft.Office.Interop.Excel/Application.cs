@@ -6,6 +6,7 @@ namespace Microsoft.Office.Interop.Excel
         public Application() { Workbooks = new Workbooks(this); }
 
         public string Name { get { return "Microsoft Excel"; } }
+        public Microsoft.Office.Core.COMAddIns COMAddIns { get; } = new Microsoft.Office.Core.COMAddIns();
         public string Version { get { return "16.0"; } }
         public string Caption { get; set; } = "Microsoft Excel";
         public XlFileFormat DefaultSaveFormat { get; set; } = XlFileFormat.xlOpenXMLWorkbook;

@@ -53,7 +53,7 @@ namespace Microsoft.Office.Interop.Excel
             object ReadOnlyRecommended = null, object CreateBackup = null, XlSaveAsAccessMode AccessMode = XlSaveAsAccessMode.xlNoChange,
             object ConflictResolution = null, object AddToMru = null, object TextCodepage = null, object TextVisualLayout = null, object Local = null)
         {
-            string target = System.IO.Path.GetFullPath((string)Filename);
+            string target = DocumentStore.FullName((string)Filename);
             if (Application.RaiseWorkbookBeforeSave(this, false)) { return; }
             Store.Save(target);
             _fullName = target;

@@ -20,7 +20,7 @@ namespace Microsoft.Office.Interop.Excel
             object WriteResPassword = null, object IgnoreReadOnlyRecommended = null, object Origin = null, object Delimiter = null, object Editable = null,
             object Notify = null, object Converter = null, object AddToMru = null, object Local = null, object CorruptLoad = null)
         {
-            string fullName = Path.GetFullPath(Filename);
+            string fullName = Microsoft.Office.Core.DocumentStore.FullName(Filename);
             Workbook workbook = _workbooks.FirstOrDefault(w => string.Equals(w.FullName, fullName, System.StringComparison.OrdinalIgnoreCase));
             if (workbook == null)
             {

@@ -37,7 +37,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public void SaveAs(string FileName, PpSaveAsFileType FileFormat = PpSaveAsFileType.ppSaveAsDefault, MsoTriState EmbedTrueTypeFonts = MsoTriState.msoTriStateMixed)
         {
-            string target = System.IO.Path.GetFullPath(FileName);
+            string target = DocumentStore.FullName(FileName);
             if (Application.RaisePresentationBeforeSave(this)) { return; }
             Store.Save(target);
             _fullName = target;

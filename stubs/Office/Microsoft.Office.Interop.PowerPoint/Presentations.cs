@@ -19,7 +19,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public Presentation Open(string FileName, MsoTriState ReadOnly = MsoTriState.msoFalse, MsoTriState Untitled = MsoTriState.msoFalse, MsoTriState WithWindow = MsoTriState.msoTrue)
         {
-            string fullName = Path.GetFullPath(FileName);
+            string fullName = DocumentStore.FullName(FileName);
             Presentation presentation = _presentations.FirstOrDefault(p => string.Equals(p.FullName, fullName, System.StringComparison.OrdinalIgnoreCase));
             if (presentation == null)
             {

@@ -62,7 +62,7 @@ namespace Microsoft.Office.Interop.Word
             object SaveFormsData = null, object SaveAsAOCELetter = null, object Encoding = null, object InsertLineBreaks = null, object AllowSubstitutions = null,
             object LineEnding = null, object AddBiDiMarks = null)
         {
-            string target = System.IO.Path.GetFullPath((string)FileName);
+            string target = DocumentStore.FullName((string)FileName);
             if (Application.RaiseDocumentBeforeSave(this, false)) { return; }
             Store.Save(target);
             _fullName = target;

@@ -18,7 +18,7 @@ namespace Microsoft.Office.Interop.Word
 
         public Document Open(object FileName, object ConfirmConversions = null, object ReadOnly = null)
         {
-            string fullName = Path.GetFullPath((string)FileName);
+            string fullName = Microsoft.Office.Core.DocumentStore.FullName((string)FileName);
             Document document = _documents.FirstOrDefault(d => string.Equals(d.FullName, fullName, System.StringComparison.OrdinalIgnoreCase));
             if (document == null)
             {

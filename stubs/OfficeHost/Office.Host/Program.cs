@@ -8,7 +8,10 @@
 // Outlook: the .msg files become the explorer's selection; with a mail ribbon (--ribbon=Microsoft.Outlook.Mail.Read)
 // the first one is open in an inspector. "send" puts each mail into Sent Items, as sending does.
 // "newmail <file.msg> <subject> <to> <body> [attachment ...]" writes a mail file.
-// --dialogs=<OK|Cancel|Yes|No> is the person's answer to every dialog the add-in shows (default OK).
+// --dialogs=<OK|Cancel|Yes|No>[,...] are the person's answers to the dialogs the add-in shows, in turn, the last
+// for every later one (default OK).
+// --query=<FIELD>=<value> (repeatable) is what the person enters into that field of a dialog, such as the
+// archive client's query window; --pick=<n> picks the n-th row of a dialog's list, such as its hit list.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -37,6 +40,9 @@ namespace Office.Host
             string ribbonId = args.Where(a => a.StartsWith("--ribbon=")).Select(a => a.Substring(9)).FirstOrDefault();
             bool pressed = args.Contains("--pressed");
             string answer = args.Where(a => a.StartsWith("--dialogs=")).Select(a => a.Substring(10)).FirstOrDefault() ?? "OK";
+            ILookup<string, string> fields = args.Where(a => a.StartsWith("--query=") && a.IndexOf('=', 8) > 8)
+                .ToLookup(a => a.Substring(8, a.IndexOf('=', 8) - 8), a => a.Substring(a.IndexOf('=', 8) + 1));
+            int pick = args.Where(a => a.StartsWith("--pick=")).Select(a => int.Parse(a.Substring(7))).FirstOrDefault();
 
             if (button == "newmail")
             {
@@ -44,7 +50,7 @@ namespace Office.Host
                 return 0;
             }
             object application = CreateApplication(host, ref ribbonId);
-            DialogAnswerer.Start((DialogResult)Enum.Parse(typeof(DialogResult), answer, true), Console.Out);
+            DialogAnswerer.Start(answer.Split(',').Select(a => (DialogResult)Enum.Parse(typeof(DialogResult), a, true)).ToArray(), Console.Out, fields, pick);
             return Run(application, host, button, files, ribbonId, pressed, Console.Out);
         }
 
@@ -213,6 +219,10 @@ namespace Office.Host
                     foreach (Outlook.UserProperty property in mail.UserProperties)
                     {
                         output.WriteLine("  property {0} = {1}", property.Name, property.Value);
+                    }
+                    foreach (Outlook.Attachment attachment in mail.Attachments)
+                    {
+                        output.WriteLine("  attachment {0} ({1})", attachment.DisplayName, attachment.FileName);
                     }
                 }
             }

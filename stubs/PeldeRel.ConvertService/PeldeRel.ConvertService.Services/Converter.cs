@@ -1,7 +1,8 @@
 // Stand-in for PeldeRel.ConvertService (print and convert service): the converter its host serves.
 // PDF files are taken as they are, images (JPG, PNG, BMP, GIF, TIF) become one page per frame,
-// text files (TXT, CSV, XML, HTM) become pages of text; everything else cannot be converted.
-// PDF work (pages, merging, bookmarks, passwords) is done by PDFsharp, TIF work by System.Drawing.
+// text files (TXT, CSV, XML, HTM, mails as EML) become pages of text; everything else cannot be converted.
+// PDF work (pages, merging, bookmarks, passwords) is done by PDFsharp; images are read and drawn by
+// System.Drawing and TIF files written by LibTiff.Net.
 // A PDF cannot become a TIF here: that takes a PDF renderer.
 using System;
 using System.Collections.Generic;
@@ -9,6 +10,8 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
+using BitMiracle.LibTiff.Classic;
 using PdfSharp.Drawing;
 using PdfSharp.Fonts;
 using PdfSharp.Pdf;
@@ -20,7 +23,7 @@ namespace PeldeRel.ConvertService.Services
     public class Converter : IConverter
     {
         private static readonly string[] ImageExtensions = { ".JPG", ".JPEG", ".PNG", ".BMP", ".GIF", ".TIF", ".TIFF" };
-        private static readonly string[] TextExtensions = { ".TXT", ".CSV", ".XML", ".HTM", ".HTML" };
+        private static readonly string[] TextExtensions = { ".TXT", ".CSV", ".XML", ".HTM", ".HTML", ".EML" };
         private const int PageWidth = 827, PageHeight = 1169; // A4 at 100 dpi
 
         static Converter()
@@ -230,22 +233,44 @@ namespace PeldeRel.ConvertService.Services
         }
 
         /// <summary>
-        /// Writes the pages as one multi-page TIF file.
+        /// Writes the pages as one multi-page TIF file (RGB, LZW), one directory a page, by
+        /// LibTiff.Net: libgdiplus cannot add frames to a TIF file.
         /// </summary>
         private static bool SaveTif(List<Bitmap> pages, string destinationPath)
         {
             if (pages.Count == 0)
                 return false;
-            ImageCodecInfo codec = ImageCodecInfo.GetImageEncoders().First(c => c.FormatID == ImageFormat.Tiff.Guid);
-            var parameters = new EncoderParameters(1);
-            parameters.Param[0] = new EncoderParameter(Encoder.SaveFlag, (long)EncoderValue.MultiFrame);
-            Bitmap first = pages[0];
-            first.Save(destinationPath, codec, parameters);
-            parameters.Param[0] = new EncoderParameter(Encoder.SaveFlag, (long)EncoderValue.FrameDimensionPage);
-            foreach (Bitmap page in pages.Skip(1))
-                first.SaveAdd(page, parameters);
-            parameters.Param[0] = new EncoderParameter(Encoder.SaveFlag, (long)EncoderValue.Flush);
-            first.SaveAdd(parameters);
+            using (Tiff tif = Tiff.Open(destinationPath, "w"))
+            {
+                for (int number = 0; number < pages.Count; number++)
+                {
+                    Bitmap page = pages[number];
+                    tif.SetField(TiffTag.IMAGEWIDTH, page.Width);
+                    tif.SetField(TiffTag.IMAGELENGTH, page.Height);
+                    tif.SetField(TiffTag.SAMPLESPERPIXEL, 3);
+                    tif.SetField(TiffTag.BITSPERSAMPLE, 8);
+                    tif.SetField(TiffTag.PHOTOMETRIC, Photometric.RGB);
+                    tif.SetField(TiffTag.PLANARCONFIG, PlanarConfig.CONTIG);
+                    tif.SetField(TiffTag.COMPRESSION, Compression.LZW);
+                    tif.SetField(TiffTag.SUBFILETYPE, FileType.PAGE);
+                    tif.SetField(TiffTag.PAGENUMBER, number, pages.Count);
+                    BitmapData data = page.LockBits(new Rectangle(0, 0, page.Width, page.Height), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
+                    var row = new byte[page.Width * 3];
+                    for (int y = 0; y < page.Height; y++)
+                    {
+                        Marshal.Copy(data.Scan0 + y * data.Stride, row, 0, row.Length);
+                        for (int x = 0; x < row.Length; x += 3)
+                        {
+                            byte blue = row[x];
+                            row[x] = row[x + 2];
+                            row[x + 2] = blue;
+                        }
+                        tif.WriteScanline(row, y);
+                    }
+                    page.UnlockBits(data);
+                    tif.WriteDirectory();
+                }
+            }
             return true;
         }
     }

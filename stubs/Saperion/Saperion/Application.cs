@@ -1,6 +1,7 @@
 // Stand-in for the archive server (Saperion): the archive client's automation object
 // "Saperion.Application". Session (login, globals), queries on the archive tables, INI settings,
-// documents, users, groups, profiles and access lists, all kept in the DMS database. No windows.
+// documents, users, groups, profiles and access lists, all kept in the DMS database. Its windows:
+// the query window (UserQuery) and the selection lists of its scripts (RunScript).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -113,6 +114,12 @@ namespace Saperion
                 "order by ordinal_position", database).Select(r => new DdcField(r)));
         }
 
+        /// <summary>Runs a script of the archive client: its selection business objects (see Selection).</summary>
+        public object RunScript(string sub, object param)
+        {
+            return Selection.Run(sub, param);
+        }
+
         public int GetUniqueId(string context, int initialStartValue)
         {
             return Convert.ToInt32(Archive.Scalar("insert into sap_unique_id (context, value) values (@p0, @p1) " +
@@ -184,7 +191,18 @@ namespace Saperion
         /// <summary>Opens a mask as query dialog (a mask not defined is opened as query mask over the table).</summary>
         public Mask OpenQuery(string dbname, string mask) { return Mask.Open(dbname, mask); }
 
-        public Mask UserQuery(string dbname, string mask) { return Mask.Open(dbname, mask); }
+        /// <summary>
+        /// The person's query: the mask opened in the query window, searched with the criteria they enter,
+        /// its cursor on the hit they pick; null when they cancel.
+        /// </summary>
+        public Mask UserQuery(string dbname, string mask)
+        {
+            var query = Mask.Open(dbname, mask);
+            if (QueryWindow.Run(query))
+                return query;
+            query.Cancel();
+            return null;
+        }
 
         /// <summary>The open mask of that name, else the defined mask of that name opened.</summary>
         public Mask FindMaskByName(string filename) { return Mask.Find(filename) ?? Mask.Open(null, filename); }

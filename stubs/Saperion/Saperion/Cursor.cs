@@ -47,6 +47,9 @@ namespace Saperion
             _rows = null;
         }
 
+        /// <summary>The rows of the hits, for the query window's hit list.</summary>
+        internal List<Dictionary<string, object>> Hits => Rows;
+
         private List<Dictionary<string, object>> Rows
         {
             get
@@ -57,7 +60,7 @@ namespace Saperion
             }
         }
 
-        private bool MoveTo(int position)
+        internal bool MoveTo(int position)
         {
             if (position < 0 || position >= Rows.Count)
                 return false;

@@ -109,8 +109,11 @@ namespace Saperion
 
         // --- index values and named properties ---
 
+        /// <summary>An index value, else a named property; the revision property SvRevVersion is the stored document's current revision.</summary>
         public string GetProperty(string fieldName)
         {
+            if (_docId.HasValue && string.Equals(fieldName, "SvRevVersion", StringComparison.OrdinalIgnoreCase))
+                return _revision.ToString(CultureInfo.InvariantCulture);
             string value;
             if (_index.TryGetValue(fieldName, out value))
                 return value ?? string.Empty;

@@ -1,10 +1,12 @@
 // Stand-in for the archive's typed interop (TORDEREL.DMS.Saperion): hands every call on to the
 // archive stand-in's Saperion.Application. The archive client's login window is a small user and
 // password dialog; SelectFolder finds the document whose check-out folder (named by its hex UID)
-// holds a file; the client's scripts are not part of the stand-in.
+// holds a file. Of the client's scripts it runs the two that the binder's connector calls: the note
+// document's index edit and the mail opener.
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace TORDEREL.DMS.Saperion
@@ -88,9 +90,63 @@ namespace TORDEREL.DMS.Saperion
             return profile == null ? null : new ProfileFace(profile);
         }
 
+        /// <summary>
+        /// Runs a script of the archive client. DMSNotizen!EditIndexNote (a document's UID) opens the
+        /// note document's index fields and its note text (BEMERKUNG) in an edit window and stores
+        /// the changed ones on OK; ELM!OpenMail (a hex UID) fetches the mail document's element and
+        /// opens it as EditImage does.
+        /// </summary>
         public void RunScript(string script, string parameter)
         {
-            throw new NotSupportedException("The archive client script " + script + " is not part of the archive stand-in.");
+            var document = _application.CreateDoc();
+            switch (script)
+            {
+                case "DMSNotizen!EditIndexNote":
+                    document.Load(parameter);
+                    EditIndexNote(document);
+                    break;
+                case "ELM!OpenMail":
+                    document.Load(parameter);
+                    new DocumentFace(document).EditImage();
+                    break;
+                default:
+                    throw new NotSupportedException("The archive client script " + script + " is not part of the archive stand-in.");
+            }
+        }
+
+        private void EditIndexNote(global::Saperion.Document document)
+        {
+            var fields = _application.DDCFields(document.Dbname);
+            var indexFields = Enumerable.Range(1, fields.Count).Select(i => ((global::Saperion.DdcField)fields.Item(i)).Name.ToUpperInvariant()).ToList();
+            using (var form = new Form { Text = "Notiz " + document.Dbname, FormBorderStyle = FormBorderStyle.FixedDialog, ClientSize = new Size(480, 360), StartPosition = FormStartPosition.CenterScreen, MaximizeBox = false, MinimizeBox = false })
+            {
+                var grid = new DataGridView { Location = new Point(12, 12), Size = new Size(456, 300), AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
+                grid.Columns.Add("Feld", "Feld");
+                grid.Columns.Add("Wert", "Wert");
+                grid.Columns[0].ReadOnly = true;
+                // The note text: an index field where the table has one, else a named property.
+                foreach (string name in indexFields.Contains("BEMERKUNG") ? indexFields : indexFields.Concat(new[] { "BEMERKUNG" }))
+                    grid.Rows.Add(name, document.GetProperty(name));
+                var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(312, 325) };
+                var cancel = new Button { Text = "Abbrechen", DialogResult = DialogResult.Cancel, Location = new Point(393, 325) };
+                form.Controls.AddRange(new Control[] { grid, ok, cancel });
+                form.CancelButton = cancel;
+                if (form.ShowDialog() != DialogResult.OK)
+                    return;
+                grid.EndEdit();
+                foreach (DataGridViewRow row in grid.Rows)
+                {
+                    string name = (string)row.Cells[0].Value, value = Convert.ToString(row.Cells[1].Value);
+                    if (value == document.GetProperty(name))
+                        continue;
+                    if (indexFields.Contains(name))
+                        document.SetProperty(name, value);
+                    else
+                        document.AddProperty(name, true, value);
+                }
+                if (!document.Store())
+                    throw new InvalidOperationException(document.LastErrorMsg);
+            }
         }
     }
 }

@@ -69,7 +69,10 @@ namespace Torderel.Framework.Windows.Controls
                 _replacingDataSource = true;
                 try
                 {
+                    // Both rebind even to the same list, so a list refilled without change
+                    // notices (a lazily loaded one) is read anew rather than left out of step.
                     _comboBox.DataSource = null;
+                    _dropDownControl.DataSource = null;
                     _dropDownControl.DataSource = value;
                     _comboBox.DataSource = value;
                     _comboBox.SelectedIndex = -1;

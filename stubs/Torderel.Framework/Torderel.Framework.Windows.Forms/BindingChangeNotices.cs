@@ -12,7 +12,9 @@ namespace Torderel.Framework.Windows.Forms
     /// implements INotifyPropertyChanged, or the item of a BindingSource that raises ItemChanged.
     /// Mono's Windows Forms follows neither (only "&lt;Property&gt;Changed" events and resets), so
     /// for the controls of a view and of the controls added to it later, each binding is read
-    /// again here when its own property of its source changes.
+    /// again here: a binding to a BindingSource when any property of its current item changes (as
+    /// .NET's currency manager reads all of the item's bindings again), a binding to an object when
+    /// its own property changes.
     /// </summary>
     internal static class BindingChangeNotices
     {
@@ -51,8 +53,7 @@ namespace Torderel.Framework.Windows.Forms
             {
                 ListChangedEventHandler handler = (sender, e) =>
                 {
-                    if (e.ListChangedType == ListChangedType.ItemChanged && e.NewIndex == source.Position
-                        && (e.PropertyDescriptor == null || e.PropertyDescriptor.Name == field))
+                    if (e.ListChangedType == ListChangedType.ItemChanged && e.NewIndex == source.Position)
                         Read(control, binding);
                 };
                 source.ListChanged += handler;

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
@@ -27,42 +28,95 @@ namespace Enterprise.Tests.P001
         }
 
         [Fact]
-        public void E2_Query_OpensTheFoundDocumentInWord()
+        public void E2_Query_OpensTheHitThePersonPicks_WithItsDmsProperties()
         {
-            string letter = Letter("p001-e2", "start.docx");
-            OfficeHostRunner.Run(out int _, "Word", "cmdArchiveNew", letter);
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            OfficeHostRunner.Run(out int _, "Word", "cmdArchiveNew", Letter("p001-e2-older", "older-" + tag + ".docx"));
+            OfficeHostRunner.Run(out int _, "Word", "cmdArchiveNew", Letter("p001-e2-newer", "newer-" + tag + ".docx"));
 
-            string output = OfficeHostRunner.Run(out int exitCode, "Word", "cmdQuery", letter);
+            string output = OfficeHostRunner.Run(out int exitCode, "Word", "cmdQuery", "--query=BETREFF=*-" + tag + ".docx", "--pick=1");
 
             Assert.Equal(0, exitCode);
-            string[] documents = output.Split('\n').Where(l => l.StartsWith("document ")).ToArray();
-            Assert.Equal(2, documents.Length);
-            Assert.DoesNotContain("dialog ", output);
+            Assert.Contains("dialog 'Trefferliste SUCHE_SB: 2 Dokumente'", output);
+            Assert.Contains("older-" + tag + ".docx saved True\n  property PELDEREL_DOKU_NR = ", output.Replace("\r", ""));
         }
 
         [Fact]
-        public void E4_AddToDoc_AddsTheLetterAsARevision()
+        public void E2_QueryInExcel_OpensTheFoundWorkbook_NotANewOneFromItAsTemplate()
         {
+            string workbook = "prices-" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".xlsx";
+            OfficeHostRunner.Run(out int _, "Excel", "cmdArchiveNew", Letter("p001-e2-excel", workbook));
+
+            string output = OfficeHostRunner.Run(out int exitCode, "Excel", "cmdQuery", "--query=BETREFF=" + workbook);
+
+            Assert.Equal(0, exitCode);
+            Assert.Contains(workbook + " saved True\n  property PELDEREL_DOKU_NR = ", output.Replace("\r", ""));
+        }
+
+        [Fact]
+        public void E4_AddToDoc_AddsTheLetterAsARevisionOfTheDocumentQueried()
+        {
+            string target = "target-" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".docx";
+            OfficeHostRunner.Run(out int _, "Word", "cmdArchiveNew", Letter("p001-e4-target", target));
             string letter = Letter("p001-e4", "revision.docx");
 
-            string output = OfficeHostRunner.Run(out int exitCode, "Word", "cmdArchiveAdd", letter);
+            string output = OfficeHostRunner.Run(out int exitCode, "Word", "cmdArchiveAdd", letter, "--query=BETREFF=" + target);
 
             Assert.Equal(0, exitCode);
             Assert.Contains("press cmdArchiveAdd -> AddToDoc", output);
-            Assert.Contains("property PELDEREL_BETREFF = ", output);
-            Assert.DoesNotContain("dialog ", output);
+            Assert.Contains("property PELDEREL_BETREFF = " + target, output);
+            Assert.DoesNotContain("DMS-OI", output);
         }
 
         [Fact]
         public void E5_InsertLink_PutsADmsLinkIntoTheLetter()
         {
-            string letter = Letter("p001-e5", "linked.docx");
+            string linked = "linked-" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".docx";
+            OfficeHostRunner.Run(out int _, "Word", "cmdArchiveNew", Letter("p001-e5-linked", linked));
+            string letter = Letter("p001-e5", "letter.docx");
 
-            string output = OfficeHostRunner.Run(out int exitCode, "Word", "cmdInsertLink", letter);
+            string output = OfficeHostRunner.Run(out int exitCode, "Word", "cmdInsertLink", letter, "--query=BETREFF=" + linked);
 
             Assert.Equal(0, exitCode);
-            Assert.DoesNotContain("dialog ", output);
+            Assert.DoesNotContain("DMS-OI", output);
             Assert.Contains("  link ", output);
+        }
+
+        [Fact]
+        public void E5_InsertLink_InOutlook_AttachesALinkToTheDocumentToTheMail()
+        {
+            string offer = "offer-" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".docx";
+            OfficeHostRunner.Run(out int _, "Word", "cmdArchiveNew", Letter("p001-e5-outlook", offer));
+            string mail = Path.Combine(OfficeHostRunner.WorkFolder("p001-e5-mail"), "offer.msg");
+            OfficeHostRunner.Run(out int _, "Outlook", "newmail", mail, "Offer", "client@example.com", "Please see the link.");
+
+            string output = OfficeHostRunner.Run(out int exitCode, "Outlook", "cmdInsertLink", mail, "--ribbon=Microsoft.Outlook.Mail.Compose", "--query=BETREFF=" + offer);
+
+            Assert.Equal(0, exitCode);
+            Assert.DoesNotContain("Statuscode", output);
+            Assert.Matches(@"^  attachment \d+_" + offer + @" \(\d+_" + offer + @"\.DLK\)$", output.Replace("\r", "").Split('\n').Single(l => l.StartsWith("  attachment ")));
+        }
+
+        [Fact]
+        public void E7_ShowDocumentMetadata_ShowsApplicationAndDocumentWhenTheWorkbookIsArchived()
+        {
+            string workbook = Path.Combine(OfficeHostRunner.WorkFolder("p001-e7"), "prices.xlsx");
+            File.WriteAllText(workbook, "Artikel;Preis\r\n");
+            Directory.CreateDirectory(OfficeHostRunner.UserConfigFolder);
+            string settings = Path.Combine(OfficeHostRunner.UserConfigFolder, "DMSClassicOISettings.xml");
+            File.WriteAllText(settings, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "010_TorderelPeldeRelAppComponentsBas", "config", "DMSClassicOISettings.xml"))
+                .Replace("<ShowDocumentMetadata>false<", "<ShowDocumentMetadata>true<"));
+            string output;
+            try
+            {
+                output = OfficeHostRunner.Run(out int _, "Excel", "cmdArchiveNew", workbook);
+            }
+            finally
+            {
+                File.Delete(settings);
+            }
+
+            Assert.Contains("dialog 'Dokument-Metadaten': Anwendung: Microsoft Excel\nDokument: " + workbook + "\n", output.Replace("\r", ""));
         }
 
         [Fact]

@@ -78,6 +78,7 @@ namespace Enterprise.Tests.P002
             IDocument reloaded = _app.CreateDoc();
             reloaded.Load(stored.HexUid);
             Assert.NotEqual(firstRevision, reloaded.RevisionUid);
+            Assert.Equal("2", reloaded.GetProperty("SvRevVersion"));
             Assert.Equal("edited", reloaded.GetProperty("SVREVCOMMENT"));
             Assert.Equal(string.Empty, reloaded.CheckedBy());
             string copy = Path.Combine(Path.GetTempPath(), "c2-copy-" + _tag + ".txt");

@@ -9,6 +9,8 @@ using PeldeRel.Dokumentekorb.Host;
 using PeldeRel.Dokumentekorb.Public;
 using Torderel.Framework.WorkItemModel;
 using Torderel.Framework.Windows.Forms;
+using Torderel.PeldeRel.AppComponents.Business;
+using Torderel.PeldeRel.AppComponents.PrivateInterface.Business.MasterDataTransfer;
 using Torderel.PeldeRel.DocTrayPlugIn.Presentation;
 using Xunit;
 
@@ -19,16 +21,45 @@ namespace Enterprise.Tests.P004
     /// DMS users that the README hands the host, with its follow-up task.
     /// </summary>
     [Collection("Archive session")]
-    public class ArchiveTests
+    public class ArchiveTests : IDisposable
     {
         private static readonly string ConnectionString = Environment.GetEnvironmentVariable("PELDEREL_DMS_DB") ?? "Host=127.0.0.1;Username=dms;Password=dms;Database=dms";
+        private readonly object[] systemRow = new object[2];
+
+        /// <summary>
+        /// Filing brings a client that the DMS does not hold yet over from the master data, which the
+        /// DMS system row allows once it names the master-data system (classic) with the GUID
+        /// assignment done; a freshly loaded database has neither. Each test puts the row back.
+        /// </summary>
+        public ArchiveTests()
+        {
+            using (var connection = new NpgsqlConnection(ConnectionString))
+            using (var command = new NpgsqlCommand("select stammdaten, guid_id_abgleich from sys_torderel", connection))
+            {
+                connection.Open();
+                using (var reader = command.ExecuteReader())
+                    if (reader.Read())
+                        reader.GetValues(systemRow);
+            }
+
+            SetSystemRow(1, true);
+        }
+
+        public void Dispose()
+        {
+            SetSystemRow(systemRow[0], systemRow[1]);
+        }
 
         [Fact]
         public void Archive_FilesTheDocumentIntoTheArchiveWithItsIndexValues()
         {
             var example = NewTray();
-            // The client is not in the DMS yet: filing brings it over from the master data on demand.
+            // The client is not in the DMS yet: filing brings it over from the master data on demand,
+            // into its company, which the master-data transfer has brought into the DMS.
             Execute("delete from n_mandant where mandant_guid = @guid", "6f1c2a10-0000-4000-8000-000000010001");
+            var companies = new DataTransferOptions { CompaniesAndStructures = true };
+            companies.FilterCompaniesAndStructures.SetFilterSpecificCompanyGuid(new Guid("11111111-0000-0000-0000-000000000001"));
+            AppComponentsServices.AddTo(new WorkItem()).Services.Get<IMasterDataTransferManager>(true).ExecuteMasterDataTransfer(null, companies, new DataTransferResult());
             var file = Path.Combine(Path.GetTempPath(), "p004-archive.pdf");
             File.WriteAllText(file, "%PDF-1.4");
             File.Delete(file + ".index.xml");
@@ -103,8 +134,7 @@ namespace Enterprise.Tests.P004
         }
 
         /// <summary>
-        /// The README's configuration, data service and DMS users; a tray process has one index-mask
-        /// presentation (IndexMaskFactory), and each test starts as a new tray.
+        /// The README's configuration, data service and DMS users; each test starts as a new tray.
         /// </summary>
         private static string NewTray()
         {
@@ -117,14 +147,25 @@ namespace Enterprise.Tests.P004
                 new XAttribute("progPath", Path.GetTempPath()), new XAttribute("logPath", Path.GetTempPath())))).Save(store);
             Environment.SetEnvironmentVariable("PELDEREL_CONFIGDB", store);
             Execute(File.ReadAllText(Path.Combine(example, "DocTrayHost", "example", "dms-users.sql")));
-            typeof(Torderel.PeldeRel.DocTrayPlugIn.Workflow.IndexMask.IndexMaskPresentation).Assembly.GetType("Torderel.PeldeRel.DocTrayPlugIn.Workflow.IndexMask.IndexMaskFactory")
-                .GetField("indexMaskPresentation", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+            TrayProcess.Restart();
             return example;
         }
 
         private static string Example([CallerFilePath] string source = "")
         {
             return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(source), "..", "..", "..", "stubs"));
+        }
+
+        private static void SetSystemRow(object masterDataSystem, object guidAssignmentDone)
+        {
+            using (var connection = new NpgsqlConnection(ConnectionString))
+            using (var command = new NpgsqlCommand("update sys_torderel set stammdaten = @system, guid_id_abgleich = @done", connection))
+            {
+                connection.Open();
+                command.Parameters.Add(new NpgsqlParameter("system", NpgsqlTypes.NpgsqlDbType.Integer) { Value = masterDataSystem ?? DBNull.Value });
+                command.Parameters.Add(new NpgsqlParameter("done", NpgsqlTypes.NpgsqlDbType.Boolean) { Value = guidAssignmentDone ?? DBNull.Value });
+                command.ExecuteNonQuery();
+            }
         }
 
         private static void Execute(string sql, string guid = null)

@@ -30,6 +30,7 @@ namespace Enterprise.Tests.P004
             new XDocument(new XElement("ConfigDB", new XElement("Component", new XAttribute("id", "K0005201"), new XAttribute("installed", "true"),
                 new XAttribute("progPath", Path.GetTempPath()), new XAttribute("logPath", Path.GetTempPath())))).Save(store);
             Environment.SetEnvironmentVariable("PELDEREL_CONFIGDB", store);
+            TrayProcess.Restart();
         }
 
         [Fact]

@@ -132,14 +132,43 @@ namespace Enterprise.Tests.P004
         }
 
         [Fact]
+        public void Archive_WithoutTheMandatoryBusinessPartner_ReportsTheFieldToTheDataQualityWindowAndFilesNothing()
+        {
+            var configuration = Path.Combine(folder, "settings", "PeldeRel.Dokumentekorb.SettingsContext.Enterprise", "PeldeRel.Settings.MaskConfiguration.xml");
+            File.WriteAllText(configuration, File.ReadAllText(configuration).Replace("<Name>panelBusinessPartner</Name>", "<Name>panelBusinessPartner</Name><Mandatory>true</Mandatory>"));
+            var file = NewFile("ohne-partner.pdf", "IndexMask.Note", "Beleg");
+            using (var host = new TrayHost())
+            {
+                var listener = new MessageListener();
+                var workspace = new DeckWorkspace { Dock = System.Windows.Forms.DockStyle.Fill };
+                host.MainWindow.Controls.Add(workspace);
+                var provider = host.ShowIndexMask("CompanyMaskProvider", workspace, listener);
+                var document = host.OpenDocument(file);
+                provider.ShowIndex(document);
+                host.MainWindow.Show();
+                var presentation = (CompanyMaskPresentation)Presentation(provider);
+                presentation.SelectedCompany = "10001";
+                presentation.SelectedBereich = "3";
+                presentation.SelectedOrdner = "31";
+
+                Assert.Empty(provider.Archive(new List<global::PeldeRel.Dokumentekorb.Public.ITrayDocument> { document }));
+                Assert.Equal("DKO10001", listener.Messages.Single().MessageId);
+                host.MainWindow.Close();
+            }
+        }
+
+        [Fact]
         public void ShowIndex_TakesCompanyInvoiceLocationAndInvoiceDataFromTheZugferdResult()
         {
             var file = NewFile("zugferd.pdf", "IndexMask.Note", null);
             File.Copy(Path.Combine(Stubs(), "DocTrayHost", "example", "rechnung.pdf.zugferd.xml"), file + ".zugferd.xml");
             using (var host = new TrayHost())
-            using (var workspace = new DeckWorkspace())
+            using (var form = new System.Windows.Forms.Form())
             {
+                var workspace = new DeckWorkspace();
+                form.Controls.Add(workspace);
                 var provider = host.ShowIndexMask("CompanyMaskProvider", workspace, new MessageListener());
+                form.Show();
                 provider.ShowIndex(host.OpenDocument(file));
                 var presentation = (CompanyMaskPresentation)Presentation(provider);
                 Assert.True(presentation.IsZugferdInvoice);
@@ -148,7 +177,19 @@ namespace Enterprise.Tests.P004
                 var accounting = presentation.Extenders.OfType<AccountingExtender>().Single();
                 Assert.Equal("RE-2026-0815", accounting.InvoiceNumber);
                 Assert.Equal(1190.0, accounting.InvoiceAmount);
+
+                // From 1000 EUR the invoice control has a third step, and its section grows to show it.
+                var steps = Controls(form).Where(c => c.GetType().Name == "ControlStepView").ToList();
+                Assert.Equal(3, steps.Count);
+                var section = Controls(form).OfType<Torderel.Framework.Windows.Controls.ExtendedCollapsiblePanel>().Single(p => p.Contains(steps[2]));
+                Assert.True(section.RectangleToClient(steps[2].RectangleToScreen(steps[2].ClientRectangle)).Bottom <= section.Height, "step 3 lies inside its section");
+                form.Close();
             }
+        }
+
+        private static IEnumerable<System.Windows.Forms.Control> Controls(System.Windows.Forms.Control parent)
+        {
+            return parent.Controls.Cast<System.Windows.Forms.Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
         }
 
         private static string Stubs([CallerFilePath] string source = "")

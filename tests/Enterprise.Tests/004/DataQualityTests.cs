@@ -26,6 +26,7 @@ namespace Enterprise.Tests.P004
             new XDocument(new XElement("ConfigDB", new XElement("Component", new XAttribute("id", "K0005201"), new XAttribute("installed", "true"),
                 new XAttribute("progPath", Path.GetTempPath()), new XAttribute("logPath", Path.GetTempPath())))).Save(store);
             Environment.SetEnvironmentVariable("PELDEREL_CONFIGDB", store);
+            TrayProcess.Restart();
             // The example mask configuration marks the client mandatory.
             var settings = Path.Combine(Path.GetTempPath(), "p004-quality-settings", "PeldeRel.Dokumentekorb.SettingsContext.Enterprise");
             Directory.CreateDirectory(settings);

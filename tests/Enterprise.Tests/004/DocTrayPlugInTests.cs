@@ -17,20 +17,33 @@ namespace Enterprise.Tests.P004
     /// asked for its import folders and live-OCR targets.
     /// </summary>
     [Collection("Archive session")]
-    public class DocTrayPlugInTests
+    public class DocTrayPlugInTests : IDisposable
     {
+        // The archive client's import-folder settings (shared, as the README's import-folders.sql
+        // writes them): each test sets its own and puts back what stood there.
+        private static readonly string[] Rows =
+        {
+            "TORDEREL A_DocuImport", "Dir", "/tmp/p004/docs",
+            "TORDEREL A_DocuImport", "Loeschen", "false",
+            "TORDEREL A_DocuImport", "FileMaskImage", "*.PDF;*.Docx",
+            "TORDEREL A_DocuImport", "Backup", "false",
+            "TORDEREL A_ImageImport", "Dir", "/tmp/p004/images",
+            "TORDEREL A_ImageImport", "Loeschen", "TRUE",
+            "TORDEREL A_ImageImport", "FileMaskImage", "*.TIF",
+            "TORDEREL A_ImageImport", "Backup", "True",
+            "TORDEREL A_ImageImport", "BackupPath", "/tmp/p004/backup",
+        };
+
+        private readonly string[] previous;
+
         public DocTrayPlugInTests()
         {
-            Execute("insert into sap_ini (section, key, value) values (@p0, @p1, @p2) on conflict (section, key) do update set value = excluded.value",
-                "TORDEREL A_DocuImport", "Dir", "/tmp/p004/docs",
-                "TORDEREL A_DocuImport", "Loeschen", "false",
-                "TORDEREL A_DocuImport", "FileMaskImage", "*.PDF;*.Docx",
-                "TORDEREL A_DocuImport", "Backup", "false",
-                "TORDEREL A_ImageImport", "Dir", "/tmp/p004/images",
-                "TORDEREL A_ImageImport", "Loeschen", "TRUE",
-                "TORDEREL A_ImageImport", "FileMaskImage", "*.TIF",
-                "TORDEREL A_ImageImport", "Backup", "True",
-                "TORDEREL A_ImageImport", "BackupPath", "/tmp/p004/backup");
+            previous = Execute(Rows);
+        }
+
+        public void Dispose()
+        {
+            Execute(previous);
         }
 
         [Fact]
@@ -100,21 +113,35 @@ namespace Enterprise.Tests.P004
             configDb.Save(store);
         }
 
-        private static void Execute(string sql, params string[] rows)
+        /// <summary>
+        /// Sets each (section, key, value) row of the archive client's settings (a null value removes
+        /// the row) and returns the rows as they stood before.
+        /// </summary>
+        private static string[] Execute(string[] rows)
         {
+            var before = (string[])rows.Clone();
             using (var connection = new NpgsqlConnection(Environment.GetEnvironmentVariable("PELDEREL_DMS_DB") ?? "Host=127.0.0.1;Username=dms;Password=dms;Database=dms"))
             {
                 connection.Open();
                 for (int i = 0; i < rows.Length; i += 3)
                 {
-                    using (var command = new NpgsqlCommand(sql, connection))
-                    {
-                        command.Parameters.AddWithValue("p0", rows[i]);
-                        command.Parameters.AddWithValue("p1", rows[i + 1]);
-                        command.Parameters.AddWithValue("p2", rows[i + 2]);
-                        command.ExecuteNonQuery();
-                    }
+                    before[i + 2] = Execute(connection, "select value from sap_ini where section = @p0 and key = @p1", rows, i) as string;
+                    Execute(connection, "delete from sap_ini where section = @p0 and key = @p1", rows, i);
+                    Execute(connection, "insert into sap_ini (section, key, value) select @p0, @p1, @p2 where @p2 is not null", rows, i);
                 }
+            }
+
+            return before;
+        }
+
+        private static object Execute(NpgsqlConnection connection, string sql, string[] rows, int i)
+        {
+            using (var command = new NpgsqlCommand(sql, connection))
+            {
+                command.Parameters.AddWithValue("p0", rows[i]);
+                command.Parameters.AddWithValue("p1", rows[i + 1]);
+                command.Parameters.Add(new NpgsqlParameter("p2", NpgsqlTypes.NpgsqlDbType.Text) { Value = (object)rows[i + 2] ?? DBNull.Value });
+                return command.ExecuteScalar();
             }
         }
 

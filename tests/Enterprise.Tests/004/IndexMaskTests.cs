@@ -27,6 +27,7 @@ namespace Enterprise.Tests.P004
             new XDocument(new XElement("ConfigDB", new XElement("Component", new XAttribute("id", "K0005201"), new XAttribute("installed", "true"),
                 new XAttribute("progPath", Path.GetTempPath()), new XAttribute("logPath", Path.GetTempPath())))).Save(store);
             Environment.SetEnvironmentVariable("PELDEREL_CONFIGDB", store);
+            TrayProcess.Restart();
             folder = Path.Combine(Path.GetTempPath(), "p004-indexmask");
             if (Directory.Exists(folder))
                 Directory.Delete(folder, true);
@@ -80,15 +81,23 @@ namespace Enterprise.Tests.P004
         {
             Environment.SetEnvironmentVariable("TORDEREL_SDD_DATA", Example());
             using (var host = new TrayHost())
-            using (var workspace = new DeckWorkspace())
+            using (var form = new System.Windows.Forms.Form())
             {
+                var workspace = new DeckWorkspace();
+                form.Controls.Add(workspace);
                 var provider = host.ShowIndexMask("IndexMaskProvider", workspace, new MessageListener());
                 provider.ShowIndex(host.OpenDocument(NewFile("abrechnung.pdf")));
+                form.Show();
                 var presentation = Presentation(provider);
+                var topicExtension = form.Controls.Find("txtTopicExtension", true).Single();
+                Assert.False(topicExtension.Enabled);
 
+                // The box's Enabled follows TopicExtensionEnabled, which no change notice names.
                 presentation.SelectedTopicRule = presentation.TopicRules.Single(r => r.Description == "Lohnabrechnung").ID;
+                Assert.True(topicExtension.Enabled, "the topic-extension box is enabled once a topic rule is chosen");
                 presentation.TopicExtension = "März 2026";
                 Assert.Equal("Lohnabrechnung März 2026", presentation.Topic);
+                form.Close();
             }
         }
 

@@ -117,7 +117,7 @@ namespace Enterprise.Tests.P006
             }
             var document = new Saperion.Application().SelectSQL("I_ARCHIV", "UNIQUE_DOK_ID = '" + url.Substring(url.LastIndexOf('/') + 1) + "'");
             Assert.True(document.First());
-            Assert.Equal("1", document.Document.GetProperty("svRevVersion"));
+            Assert.Equal("2", document.Document.GetProperty("svRevVersion"));
         }
 
         [Fact]
@@ -143,6 +143,33 @@ namespace Enterprise.Tests.P006
                 }
             }
             Assert.Equal(3, PdfReader.Open(target, PdfDocumentOpenMode.Import).PageCount);
+        }
+
+        [Fact]
+        public void F6_ExportTif_WritesOneTifWithAPagePerDocument()
+        {
+            string target = Path.Combine(_binder.Work, "Vorgang.tif");
+            using (FrmMain form = _binder.OpenMainForm())
+            {
+                form.TreeViewControl.SelectedNode = form.TreeViewControl.Nodes[0];
+                using (var print = new FrmPrint(BinderFixture.Field<WorkItem>(form, "rootWorkItem"), form))
+                {
+                    BinderFixture.Field<RadioButton>(print, "radioButtonTif").Checked = true;
+                    BinderFixture.Field<TextBox>(print, "textBoxOutputPathTif").Text = target;
+                    typeof(FrmPrint).GetField("progressWindow", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(print, new FrmProgress(ProgressType.TiffConvert));
+                    try
+                    {
+                        Assert.True((bool)BinderFixture.Call(print, "Convert", false));
+                    }
+                    catch (Win32Exception)
+                    {
+                        // Explorer, as in the PDF export.
+                    }
+                }
+            }
+            // The letter, a hint page for the invoice (a PDF becomes no TIF here) and the map.
+            using (var image = System.Drawing.Image.FromFile(target))
+                Assert.Equal(3, image.GetFrameCount(System.Drawing.Imaging.FrameDimension.Page));
         }
 
         [Fact]

@@ -58,16 +58,17 @@ namespace Enterprise.Tests.P007
             File.WriteAllText(addition, "addition");
             OfficeHostRunner.Run(out int _, "Word", "cmdArchiveNew", target);
             string hexUid = Scalar("select xhdoc from i_archiv order by sysrowid desc limit 1");
+            string query = "--query=UNIQUE_DOK_ID=" + Scalar("select unique_dok_id from i_archiv where xhdoc = @p0", hexUid);
             string revisions = "select count(*) from xrevise x join sap_document d on d.sysrowid = x.docrowid and d.ddc = x.ddc where d.hex_uid = @p0";
             string before = Scalar(revisions, hexUid);
             try
             {
                 OiSettingsAndProfilesTests.Execute("update sap_document set locked_by = 'Jemand Anderes' where hex_uid = @p0", hexUid);
-                string locked = OfficeHostRunner.Run(out int lockedExit, "Word", "cmdArchiveAdd", addition);
+                string locked = OfficeHostRunner.Run(out int lockedExit, "Word", "cmdArchiveAdd", addition, query);
                 OiSettingsAndProfilesTests.Execute("update sap_document set locked_by = null where hex_uid = @p0", hexUid);
 
                 OiSettingsAndProfilesTests.Ini("MsOffice.Word.Add.1", "HideAddComment", "false");
-                string cancelled = OfficeHostRunner.Run(out int cancelledExit, "Word", "cmdArchiveAdd", addition, "--dialogs=Cancel");
+                string cancelled = OfficeHostRunner.Run(out int cancelledExit, "Word", "cmdArchiveAdd", addition, query, "--dialogs=OK,Cancel");
 
                 Assert.Equal(0, lockedExit);
                 Assert.Contains("Jemand Anderes", locked);

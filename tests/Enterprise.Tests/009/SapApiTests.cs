@@ -1,6 +1,9 @@
 using System;
 using System.Collections;
+using System.ComponentModel;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using Enterprise.Tests.P006;
 using PeldeRel.Custom.SapLib;
 using PeldeRel.Custom.Vorgangsmappe;
@@ -51,6 +54,47 @@ namespace Enterprise.Tests.P009
             Assert.Null(index["Status"]);
             Assert.Equal(_binder.Subjects[1], _api.GetNodeDescription(_binder.Urls[1]));
             Assert.Equal(_binder.Urls[1], _api.GetDocsUrl(_binder.Urls[1].Substring(_binder.Urls[1].LastIndexOf('/') + 1)));
+        }
+
+        [Fact]
+        public void Edit_OfANoteOrMailDocument_RunsTheArchiveClientsNoteAndMailScripts()
+        {
+            string note = _binder.Archive("Notiz " + _binder.Tag, _binder.BinderFile);
+            string mailFile = Path.Combine(_binder.Work, "Mail.eml");
+            File.WriteAllText(mailFile, "Subject: Rueckfrage\r\n\r\nText");
+            string mail = _binder.Archive("Mail " + _binder.Tag, mailFile);
+            foreach (var property in new[] { Tuple.Create(note, "TORDEREL_ANWENDUNG", "NOTIZ"), Tuple.Create(mail, "MAIL_DOK_ID", "<1@example>"), Tuple.Create(mail, "SYSELMID", "1") })
+            {
+                Saperion.Document document = Load(property.Item1);
+                document.AddProperty(property.Item2, true, property.Item3);
+                Assert.True(document.SaveChanges(false));
+            }
+
+            // The note script's edit window: the user writes the note text and confirms.
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                Form window = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                if (window == null)
+                    return;
+                timer.Stop();
+                window.Controls.OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "BEMERKUNG").Cells[1].Value = "Rueckruf " + _binder.Tag;
+                window.DialogResult = DialogResult.OK;
+            };
+            timer.Start();
+            _api.Edit(note);
+            Assert.Equal("Rueckruf " + _binder.Tag, Load(note).GetProperty("BEMERKUNG"));
+
+            string fetched = Path.Combine(Path.GetTempPath(), "Saperion", Load(mail).HexUID, "Mail.eml");
+            try
+            {
+                _api.Edit(mail);
+            }
+            catch (Win32Exception)
+            {
+                // No desktop program opens a mail under Mono; the element is fetched before.
+            }
+            Assert.True(File.Exists(fetched));
         }
 
         [Fact]

@@ -12,6 +12,9 @@ namespace Enterprise.Tests.P013
     /// </summary>
     public static class OfficeHostRunner
     {
+        /// <summary>The Office integration's user settings folder (K0000180): a settings file there wins over the central one.</summary>
+        public static readonly string UserConfigFolder = Path.Combine(Path.GetTempPath(), "oi-tests-user");
+
         public static string WorkFolder(string name)
         {
             string folder = Path.Combine(Path.GetTempPath(), "oi-tests", name);
@@ -70,7 +73,8 @@ namespace Enterprise.Tests.P013
             File.WriteAllText(file, File.ReadAllText(Path.Combine(root, "config", "ConfigDB.xml"))
                 .Replace("progPath=\"bin\"", "progPath=\"" + AppDomain.CurrentDomain.BaseDirectory + "\"")
                 .Replace("Path=\"bin\"", "Path=\"" + folder + "\"")
-                .Replace("Path=\"0", "Path=\"" + root + "/0"));
+                .Replace("Path=\"0", "Path=\"" + root + "/0")
+                .Replace("<Component id=\"K0000180\"", "<Component id=\"K0000180\" userConfigPath=\"" + UserConfigFolder + "\""));
             return file;
         }
     }

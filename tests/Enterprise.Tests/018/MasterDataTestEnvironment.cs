@@ -12,35 +12,38 @@ using Torderel.PeldeRel.Shared.Interfaces.Services.Data;
 namespace Enterprise.Tests.P018
 {
     /// <summary>
-    /// What the master-data transfer needs around it: the configuration database names the master
-    /// data product EO as installed and the transfer's log and export folders; the master-data service reads
-    /// the files the tests write (MasterData/&lt;element&gt;.xml); the DMS system row names the
-    /// classic master-data system with the GUID assignment done.
+    /// What the master-data transfer needs around it: the configuration database (a file of the
+    /// tests' own) names the master data product EO as installed and the transfer's log and export
+    /// folders; the master-data service reads the files the tests write (MasterData/&lt;element&gt;.xml);
+    /// the DMS system row names the classic master-data system with the GUID assignment done.
+    /// Restore puts back the settings and the system row as they were before the first Prepare.
     /// </summary>
     internal static class MasterDataTestEnvironment
     {
+        private static readonly string[] Settings = { "PELDEREL_CONFIGDB", "TORDEREL_SDD_DATA" };
+        private static string[] _savedSettings;
+        private static string _savedSystemRow;
+
         public static WorkItem Prepare(MasterDataSystems masterDataSystem = MasterDataSystems.EoClassic, bool guidAssignmentDone = true)
         {
-            string store = Environment.GetEnvironmentVariable("PELDEREL_CONFIGDB");
-            if (string.IsNullOrEmpty(store))
+            if (_savedSettings == null)
             {
-                store = Path.Combine(Path.GetTempPath(), "p018-configdb.xml");
-                new XDocument(new XElement("ConfigDB", new XElement("Component", new XAttribute("id", "K0005199"), new XAttribute("progPath", AppDomain.CurrentDomain.BaseDirectory)))).Save(store);
-                Environment.SetEnvironmentVariable("PELDEREL_CONFIGDB", store);
+                _savedSettings = Settings.Select(Environment.GetEnvironmentVariable).ToArray();
+                _savedSystemRow = (string)Execute("SELECT row_to_json(s)::text FROM sys_torderel s");
             }
 
-            var configDb = XDocument.Load(store);
+            string store = Path.Combine(Path.GetTempPath(), "p018-configdb.xml");
+            var configDb = new XDocument(new XElement("ConfigDB", new XElement("Component", new XAttribute("id", "K0005199"), new XAttribute("progPath", AppDomain.CurrentDomain.BaseDirectory))));
             foreach (string component in new[] { "EO", "K0005198" })
             {
-                configDb.Root.Elements("Component").Where(c => (string)c.Attribute("id") == component).Remove();
                 configDb.Root.Add(new XElement("Component", new XAttribute("id", component), new XAttribute("logPath", Path.GetTempPath()), new XAttribute("configPath", Path.GetTempPath()), new XAttribute("userConfigPath", Path.GetTempPath())));
             }
 
             configDb.Save(store);
+            Environment.SetEnvironmentVariable("PELDEREL_CONFIGDB", store);
             // The tests write their own records; a data folder another test named (the example data) stays untouched.
-            Environment.SetEnvironmentVariable("TORDEREL_SDD_DATA", Path.Combine(Path.GetTempPath(), "p018-sdd"));
+            Environment.SetEnvironmentVariable("TORDEREL_SDD_DATA", Path.GetDirectoryName(MasterDataFolder));
 
-            Directory.CreateDirectory(MasterDataFolder);
             var systemRows = DmsServiceProvider.GetService<ISysTorderelPersistenceService>();
             var system = systemRows.GetSysTorderel();
             system.MasterDataSystem = masterDataSystem;
@@ -49,25 +52,60 @@ namespace Enterprise.Tests.P018
             return AppComponentsServices.AddTo(new WorkItem());
         }
 
-        public static string MasterDataFolder => Path.Combine(Environment.GetEnvironmentVariable("TORDEREL_SDD_DATA"), "MasterData");
+        public static void Restore()
+        {
+            if (_savedSettings == null)
+            {
+                return;
+            }
+
+            if (Directory.Exists(MasterDataFolder))
+            {
+                Directory.Delete(MasterDataFolder, true);
+            }
+
+            for (int i = 0; i < Settings.Length; i++)
+            {
+                Environment.SetEnvironmentVariable(Settings[i], _savedSettings[i]);
+            }
+
+            Execute("DELETE FROM sys_torderel; INSERT INTO sys_torderel SELECT * FROM json_populate_record(NULL::sys_torderel, @p0::json)", _savedSystemRow);
+            _savedSettings = null;
+        }
+
+        public static string MasterDataFolder => Path.Combine(Path.GetTempPath(), "p018-sdd", "MasterData");
 
         public static void DeleteClients(string guidOrIdentifierPrefix)
+        {
+            Execute("DELETE FROM N_MANDANT WHERE MANDANT_ID LIKE @p0 OR MANDANT_GUID LIKE @p0", guidOrIdentifierPrefix + "%");
+        }
+
+        /// <summary>
+        /// Runs a statement with the values as parameters @p0, @p1 ..., and gives the first column of
+        /// the first row, if any.
+        /// </summary>
+        public static object Execute(string sql, params object[] values)
         {
             using (var handler = DmsServiceProvider.GetService<IDmsDataModelConnectionManager>().GetConnectionHandler())
             using (var command = handler.SqlConnection.CreateCommand())
             {
                 command.Transaction = handler.SqlTransaction;
-                command.CommandText = "DELETE FROM N_MANDANT WHERE MANDANT_ID LIKE @prefix OR MANDANT_GUID LIKE @prefix";
-                var parameter = command.CreateParameter();
-                parameter.ParameterName = "prefix";
-                parameter.Value = guidOrIdentifierPrefix + "%";
-                command.Parameters.Add(parameter);
-                command.ExecuteNonQuery();
+                command.CommandText = sql;
+                for (int i = 0; i < values.Length; i++)
+                {
+                    var parameter = command.CreateParameter();
+                    parameter.ParameterName = "p" + i;
+                    parameter.Value = values[i] ?? DBNull.Value;
+                    command.Parameters.Add(parameter);
+                }
+
+                return command.ExecuteScalar();
             }
         }
 
         public static void WriteRecords(string element, params XElement[] records)
         {
+            Directory.CreateDirectory(MasterDataFolder);
             new XElement(element + "s", records).Save(Path.Combine(MasterDataFolder, element + ".xml"));
         }
     }

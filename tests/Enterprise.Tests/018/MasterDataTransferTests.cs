@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Xml.Linq;
 using Torderel.Framework.WorkItemModel;
 using Torderel.PeldeRel.AppComponents.Interfaces.MasterDataTransfer;
@@ -31,6 +32,12 @@ namespace Enterprise.Tests.P018
         {
             MasterDataTestEnvironment.DeleteClients(GuidPrefix);
             MasterDataTestEnvironment.DeleteClients("P18");
+            foreach (var table in new[] { "N_AUFTRAG.AUFTRAG_GUID", "N_KZL_UNTERNEHMEN.KZL_UNT_GUID", "N_KZL_NL.KZL_NL_GUID", "N_KZL_SACHGEBIET.KZL_SG_GUID", "N_KZL_KST.KZL_KST_GUID" })
+            {
+                MasterDataTestEnvironment.Execute("DELETE FROM " + table.Split('.')[0] + " WHERE " + table.Split('.')[1] + " LIKE @p0", GuidPrefix + "%");
+            }
+
+            MasterDataTestEnvironment.Restore();
         }
 
         private static XElement Client(Guid guid, string identifier, string name, string source = null)
@@ -73,6 +80,43 @@ namespace Enterprise.Tests.P018
             MasterDataTestEnvironment.WriteRecords("Client", Client(guid, id, "Meier & Co. GmbH"));
             TransferClient(workItem, guid);
             Assert.Equal("Meier & Co. GmbH", clients.GetClientByGuid(guid).Name);
+        }
+
+        [Fact]
+        public void BulkTransferGivesClientsAndOrdersTheirCompanyBranchAndClientAndProtocolsASkippedClient()
+        {
+            var workItem = MasterDataTestEnvironment.Prepare();
+            Guid company = NewGuid(), branch = NewGuid(), client = NewGuid(), stray = NewGuid(), order = NewGuid();
+            string id = "P18B" + (10000 + DateTime.Now.Ticks % 90000);
+            MasterDataTestEnvironment.WriteRecords("Company", new XElement("Company", new XAttribute("Guid", company), new XAttribute("Number", id), new XAttribute("Name", "Kanzlei Nord"),
+                new XElement("Branch", new XAttribute("Guid", branch), new XAttribute("Number", "71"), new XAttribute("Name", "Kiel"))));
+            var withBranch = Client(client, id + "1", "Nordwind GmbH");
+            withBranch.Add(new XAttribute("CompanyGuid", company), new XAttribute("BranchGuid", branch));
+            var unknownBranch = Client(stray, id + "2", "Irrläufer KG");
+            unknownBranch.Add(new XAttribute("CompanyGuid", company), new XAttribute("BranchGuid", NewGuid()));
+            MasterDataTestEnvironment.WriteRecords("Client", withBranch, unknownBranch);
+            MasterDataTestEnvironment.WriteRecords("Order", new XElement("Order", new XAttribute("OrderType", "Client"), new XAttribute("YearNumber", id + "/1"), new XAttribute("Name", "Abschluss"),
+                new XAttribute("Guid", order), new XAttribute("ClientGuid", client), new XAttribute("CompanyGuid", company), new XAttribute("BranchGuid", branch)));
+            var options = new DataTransferOptions { CompaniesAndStructures = true, Clients = true, Orders = true };
+            options.FilterCompaniesAndStructures.SetFilterSpecificCompanyGuid(company);
+            options.FilterClients.SetFilterSpecificClientGuid(new[] { client, stray });
+            options.FilterOrders.SetFilterSpecificYearNumber(new[] { id + "/1" });
+            var transfer = workItem.Services.Get<IMasterDataTransferManager>(true);
+
+            transfer.ExecuteMasterDataTransfer(null, options, new DataTransferResult());
+
+            ICompany dmsCompany = DmsServiceProvider.GetService<ICompanyPersistenceService>().GetCompanyByGuid(company);
+            Assert.NotEqual(0, dmsCompany.Identifier);
+            IClient dmsClient = DmsServiceProvider.GetService<IClientPersistenceService>().GetClientByGuid(client);
+            Assert.Equal(dmsCompany.Identifier, dmsClient.Company.Identifier);
+            Assert.Equal("Kiel", dmsClient.Branch.Name);
+            Assert.False(string.IsNullOrEmpty(dmsClient.Branch.Identifier));
+            IOrder dmsOrder = DmsServiceProvider.GetService<IOrderPersistenceService>().GetOrderByYearNumber(id + "/1");
+            Assert.Equal(dmsClient.Identifier, dmsOrder.Client.Identifier);
+            Assert.Equal(dmsCompany.Identifier, dmsOrder.Company.Identifier);
+            string protocol = File.ReadAllText(workItem.Services.Get<IProtocolMasterDataTransferManager>(true).GetProtocolPath());
+            Assert.Contains("Mandant " + id.Substring(id.Length - 4) + "2 nicht übernommen", protocol);
+            Assert.DoesNotContain("_Protocol_", protocol);
         }
 
         [Fact]

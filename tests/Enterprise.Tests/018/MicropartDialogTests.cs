@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Torderel.Framework.WorkItemModel;
-using Torderel.PeldeRel.AppComponents.Interfaces.DataBrowseDialog;
 using Torderel.PeldeRel.AppComponents.Interfaces.DomainModel;
 using Torderel.PeldeRel.AppComponents.Presentation.DataBrowseDialog;
 using Torderel.PeldeRel.AppComponents.Presentation.MultiIndexDialog;
@@ -13,17 +12,63 @@ using Torderel.PeldeRel.AppComponents.PrivateInterface.Presentation.Services;
 using Torderel.PeldeRel.AppComponents.PrivateInterface.Workflow.ReportDialog;
 using Torderel.PeldeRel.Shared.Interfaces;
 using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
+using Torderel.PeldeRel.Shared.Interfaces.Services;
 using Xunit;
 
 namespace Enterprise.Tests.P018
 {
     /// <summary>
-    /// The dialogs of the application components: multi-index (D4), data browse (D5), report list
-    /// export (D6) and the note behind 009's notice (D7); a timer plays the user in the shown window.
+    /// The dialogs of the application components: multi-index (D4), data browse from the multi-index
+    /// window (D5), report list export (D6) and the note behind 009's notice (D7); a timer plays the
+    /// user in the shown window. The multi-index tests offer a client of their own.
     /// </summary>
     [Collection("P018")]
-    public class MicropartDialogTests
+    public class MicropartDialogTests : IDisposable
     {
+        private readonly string _clientNumber = "18" + (10000 + DateTime.Now.Ticks % 90000);
+
+        public void Dispose()
+        {
+            MasterDataTestEnvironment.Execute("DELETE FROM N_MANDANT WHERE MANDANT_NR = @p0", _clientNumber);
+            MasterDataTestEnvironment.Restore();
+        }
+
+        private string AddClient()
+        {
+            var client = DmsServiceProvider.GetDto<IClient>();
+            client.Number = _clientNumber;
+            client.Name = "P18 Mandant " + _clientNumber;
+            DmsServiceProvider.GetService<IClientPersistenceService>().InsertClient(client);
+            return client.Name;
+        }
+
+        private static ComboBox Combo(Form view, bool fields)
+        {
+            return view.Controls.OfType<Panel>().SelectMany(panel => panel.Controls.OfType<ComboBox>()).First(combo => (combo.DisplayMember == "DisplayName") == fields);
+        }
+
+        private static Button ButtonOf(Form view, string text)
+        {
+            return view.Controls.OfType<Panel>().SelectMany(panel => panel.Controls.OfType<Button>()).First(button => button.Text == text);
+        }
+
+        private static string[] Taken(Form view)
+        {
+            return view.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Select(item => item.SubItems[1].Text).ToArray();
+        }
+
+        private static void ShowMultiIndexMask(Action<MultiIndexDialogView> user)
+        {
+            WhenShown<MultiIndexDialogView>(view => view.BeginInvoke(new Action(() =>
+            {
+                var fields = Combo(view, true);
+                fields.SelectedItem = fields.Items.Cast<MultiIndexField>().First(field => field.PhysicalName == "MANDANT_NR");
+                user(view);
+                view.DialogResult = DialogResult.Cancel;
+            })));
+            Assert.False(DmsServiceProvider.GetService<IDmsMultiIndexDialogService>().ShowMultiIndexMask(new MultiIndexRequestData { ArchiveName = "I_ARCHIV", SelectedDocumentsCount = 1 }));
+        }
+
         private static void WhenShown<TForm>(Action<TForm> user) where TForm : Form
         {
             var timer = new Timer { Interval = 200 };
@@ -53,15 +98,28 @@ namespace Enterprise.Tests.P018
         }
 
         [Fact]
-        public void BrowsingClientsHandsBackTheChosenClient()
+        public void BrowsingFromTheMultiIndexWindowTakesTheClientFoundBySearch()
         {
-            var workItem = MasterDataTestEnvironment.Prepare();
-            var context = new BrowseDialogContextInfo { SearchContext = AllowedContexts.Clients, CountThreshold = 100000 };
-            WhenShown<DataBrowseView>(view => view.DialogResult = DialogResult.OK);
+            MasterDataTestEnvironment.Prepare();
+            string name = AddClient();
+            string browsed = null;
+            string[] taken = null;
+            ShowMultiIndexMask(view =>
+            {
+                WhenShown<DataBrowseView>(browse =>
+                {
+                    browse.Controls.OfType<Panel>().SelectMany(panel => panel.Controls.OfType<TextBox>()).Single().Text = name;
+                    ButtonOf(browse, "Suchen").PerformClick();
+                    browse.DialogResult = DialogResult.OK;
+                });
+                ButtonOf(view, "...").PerformClick();
+                browsed = Combo(view, false).Text;
+                ButtonOf(view, "Übernehmen").PerformClick();
+                taken = Taken(view);
+            });
 
-            workItem.Services.Get<IDataBrowseManager>(true).StartBrowsing(ref context);
-
-            Assert.IsAssignableFrom<IClient>(context.ResultDto);
+            Assert.Equal(_clientNumber, browsed);
+            Assert.Contains(name, taken);
         }
 
         [Fact]
@@ -79,8 +137,22 @@ namespace Enterprise.Tests.P018
             var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "p018-export-" + DateTime.Now.Ticks)).FullName;
             report.AsWorkItem().Services.Remove<IDmsFolderBrowserService>();
             report.AsWorkItem().Services.Add<IDmsFolderBrowserService>(new FolderOf { Folder = folder });
-
-            report.AsWorkItem().Services.Get<IDmsReportListExportService>(true).ExportReportList(false);
+            // The export keeps its folder as the archive client's MultiSelectLog/LastPath; the person's own stays.
+            const string LastPath = "SELECT value FROM sap_ini WHERE lower(section) = 'multiselectlog' AND lower(key) = 'lastpath'";
+            object lastPath = MasterDataTestEnvironment.Execute(LastPath);
+            try
+            {
+                report.AsWorkItem().Services.Get<IDmsReportListExportService>(true).ExportReportList(false);
+                Assert.Equal(folder, MasterDataTestEnvironment.Execute(LastPath));
+            }
+            finally
+            {
+                MasterDataTestEnvironment.Execute("DELETE FROM sap_ini WHERE lower(section) = 'multiselectlog' AND lower(key) = 'lastpath'");
+                if (lastPath != null)
+                {
+                    MasterDataTestEnvironment.Execute("INSERT INTO sap_ini (section, key, value) VALUES ('MultiSelectLog', 'LastPath', @p0)", lastPath);
+                }
+            }
 
             string csv = File.ReadAllText(Directory.GetFiles(folder, "*.csv").Single());
             Assert.Contains("Rechnung <4711>;abgelegt", csv);
@@ -89,28 +161,29 @@ namespace Enterprise.Tests.P018
         }
 
         [Fact]
-        public void MultiIndexDialogOffersTheConfiguredFieldsAndTakesAClientWithItsDependentFields()
+        public void MultiIndexDialogTakesATypedClientWithItsDependentFieldsAndRefusesAnUnknownOne()
         {
             MasterDataTestEnvironment.Prepare();
-            string[] offered = null;
-            string[] taken = null;
-            WhenShown<MultiIndexDialogView>(view =>
+            string name = AddClient();
+            string[] offered = null, refused = null, taken = null;
+            ShowMultiIndexMask(view =>
             {
-                var fields = view.Controls.OfType<Panel>().SelectMany(panel => panel.Controls.OfType<ComboBox>()).First(combo => combo.DisplayMember == "DisplayName");
-                offered = fields.Items.Cast<MultiIndexField>().Select(field => field.PhysicalName).ToArray();
-                fields.SelectedItem = fields.Items.Cast<MultiIndexField>().First(field => field.PhysicalName == "MANDANT_NR");
-                var values = view.Controls.OfType<Panel>().SelectMany(panel => panel.Controls.OfType<ComboBox>()).First(combo => combo != fields);
-                values.SelectedIndex = values.Items.Count - 1;
-                view.Controls.OfType<Panel>().SelectMany(panel => panel.Controls.OfType<Button>()).First(button => button.Text == "Übernehmen").PerformClick();
-                taken = view.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Select(item => item.Text).ToArray();
-                view.DialogResult = DialogResult.Cancel;
+                offered = Combo(view, true).Items.Cast<MultiIndexField>().Select(field => field.PhysicalName).ToArray();
+                var value = Combo(view, false);
+                value.SelectedIndex = -1;
+                value.Text = _clientNumber + "0";
+                ButtonOf(view, "Übernehmen").PerformClick();
+                refused = Taken(view);
+                value.Text = _clientNumber;
+                ButtonOf(view, "Übernehmen").PerformClick();
+                taken = Taken(view);
             });
-
-            Assert.False(DmsServiceProvider.GetService<IDmsMultiIndexDialogService>().ShowMultiIndexMask(new MultiIndexRequestData { ArchiveName = "I_ARCHIV", SelectedDocumentsCount = 1 }));
 
             Assert.Contains("MANDANT_NR", offered);
             Assert.Contains("BETREFF", offered);
-            Assert.Contains("Mandant", taken);
+            Assert.Empty(refused);
+            Assert.Contains(_clientNumber, taken);
+            Assert.Contains(name, taken);
         }
 
         [Fact]

@@ -39,6 +39,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company.Extender
 
                 VisibleControlStepCount = controlSteps.Count;
                 flowLayoutControlSteps.ResumeLayout(true);
+                OnResizeRequested();
             }
 
             var maskConfigurationManager = Controller.WorkItem.Services.Get<IMaskConfigurationManager>();

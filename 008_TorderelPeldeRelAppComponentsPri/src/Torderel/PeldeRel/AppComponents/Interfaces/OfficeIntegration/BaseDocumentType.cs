@@ -1,5 +1,6 @@
 /*
- * The kind of an Office file, told by its extension.
+ * The kind of an Office file, told by its extension. Document and Template carry the values that the
+ * application adapters read (ApplicationAdapterBase.DocumentType 1, TemplateType 2).
  */
 namespace Torderel.PeldeRel.AppComponents.Interfaces.OfficeIntegration
 {
@@ -7,8 +8,8 @@ namespace Torderel.PeldeRel.AppComponents.Interfaces.OfficeIntegration
     {
         Unknown,
         Document,
+        Template,
         Spreadsheet,
-        Presentation,
-        Template
+        Presentation
     }
 }
