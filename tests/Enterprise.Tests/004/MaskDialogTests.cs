@@ -5,6 +5,7 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using PeldeRel.Dokumentekorb.Host;
+using PeldeRel.Dokumentekorb.Public;
 using Torderel.Framework.WorkItemModel;
 using Torderel.Framework.Windows.Controls;
 using Torderel.Framework.Windows.Forms;
@@ -95,7 +96,7 @@ namespace Enterprise.Tests.P004
             }
         }
 
-        private static global::PeldeRel.Dokumentekorb.Public.ISingleSelectIndexMaskProvider Show(TrayHost host, Form form, string providerName)
+        private static ISingleSelectIndexMaskProvider Show(TrayHost host, Form form, string providerName)
         {
             var file = Path.Combine(Path.GetTempPath(), "p004-maskdialogs.pdf");
             File.WriteAllText(file, "%PDF-1.4");

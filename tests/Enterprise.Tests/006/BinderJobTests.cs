@@ -157,6 +157,10 @@ namespace Enterprise.Tests.P006
                     BinderFixture.Field<RadioButton>(print, "radioButtonTif").Checked = true;
                     BinderFixture.Field<TextBox>(print, "textBoxOutputPathTif").Text = target;
                     typeof(FrmPrint).GetField("progressWindow", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(print, new FrmProgress(ProgressType.TiffConvert));
+                    // The user closes the list of documents not converted (the invoice).
+                    var timer = new Timer { Interval = 100 };
+                    timer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => f.Close());
+                    timer.Start();
                     try
                     {
                         Assert.True((bool)BinderFixture.Call(print, "Convert", false));
@@ -165,6 +169,7 @@ namespace Enterprise.Tests.P006
                     {
                         // Explorer, as in the PDF export.
                     }
+                    timer.Stop();
                 }
             }
             // The letter, a hint page for the invoice (a PDF becomes no TIF here) and the map.
