@@ -65,7 +65,7 @@ namespace Torderel.PeldeRel.AppComponents.Base.Services.WaitDialog
             set
             {
                 _currentStep = value;
-                //TEMP OnDialogThread(() => _progress.Value = Math.Max(_progress.Minimum, Math.Min(_progress.Maximum, value)));
+                OnDialogThread(() => _progress.Value = Math.Max(_progress.Minimum, Math.Min(_progress.Maximum, value)));
             }
         }
 
@@ -95,7 +95,7 @@ namespace Torderel.PeldeRel.AppComponents.Base.Services.WaitDialog
                 dialog = new WaitDialogForm(topMost, cancelable, caption, text, maximum, showSubStatusText);
                 dialog.CreateHandle();
                 created.Set();
-                if (!dialog._closed.WaitOne(Math.Max(100000, showDelay)))
+                if (!dialog._closed.WaitOne(Math.Max(0, showDelay)))
                     Application.Run(dialog);
             });
             thread.IsBackground = true;

@@ -1,6 +1,7 @@
 // Stand-in for PeldeRel.ConvertService (print and convert service): the converter its host serves.
 // PDF files are taken as they are, images (JPG, PNG, BMP, GIF, TIF) become one page per frame,
-// text files (TXT, CSV, XML, HTM, mails as EML) become pages of text; everything else cannot be converted.
+// text files (TXT, CSV, XML, HTM) and mails (EML) become pages of text; everything else cannot be
+// converted.
 // PDF work (pages, merging, bookmarks, passwords) is done by PDFsharp; images are read and drawn by
 // System.Drawing and TIF files written by LibTiff.Net.
 // A PDF cannot become a TIF here: that takes a PDF renderer.

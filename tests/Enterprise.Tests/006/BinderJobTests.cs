@@ -159,7 +159,7 @@ namespace Enterprise.Tests.P006
                     typeof(FrmPrint).GetField("progressWindow", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(print, new FrmProgress(ProgressType.TiffConvert));
                     // The user closes the list of documents not converted (the invoice).
                     var timer = new Timer { Interval = 100 };
-                    timer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => f.Close());
+                    timer.Tick += (sender, e) => Application.OpenForms.OfType<FrmError>().Where(f => f.Visible).ToList().ForEach(f => f.Close());
                     timer.Start();
                     try
                     {

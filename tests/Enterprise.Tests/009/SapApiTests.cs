@@ -74,7 +74,7 @@ namespace Enterprise.Tests.P009
             var timer = new Timer { Interval = 100 };
             timer.Tick += (sender, e) =>
             {
-                Form window = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                Form window = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible && f.Text.StartsWith("Notiz"));
                 if (window == null)
                     return;
                 timer.Stop();
