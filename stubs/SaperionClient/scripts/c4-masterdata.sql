@@ -1,5 +1,6 @@
 -- Demo master data for the mask jobs C4-C6 (SaperionClient ... ABLAGE_SB): one company with branch and
--- subject group, a client, an order and a case file of that client, area/folder/register, a topic.
+-- subject group, a client, an order and a case file of that client, area/folder/register, two topics with
+-- their subject's format rule.
 -- psql "postgresql://dms:dms@127.0.0.1/dms" -f stubs/SaperionClient/scripts/c4-masterdata.sql
 delete from n_kzl_unternehmen where kzl_unt_id = 7;
 insert into n_kzl_unternehmen (kzl_unt_id, kzl_unt_nr, kzl_unt_bez, sysindexstate) values (7, 'U07', 'Kanzlei Nord', 0);
@@ -25,3 +26,6 @@ insert into n_arp_register (arp_register_id, arp_register_bez, arp_ordner_link, 
 delete from n_betreff_ext where betreff_ext = 'Einkommensteuer';
 insert into n_betreff_ext (betreff_ext, wi_bez, formatregel, arp_bereich_id, arp_ordner_id, arp_register_id, sysindexstate)
 values ('Einkommensteuer', 'ESt', 'BETREFF_EXT+" "+WI_BEZ', 5, 50, 500, 0);
+delete from n_betreff_ext where betreff_ext = 'Lohnsteuer';
+insert into n_betreff_ext (betreff_ext, wi_bez, formatregel, arp_bereich_id, arp_ordner_id, arp_register_id, sysindexstate)
+values ('Lohnsteuer', 'LSt', 'WI_BEZ+" - "+BETREFF_EXT+" "+VJ', 5, 50, 500, 0);

@@ -193,6 +193,47 @@ namespace Enterprise.Tests.P020
         }
 
         [Fact]
+        public void C4_TheFormatRuleSemanticBuildsTheSubjectFromTheTopicsRuleAndAgainForAChangedTopic()
+        {
+            string connectionString = Environment.GetEnvironmentVariable("PELDEREL_DMS_DB") ?? "Host=127.0.0.1;Username=dms;Password=dms;Database=dms";
+            using (var connection = new NpgsqlConnection(connectionString))
+            {
+                connection.Open();
+                using (var command = new NpgsqlCommand("insert into n_betreff_ext (betreff_ext, formatregel, sysindexstate) values (@first, 'BETREFF_EXT+\" \"+WI_BEZ', 0), (@second, 'WI_BEZ+\" - \"+BETREFF_EXT+\" \"+VJ', 0)", connection))
+                {
+                    command.Parameters.AddWithValue("first", "Einkommensteuer " + _tag);
+                    command.Parameters.AddWithValue("second", "Lohnsteuer " + _tag);
+                    command.ExecuteNonQuery();
+                }
+
+                try
+                {
+                    // Looked up by its key, as MaskControl and MaskInitializationControl do.
+                    IMaskSemanticBase formatRule = DmsServiceProvider.GetService<IMaskSemanticBase>("FormatRule_MaskSemantic");
+                    _mask.SetField("WI_BEZ", "Bescheid");
+                    _mask.SetField("VJ", "2025");
+                    _mask.SetField("BETREFF_EXT", "Einkommensteuer " + _tag);
+                    formatRule.Execute("BETREFF_EXT", _mask);
+                    string firstSubject = _mask.Field("BETREFF");
+                    _mask.SetField("BETREFF_EXT", "Lohnsteuer " + _tag);
+                    formatRule.Execute("BETREFF_EXT", _mask);
+
+                    Assert.Equal("Einkommensteuer " + _tag + " Bescheid", firstSubject);
+                    Assert.Equal("Bescheid - Lohnsteuer " + _tag + " 2025", _mask.Field("BETREFF"));
+                    Assert.Equal(_mask.Field("BETREFF"), _mask.Field("TMP_BETREFF_SAVED"));
+                }
+                finally
+                {
+                    using (var command = new NpgsqlCommand("delete from n_betreff_ext where betreff_ext like @topic", connection))
+                    {
+                        command.Parameters.AddWithValue("topic", "%steuer " + _tag);
+                        command.ExecuteNonQuery();
+                    }
+                }
+            }
+        }
+
+        [Fact]
         public void AStandardPresetOfTheDefinitionReadsAsNoPreset()
         {
             var definition = new XmlDocument();
