@@ -21,5 +21,19 @@ cross join (values
   ('.Insert.1', 'Name', 'Verknüpfung'), ('.Insert.1', 'Ddc', 'I_ARCHIV'), ('.Insert.1', 'Mask', 'SUCHE_SB')
 ) as s(section, key, value)
 on conflict do nothing;
+-- Excel's archive profile also maps the workbook's custom property Kategorie to WI_BEZ (the metadata
+-- window, E7, opens when such a property is read); the count goes up only when the mapping is new.
+with mapping as (
+  insert into sap_ini (section, key, value) values ('MsOffice.Excel.Archive.1', 'SaperionField.2', 'WI_BEZ'),
+    ('MsOffice.Excel.Archive.1', 'SourceType.2', 'Property'), ('MsOffice.Excel.Archive.1', 'Source.2', 'Kategorie')
+  on conflict do nothing returning key)
+update sap_ini set value = '2' where section = 'MsOffice.Excel.Archive.1' and key = 'FieldCount'
+  and exists (select 1 from mapping where key = 'Source.2');
+-- A second Word archive profile, offered once MsOffice.Word.Setup's ArchiveCount is 2: the add-in then
+-- asks which profile files a document.
+insert into sap_ini (section, key, value) values ('MsOffice.Word.Archive.2', 'Name', 'Korrespondenz'),
+  ('MsOffice.Word.Archive.2', 'Ddc', 'I_ARCHIV'), ('MsOffice.Word.Archive.2', 'Mask', 'ABLAGE_SB'),
+  ('MsOffice.Word.Archive.2', 'HideMask', 'true')
+on conflict do nothing;
 
 alter table i_archiv add column if not exists doku_nr varchar(40);

@@ -1,7 +1,9 @@
 /*
  * Login state of the archive session, kept by the archive client: the current user, a login with
- * the credentials the login dialog service asks for, and logout.
+ * the credentials the login dialog service asks for, and logout. A cancelled login dialog refuses
+ * the login with an exception, as the archive refuses a failed one.
  */
+using System.Threading;
 using Torderel.PeldeRel.Shared.Interfaces;
 using Torderel.PeldeRel.Shared.Saperion.Interfaces.Extensions;
 using Torderel.PeldeRel.Shared.Saperion.Interfaces.Presentation;
@@ -34,12 +36,24 @@ namespace Torderel.PeldeRel.Shared.Saperion.Data
 
         public string CurrentUserFullName => SaperionComApi.Application.UserFullName;
 
+        /// <summary>
+        /// Set by a Cancel until the UI thread takes its next message: the guard retries a refused
+        /// login on new instances at once, and those retries are refused without asking again.
+        /// </summary>
+        private bool _cancelled;
+
         private bool Login(int? context, string clientContext)
         {
             var loginDialog = DmsServiceProvider.GetService<IDmsLoginDialogService>();
-            if (loginDialog == null || !loginDialog.ShowLoginDialog())
+            if (loginDialog == null)
             {
                 return false;
+            }
+            if (_cancelled || !loginDialog.ShowLoginDialog())
+            {
+                _cancelled = true;
+                (SynchronizationContext.Current ?? new SynchronizationContext()).Post(state => _cancelled = false, null);
+                throw new DmsPresentationException("DMS login cancelled.");
             }
             DmsCredentials credentials = loginDialog.GetCredentials();
             string password = credentials.Password != null ? credentials.Password.ConvertToString() : string.Empty;

@@ -31,6 +31,7 @@ namespace Office.Host
                         list.SelectedItems.Clear();
                         list.Items[pick - 1].Selected = true;
                     }
+                    foreach (ListBox list in form.Controls.OfType<ListBox>().Where(l => pick > 0 && pick <= l.Items.Count)) { list.SelectedIndex = pick - 1; }
                     string texts = string.Join(" | ", Texts(form).Where(t => !string.IsNullOrWhiteSpace(t)));
                     // Mono's message box paints its text instead of holding it in a label.
                     texts = texts.Length > 0 ? texts : form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(form) as string;

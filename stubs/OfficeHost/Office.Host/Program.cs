@@ -11,7 +11,7 @@
 // --dialogs=<OK|Cancel|Yes|No>[,...] are the person's answers to the dialogs the add-in shows, in turn, the last
 // for every later one (default OK).
 // --query=<FIELD>=<value> (repeatable) is what the person enters into that field of a dialog, such as the
-// archive client's query window; --pick=<n> picks the n-th row of a dialog's list, such as its hit list.
+// archive client's query window; --pick=<n> picks the n-th row of a dialog's list, such as its hit list or the profile choice.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -2,6 +2,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
 
 namespace Torderel.Framework.Windows.Controls
@@ -20,12 +21,43 @@ namespace Torderel.Framework.Windows.Controls
             Numeric
         }
 
+        private const string DateFormat = "dd.MM.yyyy";
+
         private readonly TextBox _textBox = new TextBox();
 
         public ExtendedTextBox()
         {
             _textBox.TextChanged += (sender, e) => OnTextChanged(e);
             SetEditor(_textBox);
+            DataBindings.CollectionChanged += (sender, e) =>
+            {
+                var binding = e.Element as Binding;
+                if (e.Action != CollectionChangeAction.Add || binding == null || binding.PropertyName != "Text")
+                    return;
+                // Mono tells of an added binding twice: the handlers are hooked once.
+                binding.Format -= FormatDate;
+                binding.Format += FormatDate;
+                binding.Parse -= ParseDate;
+                binding.Parse += ParseDate;
+                // The binding showed its value before it was added here: show it again as a date box does.
+                binding.ReadValue();
+            };
+        }
+
+        private void FormatDate(object sender, ConvertEventArgs e)
+        {
+            if (TextBoxType == TextBoxTypes.Date && e.Value is DateTime)
+                e.Value = ((DateTime)e.Value).ToString(DateFormat, CultureInfo.InvariantCulture);
+        }
+
+        // Only a whole dd.MM.yyyy is a date, whatever the machine's culture: a date still being typed
+        // fails to parse, and the binding leaves its source as it is; an empty box is no date.
+        private void ParseDate(object sender, ConvertEventArgs e)
+        {
+            if (TextBoxType != TextBoxTypes.Date || (e.DesiredType != typeof(DateTime) && e.DesiredType != typeof(DateTime?)))
+                return;
+            var text = Convert.ToString(e.Value, CultureInfo.InvariantCulture).Trim();
+            e.Value = text.Length == 0 ? null : (object)DateTime.ParseExact(text, DateFormat, CultureInfo.InvariantCulture);
         }
 
         [Browsable(true)]

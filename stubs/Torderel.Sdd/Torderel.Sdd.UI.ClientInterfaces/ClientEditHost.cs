@@ -89,7 +89,7 @@ namespace Torderel.Sdd.UI.ClientInterfaces
                 table.Controls.Add(active);
                 var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, AutoSize = true };
                 var cancel = new Button { Text = "Abbrechen", DialogResult = DialogResult.Cancel };
-                var ok = new Button { Text = "Speichern", DialogResult = DialogResult.OK };
+                var ok = new Button { Text = "Speichern" };
                 buttons.Controls.Add(cancel);
                 buttons.Controls.Add(ok);
                 form.Controls.Add(table);
@@ -100,10 +100,9 @@ namespace Torderel.Sdd.UI.ClientInterfaces
                 {
                     var error = Check(id, boxes["Nummer"].Text.Trim(), boxes["Name"].Text.Trim());
                     if (error != null)
-                    {
                         MessageBox.Show(form, error, form.Text);
-                        form.DialogResult = DialogResult.None;
-                    }
+                    else
+                        form.DialogResult = DialogResult.OK;
                 };
                 if (form.ShowDialog(owner as IWin32Window) != DialogResult.OK)
                     return false;

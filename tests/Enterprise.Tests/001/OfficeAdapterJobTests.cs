@@ -2,7 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
+using Enterprise.Tests.P010;
 using Enterprise.Tests.P013;
+using Npgsql;
 using Xunit;
 
 namespace Enterprise.Tests.P001
@@ -14,6 +16,8 @@ namespace Enterprise.Tests.P001
     [Collection("Archive session")]
     public class OfficeAdapterJobTests
     {
+        private const string ExcelProfile = "MsOffice.Excel.Archive.1";
+
         [Fact]
         public void E3_ArchiveNew_FilesTheLetterAndWritesTheDmsPropertiesIntoIt()
         {
@@ -98,25 +102,33 @@ namespace Enterprise.Tests.P001
         }
 
         [Fact]
-        public void E7_ShowDocumentMetadata_ShowsApplicationAndDocumentWhenTheWorkbookIsArchived()
+        public void E7_ShowDocumentMetadata_ListsTheCustomPropertiesOfTheWorkbookBeingArchived()
         {
             string workbook = Path.Combine(OfficeHostRunner.WorkFolder("p001-e7"), "prices.xlsx");
             File.WriteAllText(workbook, "Artikel;Preis\r\n");
+            File.WriteAllText(workbook + ".office.xml", "<document><custom name=\"Kategorie\" type=\"4\">Preisliste</custom></document>");
             Directory.CreateDirectory(OfficeHostRunner.UserConfigFolder);
             string settings = Path.Combine(OfficeHostRunner.UserConfigFolder, "DMSClassicOISettings.xml");
             File.WriteAllText(settings, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "010_TorderelPeldeRelAppComponentsBas", "config", "DMSClassicOISettings.xml"))
                 .Replace("<ShowDocumentMetadata>false<", "<ShowDocumentMetadata>true<"));
+            string fieldCount = FieldCount();
             string output;
             try
             {
+                OiSettingsAndProfilesTests.Ini(ExcelProfile, "SaperionField.2", "WI_BEZ");
+                OiSettingsAndProfilesTests.Ini(ExcelProfile, "SourceType.2", "Property");
+                OiSettingsAndProfilesTests.Ini(ExcelProfile, "Source.2", "Kategorie");
+                OiSettingsAndProfilesTests.Ini(ExcelProfile, "FieldCount", "2");
                 output = OfficeHostRunner.Run(out int _, "Excel", "cmdArchiveNew", workbook);
             }
             finally
             {
                 File.Delete(settings);
+                OiSettingsAndProfilesTests.Ini(ExcelProfile, "FieldCount", fieldCount);
             }
 
-            Assert.Contains("dialog 'Dokument-Metadaten': Anwendung: Microsoft Excel\nDokument: " + workbook + "\n", output.Replace("\r", ""));
+            Assert.Contains("dialog 'Dokument-Metadaten': Anwendung: Microsoft Excel\nDokument: " + workbook + "\nZusatzinformation: <keine Angabe>\nMetadaten:\n    Kategorie = Preisliste -> OK",
+                output.Replace("\r", ""));
         }
 
         [Fact]
@@ -158,6 +170,17 @@ namespace Enterprise.Tests.P001
             string letter = Path.Combine(OfficeHostRunner.WorkFolder(folderName), name);
             File.WriteAllText(letter, "Dear client,\r\nplease find our offer.\r\n");
             return letter;
+        }
+
+        private static string FieldCount()
+        {
+            using (var connection = new NpgsqlConnection(Environment.GetEnvironmentVariable("PELDEREL_DMS_DB") ?? "Host=127.0.0.1;Username=dms;Password=dms;Database=dms"))
+            using (var command = new NpgsqlCommand("select value from sap_ini where section = @p0 and key = 'FieldCount'", connection))
+            {
+                connection.Open();
+                command.Parameters.AddWithValue("p0", ExcelProfile);
+                return (string)command.ExecuteScalar();
+            }
         }
     }
 }

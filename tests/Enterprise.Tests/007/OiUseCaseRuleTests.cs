@@ -139,6 +139,28 @@ namespace Enterprise.Tests.P007
             }
         }
 
+        [Fact]
+        public void ArchiveNew_WithTwoArchiveProfiles_FilesUnderTheProfileChosen_AndNothingWhenTheChoiceIsCancelled()
+        {
+            string letter = Path.Combine(OfficeHostRunner.WorkFolder("p007-profile"), "letter.docx");
+            File.WriteAllText(letter, "letter");
+            try
+            {
+                OiSettingsAndProfilesTests.Ini("MsOffice.Word.Setup", "ArchiveCount", "2");
+
+                string chosen = OfficeHostRunner.Run(out int exitCode, "Word", "cmdArchiveNew", letter, "--pick=2");
+                string cancelled = OfficeHostRunner.Run(out int _, "Word", "cmdArchiveNew", letter, "--dialogs=Cancel");
+
+                Assert.Equal(0, exitCode);
+                Assert.Matches(@"document \S*Korrespondenz_\d{8}_\d{9}\.docx saved True", chosen);
+                Assert.Contains("document " + letter + " saved True", cancelled);
+            }
+            finally
+            {
+                OiSettingsAndProfilesTests.Ini("MsOffice.Word.Setup", "ArchiveCount", "1");
+            }
+        }
+
         private static string Scalar(string sql, params object[] values)
         {
             using (var connection = new NpgsqlConnection(System.Environment.GetEnvironmentVariable("PELDEREL_DMS_DB") ?? "Host=127.0.0.1;Username=dms;Password=dms;Database=dms"))

@@ -36,23 +36,26 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company.Extender
         {
             using (Tracer.TraceMethod(Level.Verbose, Namespace.TraceCategory, this, null))
             {
-                AddPanel("panelInvoiceNumber", txtInvoiceNumber);
-                AddPanel("panelInvoiceDate", dtInvoiceDate);
-                AddPanel("panelInvoiceAmount", txtInvoiceAmount);
-                AddPanel("panelDateOfPayment", dtDateOfPayment);
-                AddPanel("panelImpersonalAccount", cmbImpersonalAccount);
-                AddPanel("panelCostCenter", cmbCostCenter);
-                AddPanel("panelCostUnit", cmbCostUnit);
-                AddPanel("panelFibuAccount", txtFibuAccount);
+                AddPanel("panelInvoiceNumber", txtInvoiceNumber, "AccountingView.InvoiceNumber");
+                AddPanel("panelInvoiceDate", dtInvoiceDate, "AccountingView.InvoiceDate");
+                AddPanel("panelInvoiceAmount", txtInvoiceAmount, "AccountingView.InvoiceAmount");
+                AddPanel("panelDateOfPayment", dtDateOfPayment, "AccountingView.DateOfPayment");
+                AddPanel("panelImpersonalAccount", cmbImpersonalAccount, "AccountingView.ImpersonalAccount");
+                AddPanel("panelCostCenter", cmbCostCenter, "AccountingView.CostCenter");
+                AddPanel("panelCostUnit", cmbCostUnit, "AccountingView.CostUnit");
+                AddPanel("panelFibuAccount", txtFibuAccount, "AccountingView.FibuAccount");
                 Controls.Add(flowLayoutAccounting);
                 Size = new Size(500, flowLayoutAccounting.Controls.Count * 28);
             }
         }
 
-        private void AddPanel(string panelName, Control control)
+        private void AddPanel(string panelName, Control control, string presentationKey)
         {
             var panel = new Panel { Name = panelName, Size = new Size(498, 23), Margin = new Padding(0, 0, 0, 5) };
             control.Dock = DockStyle.Fill;
+            presentationProvider.SetPresentationFormat(control, "{0}:");
+            presentationProvider.SetPresentationKey(control, presentationKey);
+            presentationProvider.SetPresentationResourceDictionaryKey(control, "Torderel.PeldeRel.DocTrayPlugIn.Resources.Default");
             panel.Controls.Add(control);
             flowLayoutAccounting.Controls.Add(panel);
         }

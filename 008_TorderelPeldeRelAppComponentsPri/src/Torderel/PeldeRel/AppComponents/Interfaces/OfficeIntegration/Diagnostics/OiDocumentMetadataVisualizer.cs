@@ -1,6 +1,7 @@
 /*
- * The diagnostics window of the Office integration (setting ShowDocumentMetadata): a document
- * adapter hands over its metadata on request, and the window shows application, document name,
+ * The diagnostics window of the Office integration (setting ShowDocumentMetadata): the field
+ * mappings ask for it before they run, and it opens when the document's adapter next hands over
+ * its metadata (which a mapping's property lookup requests), showing application, document name,
  * the additional information and that metadata.
  */
 namespace Torderel.PeldeRel.AppComponents.Interfaces.OfficeIntegration.Diagnostics
@@ -14,20 +15,21 @@ namespace Torderel.PeldeRel.AppComponents.Interfaces.OfficeIntegration.Diagnosti
     [DmsService(typeof(IOiDocumentMetadataVisualizer))]
     public sealed class OiDocumentMetadataVisualizer : IOiDocumentMetadataVisualizer
     {
-        // the metadata the last adapter delivered
-        private IDictionary<string, string> _documentMetadata = new Dictionary<string, string>();
+        // application, document and additional information the window was asked for, until the adapter delivers
+        private string[] _documentToShow;
 
         public void RequestDocumentMetadata(Action<IDictionary<string, string>> deliverDocumentMetadata)
         {
+            string[] document = _documentToShow;
+            if (document == null)
+            {
+                return;
+            }
+            _documentToShow = null;
             var documentMetadata = new Dictionary<string, string>();
             deliverDocumentMetadata?.Invoke(documentMetadata);
-            _documentMetadata = documentMetadata;
-        }
-
-        public void ShowDocumentMetadata(string applicationName, string documentName, string additionalInfo)
-        {
-            var lines = new List<string> { "Anwendung: " + applicationName, "Dokument: " + documentName, "Zusatzinformation: " + additionalInfo, "Metadaten:" };
-            lines.AddRange(_documentMetadata.Select(entry => "    " + entry.Key + " = " + entry.Value));
+            var lines = new List<string> { "Anwendung: " + document[0], "Dokument: " + document[1], "Zusatzinformation: " + document[2], "Metadaten:" };
+            lines.AddRange(documentMetadata.Select(entry => "    " + entry.Key + " = " + entry.Value));
             using (var form = new Form { Text = "Dokument-Metadaten", Width = 520, Height = 360, StartPosition = FormStartPosition.CenterScreen })
             {
                 var text = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, WordWrap = false, Dock = DockStyle.Fill, Text = string.Join(Environment.NewLine, lines) };
@@ -39,6 +41,11 @@ namespace Torderel.PeldeRel.AppComponents.Interfaces.OfficeIntegration.Diagnosti
                 form.ActiveControl = close;
                 form.ShowDialog();
             }
+        }
+
+        public void ShowDocumentMetadata(string applicationName, string documentName, string additionalInfo)
+        {
+            _documentToShow = new[] { applicationName, documentName, additionalInfo };
         }
     }
 }
