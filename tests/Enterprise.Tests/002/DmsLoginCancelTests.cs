@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using Torderel.PeldeRel.Shared.Interfaces;
 using Torderel.PeldeRel.Shared.Saperion.Interfaces.Infrastructure;
@@ -17,9 +16,8 @@ namespace Enterprise.Tests.P002
         [Fact]
         public void CancelledDmsLogin_AsksOnceAndRefusesTheAction_ALaterActionAsksAgain()
         {
-            SynchronizationContext testContext = SynchronizationContext.Current;
             // the context a WinForms UI thread has, as in the Office host
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            var uiThread = new UiThreadContext();
             var session = new SaperionApplication();
             string previousUser;
             using (DisableGuardNativeObject.Guard(session))
@@ -57,7 +55,7 @@ namespace Enterprise.Tests.P002
                     if (previousUser.Length > 0) { session.Login(previousUser, ""); } else { session.Logout(); }
                 }
                 session.Dispose();
-                SynchronizationContext.SetSynchronizationContext(testContext);
+                uiThread.Dispose();
             }
         }
     }

@@ -133,7 +133,8 @@ namespace Enterprise.Tests.P006
                     typeof(FrmPrint).GetField("progressWindow", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(print, new FrmProgress(ProgressType.PdfConvert));
                     try
                     {
-                        Assert.True((bool)BinderFixture.Call(print, "Convert", true));
+                        using (new UiThreadContext())
+                            Assert.True((bool)BinderFixture.Call(print, "Convert", true));
                     }
                     catch (Win32Exception)
                     {
@@ -163,7 +164,8 @@ namespace Enterprise.Tests.P006
                     timer.Start();
                     try
                     {
-                        Assert.True((bool)BinderFixture.Call(print, "Convert", false));
+                        using (new UiThreadContext())
+                            Assert.True((bool)BinderFixture.Call(print, "Convert", false));
                     }
                     catch (Win32Exception)
                     {
