@@ -158,6 +158,70 @@ namespace Enterprise.Tests.P004
         }
 
         [Fact]
+        public void Archive_WithoutTheMandatoryInvoiceNumber_NamesTheFieldByItsCaption()
+        {
+            var configuration = Path.Combine(folder, "settings", "PeldeRel.Dokumentekorb.SettingsContext.Enterprise", "PeldeRel.Settings.MaskConfiguration.xml");
+            File.WriteAllText(configuration, File.ReadAllText(configuration).Replace("<Name>panelImpersonalAccount</Name>",
+                "<Name>panelInvoiceNumber</Name><Parent>flowLayoutAccounting</Parent><Position>0</Position><Mandatory>true</Mandatory><Visible>true</Visible></MaskControlConfiguration><MaskControlConfiguration><Name>panelImpersonalAccount</Name>"));
+            var file = NewFile("rechnung-ohne-nummer.pdf", "IndexMask.Note", "Rechnung");
+            using (var host = new TrayHost())
+            {
+                var workspace = new DeckWorkspace { Dock = System.Windows.Forms.DockStyle.Fill };
+                host.MainWindow.Controls.Add(workspace);
+                var provider = host.ShowIndexMask("CompanyMaskProvider", workspace, new MessageListener());
+                var document = host.OpenDocument(file);
+                provider.ShowIndex(document);
+                host.MainWindow.Show();
+                var presentation = (CompanyMaskPresentation)Presentation(provider);
+                presentation.SelectedCompany = "10001";
+                presentation.SelectedBereich = "3";
+                presentation.SelectedOrdner = "30";
+
+                var window = new StringWriter();
+                var console = Console.Out;
+                Console.SetOut(window);
+                try
+                {
+                    Assert.Empty(provider.Archive(new List<global::PeldeRel.Dokumentekorb.Public.ITrayDocument> { document }));
+                }
+                finally
+                {
+                    Console.SetOut(console);
+                    host.MainWindow.Close();
+                }
+                Assert.Contains("Data quality (Belegnummer): DKO10001 Das Feld Belegnummer muss gefüllt werden.", window.ToString());
+            }
+        }
+
+        [Fact]
+        public void TypedRecordDate_IsFiledAsThatDate()
+        {
+            var file = NewFile("auftrag.pdf", "IndexMask.Note", "Auftrag");
+            using (var host = new TrayHost())
+            {
+                var workspace = new DeckWorkspace { Dock = System.Windows.Forms.DockStyle.Fill };
+                host.MainWindow.Controls.Add(workspace);
+                var provider = host.ShowIndexMask("CompanyMaskProvider", workspace, new MessageListener());
+                provider.ShowIndex(host.OpenDocument(file));
+                host.MainWindow.Show();
+                var presentation = (CompanyMaskPresentation)Presentation(provider);
+                presentation.SelectedCompany = "10001";
+                presentation.SelectedBereich = "3";
+                presentation.SelectedOrdner = "34";
+                var box = Controls(host.MainWindow).OfType<Torderel.Framework.Windows.Controls.ExtendedTextBox>().Single(c => c.Name == "dtRecordDate");
+
+                // Typed key by key at the end of the box.
+                foreach (var key in "17.12.2026")
+                    box.Text += key;
+
+                Assert.Equal("17.12.2026", box.Text);
+                var archiveData = presentation.Extenders.OfType<OrderRecordsExtender>().Single().GetArchiveData();
+                Assert.Equal(new DateTime(2026, 12, 17).ToShortDateString(), archiveData["BELEG_DATUM"]);
+                host.MainWindow.Close();
+            }
+        }
+
+        [Fact]
         public void ShowIndex_TakesCompanyInvoiceLocationAndInvoiceDataFromTheZugferdResult()
         {
             var file = NewFile("zugferd.pdf", "IndexMask.Note", null);
