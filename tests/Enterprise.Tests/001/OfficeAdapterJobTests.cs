@@ -2,9 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
+using Enterprise.Tests.P007;
 using Enterprise.Tests.P010;
 using Enterprise.Tests.P013;
-using Npgsql;
 using Xunit;
 
 namespace Enterprise.Tests.P001
@@ -111,7 +111,7 @@ namespace Enterprise.Tests.P001
             string settings = Path.Combine(OfficeHostRunner.UserConfigFolder, "DMSClassicOISettings.xml");
             File.WriteAllText(settings, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "010_TorderelPeldeRelAppComponentsBas", "config", "DMSClassicOISettings.xml"))
                 .Replace("<ShowDocumentMetadata>false<", "<ShowDocumentMetadata>true<"));
-            string fieldCount = FieldCount();
+            string fieldCount = OiUseCaseRuleTests.Scalar("select value from sap_ini where section = @p0 and key = 'FieldCount'", ExcelProfile);
             string output;
             try
             {
@@ -170,17 +170,6 @@ namespace Enterprise.Tests.P001
             string letter = Path.Combine(OfficeHostRunner.WorkFolder(folderName), name);
             File.WriteAllText(letter, "Dear client,\r\nplease find our offer.\r\n");
             return letter;
-        }
-
-        private static string FieldCount()
-        {
-            using (var connection = new NpgsqlConnection(Environment.GetEnvironmentVariable("PELDEREL_DMS_DB") ?? "Host=127.0.0.1;Username=dms;Password=dms;Database=dms"))
-            using (var command = new NpgsqlCommand("select value from sap_ini where section = @p0 and key = 'FieldCount'", connection))
-            {
-                connection.Open();
-                command.Parameters.AddWithValue("p0", ExcelProfile);
-                return (string)command.ExecuteScalar();
-            }
         }
     }
 }

@@ -161,7 +161,7 @@ namespace Enterprise.Tests.P007
             }
         }
 
-        private static string Scalar(string sql, params object[] values)
+        internal static string Scalar(string sql, params object[] values)
         {
             using (var connection = new NpgsqlConnection(System.Environment.GetEnvironmentVariable("PELDEREL_DMS_DB") ?? "Host=127.0.0.1;Username=dms;Password=dms;Database=dms"))
             using (var command = new NpgsqlCommand(sql, connection))
