@@ -721,7 +721,8 @@ namespace Torderel.PeldeRel.Shared.Base
       // build rollover-filename [DMSWCFService_AA1.log]
       var target = System.IO.Path.Combine(path, string.Format(System.Globalization.CultureInfo.CurrentCulture, "{0}_{1}{2}{3}", filename, RolloverFilenameIdent, RolloverNextNumber, extension));
 
-      // move file for rollover - merge current trace-component => rollover-trace-component
+      // move file for rollover - the current trace-component takes the place of the rollover-trace-component with this number (after a wrap, the oldest)
+      System.IO.File.Delete(target);
       System.IO.File.Move(currentTraceComponent, target);
     }
 

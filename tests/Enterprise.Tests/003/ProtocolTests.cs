@@ -37,21 +37,23 @@ namespace Enterprise.Tests.P003
                 Assert.Contains("Application: P003Protocol", protocolText);
                 Assert.Contains("| transferred 7 clients", protocolText);
 
+                // 2,600 lines of 1,000 characters fill more than four files of 512 KB: the rolled
+                // numbers run 1, 2, 3 and wrap to 1, which replaces the oldest rolled file.
                 Guid trace = DmsTracer.InitializeTrace("P003Trace", "K0000128", true,
-                    new DmsTraceRolloverOptions { BaseFilename = "p003trace", RolloverFileSizeLimit = 1 });
-                DmsTracer.TraceError(trace, "failed {0}", 1);
-                DmsTracer.TraceVerbose(trace, "not wanted");
+                    new DmsTraceRolloverOptions { BaseFilename = "p003trace", RolloverFileSizeLimit = 1, RolloverFileNumber = 3 });
                 string line = new string('x', 1000);
-                for (int i = 0; i < 600; i++)
+                for (int i = 0; i < 2600; i++)
                     DmsTracer.TraceInformation(trace, line);
+                DmsTracer.TraceVerbose(trace, "not wanted");
+                DmsTracer.TraceError(trace, "failed {0}", 1);
                 DmsTracer.TerminateTrace(trace);
 
                 string[] traceFiles = Directory.GetFiles(logFolder, "p003trace*");
-                Assert.True(traceFiles.Length >= 2, string.Join(", ", traceFiles));
+                Assert.Equal(4, traceFiles.Length);
                 Assert.True(traceFiles.All(f => new FileInfo(f).Length < 600 * 1024));
-                string allTrace = string.Concat(traceFiles.Select(File.ReadAllText));
-                Assert.Contains("$ERROR$ : failed 1", allTrace);
-                Assert.DoesNotContain("not wanted", allTrace);
+                string current = File.ReadAllText(Path.Combine(logFolder, "p003trace.log"));
+                Assert.Contains("$ERROR$ : failed 1", current);
+                Assert.DoesNotContain("not wanted", string.Concat(traceFiles.Select(File.ReadAllText)));
             }
         }
 
