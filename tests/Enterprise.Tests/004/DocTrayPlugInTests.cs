@@ -39,6 +39,8 @@ namespace Enterprise.Tests.P004
         public DocTrayPlugInTests()
         {
             previous = Execute(Rows);
+            // the plug-in reads its import folders in the archive client's session
+            new Saperion.Application().Login("ADMIN", string.Empty);
         }
 
         public void Dispose()

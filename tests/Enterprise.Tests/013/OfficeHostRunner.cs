@@ -25,6 +25,8 @@ namespace Enterprise.Tests.P013
 
         public static string Run(out int exitCode, params string[] arguments)
         {
+            // log in to the archive client first, as the README's first step does: the add-in works in its session
+            new Saperion.Application().Login("ADMIN", string.Empty);
             var start = new ProcessStartInfo("mono", "OfficeHost.exe " + string.Join(" ", Array.ConvertAll(arguments, a => "\"" + a + "\"")))
             {
                 WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,

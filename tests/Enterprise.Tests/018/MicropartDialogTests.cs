@@ -126,6 +126,8 @@ namespace Enterprise.Tests.P018
         public void ReportListExportsHtmlAndCsvWithUnfilledCellsEmpty()
         {
             var workItem = MasterDataTestEnvironment.Prepare();
+            // the export folder is read from the archive client's settings, in its session
+            new Saperion.Application().Login("ADMIN", string.Empty);
             var report = workItem.Services.Get<Torderel.Framework.WorkItemModel.IWorkItemManager>(true).GetWorkItem<IDmsReportDialogWorkItem>(workItem);
             report.AsWorkItem().Run();
             report.Initialize(2);

@@ -30,6 +30,8 @@ namespace Enterprise.Tests.P020
         public MaskServiceTests()
         {
             Enterprise.Tests.P022.DmsServiceProviderSharedBaseTests.UseConfigDbWithSharedBase();
+            // the mask services run in the archive client's session, which the mask semantics read settings from
+            new Saperion.Application().Login("ADMIN", string.Empty);
             _nativeMask = new Saperion.Application().OpenQuery("I_ARCHIV", "ABLAGE_SB");
             _mask = new ApiMask(_nativeMask);
         }
