@@ -140,16 +140,7 @@ namespace Enterprise.Tests.P004
             using (var host = new TrayHost())
             {
                 var listener = new MessageListener();
-                var workspace = new DeckWorkspace { Dock = System.Windows.Forms.DockStyle.Fill };
-                host.MainWindow.Controls.Add(workspace);
-                var provider = host.ShowIndexMask("CompanyMaskProvider", workspace, listener);
-                var document = host.OpenDocument(file);
-                provider.ShowIndex(document);
-                host.MainWindow.Show();
-                var presentation = (CompanyMaskPresentation)Presentation(provider);
-                presentation.SelectedCompany = "10001";
-                presentation.SelectedBereich = "3";
-                presentation.SelectedOrdner = "31";
+                var provider = ShowMaskInMainWindow(host, file, listener, "31", out var document);
 
                 Assert.Empty(provider.Archive(new List<global::PeldeRel.Dokumentekorb.Public.ITrayDocument> { document }));
                 Assert.Equal("DKO10001", listener.Messages.Single().MessageId);
@@ -166,16 +157,7 @@ namespace Enterprise.Tests.P004
             var file = NewFile("rechnung-ohne-nummer.pdf", "IndexMask.Note", "Rechnung");
             using (var host = new TrayHost())
             {
-                var workspace = new DeckWorkspace { Dock = System.Windows.Forms.DockStyle.Fill };
-                host.MainWindow.Controls.Add(workspace);
-                var provider = host.ShowIndexMask("CompanyMaskProvider", workspace, new MessageListener());
-                var document = host.OpenDocument(file);
-                provider.ShowIndex(document);
-                host.MainWindow.Show();
-                var presentation = (CompanyMaskPresentation)Presentation(provider);
-                presentation.SelectedCompany = "10001";
-                presentation.SelectedBereich = "3";
-                presentation.SelectedOrdner = "30";
+                var provider = ShowMaskInMainWindow(host, file, new MessageListener(), "30", out var document);
 
                 var window = new StringWriter();
                 var console = Console.Out;
@@ -199,15 +181,7 @@ namespace Enterprise.Tests.P004
             var file = NewFile("auftrag.pdf", "IndexMask.Note", "Auftrag");
             using (var host = new TrayHost())
             {
-                var workspace = new DeckWorkspace { Dock = System.Windows.Forms.DockStyle.Fill };
-                host.MainWindow.Controls.Add(workspace);
-                var provider = host.ShowIndexMask("CompanyMaskProvider", workspace, new MessageListener());
-                provider.ShowIndex(host.OpenDocument(file));
-                host.MainWindow.Show();
-                var presentation = (CompanyMaskPresentation)Presentation(provider);
-                presentation.SelectedCompany = "10001";
-                presentation.SelectedBereich = "3";
-                presentation.SelectedOrdner = "34";
+                var presentation = (CompanyMaskPresentation)Presentation(ShowMaskInMainWindow(host, file, new MessageListener(), "34", out _));
                 var box = Controls(host.MainWindow).OfType<Torderel.Framework.Windows.Controls.ExtendedTextBox>().Single(c => c.Name == "dtRecordDate");
 
                 // Typed key by key at the end of the box.
@@ -249,6 +223,24 @@ namespace Enterprise.Tests.P004
                 Assert.True(section.RectangleToClient(steps[2].RectangleToScreen(steps[2].ClientRectangle)).Bottom <= section.Height, "step 3 lies inside its section");
                 form.Close();
             }
+        }
+
+        // The mask in the tray's main window, pointed at the file and filing it to company 10001, area
+        // Unternehmen (3), folder ordner.
+        private static global::PeldeRel.Dokumentekorb.Public.ISingleSelectIndexMaskProvider ShowMaskInMainWindow(TrayHost host, string file, MessageListener listener,
+            string ordner, out global::PeldeRel.Dokumentekorb.Public.ITrayDocument document)
+        {
+            var workspace = new DeckWorkspace { Dock = System.Windows.Forms.DockStyle.Fill };
+            host.MainWindow.Controls.Add(workspace);
+            var provider = host.ShowIndexMask("CompanyMaskProvider", workspace, listener);
+            document = host.OpenDocument(file);
+            provider.ShowIndex(document);
+            host.MainWindow.Show();
+            var presentation = (CompanyMaskPresentation)Presentation(provider);
+            presentation.SelectedCompany = "10001";
+            presentation.SelectedBereich = "3";
+            presentation.SelectedOrdner = ordner;
+            return provider;
         }
 
         private static IEnumerable<System.Windows.Forms.Control> Controls(System.Windows.Forms.Control parent)
