@@ -151,22 +151,28 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                         var crossDomainCaller =
                             GetCrossAppDomainCaller();
 
-                        // The cast to IExtensionStartup makes the runtime binder pass the
-                        // extension under that interface type. The single-element array carries
-                        // the document's full file name as the operation's argument.
-                        int opResult = crossDomainCaller?.Execute(
-                            (IExtensionStartup) onCompatibilityExtension,
-                            flushMetadataOPCode,
-                            new[] {documentAdapter.FullFileName});
+                        if (crossDomainCaller != null)
+                        {
+                            // The cast to IExtensionStartup makes the runtime binder pass the
+                            // extension under that interface type. The single-element array carries
+                            // the document's full file name as the operation's argument.
+                            int opResult = crossDomainCaller.Execute(
+                                (IExtensionStartup) onCompatibilityExtension,
+                                flushMetadataOPCode,
+                                new[] {documentAdapter.FullFileName});
 
-                        scope.RecordInformation(
-                            string.Format(
-                                "executed 'FlushMetadata' (306) with result '{0}'",
-                                opResult));
+                            scope.RecordInformation(
+                                string.Format(
+                                    "executed 'FlushMetadata' (306) with result '{0}'",
+                                    opResult));
 
-                        // Set once Execute has returned, whatever opResult holds; the operation
-                        // result is only recorded.
-                        result = true;
+                            // Set once Execute has returned, whatever opResult holds; the operation
+                            // result is only recorded.
+                            result = true;
+                        }
+                        else
+                            scope.RecordInformation(
+                                "WARNING: cross-domain caller is <null>!");
                     }
                     else
                         scope.RecordInformation(
