@@ -218,9 +218,9 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         public virtual IReadOnlyCollection<IOfficeDocumentLinkAdapter> GetDocumentLinks(
                   Func<IOfficeDocumentLinkAdapter, bool> predicate)
         {
-            // The base ignores the predicate and returns null rather than a collection. Callers of
-            // an adapter that does not override this therefore receive null.
-            return null;
+            // The base ignores the predicate and returns an empty collection. Callers of an
+            // adapter that does not override this therefore receive no links.
+            return new List<IOfficeDocumentLinkAdapter>().AsReadOnly();
         }
 
         /// <summary>
