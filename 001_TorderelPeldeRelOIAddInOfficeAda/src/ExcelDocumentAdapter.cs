@@ -733,6 +733,10 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                         {
                             scope.RecordInformation("NO hyperlinks in active sheet!");
                         }
+
+                        Nar(hyperlinks);
+                        hyperlinks = null;
+                        Nar(worksheet);
                     }
                 }
                 catch (Exception ex)
@@ -909,7 +913,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                         customDocumentProperty = customDocumentProperties[propertyName];
 
                         // success
-                        result = customDocumentProperty?.Value;
+                        result = customDocumentProperty?.Value?.ToString();
                         scope.RecordInformation(string.Format("custDocProp {0} FOUND", customDocumentProperty?.Name));
 
                         propertyProcessed = true;
@@ -967,7 +971,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                             // Add throws when a key is already present, for example a name the
                             // caller had put in beforehand. The outer catch records the failure
                             // and ends the copy, and the entries added so far stay in place.
-                            documentMetadata.Add(customProperty.Name, customProperty.Value);
+                            documentMetadata.Add(customProperty.Name, Convert.ToString((object)customProperty.Value, CultureInfo.CurrentCulture));
                             scope.RecordInformation(string.Format("ADDED: {0} | {1}", customProperty.Name, customProperty.Value));
                         }
                         finally
