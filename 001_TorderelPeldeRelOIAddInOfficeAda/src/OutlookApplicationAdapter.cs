@@ -393,11 +393,12 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                     // can't view the item...
                     if (DmsExceptionHelper.IsSystemException(e))
                     {
-                        // Only system exceptions leave the method. Any other failure ends here
-                        // without a record or a message, and the call returns as if it had
-                        // succeeded.
+                        // Only system exceptions leave the method. Any other failure is recorded
+                        // without a message, and the call returns normally.
                         throw;
                     }
+
+                    DmsRecorder.RecordError(Reasons.Trace, OutlookAdaptersModule.OpenDocument, null, e);
                 }
                 finally
                 {
