@@ -207,12 +207,13 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                     }
                     catch (Exception ex)
                     {
-                        // Unlike AddNewAttachment, non-system failures here are recorded but not
-                        // rethrown, so the caller gets no sign that removal failed.
+                        // As in AddNewAttachment, non-system failures here are recorded and then
+                        // rethrown, so the caller sees that removal failed.
                         if (ex.IsSystemException())
                             throw;
 
                         DmsRecorder.RecordError(Reasons.OfficeAdapter, OpCodes.OutlookAdaptersModule.RemoveProperty, null, ex);
+                        throw;
                     }
                     finally
                     {
@@ -507,10 +508,9 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                         up = ups?.Find(propertyName, Type.Missing);
                         if (up != null)
                         {
-                            // The value is taken with an "as string" cast, so a non-text property
-                            // such as a yes/no flag gives null even though propertyProcessed
-                            // becomes true.
-                            result = up.Value as string;
+                            // The value is converted to its text form, so a non-text property
+                            // such as a yes/no flag gives its string representation.
+                            result = up.Value?.ToString();
                             recorder.RecordInformation($"user-property '{propertyName}' FOUND");
                             propertyProcessed = true;
                         }
@@ -775,9 +775,10 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                     if (ex.IsSystemException())
                         throw;
 
-                    // Non-system failures are recorded but not rethrown, so GuardSaveAsAction and
-                    // SaveAs continue as if the save-as had succeeded.
+                    // Non-system failures are recorded and rethrown, so SaveAs does not go on
+                    // as if the save-as had succeeded.
                     DmsRecorder.RecordError(Reasons.OfficeAdapter, OpCodes.OutlookAdaptersModule.NativeSaveAs, null, ex);
+                    throw;
                 }
             }
         }
@@ -805,13 +806,13 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                         ["EntryID".ToLower(CultureInfo.CurrentCulture)] = new Tuple<string, Func<string, string>>(null, (string fieldName) => OutlookItem.EntryID),
                         ["Flagstatus".ToLower(CultureInfo.CurrentCulture)] = new Tuple<string, Func<string, string>>("FlagStatus", GetMailItemField),
                         ["Folder".ToLower(CultureInfo.CurrentCulture)] = new Tuple<string, Func<string, string>>("Folder", GetParentFolderHierarchy),
-                        ["Importance".ToLower(CultureInfo.CurrentCulture)] = new Tuple<string, Func<string, string>>(null, (string fieldName) => OutlookItem.Importance),
-                        ["Parent".ToLower(CultureInfo.CurrentCulture)] = new Tuple<string, Func<string, string>>(null, (string fieldName) => OutlookItem.Parent),
+                        ["Importance".ToLower(CultureInfo.CurrentCulture)] = new Tuple<string, Func<string, string>>(null, (string fieldName) => OutlookItem.Importance.ToString()),
+                        ["Parent".ToLower(CultureInfo.CurrentCulture)] = new Tuple<string, Func<string, string>>(null, (string fieldName) => OutlookItem.Parent?.Name),
                         ["ReceivedDate".ToLower(CultureInfo.CurrentCulture)] = new Tuple<string, Func<string, string>>("ReceivedDate", GetReceivedTimePartForMailAndMeeting),
                         ["ReceivedTime".ToLower(CultureInfo.CurrentCulture)] = new Tuple<string, Func<string, string>>("ReceivedTime", GetReceivedTimePartForMailAndMeeting),
                         ["Recipients".ToLower(CultureInfo.CurrentCulture)] = new Tuple<string, Func<string, string>>("Recipients", GetAllRecipients),
                         ["SenderName".ToLower(CultureInfo.CurrentCulture)] = new Tuple<string, Func<string, string>>("SenderName", GetMailItemField),
-                        ["Size".ToLower(CultureInfo.CurrentCulture)] = new Tuple<string, Func<string, string>>(null, (string fieldName) => OutlookItem.Size),
+                        ["Size".ToLower(CultureInfo.CurrentCulture)] = new Tuple<string, Func<string, string>>(null, (string fieldName) => OutlookItem.Size.ToString(CultureInfo.CurrentCulture)),
                         ["To".ToLower(CultureInfo.CurrentCulture)] = new Tuple<string, Func<string, string>>("To", GetMailItemField),
                         //// for file-naming purposes:
                         ["Subject".ToLower(CultureInfo.CurrentCulture)] = new Tuple<string, Func<string, string>>(null, (string fieldName) => OutlookItem.Subject)
@@ -869,8 +870,8 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 {
                     // The named property is read by reflection on the mail item, so fieldName must
                     // match a public property name. A value that is not a string, such as an enum
-                    // flag, comes back as null.
-                    result = mailItem.GetType().InvokeMember(fieldName, BindingFlags.GetProperty | BindingFlags.Instance | BindingFlags.Public, null, mailItem, null) as string;
+                    // flag, comes back in its text form.
+                    result = mailItem.GetType().InvokeMember(fieldName, BindingFlags.GetProperty | BindingFlags.Instance | BindingFlags.Public, null, mailItem, null)?.ToString();
                     recorder.RecordInformation($"field-value retrieved for {fieldName}");
                 }
                 else
