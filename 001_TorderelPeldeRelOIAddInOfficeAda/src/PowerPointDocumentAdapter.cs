@@ -551,7 +551,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
           // If the indexer or reading Value throws, propertyProcessed is never set, so the caller
           // gets null and false.
           docProperty = customDocumentProperties[propertyName];
-          propertyValue = docProperty?.Value;
+          propertyValue = docProperty?.Value?.ToString();
 
           scope.RecordInformation(string.Format("custDocProp {0} FOUND", docProperty?.Name));
 
@@ -669,10 +669,11 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
           {
             try
             {
-              // If Add throws, for example a Dictionary rejecting a duplicate name, the loop
-              // stops. The outer catch records the error, and entries added before the failure
-              // stay in the dictionary.
-              documentMetadata.Add(documentMetadataItem.Name, documentMetadataItem.Value);
+              // The value is stored as text, and a name already in the dictionary takes the
+              // document's value. If the write throws, the loop stops. The outer catch records
+              // the error, and entries added before the failure stay in the dictionary.
+              string documentMetadataValue = documentMetadataItem.Value?.ToString();
+              documentMetadata[documentMetadataItem.Name] = documentMetadataValue;
 
               scope.RecordInformation(string.Format("ADDED: {0} | {1}", documentMetadataItem.Name, documentMetadataItem.Value));
             }
@@ -738,11 +739,15 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             {
               scope.RecordInformation("NO MORE presentations! -> now quitting...");
 
+              int powerPointWindow = application.HWND;
               application.Quit();
 
-              // After Quit, Alt+F4 is sent to whichever window currently has focus; SendWait
-              // returns only after the keystrokes are processed.
-              SendKeys.SendWait("%{F4}");
+              // After Quit, Alt+F4 is sent only when PowerPoint has a main window and it still
+              // has focus; SendWait returns only after the keystrokes are processed.
+              if (powerPointWindow != 0 && GetForegroundWindow() == new IntPtr(powerPointWindow))
+              {
+                SendKeys.SendWait("%{F4}");
+              }
             }
           }
           catch (Exception ex) when (!DmsExceptionHelper.IsSystemException(ex))
@@ -760,6 +765,9 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
     }
 
     #region native methods
+
+    [DllImport("user32.dll")]
+    private static extern IntPtr GetForegroundWindow();
 
     private void NativeSave()
     {

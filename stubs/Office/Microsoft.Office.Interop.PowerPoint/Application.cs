@@ -12,6 +12,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         public Presentations Presentations { get; }
         public Presentation ActivePresentation { get { return Presentations.Active; } }
         public bool Quitted { get; private set; }
+        // The stand-in has no window of its own, so its window handle is 0.
+        public int HWND { get { return 0; } }
 
         public event EApplication_PresentationOpenEventHandler PresentationOpen;
         public event EApplication_PresentationCloseEventHandler PresentationClose;
