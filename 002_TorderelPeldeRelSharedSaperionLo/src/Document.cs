@@ -851,10 +851,11 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
                     var obj = this["Root"];
                     try
                     {
-                        scope.SetScopeReturnValue("success");
-                        // The raw value is returned only if it already implements IDocument;
-                        // otherwise the as operator yields null.
-                        return obj as IDocument;
+                        // The raw value is wrapped through CreateObject. A null native result
+                        // gives a null return value and records "fail".
+                        var ret = Document.CreateObject(obj);
+                        scope.SetScopeReturnValue(ret != null ? "success" : "fail");
+                        return ret;
                     }
                     catch (Exception e)
                     {
