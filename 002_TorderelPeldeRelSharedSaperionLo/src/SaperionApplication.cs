@@ -585,8 +585,8 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
       {
         string ret = (string)Invoke("FileText", filename);
         // Only the length is recorded, so the file's content stays out of the trace; a null result
-        // throws NullReferenceException here.
-        scope.SetScopeReturnValue(string.Format("Filetext containing {0} characters", ret.Length));
+        // is recorded with 0 characters.
+        scope.SetScopeReturnValue(string.Format("Filetext containing {0} characters", ret != null ? ret.Length : 0));
         return ret;
       }
     }
@@ -1220,7 +1220,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
           Dispose();
           // Clearing Obj makes the next guarded call start again from creation instead of reusing
           // the discarded instance.
-          Obj = null;
+          Obj = nativeObject = null;
         }
       }
 
@@ -1297,6 +1297,8 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
           {
             // The reset runs only when re-login fails; ShowWindow(0) is then called in both cases.
             ResetNativeObject("Saperion.Application");
+            ShowWindow(0);
+            return;
           }
           ShowWindow(0);
         }
