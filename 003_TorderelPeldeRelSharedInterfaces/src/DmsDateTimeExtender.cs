@@ -10,7 +10,7 @@ namespace Torderel.PeldeRel.Shared.Interfaces
         public static DateTime TrimMilliseconds(this DateTime dateTime)
         {
             // Rebuilding from its parts also drops any ticks below one millisecond.
-            return new DateTime(dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute, dateTime.Second, 0);
+            return new DateTime(dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute, dateTime.Second, 0, dateTime.Kind);
         }
     }
 }
