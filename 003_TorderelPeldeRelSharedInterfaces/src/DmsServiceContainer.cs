@@ -65,8 +65,8 @@ namespace Torderel.PeldeRel.Shared.Interfaces {
 		internal object GetServiceInstance(string key) {
 			object tmpReturnValue = null;
 			// Null, empty or unknown keys return null instead of throwing.
-			if (!string.IsNullOrEmpty(key) && ContainsServiceInstance(key)) {
-				tmpReturnValue = ServiceCache[key];
+			if (!string.IsNullOrEmpty(key)) {
+				ServiceCache.TryGetValue(key, out tmpReturnValue);
 			}
 			return tmpReturnValue;
 		}
