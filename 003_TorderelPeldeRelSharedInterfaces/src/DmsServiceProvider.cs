@@ -1034,9 +1034,8 @@ namespace Torderel.PeldeRel.Shared.Interfaces
                                     serviceType = type;
                                     callerScope.RecordInformation("service-type {0} found WITH argument {1}!",
                                         type.FullName, argument);
-                                    // The break leaves only the attribute loop. The scan goes on
-                                    // through the remaining types, and a later matching type
-                                    // replaces serviceType.
+                                    // The break leaves the attribute loop, and the scan of the
+                                    // remaining types then stops at this first matching type.
                                     break;
                                 }
                                 else
@@ -1048,6 +1047,8 @@ namespace Torderel.PeldeRel.Shared.Interfaces
                             }
                         }
                     }
+                    if (serviceType != null)
+                        break;
                 }
             }
             return serviceType;
