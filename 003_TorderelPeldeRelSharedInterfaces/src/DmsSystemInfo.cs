@@ -161,18 +161,18 @@ namespace Torderel.PeldeRel.Shared.Interfaces
                 // Existence is checked against the name as given. A name without a directory is
                 // looked up relative to the current directory.
                 if (!File.Exists(fileName)) {
-                    // Any directory part is dropped, so a missing 'C:\x\a.doc' is recreated as
-                    // 'a.doc' in the temp folder.
+                    // Any directory part is dropped, so a missing 'C:\x\a.doc' is recreated in the
+                    // temp folder under a unique name ending in 'a.doc'.
                     fileName = Path.GetFileName(fileName);
                     scope.RecordInformation(fileName);
 
                     // create tmp file in order to be able to get the executable file...
-                    var newFilename = Path.Combine(Path.GetTempPath(), fileName);
+                    var newFilename = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + fileName);
                     scope.RecordInformation(newFilename);
 
 
                     // just create empty file
-                    File.Create(newFilename).Close();
+                    File.Open(newFilename, FileMode.CreateNew).Close();
                     
                     scope.RecordInformation("file CREATED!");
 
