@@ -73,7 +73,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business.DataTransferObjects {
 
             // invoke
             object result;
-            // The target is called with the message's in-arguments only, and the ReturnMessage
+            // The target is called with all of the message's arguments, but the ReturnMessage
             // built below carries no out-arguments, so values a target writes to ref or out
             // parameters are not passed back through this proxy.
             try {
@@ -81,7 +81,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business.DataTransferObjects {
               // target that throws is never notified. An exception thrown by
               // NotifyMethodInvocation is caught by the outer catch and reaches the caller even
               // though the method itself already ran.
-              result = methodInfo.Invoke(_dtoDecorated, msgMethodCall.InArgs);
+              result = methodInfo.Invoke(_dtoDecorated, msgMethodCall.Args);
             }
             catch (TargetInvocationException tie) {
               // unwind exception!
@@ -170,6 +170,9 @@ namespace Torderel.PeldeRel.Shared.Interfaces {
     /// <param name="info">serialization info.</param>
     /// <param name="context">serialization context.</param>
     protected DmsBaseException(SerializationInfo info, StreamingContext context) : base(info, context) {
+      AdditionalData = info.GetString("AdditionalData");
+      IsRootCause = info.GetBoolean("IsRootCause");
+      ErrorCode = info.GetInt32("ErrorCode");
 		}
     #endregion
 
@@ -201,6 +204,9 @@ namespace Torderel.PeldeRel.Shared.Interfaces {
 			throw new ArgumentNullException("info");
 		}
 		base.GetObjectData(info, context);
+		info.AddValue("AdditionalData", AdditionalData);
+		info.AddValue("IsRootCause", IsRootCause);
+		info.AddValue("ErrorCode", ErrorCode);
 	}
   }
 }
@@ -287,9 +293,11 @@ namespace Torderel.PeldeRel.Shared.Interfaces {
     /// <param name="info"></param>
     /// <param name="context"></param>
     public override void GetObjectData(SerializationInfo info, StreamingContext context) {
-      // Hands everything to FrameworkException, so what the base class writes is all this override
-      // adds.
+      // Lets FrameworkException write its state first, then adds this class's own fields.
       base.GetObjectData(info, context);
+      info.AddValue("DmsMessageId", _messageId);
+      info.AddValue("DmsIsMessage", _isMessage);
+      info.AddValue("DmsMessageParams", _messageParams, typeof(object[]));
     }
     #endregion
 
@@ -358,6 +366,9 @@ namespace Torderel.PeldeRel.Shared.Interfaces {
     /// <param name="info">serialization info.</param>
     /// <param name="context">serialization context.</param>
     protected DmsDataProviderException(SerializationInfo info, StreamingContext context) : base(info, context) {
+      MessageId = info.GetString("DmsMessageId");
+      IsMessage = info.GetBoolean("DmsIsMessage");
+      _messageParams = (object[])info.GetValue("DmsMessageParams", typeof(object[]));
     }
 
     /// <summary>
@@ -438,9 +449,8 @@ namespace Torderel.PeldeRel.Shared.Interfaces {
       IMessageObject messageObject = null;
 
       if (messageManager != null) {
-        // GetTopMessage looks the ID up with MessageNotFoundBehaviour.Exception rather than
-        // ReturnNull, and nothing here catches what that lookup raises, so it reaches the caller
-        // of the public overload.
+        // GetTopMessage looks the ID up with MessageNotFoundBehaviour.ReturnNull, so an
+        // unregistered ID gives null here and the default message can take its place.
         messageObject = GetTopMessage(messageManager);
 
         if (messageObject == null && generateDefaultMessage) {
@@ -490,13 +500,13 @@ namespace Torderel.PeldeRel.Shared.Interfaces {
       IMessageObject message = null;
       if (topDPE != null && !String.IsNullOrEmpty(topDPE.MessageId)) {
         // get the message out of message-registry
-        message = messageManager.GetMessageObject(topDPE.MessageId, MessageNotFoundBehaviour.Exception);
+        message = messageManager.GetMessageObject(topDPE.MessageId, MessageNotFoundBehaviour.ReturnNull);
 
         // register possibility for message-params
         object[] msgParams = topDPE.GetMessageParams();
         // Parameters are applied only for a non-empty array; null or empty leaves the registry
         // text as it is. SetTextParams changes the message object the manager returned.
-        if (msgParams != null && msgParams.Length > 0) {
+        if (message != null && msgParams != null && msgParams.Length > 0) {
           message.SetTextParams(msgParams);
         }
       }
@@ -570,8 +580,8 @@ namespace Torderel.PeldeRel.Shared.Interfaces {
     /// <param name="workItem">Framework workitem.</param>
     /// <param name="showExceptionIfMessageNotFound">Auto exception-display if message-ID specified.</param>
     public void ShowMessage(UIWorkItem workItem, bool showExceptionIfMessageNotFound) {
-      // Every exception, including one from an unregistered message ID or from the manager's Show,
-      // is caught at the end and discarded, so the caller never learns whether anything was shown.
+      // Every exception, including one from the manager's Show, is caught at the end and
+      // discarded, so the caller never learns whether anything was shown.
       try {
         // PERFORMANCE: use StringBuilder to deal with series of concatenated-strings!
         StringBuilder message = new StringBuilder();
@@ -660,6 +670,8 @@ namespace Torderel.PeldeRel.Shared.Interfaces {
     /// <param name="info">serialization info.</param>
     /// <param name="context">serialization context.</param>
     protected DmsDataAccessException(SerializationInfo info, StreamingContext context) : base(info, context) {
+      LastError = info.GetInt32("LastError");
+      LastErrorText = info.GetString("LastErrorText");
 		}
     #endregion
 
@@ -679,13 +691,15 @@ namespace Torderel.PeldeRel.Shared.Interfaces {
     /// <param name="info"></param>
     /// <param name="context"></param>
     [SecurityCritical]
-    public virtual void GetObjectData(SerializationInfo info, StreamingContext context) {
+    public override void GetObjectData(SerializationInfo info, StreamingContext context) {
       if (info == null) {
         throw new ArgumentNullException("info");
 			}
       // DmsBaseException.GetObjectData repeats the null check and then writes the base exception
       // state.
       base.GetObjectData(info, context);
+      info.AddValue("LastError", LastError);
+      info.AddValue("LastErrorText", LastErrorText);
 		}
   }
 }
@@ -995,7 +1009,9 @@ namespace Torderel.PeldeRel.Shared.Interfaces {
       Guid protocolComponentHandle = CreateProtocolComponent(applicationName, version, componentId, protocolFileName, out protocolComponent);
 
       // add new component to component-"management"
-      AddToProtocolComponentManagement(protocolComponentHandle, protocolComponent);
+      if (protocolComponent != null) {
+        AddToProtocolComponentManagement(protocolComponentHandle, protocolComponent);
+      }
 
       // Later calls need this handle to reach this component; the handle-less overloads use the
       // dictionary's first entry instead.
@@ -1113,7 +1129,9 @@ namespace Torderel.PeldeRel.Shared.Interfaces {
       }
 
       // write with default protocol-component
-      ProtocolComponents.First().Value.WriteLine(text, precedingNewLines, true);
+      if (ProtocolComponents.Count > 0) {
+        ProtocolComponents.First().Value.WriteLine(text, precedingNewLines, true);
+      }
     }
 
     /// <summary>
@@ -1289,6 +1307,9 @@ namespace Torderel.PeldeRel.Shared.Interfaces {
 
     // supported trace-components
     private static IDictionary<Guid, IDmsTraceComponent> _traceComponents;
+
+    // guards creation and registration of trace-components
+    private static readonly object _traceComponentsLock = new object();
 
     #region Trace Management Functions
     /// <summary>
@@ -1565,18 +1586,20 @@ namespace Torderel.PeldeRel.Shared.Interfaces {
         }
       }
       else {
-        // get default-trace-component (if ANY)
-        if (TraceComponents.Count > 0) {
-          // First() follows the dictionary's enumeration order; with several components the
-          // default is simply that first entry.
-          traceComponent = TraceComponents.First().Value;
-        }
-        else {
-          // create a default trace-component
-          Guid traceComponentHandle;
-          // The new handle is not kept; later default calls find this component again as the first
-          // entry.
-          traceComponent = CreateNewTraceComponent(DefaultDmsApplication, DefaultComponentId, false, null, InitializeTraceComponentDefault, out traceComponentHandle);
+        lock (_traceComponentsLock) {
+          // get default-trace-component (if ANY)
+          if (TraceComponents.Count > 0) {
+            // First() follows the dictionary's enumeration order; with several components the
+            // default is simply that first entry.
+            traceComponent = TraceComponents.First().Value;
+          }
+          else {
+            // create a default trace-component
+            Guid traceComponentHandle;
+            // The new handle is not kept; later default calls find this component again as the first
+            // entry.
+            traceComponent = CreateNewTraceComponent(DefaultDmsApplication, DefaultComponentId, false, null, InitializeTraceComponentDefault, out traceComponentHandle);
+          }
         }
       }
 
@@ -1606,7 +1629,9 @@ namespace Torderel.PeldeRel.Shared.Interfaces {
         // Each component gets a new Guid, so two initializations with the same names get separate
         // handles and separate entries.
         traceComponentHandle = Guid.NewGuid();
-        TraceComponents.Add(traceComponentHandle, traceComponent);
+        lock (_traceComponentsLock) {
+          TraceComponents.Add(traceComponentHandle, traceComponent);
+        }
       }
 
       return traceComponent;
