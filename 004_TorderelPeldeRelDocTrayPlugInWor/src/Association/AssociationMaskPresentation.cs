@@ -1869,7 +1869,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association
                         // null date. Only when parsing fails or gives MinValue is the first
                         // analyzer alternative tried, with the suspension briefly lifted.
                         case "IndexMask.DocumentDate":
-                            if (DateTime.TryParse(indexDataItem.Value, out dateValue) && dateValue > DateTime.MinValue)
+                            if (DateTime.TryParse(indexDataItem.Value, CultureInfo.CurrentUICulture, DateTimeStyles.None, out dateValue) && dateValue > DateTime.MinValue)
                             {
                                 this.DocumentDate = dateValue;
                             }
@@ -1893,7 +1893,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association
                         // Reminder date, note and similar keys are applied to base-class
                         // properties that this class does not store itself.
                         case "IndexMask.ReminderDate":
-                            if (DateTime.TryParse(indexDataItem.Value, out dateValue) && dateValue > DateTime.MinValue)
+                            if (DateTime.TryParse(indexDataItem.Value, CultureInfo.CurrentUICulture, DateTimeStyles.None, out dateValue) && dateValue > DateTime.MinValue)
                             {
                                 this.ReminderDate = dateValue;
                             }
@@ -2003,7 +2003,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association
                         // The derived document date is skipped here while suspended, and the saved
                         // document date comes later in the list anyway.
                         case "IndexMask.DateOfInboundCommunication":
-                            if (DateTime.TryParse(indexDataItem.Value, out dateValue) && dateValue > DateTime.MinValue)
+                            if (DateTime.TryParse(indexDataItem.Value, CultureInfo.CurrentUICulture, DateTimeStyles.None, out dateValue) && dateValue > DateTime.MinValue)
                             {
                                 this.DateOfInboundCommunication = dateValue;
                             }
@@ -2013,7 +2013,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association
                         // Held in the local and assigned after the switch, still within this same
                         // item.
                         case "IndexMask.DateOfOutboundCommunication":
-                            if (DateTime.TryParse(indexDataItem.Value, out dateValue) && dateValue > DateTime.MinValue)
+                            if (DateTime.TryParse(indexDataItem.Value, CultureInfo.CurrentUICulture, DateTimeStyles.None, out dateValue) && dateValue > DateTime.MinValue)
                             {
                                 dateValueOutbound = dateValue;
                             }
@@ -2021,7 +2021,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association
                             break;
 
                         case "IndexMask.DocumentDeleteDate":
-                            if (DateTime.TryParse(indexDataItem.Value, out dateValue) && dateValue > DateTime.MinValue)
+                            if (DateTime.TryParse(indexDataItem.Value, CultureInfo.CurrentUICulture, DateTimeStyles.None, out dateValue) && dateValue > DateTime.MinValue)
                             {
                                 this.DocumentDeleteDate = dateValue;
                             }
