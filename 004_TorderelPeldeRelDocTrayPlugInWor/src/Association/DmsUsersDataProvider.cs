@@ -240,16 +240,16 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association
                     // create entry lists starts with null to make all others faster.
                     // cleared and re-used for performance.
                     Hashtable filteredEntryHash = new Hashtable();
-                    // Here every ID in filteredEntries must be non-null and unique, because
-                    // Hashtable.Add throws on a null or duplicate key.
+                    // Users without an ID are keyed by their instance; a repeated ID keeps the
+                    // last entry.
                     foreach (IBenutzer filteredEntry in filteredEntries)
                     {
-                        filteredEntryHash.Add(filteredEntry.ID, filteredEntry);
+                        filteredEntryHash[(object)filteredEntry.ID ?? filteredEntry] = filteredEntry;
                     }
 
                     // remove all existing items not matching filter
                     foreach (IBenutzer existingItemToRemove in this._dmsUsersFiltered.Where(
-                        existingItem => !filteredEntryHash.ContainsKey(existingItem.ID)).ToList())
+                        existingItem => !filteredEntryHash.ContainsKey((object)existingItem.ID ?? existingItem)).ToList())
                     {
                         // The ToList snapshot taken before this loop allows removing from the view
                         // while iterating. Users that stay keep their instance and position in the
@@ -266,12 +266,12 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association
                     // the full list.
                     foreach (IBenutzer existingItem in this._dmsUsersFiltered)
                     {
-                        filteredEntryHash.Add(existingItem.ID, existingItem);
+                        filteredEntryHash[(object)existingItem.ID ?? existingItem] = existingItem;
                     }
 
                     // add all new entries not fitting existing data
                     foreach (IBenutzer newEntry in filteredEntries.Where(
-                        newEntry => !filteredEntryHash.ContainsKey(newEntry.ID)))
+                        newEntry => !filteredEntryHash.ContainsKey((object)newEntry.ID ?? newEntry)))
                     {
                         // only add existing datatypes.
                         this._dmsUsersFiltered.Add(newEntry);
@@ -372,7 +372,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association
             {
                 var newSelection = new List<IIdentifier>();
                 // Reading DmsUsers can trigger the first load of the full list.
-                var allNoticeUsers = this.DmsUsers;
+                var allNoticeUsers = this.DmsUsers ?? new List<IBenutzer>(0);
 
                 // to users, not in the loaded list are excluded.
                 // the list of selected users might even be empty
@@ -539,17 +539,17 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association
                     return;
                 }
 
-                // As in the refresh above, IDs in the filtered list must be non-null and unique
-                // for Hashtable.Add.
+                // As in the refresh above, users without an ID are keyed by their instance and a
+                // repeated ID keeps the last entry.
                 Hashtable filteredEntryHash = new Hashtable();
                 foreach (IIdentifier filteredEntry in dmsUsersFiltered)
                 {
-                    filteredEntryHash.Add(filteredEntry.ID, filteredEntry);
+                    filteredEntryHash[(object)filteredEntry.ID ?? filteredEntry] = filteredEntry;
                 }
 
                 // remove all existing items not matching filter
                 foreach (IIdentifier existingItemToRemove in idenifiedUsers.Where(
-                    existingItem => !filteredEntryHash.ContainsKey(existingItem.ID)).ToList())
+                    existingItem => !filteredEntryHash.ContainsKey((object)existingItem.ID ?? existingItem)).ToList())
                 {
                     // idenifiedUsers is the same live list as the field, which is why the
                     // candidates were copied with ToList before removing.
