@@ -1181,6 +1181,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association.Extender
                     additionalErrorText = Environment.NewLine + additionalErrorText;
                 msgObj.SetTextParams(new object[] { lehrgang.ShortID, lehrgang.Description, additionalErrorText });
                 MessageManager.Show(WorkItem as UIWorkItem, msgObj);
+                HourGlassWaitCursor.Enabled = true;
             }
         }
 
@@ -1202,6 +1203,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association.Extender
                     additionalErrorText = Environment.NewLine + additionalErrorText;
                 msgObj.SetTextParams(new object[] { person.ShortID, person.Description, additionalErrorText });
                 MessageManager.Show(WorkItem as UIWorkItem, msgObj);
+                HourGlassWaitCursor.Enabled = true;
             }
         }
 
