@@ -73,6 +73,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association.MasterData
 
                 if (itemExplorer == null)
                 {
+                    browsingWorkItem.Terminate();
                     Tracer.SetMethodReturnValue(methodTrace, resultBrowser);
                     return resultBrowser;
                 }
@@ -101,47 +102,60 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association.MasterData
                 this.FillItemSelector(workItem, itemSelectorWorkItem, contextInfo);
 
 
-                if (browsingWorkspace != null && browsingWorkspaceSmartPart != null)
+                try
                 {
-                    // The window title is overridden only when window info is available and the
-                    // context supplies a non-empty title. Otherwise the smart part's own title
-                    // stays.
-                    var windowSmartPartInfo = (browsingWorkspaceSmartPart as ISmartPartInfoProvider).GetSmartPartInfo(typeof(WindowSmartPartInfo)) as WindowSmartPartInfo;
-
-                    if (windowSmartPartInfo != null && !string.IsNullOrEmpty(contextInfo.Title))
+                    if (browsingWorkspace != null && browsingWorkspaceSmartPart != null)
                     {
-                        windowSmartPartInfo.Title = contextInfo.Title;
-                    }
+                        // The window title is overridden only when window info is available and the
+                        // context supplies a non-empty title. Otherwise the smart part's own title
+                        // stays.
+                        var windowSmartPartInfo = (browsingWorkspaceSmartPart as ISmartPartInfoProvider).GetSmartPartInfo(typeof(WindowSmartPartInfo)) as WindowSmartPartInfo;
 
-                    browsingWorkspace.Show(browsingWorkspaceSmartPart);
-                    // The result is read immediately after Show, and the selector's timer is
-                    // stopped first.
-                    itemSelectorWorkItem.Timer.Stop();
-
-                    // The result is built from the target list: the Data of each row, limited to
-                    // IIdentifier entries with a non-null ID. For example, three target rows, one
-                    // of which has a null ID, give two results.
-                    if (!browsingWorkspaceSmartPart.IsCanceled)
-                    {
-                        foreach (var resultItem in itemSelectorWorkItem.DataItem.DataProvider.TargetItems
-                            .Select(hierarchicalCollectionItem => hierarchicalCollectionItem.Data)
-                            .OfType<IIdentifier>()
-                            .Where(e => e.ID != null))
+                        if (windowSmartPartInfo != null && !string.IsNullOrEmpty(contextInfo.Title))
                         {
-                            resultBrowser.Add(resultItem);
-                        }
-                    }
-                    else
-                    {
-                        // wenn abbrechen dann alle übergenen
-                        foreach (var originalValue in contextInfo.GetCurrentSelection() )
-                        {
-                            // On cancel, the selection the caller passed in is handed back
-                            // unchanged, so the caller can assign the result in both cases.
-                            resultBrowser.Add(originalValue);
+                            windowSmartPartInfo.Title = contextInfo.Title;
                         }
 
+                        browsingWorkspace.Show(browsingWorkspaceSmartPart);
+                        // The result is read immediately after Show, and the selector's timer is
+                        // stopped first.
+                        if (itemSelectorWorkItem != null)
+                        {
+                            itemSelectorWorkItem.Timer.Stop();
+                        }
+
+                        // The result is built from the target list: the Data of each row, limited to
+                        // IIdentifier entries with a non-null ID. For example, three target rows, one
+                        // of which has a null ID, give two results.
+                        if (!browsingWorkspaceSmartPart.IsCanceled && itemSelectorWorkItem != null)
+                        {
+                            foreach (var resultItem in itemSelectorWorkItem.DataItem.DataProvider.TargetItems
+                                .Select(hierarchicalCollectionItem => hierarchicalCollectionItem.Data)
+                                .OfType<IIdentifier>()
+                                .Where(e => e.ID != null))
+                            {
+                                resultBrowser.Add(resultItem);
+                            }
+                        }
+                        else
+                        {
+                            // wenn abbrechen dann alle übergenen
+                            if (contextInfo.GetCurrentSelection() != null)
+                            {
+                                foreach (var originalValue in contextInfo.GetCurrentSelection() )
+                                {
+                                    // On cancel, or without a selector, the selection the caller
+                                    // passed in is handed back unchanged, so the caller can assign
+                                    // the result in every case.
+                                    resultBrowser.Add(originalValue);
+                                }
+                            }
+
+                        }
                     }
+                }
+                finally
+                {
                     // UIWorkItem muss immer geschlossen werden im ItemSelector
                     browsingWorkItem.Terminate();
                 }
@@ -193,14 +207,13 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association.MasterData
 
                     // Optionen setzen
                     var options = new ItemSelectorOptions();
-                    // The flags are ORed onto the enum's default value. LimitTargetAtOne is among
-                    // them, even though this path returns every target item.
+                    // The flags are ORed onto the enum's default value. The target list is not
+                    // limited to one entry, since this path returns every target item.
                     options |= ItemSelectorOptions.AllowFilter;
                     options |= ItemSelectorOptions.ShowCounters;
                     options |= ItemSelectorOptions.AllowColumnsProportionalResize;
                     options |= ItemSelectorOptions.ShowSearch;
                     options |= ItemSelectorOptions.AutomaticResearch;
-                    options |= ItemSelectorOptions.LimitTargetAtOne;
                     options |= ItemSelectorOptions.ShowSearchAsDddropDown;
                     options |= ItemSelectorOptions.ShowSearchAsDgheader;
                     options |= ItemSelectorOptions.AddFilterStringColumnOnSearch;
