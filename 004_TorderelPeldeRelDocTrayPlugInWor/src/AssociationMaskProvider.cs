@@ -875,7 +875,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
                         {
                                 if (!string.IsNullOrEmpty(selectedOccasion.Shortname))
                                 {
-                                        propertyList.Add("EREIGNIS_KÜRZEL", selectedOccasion.Description);
+                                        propertyList.Add("EREIGNIS_KÜRZEL", selectedOccasion.Shortname);
                                 }
 
                                 if (!string.IsNullOrEmpty(selectedOccasion.Year))
