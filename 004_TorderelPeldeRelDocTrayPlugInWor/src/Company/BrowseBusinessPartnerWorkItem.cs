@@ -6,7 +6,7 @@
  * type. The first entry goes to AddBrowsedCompanyPartnerToDms, which looks the partner up in the
  * mask by account number. If the partner is not there, it runs the data transfer, reloads the
  * partner and adds it to the mask's dictionary before selecting it. The finally block writes the
- * saved idle service state back on every exit.
+ * saved idle service state back on every exit once it has been saved.
  */
 using System;
 using System.Collections.Generic;
@@ -58,6 +58,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company
 		/// EnableApplicationIdleService; it keeps its default false until Disable has run.
 		/// </summary>
 		private bool										_cachedApplicationIdleServiceStatus;
+		private bool										_applicationIdleServiceDisabled;
 
 		#endregion
 
@@ -230,16 +231,17 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company
 			}
 			finally
 			{
-				// Runs after early returns and exceptions alike, so the idle service always gets
-				// the cached value back.
+				// Runs after early returns and exceptions alike, so the idle service gets the
+				// cached value back whenever it was switched off.
 				EnableApplicationIdleService();
 			}
 		}
 
 		private void												EnableApplicationIdleService()
 		{
-			if (ApplicationIdleService == null) return;
+			if (ApplicationIdleService == null || !_applicationIdleServiceDisabled) return;
 			ApplicationIdleService.Enabled = _cachedApplicationIdleServiceStatus;
+			_applicationIdleServiceDisabled = false;
 		}
 
 		/// <summary>
@@ -251,6 +253,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company
 			if (ApplicationIdleService == null) return;
 			_cachedApplicationIdleServiceStatus = ApplicationIdleService.Enabled;
 			ApplicationIdleService.Enabled = false;
+			_applicationIdleServiceDisabled = true;
 		}
 
 		/// <summary>
