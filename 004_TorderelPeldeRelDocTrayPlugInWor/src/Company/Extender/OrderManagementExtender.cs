@@ -365,7 +365,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
               // The first argument matches the Key string, and ConfirmConfigurationValue is passed
               // in so the shared validation logic can ask this extender about each configured
               // control.
-              return this.Validate("ProgramPart.CompanyOrderManagement", this.MaskConfigurationKey, ConfirmConfigurationValue, typeof(Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender.ContractsExtender).FullName);
+              return this.Validate("ProgramPart.CompanyOrderManagement", this.MaskConfigurationKey, ConfirmConfigurationValue, typeof(Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender.OrderManagementExtender).FullName);
           }
       }
 
