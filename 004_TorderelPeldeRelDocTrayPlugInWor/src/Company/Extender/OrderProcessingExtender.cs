@@ -252,7 +252,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
         {
             using (Tracer.TraceMethod(Level.Activity, Namespace.TraceCategory, this))
             {
-                return Validate("ProgramPart.CompanyOrderProcessing", MaskConfigurationKey, ConfirmConfigurationValue, "Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender.ContractsExtender");
+                return Validate("ProgramPart.CompanyOrderProcessing", MaskConfigurationKey, ConfirmConfigurationValue, "Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender.OrderProcessingExtender");
             }
         }
 
