@@ -272,7 +272,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
           {
               // The first argument matches this extender's Key, and ConfirmConfigurationValue lets
               // the shared validation ask this extender about each control.
-              return this.Validate("ProgramPart.CompanyOrderRecords", this.MaskConfigurationKey, ConfirmConfigurationValue, typeof(Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender.ContractsExtender).FullName);
+              return this.Validate("ProgramPart.CompanyOrderRecords", this.MaskConfigurationKey, ConfirmConfigurationValue, typeof(Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender.OrderRecordsExtender).FullName);
           }
       }
 
