@@ -318,7 +318,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
 				CompanyLookUpTableManager.RefreshMultiSelectField(Personnel, workerFields);
 
 				//Nicht vorhandene ID entfernen
-				if (Personnel.All(r => r.ID != PersonnelNumber) && PersonnelNumber != null)
+				if (Personnel.All(r => r.Number != PersonnelNumber) && PersonnelNumber != null)
 				{
 					PersonnelNumber = null;
 				}
