@@ -908,8 +908,8 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.IndexMask
                     StoredIndexData.IndexDataItems.Add(new IndexDataItem("IndexMask.TopicRules", this.SelectedTopicRule));
                     StoredIndexData.IndexDataItems.Add(new IndexDataItem("IndexMask.TopicExtension", this.TopicExtension));
                     // A missing date is written as DateTime.MinValue in the current UI culture.
-                    // RestoreIndexData parses with the current culture, not the UI culture, and
-                    // drops values not later than MinValue, so an unset date comes back unset.
+                    // RestoreIndexData parses with the same UI culture and drops values not
+                    // later than MinValue, so an unset date comes back unset.
                     StoredIndexData.IndexDataItems.Add(new IndexDataItem("IndexMask.DocumentDate", (this.DocumentDate.GetValueOrDefault()).ToString(CultureInfo.CurrentUICulture)));
 
                     var completeIndexData = SerializeIndexData(StoredIndexData);
@@ -1124,7 +1124,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.IndexMask
                                         // Values that fail to parse, or equal DateTime.MinValue as
                                         // written for an unset date, are skipped. The reminder and
                                         // ZUGFeRD invoice dates below use the same rule.
-                                        if (!DateTime.TryParse(indexDataEntry.Value, out tmpDocumentDate) || !(tmpDocumentDate > DateTime.MinValue))
+                                        if (!DateTime.TryParse(indexDataEntry.Value, CultureInfo.CurrentUICulture, DateTimeStyles.None, out tmpDocumentDate) || !(tmpDocumentDate > DateTime.MinValue))
                                         {
                                             continue;
                                         }
@@ -1133,7 +1133,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.IndexMask
 
                                     case "IndexMask.ReminderDate":
                                         DateTime tmpReminderDate;
-                                        if (!DateTime.TryParse(indexDataEntry.Value, out tmpReminderDate) || !(tmpReminderDate > DateTime.MinValue))
+                                        if (!DateTime.TryParse(indexDataEntry.Value, CultureInfo.CurrentUICulture, DateTimeStyles.None, out tmpReminderDate) || !(tmpReminderDate > DateTime.MinValue))
                                         {
                                             continue;
                                         }
@@ -1319,7 +1319,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.IndexMask
 
                                     case "IndexMask.ZugferdInvoiceDate":
                                         DateTime tmpZugferdInvoiceDate;
-                                        if (DateTime.TryParse(indexDataEntry.Value, out tmpZugferdInvoiceDate) &&
+                                        if (DateTime.TryParse(indexDataEntry.Value, CultureInfo.CurrentUICulture, DateTimeStyles.None, out tmpZugferdInvoiceDate) &&
                                             (tmpZugferdInvoiceDate > DateTime.MinValue))
                                         {
                                             this.ZugferdInvoiceDate = tmpZugferdInvoiceDate;
