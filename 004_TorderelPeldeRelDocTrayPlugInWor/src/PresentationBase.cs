@@ -1647,7 +1647,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
                 StoredIndexData.IndexDataItems.Add(new IndexDataItem("IndexMask.ZugferdInvoiceDate", 
                     ZugferdInvoiceDate.GetValueOrDefault().ToString(CultureInfo.CurrentUICulture)));
 
-                return null;
+                return SerializeIndexData(StoredIndexData);
             }
         }
 
