@@ -1,7 +1,7 @@
 /*
  * Switches native-object guarding off for a scope. Guard rejects null and returns a disposable
  * that sets DisableGuarding to true on objects implementing ISupportDisableGuardNativeObject, then
- * back to false on Dispose, so callers wrap the work in a using block. Any other object gets a
+ * back to its earlier value on Dispose, so callers wrap the work in a using block. Any other object gets a
  * guard that does nothing.
  */
 using System;
@@ -25,12 +25,15 @@ namespace Torderel.PeldeRel.Shared.Saperion.Interfaces.Infrastructure
     {
         private ISupportDisableGuardNativeObject DisableGuardSupporter { get; set; }
 
+        private bool previousDisableGuarding;
+
         internal NativeObjectGuard(object saperionObject)
         {
             this.DisableGuardSupporter = saperionObject as ISupportDisableGuardNativeObject;
 
             if (this.DisableGuardSupporter != null)
             {
+                this.previousDisableGuarding = this.DisableGuardSupporter.DisableGuarding;
                 this.DisableGuardSupporter.DisableGuarding = true;
             }
         }
@@ -44,8 +47,8 @@ namespace Torderel.PeldeRel.Shared.Saperion.Interfaces.Infrastructure
         {
             if (disposing && this.DisableGuardSupporter != null)
             {
-                // Always writes false; the value found before the guard was created is not kept.
-                this.DisableGuardSupporter.DisableGuarding = false;
+                // Restores the value found before the guard was created.
+                this.DisableGuardSupporter.DisableGuarding = this.previousDisableGuarding;
             }
         }
     }
