@@ -1620,6 +1620,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
 
             if (update)
             {
+                _strDocsUrl = null;
                 UpdatePreview();
             }
         }
@@ -2109,8 +2110,8 @@ namespace PeldeRel.Custom.Vorgangsmappe
                 }
 
                 // The first guid that yields no URL ends the import with false; documents already
-                // inserted for earlier guids stay in the tree, and the caller stores this false in
-                // _bSomethingChanged.
+                // inserted for earlier guids stay in the tree and have already marked the binder
+                // as changed.
                 if (strDocsUrl != string.Empty)
                 {
                     string strBezeichnung = GetNodeDescription(strDocsUrl);
@@ -2154,6 +2155,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
                     // Moving the anchor to the new document puts each later document after it, so
                     // the dropped order is kept.
                     targetNode = docNode;
+                    _bSomethingChanged = true;
                 }
             }
 
@@ -2325,31 +2327,31 @@ namespace PeldeRel.Custom.Vorgangsmappe
 
                 if (treeView.SelectedNode is FolderNode)
                 {
-                    treeView.SelectedNode.Nodes.Insert(0, _clipboardNode);
-
-                    // The check runs after the insert, so the pasted folder matches its own name
-                    // and is always renamed: pasting folder X gives "Kopie von X", or "Kopie (1)
-                    // von X" if that exists too. Pasted documents keep their name.
+                    // The check runs before the insert, so a pasted folder is renamed only when a
+                    // sibling folder has its name: pasting folder X next to X gives "Kopie von X",
+                    // or "Kopie (1) von X" if that exists too. Pasted documents keep their name.
                     if (_clipboardNode is FolderNode && !IsUniqueFolder(treeView.SelectedNode.Nodes, _clipboardNode.Text))
                     {
                         string newName = GetUniqueFolderNameForCopy(treeView.SelectedNode.Nodes, _clipboardNode.Text);
-                        treeView.SelectedNode.Nodes[0].Text = newName;
+                        _clipboardNode.Text = newName;
                     }
+
+                    treeView.SelectedNode.Nodes.Insert(0, _clipboardNode);
 
                     _bSomethingChanged = true;
                 }
                 else
                 {
-                    treeView.SelectedNode.Parent.Nodes.Insert(
-                      treeView.SelectedNode.Parent.Nodes.IndexOf(treeView.SelectedNode) + 1, _clipboardNode);
-
                     if (_clipboardNode is FolderNode && !IsUniqueFolder(treeView.SelectedNode.Parent.Nodes, _clipboardNode.Text))
                     {
                         string newName = GetUniqueFolderNameForCopy(treeView.SelectedNode.Parent.Nodes, _clipboardNode.Text);
-                        // Here _clipboardNode is the node just inserted, so the rename applies to
-                        // the pasted copy; the clone below gets the original name back.
+                        // The rename applies to the copy about to be pasted; the clone below gets
+                        // the original name back.
                         _clipboardNode.Text = newName;
                     }
+
+                    treeView.SelectedNode.Parent.Nodes.Insert(
+                      treeView.SelectedNode.Parent.Nodes.IndexOf(treeView.SelectedNode) + 1, _clipboardNode);
 
                     _bSomethingChanged = true;
                 }
@@ -2942,10 +2944,10 @@ namespace PeldeRel.Custom.Vorgangsmappe
                                           DateTime.Now.ToString("ddMMyyyy_HHmmss") + ".bnd";
                 _binderDocument.FileExt = FileOps.GetFileExtension(_binderDocument.FileName);
             }
-            // The local first receives SaveTree's result but is overwritten below from the
-            // AfterSave result, so only the connector's answer decides the return value.
+            // The local first receives SaveTree's result; a failed write skips AfterSave and
+            // counts as Failure, otherwise the connector's answer decides the return value.
             bool bAlreadyExists = SaveTree(_binderDocument.FileName);
-            AfterSaveResult afterSaveResult = AfterSave(_binderDocument, bSaveAs);
+            AfterSaveResult afterSaveResult = bAlreadyExists ? AfterSave(_binderDocument, bSaveAs) : AfterSaveResult.Failure;
 
             // A cancel inside the connector keeps the binder marked as changed; otherwise
             // NoAclRights switches the form into the protected state.
@@ -2971,8 +2973,9 @@ namespace PeldeRel.Custom.Vorgangsmappe
             tbBtnSpeichernUnter.Enabled = true;
             menuItemSpeichernUnter.Enabled = true;
             // While closing, any result but Success is reported as failure, so CloseTree keeps the
-            // binder dirty and FrmMain_Closing cancels the close.
-            if(_isClosing && afterSaveResult!= AfterSaveResult.Success)
+            // binder dirty and FrmMain_Closing cancels the close. A cancel in the connector is
+            // always reported as failure.
+            if((_isClosing && afterSaveResult!= AfterSaveResult.Success) || afterSaveResult == AfterSaveResult.UserCancelOperation)
             {
                 bAlreadyExists = false;
             }
@@ -3290,6 +3293,10 @@ namespace PeldeRel.Custom.Vorgangsmappe
         /// </summary>
         private void FrmMain_FormClosing(object sender, FormClosingEventArgs e)
         {
+            if (e.Cancel)
+            {
+                return;
+            }
             // Closes the separate preview and detaches all documents from the embedded viewer, if
             // CreateViewer made one (without the viewer plug-in there is none).
             _frmPreview.Close();
@@ -3877,7 +3884,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
                     }
                     else if (tn is DocumentNode)
                     {
-                        if (IsUniqueFolder(tn.Parent.Nodes, fn.Text))
+                        if (fn.Parent == tn.Parent || IsUniqueFolder(tn.Parent.Nodes, fn.Text))
                         {
                             fn.Remove();
                             tn.Parent.Nodes.Insert(tn.Parent.Nodes.IndexOf(tn) + 1, fn);
@@ -3921,8 +3928,8 @@ namespace PeldeRel.Custom.Vorgangsmappe
                 var docsUrl = e.Data.GetData(DataFormats.Html) as string;
                 if (docsUrl != null && docsUrl.Contains("guid=") && docsUrl.Contains("document"))
                 {
-                    // The import's result becomes the change flag.
-                    _bSomethingChanged = InsertDocumentFromTorderelApplication(docsUrl, tn);
+                    // A successful import marks the binder as changed; earlier edits keep the flag.
+                    _bSomethingChanged = InsertDocumentFromTorderelApplication(docsUrl, tn) || _bSomethingChanged;
                 }
             }
             else if (e.Data.GetDataPresent(DataFormats.FileDrop))
@@ -4391,7 +4398,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
                 var docsUrl = e.Data.GetData(DataFormats.Html) as string;
                 if (docsUrl != null && docsUrl.Contains("guid=") && docsUrl.Contains("document"))
                 {
-                    _bSomethingChanged = InsertDocumentFromTorderelApplication(docsUrl, tn);
+                    _bSomethingChanged = InsertDocumentFromTorderelApplication(docsUrl, tn) || _bSomethingChanged;
                 }
             }
             else if (e.Data.GetDataPresent(DataFormats.FileDrop))
@@ -4642,12 +4649,14 @@ namespace PeldeRel.Custom.Vorgangsmappe
                 }
                 dt.Clear();
                 string strTitle = currentNode.Text;
-                Graphics g = Graphics.FromHwnd(txtTitle.Handle);
-                // Drops trailing characters until the text fits: a text measuring 620 px in a 500
-                // px label is shortened one character at a time until it measures 500 px or less.
-                while (g.MeasureString(strTitle, txtTitle.Font).Width > txtTitle.Width)
+                using (Graphics g = Graphics.FromHwnd(txtTitle.Handle))
                 {
-                    strTitle = strTitle.Remove(strTitle.Length - 1, 1);
+                    // Drops trailing characters until the text fits: a text measuring 620 px in a 500
+                    // px label is shortened one character at a time until it measures 500 px or less.
+                    while (g.MeasureString(strTitle, txtTitle.Font).Width > txtTitle.Width)
+                    {
+                        strTitle = strTitle.Remove(strTitle.Length - 1, 1);
+                    }
                 }
                 txtTitle.Text = strTitle;
                 DocumentStatus nodeStatus = DocumentStatus.Accessible;
@@ -4809,6 +4818,10 @@ namespace PeldeRel.Custom.Vorgangsmappe
                 WriteLogLine("FrmMain_treeView_AfterLabelEdit: Ein Strukturordner mit der Bezeichnung existiert bereits");
                 e.Node.BeginEdit();
                 return;
+            }
+            if (e.Label != null)
+            {
+                _bSomethingChanged = true;
             }
             UpdateListControl();
             // Restores the Edit menu shortcuts that treeView_BeforeLabelEdit removed.
