@@ -122,7 +122,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
 		/// </summary>
 		public void ShowFile(string strFile)
 		{
-			WPFViewer.ShowFile(controlsManager, this.DocUserControl, strFile);
+			WPFViewer.ShowFile(ControlsManager, this.DocUserControl, strFile);
 		}
 		public void HideViewer()
 		{
