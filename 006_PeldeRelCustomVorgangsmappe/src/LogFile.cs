@@ -87,13 +87,13 @@ namespace PeldeRel.Custom.Vorgangsmappe
 		#region public Methods: nötig für den Aufruf in Plugins z.B. (Label-Writing)
 		public void WriteLine()
 		{
-			if (writer.BaseStream.CanWrite)
+			if (writer.BaseStream != null && writer.BaseStream.CanWrite)
 				WriteLine(string.Empty);
 		}
 
 		public void WriteLine(string format, params object[] args)
 		{
-			if (writer.BaseStream.CanWrite)
+			if (writer.BaseStream != null && writer.BaseStream.CanWrite)
 			{
 				if (IncludeTimestamp && bNewLine)
 				{
@@ -120,7 +120,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
 
 		public void Write(string format, params object[] args)
 		{
-			if (writer.BaseStream.CanWrite)
+			if (writer.BaseStream != null && writer.BaseStream.CanWrite)
 			{
 				if (IncludeTimestamp && bNewLine)
 				{
@@ -147,7 +147,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
 
 		public void Close()
 		{
-			if (writer.BaseStream.CanWrite)
+			if (writer.BaseStream != null && writer.BaseStream.CanWrite)
 			{
 				writer.Flush();
 				writer.Close();
