@@ -133,12 +133,14 @@ namespace PeldeRel.Custom.Vorgangsmappe
 
       // Opens HKEY_CLASSES_ROOT\<extension> read-only; the result is null when the key does not
       // exist, which the null-conditional check below handles.
-      RegistryKey regKey = Registry.ClassesRoot.OpenSubKey(extension);
+      using (RegistryKey regKey = Registry.ClassesRoot.OpenSubKey(extension))
+      {
 
       //get the content type value from the registry
       if (regKey?.GetValue("Content Type") != null)
       {        
         result = regKey.GetValue("Content Type").ToString();
+      }
       }
 
       return result;
