@@ -185,9 +185,9 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
             {
                 // The argument may be the parent or the folder itself. For example, "C:\Tmp"
                 // becomes "C:\Tmp\Attachments", while "C:\Tmp\Attachments" is used unchanged.
-                // EndsWith here is case-sensitive, so "C:\Tmp\attachments" would get another
+                // The last folder name is compared case-sensitively, so "C:\Tmp\attachments" would get another
                 // "Attachments" appended.
-                string attachmentsPath = temporaryPath.EndsWith(AttachmentsSubDir) ? temporaryPath 
+                string attachmentsPath = Path.GetFileName(temporaryPath) == AttachmentsSubDir ? temporaryPath 
                                                                                    : Path.Combine(temporaryPath, AttachmentsSubDir);
                 scope.RecordInformation($"attachments-path to remove = {attachmentsPath}");
 
@@ -490,11 +490,10 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                         {
                             innerScope.RecordInformation("doing WHITELIST-check!");
 
-                            // Whitelist keeps an attachment when its extension appears anywhere in
-                            // the list text, compared in upper case. With list "pdf;docx", "DOC"
-                            // passes because it is a substring of "PDF;DOCX". An empty extension
-                            // always passes, since every string contains the empty string.
-                            if (mailProfile.AttachmentsList.ToUpper().Contains(extension.ToUpper()))
+                            // Whitelist keeps an attachment when its extension equals an entry of
+                            // the list, ignoring case and a leading "*." or ".". With list
+                            // "pdf;docx", "DOC" does not pass, and an empty extension never passes.
+                            if (ListContainsExtension(mailProfile.AttachmentsList, extension))
                             {
                                 theAttachments.Add(attachment);
                                 innerScope.RecordInformation($"attachment {attachment.FileName} ADDED!");
@@ -517,9 +516,8 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
 
                             // Blacklist is the exact inverse of the whitelist test. With list
                             // "exe;bat", a ".EXE" file is dropped and a ".pdf" file kept. A file
-                            // without extension is always dropped, because the empty string counts
-                            // as contained.
-                            if (!mailProfile.AttachmentsList.ToUpper().Contains(extension.ToUpper()))
+                            // without extension is always kept, because it matches no entry.
+                            if (!ListContainsExtension(mailProfile.AttachmentsList, extension))
                             {
                                 theAttachments.Add(attachment);
                                 innerScope.RecordInformation($"attachment {attachment.FileName} ADDED!");
@@ -581,7 +579,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                 {
                     // Path.GetExtension takes only the last segment: "report.final.PDF" gives
                     // ".PDF", while a name without a period gives "". A null file name gives null,
-                    // and the upper-casing in the filter would then throw.
+                    // which matches no list entry.
                     string extension = Path.GetExtension(attachment.FileName);
 
                     scope.RecordInformation($"current extension = {extension}");
@@ -619,6 +617,13 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
             }
 
             return checkedAttachments;
+        }
+
+
+        private static bool ListContainsExtension(string attachmentsList, string extension)
+        {
+            return attachmentsList.Split(new[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries)
+                                  .Any(entry => string.Equals(entry.Trim().TrimStart('*', '.'), extension, StringComparison.OrdinalIgnoreCase));
         }
 
         #endregion
