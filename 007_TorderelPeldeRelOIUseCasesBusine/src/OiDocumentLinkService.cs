@@ -136,6 +136,8 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                     if (null != saperionLinks
                         && saperionLinks.Count > 0)
                     {
+                        try
+                        {
                         // Asks the user through a yes/no message. This throws
                         // MemberAccessException when UseCaseData.LeafParentDocument is null, and
                         // the catch below then wraps that exception.
@@ -178,11 +180,15 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                             scope.RecordInformation("Saperion-links-conversion FINISHED!");
                         }
 
-                        // Runs for both answers once links were found, so the adapters are
-                        // released even when the user declines.
-                        DisposeDocumentLinkAdapters(saperionLinks);
+                        }
+                        finally
+                        {
+                            // Runs for both answers once links were found, so the adapters are
+                            // released even when the user declines.
+                            DisposeDocumentLinkAdapters(saperionLinks);
 
-                        scope.RecordInformation("doc-link-adapter DISPOSED!");
+                            scope.RecordInformation("doc-link-adapter DISPOSED!");
+                        }
                     }
                 }
                 catch (Exception ex)
@@ -817,15 +823,20 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                         {
                             // Must run before the leaf is closed, because the root lookup reads
                             // the leaf's XHDOC and document context.
-                            rootDocument = GetRootDocumentFromLeafDocument(oiDocument, leafDocument);
+                            try
+                            {
+                                rootDocument = GetRootDocumentFromLeafDocument(oiDocument, leafDocument);
 
-                            scope.RecordInformation($"root-doc = {(null != rootDocument ? "OK" : "<null>")}");
+                                scope.RecordInformation($"root-doc = {(null != rootDocument ? "OK" : "<null>")}");
+                            }
+                            finally
+                            {
+                                // The leaf is needed only to find the root, so it is closed and
+                                // disposed right after.
+                                DocumentHandler.CloseDocument(leafDocument);
 
-                            // The leaf is needed only to find the root, so it is closed and
-                            // disposed right after.
-                            DocumentHandler.CloseDocument(leafDocument);
-
-                            leafDocument.Dispose();
+                                leafDocument.Dispose();
+                            }
                         }
 
                         // modify link and set it into modified status
@@ -833,15 +844,20 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                         {
                             // Points the link at 'DMS:' plus the root's UniqueDocId, replaces the
                             // tool tip and sets Modified.
-                            UpdateCurrentDocumentLink(saperionLink, rootDocument);
+                            try
+                            {
+                                UpdateCurrentDocumentLink(saperionLink, rootDocument);
 
-                            scope.RecordInformation($"doc-link '{saperionLink.DisplayName}' UPDATED!");
+                                scope.RecordInformation($"doc-link '{saperionLink.DisplayName}' UPDATED!");
+                            }
+                            finally
+                            {
+                                // The root is needed only for its address, so it is released right
+                                // after the update.
+                                DocumentHandler.CloseDocument(rootDocument);
 
-                            // The root is needed only for its address, so it is released right
-                            // after the update.
-                            DocumentHandler.CloseDocument(rootDocument);
-
-                            rootDocument.Dispose();
+                                rootDocument.Dispose();
+                            }
                         }
                     }
                     catch (Exception ex)
@@ -1459,6 +1475,9 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                             // and ExportSubDocumentWithFileName fills its FullFileName.
                             scope.RecordInformation($"sub-document '{lcLeafDocXhDoc}' LOADED!");
 
+                            try
+                            {
+
                             // create an outlook-document-info object
                             var outlookDocInfo =
                                 new OiOutlookDocumentLinkInfo
@@ -1492,17 +1511,20 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                             saperionLink.Modified = true;
 
                             (convertedLinkInformation ?? (convertedLinkInformation = new List<IOfficeDocumentLinkAdapter>())).Add(saperionLink);
-
+                            }
+                            finally
+                            {
                             // so don't need further access to the root-document !!! if tool-tip-text is not to modify
                             if (null != subDocument)
                             {
                                 // The sub-document is needed only for the export, so it is closed
-                                // and disposed once its file exists.
+                                // and disposed once the export step has ended.
                                 DocumentHandler.CloseDocument(subDocument);
 
                                 subDocument.Dispose();
 
                                 scope.RecordInformation("sub-doc CLOSED and DISPOSED!");
+                            }
                             }
                         }
                     }
