@@ -280,8 +280,8 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
 
     /// <summary>
     /// Adds an entry for every name in a comma-separated list. Example: 'BETREFF, RA_AZ' gives
-    /// 'BETREFF' and 'RA_AZ'; 'A,,B' gives 'A' and 'B', because empty pieces are dropped before the
-    /// rest are trimmed.
+    /// 'BETREFF' and 'RA_AZ'; 'A,,B' and 'A, ,B' give 'A' and 'B', because empty and blank pieces are
+    /// dropped before the rest are trimmed.
     /// </summary>
     private void GetOfficeDocumentPropertiesFromAdditionalFields(String additionalFields, IDictionary<String, OiDocumentProperty> officeDocProperties)
     {
@@ -295,7 +295,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
         if (!String.IsNullOrEmpty (additionalFields))
         {
           var fieldNames = additionalFields.Split (',')
-                                           .Where (fieldName => !String.IsNullOrEmpty (fieldName))
+                                           .Where (fieldName => !String.IsNullOrWhiteSpace (fieldName))
                                            .Select (fieldName => fieldName.Trim())
                                            .ToList();
           recorder.RecordInformation (String.Format (OI_FILL_ADDITIONAL_FIELDS_COUNT, fieldNames.Count.ToString (CultureInfo.CurrentCulture)));
