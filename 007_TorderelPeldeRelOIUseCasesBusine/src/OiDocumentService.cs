@@ -575,11 +575,10 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
 
             string guardedFileName;
             // The name falls back in this order: the profile name, then the DMS property BETREFF,
-            // then the use-case enum name. Note that the BETREFF check dereferences DmsDocument
-            // without a null check.
+            // then the use-case enum name. Without a DmsDocument the BETREFF step is skipped.
             if (string.IsNullOrEmpty(oiDocument.Profile.Name))
             {
-                guardedFileName = oiDocument.DmsDocument.Properties.Exists("BETREFF")
+                guardedFileName = oiDocument.DmsDocument != null && oiDocument.DmsDocument.Properties.Exists("BETREFF")
                     ? oiDocument.DmsDocument.Properties["BETREFF"].StringValue
                     : oiDocument.UseCase.ToString();
             }
