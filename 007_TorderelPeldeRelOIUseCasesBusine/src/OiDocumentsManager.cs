@@ -212,7 +212,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services {
 					// use-case leaf document.
 					oiDocument?.DmsDocument?.Dispose ();
 					oiDocument?.DocumentAdapter?.Dispose ();
-					oiDocument?.UseCaseData?.LeafDocument.Dispose ();
+					oiDocument?.UseCaseData?.LeafDocument?.Dispose ();
 				}
 			}
 		} // DisposeOiDocumentForKey
