@@ -72,6 +72,10 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
             // Null here means the adapter was disposed earlier, so re-enabling is skipped; calling
             // Dispose twice re-enables events twice.
             DocumentAdapter?.ToggleEvents(true);
+            if (DocumentAdapter != null)
+            {
+               DocumentAdapter.Disposed -= OnDocumentAdapterDisposed;
+            }
          }
       }
 
