@@ -295,6 +295,8 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
             {
                // The dialog is prefilled from revisionInfo. Any result other than Ok counts as
                // cancel and leaves revisionInfo unchanged.
+               try
+               {
                returnValue = (revisionDialog.ShowRevisionInfoDialog(revisionInfo) == OiMessageResult.Ok);
                if (returnValue)
                {
@@ -321,8 +323,12 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                      throw new OiUseCaseException(@"Aus dem Revisionsinformations-Dialog konnten keine Revisionsinformationen ermittelt werden.");
                   }
                }
-               // The dialog is released once its values have been read, after both Ok and cancel.
-               revisionDialog.Dispose();
+               }
+               finally
+               {
+                  // The dialog is released after Ok, cancel or a failure while reading its values.
+                  revisionDialog.Dispose();
+               }
             }
             else
             {
