@@ -165,6 +165,8 @@ namespace PeldeRel.Custom.SapLib
 					iNum++;
 				}
 			}
+			if (iNum == 0)
+				return DialogResult.Cancel;
 			this.lstTables.SelectedIndex = 0;
 
 			//Bestimmen, ob Defaulttable schon gesetzt ist
