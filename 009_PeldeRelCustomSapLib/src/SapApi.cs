@@ -110,9 +110,9 @@ namespace PeldeRel.Custom.SapLib
             }
             catch (Exception ex)
             {
-                // The exception is passed as a format argument; the message text has no
-                // placeholder for it.
-                WriteLogFile("Eine Anmeldung am DMS Server war nicht möglich, Details: ", ex);
+                // The exception is passed as a format argument and fills the placeholder in the
+                // message text.
+                WriteLogFile("Eine Anmeldung am DMS Server war nicht möglich, Details: {0}", ex);
                 return false;
             }            
         }
@@ -360,7 +360,7 @@ namespace PeldeRel.Custom.SapLib
                 IApplication sapApplication = DMS.Application;
                 string selection = "UNIQUE_DOK_ID = '" + EscapeSqlValue(id) + "' AND SYSINDEXSTATE < 65000";
                 ICursor cursor = sapApplication.SelectSQL(strTable, selection);
-                if (cursor.Count == 1)
+                if (cursor != null && cursor.Count == 1)
                 {
                     IDocument document = cursor.Document;
                     document.Load();
@@ -618,7 +618,6 @@ namespace PeldeRel.Custom.SapLib
                         // a log entry follow.
                         if (CheckForIncorrectBndContent(document, binderDocument))
                         {
-                            Messages.ShowErrorMessage(6);
                             WriteLogFile("{0}\n\nDetails\n\tBinderDocument: {1}\n\tDocsUrl: {2}\n\txHDoc: {3}\n\tRootUID: {4}", Messages.GetContentFromId(6), binderDocument.FileName, binderDocument.DocsUrl, xHDoc, document.CheckRootUID(0));                                                        
                         }
                     }
@@ -1368,7 +1367,7 @@ namespace PeldeRel.Custom.SapLib
                 }
                 catch (Exception dmsEx)
                 {
-                    WriteLogFile("Fehler beim Aufruf des Bemerkungs/Notizfensters via SharedLayer - Details:", dmsEx);
+                    WriteLogFile("Fehler beim Aufruf des Bemerkungs/Notizfensters via SharedLayer - Details: {0}", dmsEx);
                     return "-1";
                 }
             }
@@ -1730,9 +1729,9 @@ namespace PeldeRel.Custom.SapLib
                 // The file name includes the time down to the second, for example SapApi_ followed
                 // by 14 digits, in KonfigDB.LogPath.
                 string file = Path.Combine(KonfigDB.LogPath, string.Format("SapApi_{0}.log", DateTime.Now.ToString("yyyyMMddHHmmss")));
-                // StreamWriter with only a path creates or overwrites the file, so each call
-                // starts a fresh file.
-                using (StreamWriter log = new StreamWriter(file))
+                // StreamWriter in append mode creates the file or adds to it, so calls within the
+                // same second share one file.
+                using (StreamWriter log = new StreamWriter(file, true))
                 {
                     log.WriteLine("--------------------------------------------------------------------------------");
                     log.WriteLine("{0} {1} {2}\t\t{3}", Application.ProductName, "SapApi.dll", Application.ProductVersion, DateTime.Now.ToString("F"));
