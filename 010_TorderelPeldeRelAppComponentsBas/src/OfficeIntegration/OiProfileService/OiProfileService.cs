@@ -679,7 +679,7 @@ namespace Torderel.PeldeRel.AppComponents.Base.Services.OfficeIntegration.OiProf
 
                         // non empty useresliste which contains the user name 
                         // profile ist creditted for the user
-                        if (!string.IsNullOrEmpty(profile.UserList) && profile.UserList.Contains(userName))
+                        if (!string.IsNullOrEmpty(profile.UserList) && ListContains(profile.UserList, userName))
                         {
                             return true;
                         }
@@ -702,7 +702,7 @@ namespace Torderel.PeldeRel.AppComponents.Base.Services.OfficeIntegration.OiProf
                                 foreach (string group in groups)
                                 {
                                     // check whether the name can be found in the profile gruoup list
-                                    if (profile.GroupList.Contains(@group))
+                                    if (ListContains(profile.GroupList, @group))
                                     {
                                         return true;
                                     }
@@ -728,6 +728,24 @@ namespace Torderel.PeldeRel.AppComponents.Base.Services.OfficeIntegration.OiProf
             // Reached when no rule matched: the profile is null, or neither the non-empty UserList
             // nor the GroupList contained the user or one of the user's groups.
             return false;
+        }
+
+        /// <summary>
+        /// Checks whether a separated list holds the given name as a whole entry.
+        /// </summary>
+        /// <param name="list">string</param>
+        /// <param name="name">string</param>
+        /// <returns></returns>
+        private static bool ListContains(string list, string name)
+        {
+            if (string.IsNullOrWhiteSpace(list) || string.IsNullOrWhiteSpace(name))
+            {
+                return false;
+            }
+
+            string trimmedName = name.Trim();
+            return list.Split(new[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries)
+                .Any(entry => string.Equals(entry.Trim(), trimmedName, StringComparison.Ordinal));
         }
 
         /// <summary>
