@@ -360,6 +360,16 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
             _toolTip = new ToolTip();
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                _toolTip.Dispose();
+            }
+
+            base.Dispose(disposing);
+        }
+
         #endregion
 
         #region Public Properties
@@ -545,7 +555,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
                 item = _presentationKeys[control];
             }
 
-            return item == null || item.UseImage;
+            return item != null && item.UseImage;
         }
 
         /// <summary>
@@ -572,7 +582,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
                 item = _presentationKeys[control];
             }
 
-            return item == null || item.UseText;
+            return item != null && item.UseText;
         }
 
         public void SetUseText(Control control, bool value)
@@ -596,7 +606,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
                 item = _presentationKeys[control];
             }
 
-            return item == null || item.UseToolTip;
+            return item != null && item.UseToolTip;
         }
 
         public void SetUseToolTip(Control control, bool value)
@@ -702,6 +712,13 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
                 PresentationItem item = _presentationKeys[control];
                 if (item.ManualPresentationBindings.ContainsKey(propertyName))
                 {
+                    if (_presentationManager != null)
+                    {
+                        foreach (IPresentation presentation in _presentationManager.Presentations.Where(presentation => item.Key == presentation.Key))
+                        {
+                            presentation.RemovePresentationBinding(item.ManualPresentationBindings[propertyName]);
+                        }
+                    }
                     item.ManualPresentationBindings.Remove(propertyName);
                     SetProperty(control, propertyName, propertyType, defaultValue);
                 }
@@ -773,17 +790,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
                     IPresentation presentation = _presentationManager.GetPresentation(item.Key, _ownerWorkItem);
                     if (presentation != null)
                     {
-                        // A snapshot is iterated so that removing bindings inside the loop does
-                        // not change the sequence being enumerated.
-                        foreach (var presentationBinding in presentation.PresentationBindings.ToList())
-                        {
-                            var adapterDisp = presentationBinding.PresentationAdapter as IDisposable;
-                            if (adapterDisp != null)
-                            {
-                                adapterDisp.Dispose();
-                            }
-                            presentation.RemovePresentationBinding(presentationBinding);
-                        }
+                        RemoveItemBindings(presentation, item);
                     }
                 }
 
@@ -801,6 +808,15 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
         /// </summary>
         private void DeleteData(Control control, PresentationItem currentPresentationItem)
         {
+            if (!string.IsNullOrEmpty(currentPresentationItem.Key) && _presentationManager != null)
+            {
+                IPresentation presentation = _presentationManager.GetPresentation(currentPresentationItem.Key, _ownerWorkItem);
+                if (presentation != null)
+                {
+                    RemoveItemBindings(presentation, currentPresentationItem);
+                }
+            }
+
             currentPresentationItem.UseImage = false;
             currentPresentationItem.UseText = false;
 
@@ -810,6 +826,27 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
 
             _presentationKeys.Remove(control);
             control.Disposed -= ControlDisposed;
+        }
+
+        /// <summary>
+        /// Detaches and disposes only the bindings stored on the given item.
+        /// </summary>
+        private static void RemoveItemBindings(IPresentation presentation, PresentationItem item)
+        {
+            var ownBindings = new List<IPresentationBinding> { item.UseTextBinding, item.UseImageBinding, item.UseToolTipBinding };
+            ownBindings.AddRange(item.ManualPresentationBindings.Values);
+
+            // A snapshot is iterated so that removing bindings inside the loop does
+            // not change the sequence being enumerated.
+            foreach (var presentationBinding in presentation.PresentationBindings.ToList().Where(binding => ownBindings.Contains(binding)))
+            {
+                var adapterDisp = presentationBinding.PresentationAdapter as IDisposable;
+                if (adapterDisp != null)
+                {
+                    adapterDisp.Dispose();
+                }
+                presentation.RemovePresentationBinding(presentationBinding);
+            }
         }
 
         /// <summary>
@@ -874,6 +911,10 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
                     var sourcePropertyName = "Text";
 
                     // Text comes from the presentation's Text, or from Hint when Text is null.
+                    if (currentPresentationItem.UseTextBinding != null)
+                    {
+                        presentation.RemovePresentationBinding(currentPresentationItem.UseTextBinding);
+                    }
                     var adapter = new FormattedPropertyAdapter(control, _tokenReplacer, presentation, textProperty, sourcePropertyName, "Hint", currentPresentationItem.Format);
                     currentPresentationItem.UseTextBinding = presentation.AddNewPresentationBinding(adapter);
                 }
@@ -892,6 +933,10 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
                 {
                     // The image binding goes through the presentation's own method with control
                     // property and source property both named Image.
+                    if (currentPresentationItem.UseImageBinding != null)
+                    {
+                        presentation.RemovePresentationBinding(currentPresentationItem.UseImageBinding);
+                    }
                     currentPresentationItem.UseImageBinding = presentation.AddNewPresentationBinding(control, "Image", "Image");
                 }
             }
@@ -905,6 +950,11 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
             if (currentPresentationItem.UseToolTip)
             {
                 // The tooltip shows the presentation's Hint through the shared ToolTip component.
+                if (currentPresentationItem.UseToolTipBinding != null)
+                {
+                    presentation.RemovePresentationBinding(currentPresentationItem.UseToolTipBinding);
+                    currentPresentationItem.UseToolTipBinding.PresentationAdapter.Unbind();
+                }
                 var toolTipAdapter = new ExtenderPropertyAdapter(control, _toolTip, presentation, "ToolTip", "Hint");
                 currentPresentationItem.UseToolTipBinding = presentation.AddNewPresentationBinding(toolTipAdapter);
             }
