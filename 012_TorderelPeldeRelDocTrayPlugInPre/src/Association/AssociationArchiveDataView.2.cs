@@ -177,7 +177,8 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Association
                     this.bindingSourceComboFolder.DataSource = this.Controller.AssociationMaskPresentation.Ordner;
 
                     //the grid is not refreshed after the datasource changed on the Mask window, so implement the grid refreshing here
-                    bindingSourceComboFolder.ListChanged += (sender, e) => cmbFolder.DropDownControl.RefreshSort();
+                    bindingSourceComboFolder.ListChanged -= BindingSourceComboFolder_ListChanged;
+                    bindingSourceComboFolder.ListChanged += BindingSourceComboFolder_ListChanged;
 
                     this.cmbFolder.DataSource = this.bindingSourceComboFolder;
                     this.cmbFolder.BeforeShowDropDown -= ComboBeforeShowDropDown;
@@ -195,7 +196,8 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Association
                     this.bindingSourceComboRegister.DataSource = this.Controller.AssociationMaskPresentation.Register;
 
                     //the grid is not refreshed after the datasource changed on the Mask window, so implement the grid refreshing here
-                    bindingSourceComboRegister.ListChanged += (sender, e) => cmbRegister.DropDownControl.RefreshSort();
+                    bindingSourceComboRegister.ListChanged -= BindingSourceComboRegister_ListChanged;
+                    bindingSourceComboRegister.ListChanged += BindingSourceComboRegister_ListChanged;
 
                     this.cmbRegister.DataSource = this.bindingSourceComboRegister;
                     this.cmbRegister.BeforeShowDropDown -= ComboBeforeShowDropDown;
@@ -296,6 +298,16 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Association
             }
         }
 
+
+        private void BindingSourceComboFolder_ListChanged(object sender, ListChangedEventArgs e)
+        {
+            cmbFolder.DropDownControl.RefreshSort();
+        }
+
+        private void BindingSourceComboRegister_ListChanged(object sender, ListChangedEventArgs e)
+        {
+            cmbRegister.DropDownControl.RefreshSort();
+        }
 
         #region TopicRule
 
