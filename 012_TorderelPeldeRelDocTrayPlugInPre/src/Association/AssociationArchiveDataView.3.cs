@@ -205,12 +205,12 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Association
                         if (!lazyLoadingList.IsLoaded)
                         {
                             bool isUpdateNeeded = false;
-                            // For SelectedClient, LoadSingleValue is given the current
+                            // For SelectedClientId, LoadSingleValue is given the current
                             // presentation. A true result means the list changed and the combo
                             // must be rebound.
                             switch (e.PropertyName)
                             {
-                                case "SelectedClient":
+                                case "SelectedClientId":
                                     isUpdateNeeded = lazyLoadingList.LoadSingleValue(
                                         this.Controller.AssociationMaskPresentation, true);
                                     break;
