@@ -710,7 +710,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company
 
                             switch (e.PropertyName)
                             {
-                                case "SelectedClient":
+                                case "SelectedClientNumber":
                                     // The presentation is passed so the collection can load the
                                     // single entry for its current selection; the boolean result
                                     // reports whether a load happened.
