@@ -61,6 +61,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company
         deckWorkspaces.Add(deckWorkspaceOrderRecords);
         deckWorkspaces.Add(deckWorkspacePersonnel);
         deckWorkspaces.Add(deckWorkspaceProducts);
+        deckWorkspaces.Add(deckWorkspaceCustomFields);
       }
     }
     #endregion
