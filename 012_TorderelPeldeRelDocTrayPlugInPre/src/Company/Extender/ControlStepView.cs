@@ -194,7 +194,9 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company.Extender {
                     this.cmbUser.BeforeShowDropDown += this.ComboBeforeShowDropDown;
                     // Picking a user writes that user's ID into the step's SelectedControlUser
                     // immediately.
-                    this.cmbUser.DataBindings.Add("SelectedValue", this.bindingSource, "SelectedControlUser", true, DataSourceUpdateMode.OnPropertyChanged);
+                    if (this.cmbUser.DataBindings["SelectedValue"] == null) {
+                        this.cmbUser.DataBindings.Add("SelectedValue", this.bindingSource, "SelectedControlUser", true, DataSourceUpdateMode.OnPropertyChanged);
+                    }
                 }
             }
         }
