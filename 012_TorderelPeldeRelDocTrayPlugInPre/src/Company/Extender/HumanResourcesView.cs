@@ -139,7 +139,10 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company.Extender
 					cmbEmployee.DataSource = this.bindingSourceComboCompany;
 
 					// Personalnummer in Mitarbeiter.
-					this.cmbEmployee.DataBindings.Add("SelectedValue", this.bindingSource, "PersonnelNumber", true, DataSourceUpdateMode.OnPropertyChanged);
+					if (this.cmbEmployee.DataBindings["SelectedValue"] == null)
+					{
+						this.cmbEmployee.DataBindings.Add("SelectedValue", this.bindingSource, "PersonnelNumber", true, DataSourceUpdateMode.OnPropertyChanged);
+					}
 				}
 			}
 		}
