@@ -141,7 +141,9 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company.Extender {
                     this.cmbOrderFile.DataSource = this.bindingSourceComboOperation;
                     // Relies on SetBindings having set the extender as bindingSource's DataSource,
                     // which OnLoad does before calling this method.
-                    this.cmbOrderFile.DataBindings.Add("SelectedValue", this.bindingSource, "SelectedOrderFile", true, DataSourceUpdateMode.OnPropertyChanged);
+                    if (this.cmbOrderFile.DataBindings["SelectedValue"] == null) {
+                        this.cmbOrderFile.DataBindings.Add("SelectedValue", this.bindingSource, "SelectedOrderFile", true, DataSourceUpdateMode.OnPropertyChanged);
+                    }
                 }
             }
         }
