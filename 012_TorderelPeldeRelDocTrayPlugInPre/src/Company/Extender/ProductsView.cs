@@ -119,7 +119,10 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company.Extender
 					this.cmbProducts.DataSource = this.bindingSourceComboCompany;
 					// The list is assigned before this binding so the bound number can be matched
 					// to a row when the binding is created.
-					this.cmbProducts.DataBindings.Add("SelectedValue", this.bindingSource, "SelectedProductNumber", true, DataSourceUpdateMode.OnPropertyChanged);
+					if (this.cmbProducts.DataBindings["SelectedValue"] == null)
+					{
+						this.cmbProducts.DataBindings.Add("SelectedValue", this.bindingSource, "SelectedProductNumber", true, DataSourceUpdateMode.OnPropertyChanged);
+					}
 				}
 			}
 		}
