@@ -140,6 +140,8 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.DmsExtendedTooltip
             }
             else
             {
+                autoHideTimer.Stop();
+
                 // ownerWindow is set by SetProperties, so this branch undoes what ShowAtControl
                 // subscribed, and TooltipClosed is raised only here.
                 if (ownerWindow != null)
@@ -171,12 +173,17 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.DmsExtendedTooltip
         }
 
         /// <summary>
-        /// Releases the GDI brush and pen, the window listener and the designer container.
+        /// Releases the timers, the GDI brush and pen, the window listener and the designer container.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
             if (disposing)
             {
+                showTimer.Stop();
+                showTimer.Dispose();
+                autoHideTimer.Stop();
+                autoHideTimer.Dispose();
+
                 if (backgroundBrush != null)
                 {
                     backgroundBrush.Dispose();
@@ -358,7 +365,13 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.DmsExtendedTooltip
             }
 
             SuspendLayout();
+            Control[] oldControls = new Control[this.contentFlowPanel.Controls.Count];
+            this.contentFlowPanel.Controls.CopyTo(oldControls, 0);
             this.contentFlowPanel.Controls.Clear();
+            foreach (Control oldControl in oldControls)
+            {
+                oldControl.Dispose();
+            }
 
             string[] parts = message.Split(new[] { "[link]" }, StringSplitOptions.None);
             int index = 0;
@@ -439,7 +452,8 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.DmsExtendedTooltip
                     // with "a b c d", if "a b " fits but "a b c " does not, check ends at 3 and is
                     // decremented to 2. The label then keeps "a b" and "c d" moves on. If the
                     // first word alone does not fit, check becomes 0 and the whole text moves to
-                    // the next row.
+                    // the next row, unless the label already starts its row, where the first word
+                    // stays on it.
                     do
                     {
                         if (check >= texts.Length)
@@ -453,6 +467,16 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.DmsExtendedTooltip
                     while (TextRenderer.MeasureText(tempLabelFirstText, tempLabel.Font, Size.Empty, TextFormatFlags.Internal | TextFormatFlags.NoPadding) .Width < availableTextSpace);
 
                     check--;
+                    if ((check == 0) && (tempLabel.Left <= contentFlowPanel.Padding.Left))
+                    {
+                        if (texts.Length < 2)
+                        {
+                            break;
+                        }
+
+                        check = 1;
+                    }
+
                     for (int i = 0; i < check; i++)
                     {
                         tempLabelSecondText += texts[i] + " ";
