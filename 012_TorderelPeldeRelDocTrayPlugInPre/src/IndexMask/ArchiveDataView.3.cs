@@ -50,9 +50,9 @@ using Torderel.Framework.Diagnostics.RealTimeTracing;
 
                 if (loadCollection != null)
                 {
-                    if (selectedClient.State == ClientState.Normal)
+                    if (selectedClient.State != ClientState.Normal)
                     {
-                        // A client in state Normal switches the collection to
+                        // A client not in state Normal switches the collection to
                         // ClientState.OnlyExists. The combo is then given the same binding source
                         // again and reformatted, so it redraws from the changed collection before
                         // the membership check below.
@@ -281,10 +281,10 @@ using Torderel.Framework.Diagnostics.RealTimeTracing;
                         break;
 
                     case "SelectedLawfile":
-                        // A new law file can bring in its business tax client, so the tax client
-                        // combo is the one refreshed here.
+                        // A new law file can bring in its business tax client, which is set here;
+                        // the law file combo is the one refreshed.
                         this.CheckClientOnLawFileChanged(sender as IIndexMaskPresentation);
-                        extendedGridComboBox = this.cmbTaxClient;
+                        extendedGridComboBox = this.cmbLawfile;
 
                         break;
 
@@ -317,7 +317,7 @@ using Torderel.Framework.Diagnostics.RealTimeTracing;
 
                             switch (e.PropertyName)
                             {
-                                case "SelectedClient":
+                                case "SelectedClientNumber":
                                 case "SelectedLawfile":
                                     loaded = gridDataSource.LoadSingleValue(this.Controller.IndexMaskPresentation, true);
                                     break;
