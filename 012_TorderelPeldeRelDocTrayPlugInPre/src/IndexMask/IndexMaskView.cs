@@ -217,6 +217,16 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.IndexMask
 
                 // Formatting is on and updates follow property changes, so the whole group turns
                 // enabled or disabled as DocumentSelected changes.
+                Binding enabledBinding = this.collapsiblePanelGroup.DataBindings["Enabled"];
+                if (enabledBinding != null)
+                {
+                    this.collapsiblePanelGroup.DataBindings.Remove(enabledBinding);
+                }
+                Binding visibleBinding = this.colPanelArchive.DataBindings["Visible"];
+                if (visibleBinding != null)
+                {
+                    this.colPanelArchive.DataBindings.Remove(visibleBinding);
+                }
                 this.collapsiblePanelGroup.DataBindings.Add("Enabled", this.bindingSource, "DocumentSelected", true, DataSourceUpdateMode.OnPropertyChanged);
                 this.colPanelArchive.DataBindings.Add("Visible", this.bindingSource, "IndexDataVisible", true, DataSourceUpdateMode.OnPropertyChanged);
                 // The extender keys are read once, when binding. A property change is treated as a
