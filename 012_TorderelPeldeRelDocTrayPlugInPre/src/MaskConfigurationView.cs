@@ -48,6 +48,10 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
 		/// Private backing field.
 		/// </summary>
 		private string key;
+		/// <summary>
+		/// Private backing field.
+		/// </summary>
+		private bool gridEventsAttached;
 		#endregion
 		#region Properties
 		/// <summary>
@@ -146,22 +150,27 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
 					}
 				}
 
-				this.grdControlConfiguration.SelectionChanged += (sender2, e2) =>
+				if (!this.gridEventsAttached)
 				{
-					// Only a single-row selection updates the buttons. A multi-row or empty
-					// selection leaves the last current row and the button states unchanged.
-					if (e2.Selection.Rows != null && e2.Selection.Rows.Count == 1)
-					{
-						this.RefreshUpDownButtons(e2.Selection.Rows[0]);
-					}
-				};
+					this.gridEventsAttached = true;
 
-				this.grdControlConfiguration.AfterCellActivate += (sender3, e3) => { this.RefreshUpDownButtons(e3.CurrentCell.GridRow); };
+					this.grdControlConfiguration.SelectionChanged += (sender2, e2) =>
+					{
+						// Only a single-row selection updates the buttons. A multi-row or empty
+						// selection leaves the last current row and the button states unchanged.
+						if (e2.Selection.Rows != null && e2.Selection.Rows.Count == 1)
+						{
+							this.RefreshUpDownButtons(e2.Selection.Rows[0]);
+						}
+					};
+
+					this.grdControlConfiguration.AfterCellActivate += (sender3, e3) => { this.RefreshUpDownButtons(e3.CurrentCell.GridRow); };
+				}
 
 				// Cell activation lives on the grid cells rather than in the data, so it is
 				// reapplied whenever the bound list reports a change.
-				this.bindingSourceControlConfiguration.ListChanged -= (sender1, e1) => this.SetControlConfigurationGrid();
-				this.bindingSourceControlConfiguration.ListChanged += (sender1, e1) => this.SetControlConfigurationGrid();
+				this.bindingSourceControlConfiguration.ListChanged -= this.BindingSourceControlConfigurationListChanged;
+				this.bindingSourceControlConfiguration.ListChanged += this.BindingSourceControlConfigurationListChanged;
 
 				// No row is current yet, so both move buttons start disabled. Sorting is switched
 				// off so that a grid row's Index follows list order, which the move buttons rely
@@ -169,6 +178,16 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
 				this.RefreshUpDownButtons(null);
 				this.grdControlConfiguration.AllowSort = false;
 			}
+		}
+
+		/// <summary>
+		/// Handles the ListChanged event of the control configuration binding source.
+		/// </summary>
+		/// <param name="sender">The source of the event.</param>
+		/// <param name="e">The event data.</param>
+		private void BindingSourceControlConfigurationListChanged(object sender, System.ComponentModel.ListChangedEventArgs e)
+		{
+			this.SetControlConfigurationGrid();
 		}
 
 		/// <summary>
