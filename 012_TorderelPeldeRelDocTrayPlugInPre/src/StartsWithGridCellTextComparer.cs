@@ -38,7 +38,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
         // The rewritten text is kept for the prefix test below: 0045 against 45612 becomes 45, is
         // not equal, and then matches as a prefix. A search text that is not a number, or does not
         // fit in a long, stays unchanged.
-        if (long.TryParse(normalizedSearchText, out parsedResult))
+        if (normalizedSearchText != null && !normalizedFormattedValue.StartsWith(normalizedSearchText, StringComparison.Ordinal) && long.TryParse(normalizedSearchText, out parsedResult))
         {
           normalizedSearchText = parsedResult.ToString(CultureInfo.CurrentCulture);
         }
