@@ -441,10 +441,11 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
                     // CreateVersionOnly the text comes from the start-up setting
                     // "CreateVersionOnly". If this is the first read of SendMode, it also loads
                     // the mode and passes it to the adapter.
+                    var firstRead = !_sendMode.HasValue;
                     ret = StartUpString(SendMode.ToString());
-                    // Each time the label is fetched, the whole ribbon is invalidated, so Office
-                    // asks all of this add-in's control callbacks again.
-                    if (_theRibbon != null) { _theRibbon.Invalidate(); }
+                    // When this fetch first loaded the send mode, the whole ribbon is invalidated,
+                    // so Office asks all of this add-in's control callbacks again.
+                    if (firstRead && _theRibbon != null) { _theRibbon.Invalidate(); }
                 }
                 catch (Exception ex)
                 {
@@ -654,19 +655,19 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
                     switch (imageName)
                     {
                         case "query.bmp":
-                            return PictureConverter.ImageToPictureDisp(Resources.query);
+                            using (var image = Resources.query) { return PictureConverter.ImageToPictureDisp(image); }
                         case "archive.bmp":
-                            return PictureConverter.ImageToPictureDisp(Resources.archive);
+                            using (var image = Resources.archive) { return PictureConverter.ImageToPictureDisp(image); }
                         case "archivenew.bmp":
-                            return PictureConverter.ImageToPictureDisp(Resources.archivenew);
+                            using (var image = Resources.archivenew) { return PictureConverter.ImageToPictureDisp(image); }
                         case "archiveadd.bmp":
-                            return PictureConverter.ImageToPictureDisp(Resources.archiveadd);
+                            using (var image = Resources.archiveadd) { return PictureConverter.ImageToPictureDisp(image); }
                         case "config.bmp":
-                            return PictureConverter.ImageToPictureDisp(Resources.config);
+                            using (var image = Resources.config) { return PictureConverter.ImageToPictureDisp(image); }
                         case "insert.bmp":
-                            return PictureConverter.ImageToPictureDisp(Resources.insert);
+                            using (var image = Resources.insert) { return PictureConverter.ImageToPictureDisp(image); }
                         case "sendmode.bmp":
-                            return PictureConverter.ImageToPictureDisp(Resources.sendmode);
+                            using (var image = Resources.sendmode) { return PictureConverter.ImageToPictureDisp(image); }
                         default:
                             // An unknown image name is recorded as an error and answered with null
                             // rather than an exception.
@@ -866,7 +867,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
                     // The mode is toggled first, so the calls below see the new mode.
                     ToggleSendMode();
                     // The results of these three calls are discarded; GetLabelTb still reads the
-                    // label for the new mode and invalidates the whole ribbon when one is stored.
+                    // label for the new mode.
                     GetLabelTb(ctrl);
                     GetImageTb(ctrl);
                     GetVisible(ctrl);
