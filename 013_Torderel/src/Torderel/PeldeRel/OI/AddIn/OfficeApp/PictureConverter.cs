@@ -43,7 +43,10 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
         {
             // Icons have no direct conversion, so the icon is first rendered into a new Bitmap and
             // then goes the image path.
-            return ImageToPictureDisp(icon.ToBitmap());
+            using (Bitmap bitmap = icon.ToBitmap())
+            {
+                return ImageToPictureDisp(bitmap);
+            }
         }
 
 
