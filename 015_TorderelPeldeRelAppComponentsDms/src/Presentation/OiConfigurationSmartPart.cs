@@ -99,6 +99,7 @@ namespace Torderel.PeldeRel.AppComponents.DmsBase.Diagnostics.Presentation
         public OiConfigurationSmartPart()
         {
             InitializeComponent();
+            Disposed += (sender, e) => _advancedModeTimer?.Dispose();
         }
 
         #endregion
