@@ -89,7 +89,7 @@ namespace Torderel.PeldeRel.AppComponents.DmsBase.Diagnostics.Presentation
             var combo = this.CurrentValueControl as ExtendedComboBox;
             if (combo != null)
             {
-                combo.SelectedItem = value;
+                combo.SelectedItem = value ? "True" : "False";
             }
         }
 
