@@ -234,14 +234,14 @@ namespace Torderel.PeldeRel.AppComponents.Business.DataBrowseDialog
     /// <returns><see cref="IBrowseDebCred"/></returns>
     private IBrowseDebCred TransformDebCred(IDebCred debCred)
     {
-      // Convert.ToInt32 turns a null client number into 0 and throws FormatException for a
-      // non-numeric one such as "A1", which aborts the whole list.
+      // A null or non-numeric client number such as "A1" is shown empty.
+      int clientNumber;
       return new BrowseDebCred
       {
         Id = debCred.Identifier,
         DebCredName = debCred.Name,
         DebCredNumber = debCred.Number,
-        ClientNumber = Convert.ToInt32(debCred.ClientNumber)
+        ClientNumber = int.TryParse(debCred.ClientNumber, out clientNumber) ? clientNumber : (int?)null
       };
     }
     #endregion
