@@ -73,13 +73,19 @@ namespace Torderel.PeldeRel.AppComponents.Business.DataBrowseDialog
                 // IDataBrowseWorkitem, leaves workitem null, and then no dialog is shown.
                 var workitem = workitemService?.GetWorkItem(Workitem, keyWorkitemStartUp) as IDataBrowseWorkitem;
 
-                if (workitem != null)
+                try
                 {
-                    workitem.ShowDataBrowseDialog(ref browseDialogContextInfo);
+                    if (workitem != null)
+                    {
+                        workitem.ShowDataBrowseDialog(ref browseDialogContextInfo);
+                    }
                 }
-                // Called whether or not a dialog was shown. For a null workitem it only writes its
-                // log entries.
-                ShutDown(workitem);
+                finally
+                {
+                    // Called whether or not a dialog was shown. For a null workitem it only writes its
+                    // log entries.
+                    ShutDown(workitem);
+                }
             }
             catch (Exception ex)
             {
