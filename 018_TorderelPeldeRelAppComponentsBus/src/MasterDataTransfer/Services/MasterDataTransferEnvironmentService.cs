@@ -480,8 +480,10 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.Services
 
             options.CompaniesAndStructures = true;
             // The company filter is narrowed to the one GUID passed in. With the component
-            // installed, the result is CompaniesAndStructures = true plus this filter.
+            // installed, the result is CompaniesAndStructures = true plus this filter and the
+            // caller's refresh flag.
             options.FilterCompaniesAndStructures.SetFilterSpecificCompanyGuid(companyGuid);
+            options.RefreshReferencedDataFromDataProvider = refreshReferencedDataFromDataProvider;
             return options;
         }
 
