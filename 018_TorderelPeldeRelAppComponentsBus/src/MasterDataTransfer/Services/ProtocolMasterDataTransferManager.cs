@@ -148,7 +148,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.Services
                 // Timing starts once per opened protocol, because the guard above returns before
                 // reaching this line on repeated calls. WriteDuration reads the elapsed time when
                 // the protocol is closed.
-                this.StopWatch.Start();
+                this.StopWatch.Restart();
             }
         }
 
