@@ -132,7 +132,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.Microparts
             // Unlike AddColumnHeader, the index must lie within DataColumnCount.
             GuardColumnIndex(columnIndex);
 
-            // Null means the index is not below the current header count.
+            // Null means no header has this position yet.
             var columnHeader = GetColumnHeaderForIndex(columnIndex);
 
             // is there no header defined 
@@ -270,15 +270,10 @@ namespace Torderel.PeldeRel.AppComponents.Business.Microparts
         private ReportListColumnHeader GetColumnHeaderForIndex(int columnIndex)
         {
             ReportListColumnHeader headerItem = null;
-            // The index is first compared with the header count and then matched by Position, so
-            // it works only when positions run without gaps: with headers at positions 0 and 2
-            // (count 2), index 1 passes the check but Single finds no match and throws
-            // InvalidOperationException.
-            if (columnIndex < DataColumnHeaders.Count)
-            {
-                headerItem = DataColumnHeaders.Single(
-                               columnHdr => columnHdr.Position == columnIndex);
-            }
+            // The index is matched by Position, so gaps between positions are allowed: with headers
+            // at positions 0 and 2, index 1 yields null.
+            headerItem = DataColumnHeaders.SingleOrDefault(
+                           columnHdr => columnHdr.Position == columnIndex);
             return headerItem;
         }
 
