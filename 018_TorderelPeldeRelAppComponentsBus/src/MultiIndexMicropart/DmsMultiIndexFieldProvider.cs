@@ -568,7 +568,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart
                         // eliminate system fields (blacklist)
                         ddcFields = this.SubtractFieldsFromBlackList(ddcFields, this.GetBlacklistForArchiveContext(currentArchiveName));
                         // eliminate config fields 
-                        ddcFields = this.SubtractFieldsFromConfiguration(ddcFields, fieldCollection);
+                        ddcFields = ddcFields != null ? this.SubtractFieldsFromConfiguration(ddcFields, fieldCollection) : null;
                         // add custom fields
                         this.AddCustomMultiIndexFields(ddcFields, fieldCollection);
                     }
