@@ -62,10 +62,10 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart
             }
           }
         }
-        catch (System.Collections.Generic.KeyNotFoundException exKeyNotFoundException)
+        catch (System.Exception exKeyNotFoundException)
         {
           // System exceptions are rethrown before anything is recorded; other
-          // KeyNotFoundExceptions are recorded first and then either rethrown as they are or
+          // exceptions are recorded first and then either rethrown as they are or
           // wrapped in a business exception.
           if (exKeyNotFoundException.IsSystemException())
           {
