@@ -346,7 +346,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart
         /// <summary>
         /// Removes the stored group only when ReplaceExistingGroup is set and the name is not
         /// "&lt;keine Angabe&gt;". Merging into that group is therefore unaffected by the flag. The
-        /// lookup uses GroupName unchanged.
+        /// lookup uses the key GetGroupName returns, so an unnamed group is never replaced.
         /// </summary>
         private void ReplaceExistingGroup(MultiIndexValueFieldGroup valueFieldGroup)
         {
@@ -354,11 +354,12 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart
             {
                 throw new ArgumentNullException(nameof(valueFieldGroup), "NO valueFieldGroup given!");
             }
-            if (!string.Equals(valueFieldGroup.GroupName, "<keine Angabe>", StringComparison.Ordinal)
+            string groupName = GetGroupName(valueFieldGroup);
+            if (!string.Equals(groupName, "<keine Angabe>", StringComparison.Ordinal)
                 && valueFieldGroup.ReplaceExistingGroup
-                && ValueFieldGroupsDictionary.ContainsKey(valueFieldGroup.GroupName))
+                && ValueFieldGroupsDictionary.ContainsKey(groupName))
             {
-                ValueFieldGroupsDictionary.Remove(valueFieldGroup.GroupName);
+                ValueFieldGroupsDictionary.Remove(groupName);
             }
         }
 
