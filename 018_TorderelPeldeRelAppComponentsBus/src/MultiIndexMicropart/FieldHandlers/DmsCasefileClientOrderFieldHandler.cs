@@ -571,9 +571,9 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
                 // The search dialog is asked for an IClient with 100 as its argument. The as-cast
                 // gives null when nothing of that type comes back.
                 var browsedDto = GetDtoByBrowsing(typeof(IClient), 100) as IClient;
-                // The row is created before the null check and added after it. A dialog that
-                // returns nothing therefore still leaves one row with every column unset, whereas
-                // the order and case-file variants add no row in that case.
+                // The row is created before the null check and added only when a client was
+                // returned, so a dialog that returns nothing adds no row, as in the order and
+                // case-file variants.
                 var datarow =
                     editingInfo.ListOfValues.Tables[Constants.Client.TableInformation.TableName].NewRow();
 
@@ -583,9 +583,9 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
                     datarow[Constants.Client.TableInformation.NameColumn] = browsedDto.Name;
                     datarow[Constants.Client.TableInformation.IdColumn] = browsedDto.Identifier;
                     datarow[Constants.Client.TableInformation.GroupColumn] = browsedDto.Group;
-                }
 
-                editingInfo.ListOfValues.Tables[Constants.Client.TableInformation.TableName].Rows.Add(datarow);
+                    editingInfo.ListOfValues.Tables[Constants.Client.TableInformation.TableName].Rows.Add(datarow);
+                }
             }
         }
 
@@ -2052,6 +2052,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
                         registerNumber = casefile.CaseFileReference.RegisterNumber;
                         partner = casefile.Partner;
                         projectNumber = casefile.ProjectNumber;
+                        clerkNumber = Convert.ToString(casefile.AccountingClerkNumber);
 
                     }
                     else
