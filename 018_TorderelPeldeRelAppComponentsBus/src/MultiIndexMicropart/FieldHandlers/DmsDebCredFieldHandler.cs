@@ -293,6 +293,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
     private void CreateListOfValuesTable(MultiIndexFieldEditingInfo editingInfo)
     {
       editingInfo.ListOfValues.Clear();
+      editingInfo.ListOfValues.Tables.Clear();
       editingInfo.ListOfValues.Tables.Add(TableName);
 
       // There is no default case, so for a physical name outside the three the table is created
