@@ -76,7 +76,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.Validator
                 // message, so DMS89556 is not shown as well.
                 if (!IsLeapYearUseCase(fieldValue, GetNameOfDateField(nameOfDateField)))
                 {
-                    MessageManager.Show("DMS89556", nameOfDateField);
+                    MessageManager.Show("DMS89556", GetNameOfDateField(nameOfDateField));
                 }
             }
             return result;
@@ -93,9 +93,9 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.Validator
 
         /// <summary>
         /// Returns true for any text with three dot-separated parts where the day is 29, the month
-        /// is 2 and the year is an integer. DMS89558 is shown only when that year is not a leap
-        /// year. Any other text returns false so the caller shows its general message. Leading
-        /// zeros are accepted, since int.TryParse reads "02" as 2.
+        /// is 2 and the year is an integer from 1 to 9999. DMS89558 is shown only when that year is
+        /// not a leap year. Any other text returns false so the caller shows its general message.
+        /// Leading zeros are accepted, since int.TryParse reads "02" as 2.
         /// </summary>
         private bool IsLeapYearUseCase(string fieldValue, string nameOfDateField)
         {
@@ -118,7 +118,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.Validator
                 && int.TryParse(dateParts[1], out month)
                 && intDate == 29
                 && month == 2
-                && int.TryParse(dateParts[2], out intYear))
+                && int.TryParse(dateParts[2], out intYear)
+                && intYear >= 1 && intYear <= 9999)
             {
                 result = true;
 
