@@ -533,6 +533,12 @@ namespace Torderel.PeldeRel.Shared.Presentation
             {
                 try
                 {
+                    if(NativeWindows.ContainsKey(topLevelHwnd))
+                    {
+                        scope.RecordInformation("already subclassed...");
+                        return;
+                    }
+
                     // create and assign native window
                     DmsNativeMaskWindow nativeMaskWindow = new DmsNativeMaskWindow(this);
                     // AssignHandle routes the window's messages through the DmsNativeMaskWindow,
@@ -546,8 +552,8 @@ namespace Torderel.PeldeRel.Shared.Presentation
                 }
                 catch(Exception ex)
                 {
-                    // If the handle is already in NativeWindows, Add throws. The error is only
-                    // recorded and the earlier entry stays in place.
+                    // If the handle is already in NativeWindows, subclassing is skipped above. Errors
+                    // are only recorded and any earlier entry stays in place.
                     DmsRecorder.RecordError(OpCodes.MaskHandlingModule.SubclassNativeMask, ex);
                 }
             }
@@ -686,9 +692,13 @@ namespace Torderel.PeldeRel.Shared.Presentation
                 OpCodes.MaskHandlingModule.InitializeMaskStateObject, "Control: {0:X8}",
                 hwndControl))
             {
-                // State is keyed by top-level window, so the handle is first walked up to its
-                // popup ancestor. With no such ancestor, RemoveMaskState receives IntPtr.Zero.
-                IntPtr topLevelHwnd = this.GetViaChildControl(hwndControl.ToInt32(), null);
+                // State is keyed by top-level window, so a handle that is not itself a popup is
+                // first walked up to its popup ancestor. With no such ancestor, RemoveMaskState
+                // receives IntPtr.Zero.
+                IntPtr topLevelHwnd = this.CheckWindowStyle(hwndControl, (UInt32)WindowStyles.WS_POPUP)
+                    ? hwndControl
+                    : this.GetViaChildControl(hwndControl.ToInt32(), null);
+                InitializationContainer.Remove(topLevelHwnd);
                 IDmsMaskStateHandler maskStateHandler = DmsServiceProvider.GetService<IDmsMaskStateHandler>();
                 if(maskStateHandler != null)
                 {
