@@ -27,7 +27,7 @@ namespace Torderel.PeldeRel.Shared.Presentation {
 
         /// <summary>
         /// Maps a dialog handle to the pair (original owner, caller window), both taken when the
-        /// owner is replaced; this class only adds or overwrites entries.
+        /// owner is replaced; entries are removed when the owner is reset.
         /// </summary>
         private static ConcurrentDictionary<int, Tuple<int, IntPtr>> _ownerWindowMapping = default (ConcurrentDictionary<int, Tuple<int, IntPtr>>);
         private static ConcurrentDictionary<int, Tuple<int, IntPtr>> OwnerWindowMapping { get { return LazyInitializer.EnsureInitialized (ref _ownerWindowMapping, () => { return new ConcurrentDictionary<int, Tuple<int, IntPtr>> (); }); } }
@@ -94,8 +94,9 @@ namespace Torderel.PeldeRel.Shared.Presentation {
                 // reset sets the owner back to 0x2000, then enables 0x2000 and 0x3000.
                 ResetOwnerWindowForDialog (hwndDialog);
                 // Without an entry, meaning the owner was never changed, nothing is enabled.
-                if (OwnerWindowMapping.ContainsKey (hwndDialog.ToInt32 ())) {
-                    IntPtr windowCaller = OwnerWindowMapping[hwndDialog.ToInt32 ()].Item2;
+                Tuple<int, IntPtr> entry;
+                if (OwnerWindowMapping.TryRemove (hwndDialog.ToInt32 (), out entry)) {
+                    IntPtr windowCaller = entry.Item2;
                     if (windowCaller != IntPtr.Zero) {
                         EnableTopLevelWindow (windowCaller, true);
                     }
@@ -151,9 +152,10 @@ namespace Torderel.PeldeRel.Shared.Presentation {
                 // GetProcessById throws ArgumentException for a process that isn't running.
                 // Refresh drops cached process data so MainWindowHandle is read fresh; it is zero
                 // when the process has no main window.
-                var currentProcess = Process.GetProcessById (processId);
-                currentProcess.Refresh ();
-                handleCaller = currentProcess.MainWindowHandle;
+                using (var currentProcess = Process.GetProcessById (processId)) {
+                    currentProcess.Refresh ();
+                    handleCaller = currentProcess.MainWindowHandle;
+                }
             }
             return handleCaller;
         }
@@ -258,6 +260,8 @@ namespace Torderel.PeldeRel.Shared.Presentation {
                 // the closing event.
                 if (formDialog != null && formDialog.IsHandleCreated) {
                     ResetOwnerWindowForDialog (formDialog.Handle);
+                    Tuple<int, IntPtr> removed;
+                    OwnerWindowMapping.TryRemove (formDialog.Handle.ToInt32 (), out removed);
                 }
             } catch { }
         }
