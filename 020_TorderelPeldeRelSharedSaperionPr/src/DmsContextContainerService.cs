@@ -176,7 +176,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
         }
         else
         {
-          DmsRecorder.RecordError(OpCodes.ContextContainerServiceModule.GetContextContainer, "NO mask-document!");
+          DmsRecorder.RecordError(OpCodes.ContextContainerServiceModule.DeleteContextContainer, "NO mask-document!");
         }
       }
     }
