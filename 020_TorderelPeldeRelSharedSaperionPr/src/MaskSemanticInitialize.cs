@@ -751,20 +751,29 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                         var branch = GetBranchById(branchId);
                         // The branch name and number are written from the lookup result, and each
                         // write narrows the combined result.
-                        result &= SetFieldByName("KZL_NL_BEZ", nativeMask, branch.Name);
-                        result &= SetFieldByName("KZL_NL_NR", nativeMask, branch.Number);
+                        if (branch != null)
+                        {
+                            result &= SetFieldByName("KZL_NL_BEZ", nativeMask, branch.Name);
+                            result &= SetFieldByName("KZL_NL_NR", nativeMask, branch.Number);
+                        }
                     }
                     if (!String.IsNullOrEmpty(costCentreId))
                     {
                         var costcentre = GetCostCentreById(costCentreId);
-                        result &= SetFieldByName("KZL_KST_BEZ", nativeMask, costcentre.Name);
-                        result &= SetFieldByName("KZL_KST_NR", nativeMask, costcentre.Number);
+                        if (costcentre != null)
+                        {
+                            result &= SetFieldByName("KZL_KST_BEZ", nativeMask, costcentre.Name);
+                            result &= SetFieldByName("KZL_KST_NR", nativeMask, costcentre.Number);
+                        }
                     }
                     if (!String.IsNullOrEmpty(subjectGroupId))
                     {
                         var subjectGroup = GetSubjectGroupById(subjectGroupId);
-                        result &= SetFieldByName("KZL_SACHGEBIET_BEZ", nativeMask, subjectGroup.Name);
-                        result &= SetFieldByName("KZL_SG_NR", nativeMask, subjectGroup.Number);
+                        if (subjectGroup != null)
+                        {
+                            result &= SetFieldByName("KZL_SACHGEBIET_BEZ", nativeMask, subjectGroup.Name);
+                            result &= SetFieldByName("KZL_SG_NR", nativeMask, subjectGroup.Number);
+                        }
                     }
                 }
             }
