@@ -97,7 +97,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                 if (sourceField == "RA_RUBRUM")
                 {
                     var lawfileRubrum = GetSafeFieldValue("RA_RUBRUM", nativeMask);
-                    scope.RecordInformation("sourceField {0} | has value {1}", sourceField, lawfileNumber);
+                    scope.RecordInformation("sourceField {0} | has value {1}", sourceField, lawfileRubrum);
                     if (string.IsNullOrEmpty(lawfileRubrum))
                     {
                         DeleteLawfileInfo(nativeMask);
@@ -146,6 +146,8 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                         {
                             scope.RecordInformation("Data from Database (Rubrum) does not correspond to maskinformation - clearing lawfile");
                             DeleteLawfileInfo(nativeMask);
+                            SetFieldByName("RA_AKTEN_NR", nativeMask, lawfileNumber);
+                            SetFieldByName("TMP_RA_AKTEN_NR", nativeMask, lawfileNumber);
                         }
 
                         scope.RecordInformation("Setting various lawfile information");
