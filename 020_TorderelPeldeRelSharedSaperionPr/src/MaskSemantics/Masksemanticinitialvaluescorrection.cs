@@ -184,9 +184,9 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation.MaskSemantics
                 var topicParts = new List<string>();
                 foreach (string field in values)
                 {
-                    // The test uses the untrimmed part, so it counts as a literal only when its
-                    // very first and last characters are quotes.
-                    if (field.StartsWith("\"") && field.EndsWith("\""))
+                    // The test uses the trimmed part, so it counts as a literal when its first and
+                    // last characters after trimming are quotes.
+                    if (field.Trim().StartsWith("\"") && field.Trim().EndsWith("\""))
                     {
                         // string (is a fixed separator)
                         string value = GetFixedValue(field.Trim(), "\"");
