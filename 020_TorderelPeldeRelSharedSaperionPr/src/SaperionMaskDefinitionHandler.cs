@@ -132,10 +132,9 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
               s.RecordInformation("Iterating over the nodelist - nodes found: {0}", foundNodes.Count);
               foreach (XmlNode node in foundNodes)
               {
-                // This is a substring test on the constant, not an equality test: ERLEDIGUNG_BEZ
-                // passes, and so does any text contained in it, such as ERLEDIGUNG or an empty
-                // fName.
-                if (FieldWhiteList.Contains(node.InnerText))
+                // This is an exact equality test on the constant: only ERLEDIGUNG_BEZ passes, not
+                // a shorter part of it such as ERLEDIGUNG or an empty fName.
+                if (string.Equals(FieldWhiteList, node.InnerText, StringComparison.Ordinal))
                 {
                   // The parent is the NewFeld element, which ConvertField needs in order to read
                   // the name and, through it, the preset.
