@@ -265,20 +265,21 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
                             // response holds none, the result stays null.
                             while (reader.ReadToFollowing(DMS_STEUERZUKONTO_ELEMENT))
                             {
-                                kontoZuSteuerinformationInfo = new OcrAccountingInfo();
+                                IOcrAccountingInfo accountingInfo = new OcrAccountingInfo();
                                 // ReadElementString reads strictly in sequence: Konto, Name,
                                 // Buchungsdatum, Sachkonto, KOST1 and KOST2 must follow one
                                 // another in the response, and any other order raises an
                                 // XmlException that lands in the catch below.
                                 reader.ReadToFollowing("Konto");
-                                kontoZuSteuerinformationInfo.Account = reader.ReadElementString("Konto");
-                                kontoZuSteuerinformationInfo.Name = reader.ReadElementString("Name");
+                                accountingInfo.Account = reader.ReadElementString("Konto");
+                                accountingInfo.Name = reader.ReadElementString("Name");
                                 // Buchungsdatum is read only to move the reader on to Sachkonto;
                                 // its value is discarded.
                                 reader.ReadElementString("Buchungsdatum");
-                                kontoZuSteuerinformationInfo.ImpersonalAccount = reader.ReadElementString("Sachkonto");
-                                kontoZuSteuerinformationInfo.CostCenter = reader.ReadElementString("KOST1");
-                                kontoZuSteuerinformationInfo.CostUnit = reader.ReadElementString("KOST2");
+                                accountingInfo.ImpersonalAccount = reader.ReadElementString("Sachkonto");
+                                accountingInfo.CostCenter = reader.ReadElementString("KOST1");
+                                accountingInfo.CostUnit = reader.ReadElementString("KOST2");
+                                kontoZuSteuerinformationInfo = accountingInfo;
                                 break;
                             }
                         }
@@ -293,8 +294,8 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
                         monitor.Error(e);
                         Tracer.Error(Namespace.TraceCategory, e);
                         // Only system exceptions are rethrown; any other failure, such as a
-                        // malformed response, is logged and the method returns the result variable
-                        // as it stood when the exception occurred.
+                        // malformed response, is logged and the method returns null, as the result
+                        // is set only once a record has been read whole.
                         if (DocTrayExceptionHelper.IsSystemException(e))
                         {
                             throw;
