@@ -2995,15 +2995,16 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
                     Torderel.Framework.PresentationModel.SmartParts.ISmartPartManager smartPartManager = uiWorkItem.Services.Get<Torderel.Framework.PresentationModel.SmartParts.ISmartPartManager>();
                     IResourceDataManager resourceDataManager = uiWorkItem.Services.Get<IResourceDataManager>();
                     // A child UI work item holds this dialog's workspace, window and selector; it
-                    // is terminated only in the branch where the window is actually shown.
+                    // is terminated on every path once it is no longer needed.
                     var newWorkItem = uiWorkItem.WorkItems.AddNew<UIWorkItem>();
 
                     // The item explorer work item is requested only as a check; when it is
-                    // unavailable, an empty list is returned and the child work item is left in
-                    // place.
+                    // unavailable, the child work item is terminated and an empty list is
+                    // returned.
                     var itemSelectorWorkItem = wiManager.GetWorkItem(newWorkItem, typeof(Torderel.Framework.MicroParts.ItemExplorer.IItemExplorerWorkItem)) as Torderel.Framework.MicroParts.ItemExplorer.IItemExplorerWorkItem;
                     if (itemSelectorWorkItem == null)
                     {
+                        newWorkItem.Terminate();
                         traceScope.Done();
                         Tracer.SetMethodReturnValue(methodTrace, returnValue);
                         return returnValue;
@@ -3066,9 +3067,14 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
                                 returnValue.Add(item);
                             }
                         }
-                        // The child work item is terminated after its results have been read, on
-                        // both the confirm and the cancel path.
-                        newWorkItem.Terminate();
+                    }
+
+                    // The child work item is terminated after its results have been read, whether
+                    // or not the window was shown, and the selector leaves the global work item.
+                    newWorkItem.Terminate();
+                    if (usrItemSelectorWorkItem != null)
+                    {
+                        this.workItem.Items.Remove(usrItemSelectorWorkItem);
                     }
 
                     traceScope.Done();
