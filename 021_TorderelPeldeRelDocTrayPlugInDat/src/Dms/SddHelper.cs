@@ -427,8 +427,13 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
                 else
                 {
                     // Plain segment: the current object must have a public property of exactly
-                    // that name.
-                    res = dataObject.GetType().GetProperty(attribute).GetValue(dataObject, null);
+                    // that name, or one carrying an XmlElement attribute with that element name.
+                    var plainProperty = dataObject.GetType().GetProperty(attribute);
+                    if (plainProperty == null)
+                    {
+                        plainProperty = GetPropertyByElementName(dataObject.GetType(), attribute);
+                    }
+                    res = plainProperty.GetValue(dataObject, null);
                 }
 
                 if (res is IDataObject)
@@ -441,6 +446,25 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
                     else
                     {
                         return res;
+                    }
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Finds the first public property with an XmlElement attribute of the given element name.
+        /// </summary>
+        private static PropertyInfo GetPropertyByElementName(Type type, string elementName)
+        {
+            foreach (var candidate in type.GetProperties())
+            {
+                foreach (object attr in candidate.GetCustomAttributes(typeof(XmlElementAttribute), false))
+                {
+                    XmlElementAttribute elementAttribute = attr as XmlElementAttribute;
+                    if (elementAttribute != null && elementAttribute.ElementName == elementName)
+                    {
+                        return candidate;
                     }
                 }
             }
