@@ -303,13 +303,17 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Employee
                                 retval.Add(employee);
                             }
                         }
+                    }
 
-                        // The child work item is ended only after its selection has been copied
-                        // out, because the target items belong to it.
-                        selectorWorkItem.Terminate();
+                    if (itemSelectorWorkItem != null)
+                    {
+                        this.workItem.Items.Remove(itemSelectorWorkItem);
                     }
                 }
 
+                // The child work item is ended on every path, and only after its selection has
+                // been copied out, because the target items belong to it.
+                selectorWorkItem.Terminate();
                 Tracer.SetMethodReturnValue(trace, retval);
                 return retval;
             }
@@ -480,8 +484,8 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Employee
                                     {
                                         string bezeichnung = null;
                                         // MoveToAttribute leaves the reader on the attribute it
-                                        // found; the next iteration then sees a name other than ZU
-                                        // and the else branch moves on to the following node.
+                                        // found; the Read after the row moves on to the following
+                                        // node.
                                         if (xmlReader.MoveToAttribute("AgBezeichnung"))
                                         {
                                             bezeichnung = xmlReader.ReadContentAsString();
@@ -507,6 +511,8 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Employee
                                             // AgBezeichnung adds null.
                                             result[employeeNumber].Add(bezeichnung);
                                         }
+
+                                        xmlReader.Read();
                                     }
                                     else
                                     {
