@@ -24,6 +24,8 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Employee
                 {
                     Hint = this.Hint,
                     Image = this.Image,
+                    LargeImage = this.LargeImage,
+                    ResourceDataHandlerRef = this.ResourceDataHandlerRef,
                     Text = this.Text,
                     Visible = this.Visible
                 };
