@@ -46,7 +46,8 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Phantasy
                         string formattedRegisterYear = RegisterNumber.Length > 6 ? this.RegisterNumber.Substring(this.RegisterNumber.Length - 6, 6) : this.RegisterNumber;
                         var registerYear = registerNumber / 1000000 + 1900;
                         string even = String.Concat("10000", (this.LocationNumber / 100).ToString(CultureInfo.InvariantCulture));
-                        this.formattedRegisterNumber = formattedRegisterYear + "-" + registerYear + "/" + even.Substring(even.Length - 3, 3) + ":" + this.LocationNumber.ToString(CultureInfo.InvariantCulture).Substring(this.LocationNumber.ToString(CultureInfo.InvariantCulture).Length - 2, 2);
+                        string location = String.Concat("0", this.LocationNumber.ToString(CultureInfo.InvariantCulture));
+                        this.formattedRegisterNumber = formattedRegisterYear + "-" + registerYear + "/" + even.Substring(even.Length - 3, 3) + ":" + location.Substring(location.Length - 2, 2);
                     }
                     Tracer.SetMethodReturnValue(trace, this.formattedRegisterNumber);
                     return this.formattedRegisterNumber;
