@@ -246,6 +246,10 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Phantasy
                                                         law_file.LawFileAssignments.Add(comfortAssignment);
                                                     }
                                                 }
+                                                else
+                                                {
+                                                    reader.Skip();
+                                                }
                                                 reader.MoveToContent();
                                             }
                                             // Leaves the list's end tag so the outer loop can go
