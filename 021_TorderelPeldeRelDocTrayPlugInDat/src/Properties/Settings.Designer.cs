@@ -18,7 +18,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Properties
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.ConnectionString)]
         [global::System.Configuration.DefaultSettingValueAttribute("Data Source=dbhost.example\\TORDEREL_DBENGINE;Initial Catalog=dbhost.example\\D$\\TORDEREL\\DATEN\\DATEVD" +
-            "MS\\DATA\\STANDARD\\DMSDB;User ID=sa;Password=<password>")]
+            "MS\\DATA\\STANDARD\\DMSDB;Integrated Security=True")]
         public string DmsConnection
         {
             get
