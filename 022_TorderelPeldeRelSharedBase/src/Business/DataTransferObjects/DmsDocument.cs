@@ -222,7 +222,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business.DataTransferObjects
                 DateTime retVal;
                 // A missing or unparsable value falls back to the present moment minus 36500 days,
                 // roughly a century back, so the result is never DateTime.MinValue.
-                if (!DateTime.TryParse(Properties.GetPropertyValue("SYSTIMESTAMP"), out retVal))
+                if (!DateTime.TryParse(Properties.GetPropertyValue("SYSTIMESTAMP"), CultureInfo.CurrentUICulture, DateTimeStyles.None, out retVal))
                     retVal = (DateTime.Now - TimeSpan.FromDays(36500.00));
                 return retVal;
             }
@@ -318,7 +318,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business.DataTransferObjects
             {
                 bool modifiable;
                 // bool.TryParse accepts only "true" or "false" in any letter case.
-                if (CreationParams.ContainsKey("CtxtDocumentModifiable") && bool.TryParse(CreationParams["CtxtDocumentModifiable"], out modifiable))
+                if (CreationParams != null && CreationParams.ContainsKey("CtxtDocumentModifiable") && bool.TryParse(CreationParams["CtxtDocumentModifiable"], out modifiable))
                     retVal = modifiable;
             }
             else
