@@ -41,7 +41,7 @@ namespace Torderel.PeldeRel.Shared.Base
       {
         // Thrown before continueSearch is assigned, so the caller gets no search flag on this
         // path.
-        throw new ArgumentNullException(key, "NO key specified for service");
+        throw new ArgumentNullException(nameof(key), "NO key specified for service");
       }
 
       // Preset before delegating; the application manager's out value replaces it.
