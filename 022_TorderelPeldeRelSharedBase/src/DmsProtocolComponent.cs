@@ -73,6 +73,12 @@ namespace Torderel.PeldeRel.Shared.Base
       {
         // A supplied listener is taken as is, without calling InitializeListener on it, so the
         // caller must have prepared its target; only the header is written.
+        if (_protocolListener != null && !ReferenceEquals(_protocolListener, protocolListener))
+        {
+          _protocolListener.Dispose();
+          _protocolListener = null;
+        }
+
         if (protocolListener != null)
         {
           ProtocolListener = protocolListener;
@@ -83,11 +89,19 @@ namespace Torderel.PeldeRel.Shared.Base
         }
         else
         {
-          // The component is selected by the enum name, e.g. TextFile gives "TextFile". Reading
-          // ProtocolListener back on the next line goes through the getter, so a null lookup
-          // result falls back to the default text-file listener.
-          ProtocolListener = DmsServiceProvider.GetServiceComponent<IDmsProtocolListener>(listener.ToString());
-          InititializeProtocolListener(ProtocolListener);
+          // The component is selected by the enum name, e.g. TextFile gives "TextFile". A null
+          // lookup result falls back to the default text-file listener, which the getter creates
+          // and initializes.
+          IDmsProtocolListener configuredListener = DmsServiceProvider.GetServiceComponent<IDmsProtocolListener>(listener.ToString());
+          ProtocolListener = configuredListener;
+          if (configuredListener != null)
+          {
+            InititializeProtocolListener(configuredListener);
+          }
+          else
+          {
+            configuredListener = ProtocolListener;
+          }
         }
       }
     }
