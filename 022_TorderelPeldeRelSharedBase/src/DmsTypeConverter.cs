@@ -497,6 +497,8 @@ namespace Torderel.PeldeRel.Shared.Base
 	      using ( var scope = DmsRecorder.RecordScope( Reasons.InformationDev, TypeConverterModule.ConvertWithEnumConverter, instance.ToString() ) )
 	      {
 	        Int32 intVal;
+	        try
+	        {
 	        // This variant accepts only defined members. A string that names no member but holds a
 	        // number, e.g. "1", is replaced by the Int32 1 before the check.
 	        if ( !Enum.IsDefined( destinationType, instance ) && ( instance is string ) && Int32.TryParse( instance as string, out intVal ) )
@@ -538,6 +540,11 @@ namespace Torderel.PeldeRel.Shared.Base
 		              scope.RecordInformation(ex.Message);
 	            }
 	          }
+	        }
+	        }
+	        catch ( Exception ex )
+	        {
+	          scope.RecordInformation( ex.Message );
 	        }
 
 					// Logs "<null>" when no member matched.
