@@ -39,7 +39,7 @@ namespace Torderel.PeldeRel.Shared.Base
 	    {
 	      // Only the name part is kept, so C:\in\a.txt becomes a.txt.
 	      var newFileName = Path.GetFileName( fileName );
-	      var cacheFilePath = Path.GetDirectoryName( directoryName );
+	      var cacheFilePath = directoryName;
 	      if ( !string.IsNullOrEmpty( newFileName ) && !string.IsNullOrEmpty( cacheFilePath ) )
 	      {
 	        var fullCacheFilePath = Path.Combine( cacheFilePath, newFileName );
