@@ -236,6 +236,39 @@ namespace Enterprise.Tests.P020
         }
 
         [Fact]
+        public void C4_AFormatRuleWithSpacesAroundThePlusSignsKeepsItsSeparators()
+        {
+            string topic = "Umsatzsteuer " + _tag;
+            string connectionString = Environment.GetEnvironmentVariable("PELDEREL_DMS_DB") ?? "Host=127.0.0.1;Username=dms;Password=dms;Database=dms";
+            using (var connection = new NpgsqlConnection(connectionString))
+            {
+                connection.Open();
+                using (var command = new NpgsqlCommand("insert into n_betreff_ext (betreff_ext, formatregel, sysindexstate) values (@topic, 'WI_BEZ + \" / \" + BETREFF_EXT', 0)", connection))
+                {
+                    command.Parameters.AddWithValue("topic", topic);
+                    command.ExecuteNonQuery();
+                }
+
+                try
+                {
+                    _mask.SetField("WI_BEZ", "Bescheid");
+                    _mask.SetField("BETREFF_EXT", topic);
+                    DmsServiceProvider.GetService<IMaskSemanticBase>("FormatRule_MaskSemantic").Execute("BETREFF_EXT", _mask);
+
+                    Assert.Equal("Bescheid / " + topic, _mask.Field("BETREFF"));
+                }
+                finally
+                {
+                    using (var command = new NpgsqlCommand("delete from n_betreff_ext where betreff_ext = @topic", connection))
+                    {
+                        command.Parameters.AddWithValue("topic", topic);
+                        command.ExecuteNonQuery();
+                    }
+                }
+            }
+        }
+
+        [Fact]
         public void AStandardPresetOfTheDefinitionReadsAsNoPreset()
         {
             var definition = new XmlDocument();
