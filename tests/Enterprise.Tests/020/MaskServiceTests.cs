@@ -269,6 +269,26 @@ namespace Enterprise.Tests.P020
         }
 
         [Fact]
+        public void C4_AnUnknownBranchOfTheCompanyStillLetsTheCostCentreBeFilled()
+        {
+            IClient client = InsertClient();
+            var costCentre = DmsServiceProvider.GetDto<ICostCentre>();
+            costCentre.Identifier = "K" + _tag;
+            costCentre.Number = "KST" + _tag;
+            costCentre.Name = "Vertrieb " + _tag;
+            costCentre.Company = client.Company;
+            DmsServiceProvider.GetService<ICostCentrePersistenceService>().InsertCostCentre(costCentre);
+
+            _mask.SetField("KZL_UNT_ID", _tag);
+            _mask.SetField("KZL_NL_ID", "N" + _tag);
+            _mask.SetField("KZL_KST_ID", "K" + _tag);
+            DmsServiceProvider.GetService<IMaskSemanticBase>("CompanyStructure_MaskSemantic").Execute("KZL_UNT_ID", _mask);
+
+            Assert.Equal("Kanzlei " + _tag, _mask.Field("KZL_UNTERNEHMEN_BEZ"));
+            Assert.Equal("Vertrieb " + _tag, _mask.Field("KZL_KST_BEZ"));
+        }
+
+        [Fact]
         public void AStandardPresetOfTheDefinitionReadsAsNoPreset()
         {
             var definition = new XmlDocument();
