@@ -390,7 +390,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
     public IValidationResultCollection Validate()
     {
       using (Tracer.TraceMethod(Globals.TraceCategory, this))
-        return Validate("ProgramPart.CompanyControlProcess", MaskConfigurationKey, new ConfirmConfigurationValue(ConfirmConfigurationValue), "Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender.ContractsExtender");
+        return Validate("ProgramPart.CompanyControlProcess", MaskConfigurationKey, new ConfirmConfigurationValue(ConfirmConfigurationValue), "Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender.ControlProcessExtender");
     }
 
     public bool Save(Guid documentGuid)
