@@ -56,6 +56,38 @@ namespace Enterprise.Tests.P004
         }
 
         [Fact]
+        public void SavedDates_ComeBackUnchangedWhenTheDisplayLanguageDiffersFromTheRegionalFormat()
+        {
+            var file = NewFile("mahnung.pdf");
+            var thread = System.Threading.Thread.CurrentThread;
+            var culture = thread.CurrentCulture;
+            var uiCulture = thread.CurrentUICulture;
+            thread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+            thread.CurrentUICulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                using (var host = new TrayHost())
+                using (var workspace = new DeckWorkspace())
+                {
+                    var provider = host.ShowIndexMask("IndexMaskProvider", workspace, new MessageListener());
+                    provider.ShowIndex(host.OpenDocument(file));
+                    Presentation(provider).DocumentDate = new DateTime(2026, 4, 3);
+                    Presentation(provider).ReminderDate = new DateTime(2026, 6, 5);
+                    provider.SaveOnClose();
+
+                    provider.ShowIndex(host.OpenDocument(file));
+                    Assert.Equal(new DateTime(2026, 4, 3), Presentation(provider).DocumentDate);
+                    Assert.Equal(new DateTime(2026, 6, 5), Presentation(provider).ReminderDate);
+                }
+            }
+            finally
+            {
+                thread.CurrentCulture = culture;
+                thread.CurrentUICulture = uiCulture;
+            }
+        }
+
+        [Fact]
         public void ShowIndex_FillsEmptyFieldsFromTheAnalyserDataButKeepsStoredValues()
         {
             var file = NewFile("lohn.pdf");
