@@ -176,6 +176,27 @@ namespace Enterprise.Tests.P004
         }
 
         [Fact]
+        public void ChosenEmployee_StaysWhenTheCompanyIsClearedAndChosenAgain()
+        {
+            var file = NewFile("lohn.pdf", "IndexMask.Note", "Lohn");
+            using (var host = new TrayHost())
+            using (var workspace = new DeckWorkspace())
+            {
+                var provider = host.ShowIndexMask("CompanyMaskProvider", workspace, new MessageListener());
+                provider.ShowIndex(host.OpenDocument(file));
+                var presentation = (CompanyMaskPresentation)Presentation(provider);
+                presentation.SelectedCompany = "10001";
+                var personnel = presentation.Extenders.OfType<PersonnelExtender>().Single();
+                personnel.PersonnelNumber = "4711";
+
+                presentation.SelectedCompany = null;
+                presentation.SelectedCompany = "10001";
+
+                Assert.Equal("4711", personnel.GetArchiveData()["PERSONAL_NR"]);
+            }
+        }
+
+        [Fact]
         public void TypedRecordDate_IsFiledAsThatDate()
         {
             var file = NewFile("auftrag.pdf", "IndexMask.Note", "Auftrag");
