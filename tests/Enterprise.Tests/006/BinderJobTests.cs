@@ -84,6 +84,21 @@ namespace Enterprise.Tests.P006
         }
 
         [Fact]
+        public void F3_Edit_PasteKeepsTheFolderNameWhereNoFolderBesideItHasIt()
+        {
+            using (FrmMain form = _binder.OpenMainForm())
+            {
+                TreeView tree = form.TreeViewControl;
+                TreeNode belege = tree.Nodes[0].Nodes[1];
+                tree.SelectedNode = belege;
+                BinderFixture.Call(form, "CopyTreeNode");
+                BinderFixture.Call(form, "PasteTreeNode");
+                Assert.Equal("Belege", belege.Nodes[0].Text);
+                Assert.Equal(2, belege.Nodes[0].Nodes.Count);
+            }
+        }
+
+        [Fact]
         public void F4_Grid_ShowsTheIndexDataOfTheFoldersDocuments()
         {
             using (FrmMain form = _binder.OpenMainForm())
