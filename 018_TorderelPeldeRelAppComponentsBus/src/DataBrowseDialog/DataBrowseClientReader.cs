@@ -198,14 +198,14 @@ namespace Torderel.PeldeRel.AppComponents.Business.DataBrowseDialog
     /// <returns><see cref="IBrowseClient"/></returns>
     private IBrowseClient TransformClient(IClient client)
     {
-      // Convert.ToInt32 turns a null client number into 0 and throws FormatException for a
-      // non-numeric one such as "M-7", which aborts the whole list; the tax number is copied
-      // unchanged.
+      // A null or non-numeric client number such as "M-7" is shown empty; the tax number is
+      // copied unchanged.
+      int number;
       return new BrowseClient
       {
         Id = client.Identifier,
         Name = client.Name,
-        Number = Convert.ToInt32(client.Number),
+        Number = int.TryParse(client.Number, out number) ? number : (int?)null,
         TaxNumber = client.TaxNo
       };
     }
