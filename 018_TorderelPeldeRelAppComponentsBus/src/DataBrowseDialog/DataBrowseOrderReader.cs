@@ -235,14 +235,14 @@ namespace Torderel.PeldeRel.AppComponents.Business.DataBrowseDialog
     private IBrowseOrder TransformOrder(IOrder order)
     {
       // Every order needs a non-null Client, or reading Client.Number throws
-      // NullReferenceException; Convert.ToInt32 turns a null number into 0 and throws
-      // FormatException for a non-numeric one, which aborts the whole list.
+      // NullReferenceException; a null or non-numeric client number is shown empty.
+      int clientNumber;
       return new BrowseOrder
       {
         Id = order.Guid,
         Name = order.Name,
         Number = order.YearNumber,
-        ClientNumber = Convert.ToInt32(order.Client.Number)
+        ClientNumber = int.TryParse(order.Client.Number, out clientNumber) ? clientNumber : (int?)null
       };
     }
     #endregion
