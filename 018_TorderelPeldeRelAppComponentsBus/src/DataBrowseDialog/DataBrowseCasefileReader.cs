@@ -302,13 +302,15 @@ namespace Torderel.PeldeRel.AppComponents.Business.DataBrowseDialog
         private IBrowseCasefile TransformCasefile(ICaseFile caseFile)
         {
             // A case file whose CaseFileReference, Client or Order is null throws
-            // NullReferenceException here, and one such exception aborts the whole conversion.
+            // NullReferenceException here, and one such exception aborts the whole conversion. A
+            // null or non-numeric client number is shown empty.
+            int clientNumber;
             IBrowseCasefile transformedReturnValue = new BrowseCasefile()
             {
                 Id = caseFile.Guid,
                 Name = caseFile.CaseFileReference.Rubrum,
                 Number = caseFile.CaseFileReference.Number,
-                ClientNumber = Convert.ToInt32(caseFile.Client.Number),
+                ClientNumber = int.TryParse(caseFile.Client.Number, out clientNumber) ? clientNumber : (int?)null,
                 OrderNumber = caseFile.Order.YearNumber
             };
             return transformedReturnValue;
