@@ -259,15 +259,15 @@ namespace Torderel.PeldeRel.AppComponents.Business.DataBrowseDialog
         /// <returns>the transformed IBrowseEmployee</returns>
         private IBrowseEmployee TransformEmployee(IEmployee employee)
         {
-            // Reads employee.Client.Number, so each read employee needs a related client.
-            // Convert.ToInt32 turns a null number into 0 and throws FormatException on non-numeric
-            // text such as "K7".
+            // Reads employee.Client.Number, so each read employee needs a related client. A null
+            // or non-numeric number such as "K7" is shown empty.
+            int clientNumber;
             var result = new BrowseEmployee
             {
                 Id = employee.SysRowId,
                 Name = employee.Name,
                 Number = employee.Number,
-                ClientNumber = Convert.ToInt32(employee.Client.Number)
+                ClientNumber = int.TryParse(employee.Client.Number, out clientNumber) ? clientNumber : (int?)null
             };
             return result;
         }
