@@ -286,14 +286,15 @@ namespace Torderel.PeldeRel.AppComponents.Business.DataBrowseDialog
         /// <returns>the transformed IBrowseCompanyNominalAccount</returns>
         private IBrowseCompanyNominalAccount TransformCompanyNominalAccount(ICompanyNominalAccount companyNominalAccount)
         {
-            // Convert.ToInt32 returns 0 for a null ClientNumber and throws FormatException for
-            // non-numeric text. Example: "1040" becomes 1040, but "A10" aborts the whole list.
+            // A null or non-numeric ClientNumber is shown empty. Example: "1040" becomes 1040, "A10"
+            // stays empty.
+            int clientNumber;
             var result = new BrowseCompanyNominalAccount
             {
                 Id = companyNominalAccount.Identifier,
                 CompanyNominalAccountName = companyNominalAccount.AccountDescription,
                 CompanyNominalAccountNumber = companyNominalAccount.AccountNumber,
-                ClientNumber = Convert.ToInt32(companyNominalAccount.ClientNumber)
+                ClientNumber = int.TryParse(companyNominalAccount.ClientNumber, out clientNumber) ? clientNumber : (int?)null
             };
             return result;
         }
