@@ -214,18 +214,18 @@ namespace Torderel.PeldeRel.AppComponents.Business.DataBrowseDialog
         }
 
         /// <summary>
-        /// Convert.ToInt32 maps a null ClientNumber to 0 and "007" to 7, but non-numeric text
-        /// throws FormatException out of the list call.
+        /// A ClientNumber of "007" becomes 7; a null or non-numeric one is shown empty.
         /// </summary>
         private IBrowseCompanyCostUnit TransformCompanyCostUnit(ICompanyCostUnit companyCostUnit)
         {
+            int clientNumber;
             return new BrowseCompanyCostUnit
             {
                 Id = companyCostUnit.Identifier,
                 CompanyCostUnitNumber = companyCostUnit.Number,
                 CompanyCostUnitLongName = companyCostUnit.LongName,
                 CompanyCostUnitShortName = companyCostUnit.ShortName,
-                ClientNumber = Convert.ToInt32(companyCostUnit.ClientNumber)
+                ClientNumber = int.TryParse(companyCostUnit.ClientNumber, out clientNumber) ? clientNumber : (int?)null
             };
         }
 
