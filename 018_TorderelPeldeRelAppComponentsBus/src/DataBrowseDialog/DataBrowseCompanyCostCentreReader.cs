@@ -220,19 +220,19 @@ namespace Torderel.PeldeRel.AppComponents.Business.DataBrowseDialog
         }
 
         /// <summary>
-        /// ClientNumber is text on the record but an int on the row: Convert.ToInt32 turns "0042"
-        /// into 42 and null into 0, and it throws FormatException on non-numeric text, which ends
-        /// the whole list call unrecorded.
+        /// ClientNumber is text on the record but an int on the row: "0042" becomes 42, and a null
+        /// or non-numeric one is shown empty.
         /// </summary>
         private IBrowseCompanyCostCentre TransformCompanyCostCentre(ICompanyCostCentre companyCostCentre)
         {
+            int clientNumber;
             return new BrowseCompanyCostCentre
             {
                 Id = companyCostCentre.Identifier,
                 CompanyCostCentreNumber = companyCostCentre.Number,
                 CompanyCostCentreLongName = companyCostCentre.LongName,
                 CompanyCostCentreShortName = companyCostCentre.ShortName,
-                ClientNumber = Convert.ToInt32(companyCostCentre.ClientNumber)
+                ClientNumber = int.TryParse(companyCostCentre.ClientNumber, out clientNumber) ? clientNumber : (int?)null
             };
         }
 
