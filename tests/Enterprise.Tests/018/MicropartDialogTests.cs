@@ -7,6 +7,7 @@ using Torderel.PeldeRel.AppComponents.Interfaces.DomainModel;
 using Torderel.PeldeRel.AppComponents.Presentation.DataBrowseDialog;
 using Torderel.PeldeRel.AppComponents.Presentation.MultiIndexDialog;
 using Torderel.PeldeRel.AppComponents.Presentation.NoteDialog;
+using Torderel.PeldeRel.AppComponents.PrivateInterface.Business.DataBrowseDialog;
 using Torderel.PeldeRel.AppComponents.PrivateInterface.Business.Microparts;
 using Torderel.PeldeRel.AppComponents.PrivateInterface.Presentation.Services;
 using Torderel.PeldeRel.AppComponents.PrivateInterface.Workflow.ReportDialog;
@@ -160,6 +161,24 @@ namespace Enterprise.Tests.P018
             Assert.Contains("Rechnung <4711>;abgelegt", csv);
             Assert.Contains("Bescheid;" + Environment.NewLine, csv);
             Assert.Contains("Rechnung &lt;4711&gt;", File.ReadAllText(Directory.GetFiles(folder, "*.htm*").Single()));
+        }
+
+        [Fact]
+        public void DebtorBrowseListShowsADebtorWithoutClientNumberWithAnEmptyOne()
+        {
+            var workItem = MasterDataTestEnvironment.Prepare();
+            string name = "P18 Debitor " + _clientNumber;
+            MasterDataTestEnvironment.Execute("INSERT INTO n_debkred (debkred_id, debkred_nr, debkred_bez, debkred_mandantnr, sysindexstate) VALUES (@p0 || '1', '70001', @p0, @p1, 0), (@p0 || '2', '70002', @p0, NULL, 0)", name, _clientNumber);
+            try
+            {
+                var rows = workItem.Services.Get<IDataBrowseDebCredReader>(true).ReadBrowseDebCred(name);
+                Assert.Equal(int.Parse(_clientNumber), rows.Single(row => row.DebCredNumber == "70001").ClientNumber);
+                Assert.Null(rows.Single(row => row.DebCredNumber == "70002").ClientNumber);
+            }
+            finally
+            {
+                MasterDataTestEnvironment.Execute("DELETE FROM n_debkred WHERE debkred_bez = @p0", name);
+            }
         }
 
         [Fact]
