@@ -182,6 +182,17 @@ namespace Enterprise.Tests.P018
         }
 
         [Fact]
+        public void ReportListTakesTheColumnHeadersSetLastColumnFirst()
+        {
+            MasterDataTestEnvironment.Prepare();
+            var report = DmsServiceProvider.GetService<IDmsReportDialogService>();
+            Assert.True(report.Init("P18_MAKRO", 2));
+            Assert.True(report.SetColHeaderText(1, "Status"));
+            Assert.True(report.SetColHeaderText(0, "Dokument"));
+            Assert.True(report.CloseReport());
+        }
+
+        [Fact]
         public void MultiIndexDialogTakesATypedClientWithItsDependentFieldsAndRefusesAnUnknownOne()
         {
             MasterDataTestEnvironment.Prepare();
