@@ -38,7 +38,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
             }
             set
             {
-                this.Items[idx] = value;
+                base[idx] = value;
 
                 if (value != null)
                 {
