@@ -18,7 +18,7 @@ using System;
             get { return this.Items[idx]; }
             set
             {
-                this.Items[idx] = value;
+                base[idx] = value;
                 if (value != null) value.Parent = this;
             }
         }
@@ -70,7 +70,7 @@ using System;
             get { return this.Items[idx]; }
             set
             {
-                this.Items[idx] = value;
+                base[idx] = value;
                 if (value != null) value.Parent = this;
             }
         }
@@ -122,7 +122,7 @@ using System;
             get { return this.Items[idx]; }
             set
             {
-                this.Items[idx] = value;
+                base[idx] = value;
                 if (value != null) value.Parent = this;
             }
         }
@@ -174,7 +174,7 @@ using System;
             get { return this.Items[idx]; }
             set
             {
-                this.Items[idx] = value;
+                base[idx] = value;
                 if (value != null) value.Parent = this;
             }
         }
@@ -226,7 +226,7 @@ using System;
             get { return this.Items[idx]; }
             set
             {
-                this.Items[idx] = value;
+                base[idx] = value;
                 if (value != null) value.Parent = this;
             }
         }
@@ -278,7 +278,7 @@ using System;
             get { return this.Items[idx]; }
             set
             {
-                this.Items[idx] = value;
+                base[idx] = value;
                 if (value != null) value.Parent = this;
             }
         }
@@ -330,7 +330,7 @@ using System;
             get { return this.Items[idx]; }
             set
             {
-                this.Items[idx] = value;
+                base[idx] = value;
                 if (value != null) value.Parent = this;
             }
         }
