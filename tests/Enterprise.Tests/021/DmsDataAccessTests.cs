@@ -2,12 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Npgsql;
 using Torderel.Framework.Data;
 using Torderel.Framework.PlugInModel;
 using Torderel.Framework.WorkItemModel;
 using Torderel.PeldeRel.Data.Saperion;
 using Torderel.PeldeRel.DocTrayPlugIn.Data.Dms;
+using Torderel.PeldeRel.DocTrayPlugIn.Data.Employee;
 using Torderel.Sdd.Data.ClientInterfaces;
 using Xunit;
 
@@ -116,6 +118,29 @@ namespace Enterprise.Tests.P021
 
             Assert.NotEqual(string.Empty, controller.GetDocNrByUniqueDocId(guid.ToString(), "I_ARCHIV"));
             Assert.Equal(string.Empty, controller.GetDocNrByUniqueDocId(Guid.NewGuid().ToString(), "I_ARCHIV"));
+        }
+
+        [Fact]
+        public void GetResponsibilitiesForClient_ReadsRowsWrittenWithAnEndTag()
+        {
+            var client = Guid.NewGuid();
+            SupplyRequestData("Torderel.Arbeitsplatz.Contract.1.0", "TORDEREL.p_p_lue_Select_Zustaendigkeit",
+                "<Zustaendigkeiten><ZU ZuMaID=\"" + client + "\" ZuMiNr=\"7\" AgBezeichnung=\"Lohn\"></ZU>"
+                + "<ZU ZuMaID=\"" + client + "\" ZuMiNr=\"7\" AgBezeichnung=\"Finanzbuchhaltung\"></ZU></Zustaendigkeiten>");
+            var access = this.root.Services.Get<IEmployeeDataAccess>(true);
+
+            var read = Task.Run(() => access.GetResponsibilitiesForClient(client));
+
+            Assert.True(read.Wait(TimeSpan.FromSeconds(30)), "the read does not return");
+            Assert.Equal(new[] { "Lohn", "Finanzbuchhaltung" }, read.Result[7]);
+        }
+
+        private void SupplyRequestData(string contract, string element, string xml)
+        {
+            Directory.CreateDirectory(Path.Combine(this.folder, contract));
+            File.WriteAllText(Path.Combine(this.folder, contract, element + ".xml"), xml);
+            this.root.Services.Add<IRequestHandler>(new DataFolder(this.folder));
+            this.root.Services.Add<IRequestHelper>(new RequestHelper());
         }
 
         private static void Execute(string sql, string a, string b)
