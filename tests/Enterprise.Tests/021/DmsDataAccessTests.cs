@@ -10,6 +10,7 @@ using Torderel.Framework.WorkItemModel;
 using Torderel.PeldeRel.Data.Saperion;
 using Torderel.PeldeRel.DocTrayPlugIn.Data.Dms;
 using Torderel.PeldeRel.DocTrayPlugIn.Data.Employee;
+using Torderel.PeldeRel.DocTrayPlugIn.Phantasy;
 using Torderel.Sdd.Data.ClientInterfaces;
 using Xunit;
 
@@ -133,6 +134,22 @@ namespace Enterprise.Tests.P021
 
             Assert.True(read.Wait(TimeSpan.FromSeconds(30)), "the read does not return");
             Assert.Equal(new[] { "Lohn", "Finanzbuchhaltung" }, read.Result[7]);
+        }
+
+        [Fact]
+        public void ReadLawFile_StepsOverAnEmptyAssignment()
+        {
+            var id = Guid.NewGuid();
+            SupplyRequestData("Torderel.Phantasy.Contract.1.0", "Akte",
+                "<Akten><Akte Id=\"" + id + "\"><RegisterNr>105000123</RegisterNr><Rubrum>Muster ./. Beispiel</Rubrum><StandortO>1234</StandortO></Akte>"
+                + "<AktenAuftraege><Auftrag /></AktenAuftraege></Akten>");
+            var access = this.root.Services.Get<IPhantasyDataAccess>(true);
+
+            var read = Task.Run(() => access.ReadLawFile(id));
+
+            Assert.True(read.Wait(TimeSpan.FromSeconds(30)), "the read does not return");
+            Assert.Equal("Muster ./. Beispiel", read.Result.Rubrum);
+            Assert.Empty(read.Result.LawFileAssignments);
         }
 
         private void SupplyRequestData(string contract, string element, string xml)
