@@ -929,7 +929,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company
                             case "IndexMask.ReminderDate":
                                 {
                                     DateTime reminderDate = DateTime.MinValue;
-                                    if (!DateTimeHelper.TryParse(kvp.Value, ref reminderDate) || reminderDate <= DateTime.MinValue)
+                                    if (!DateTime.TryParse(kvp.Value, CultureInfo.CurrentUICulture, DateTimeStyles.None, out reminderDate) || reminderDate <= DateTime.MinValue)
                                         continue;
                                     this.ReminderDate = reminderDate;
                                     break;
@@ -1028,7 +1028,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company
 
                                     // The condition is the positive form of the date cases above:
                                     // only a successfully parsed date after MinValue is applied.
-                                    if (DateTimeHelper.TryParse(kvp.Value, ref zugferdInvoiceDate) &&
+                                    if (DateTime.TryParse(kvp.Value, CultureInfo.CurrentUICulture, DateTimeStyles.None, out zugferdInvoiceDate) &&
                                         zugferdInvoiceDate > DateTime.MinValue)
                                     {
                                         this.ZugferdInvoiceDate = zugferdInvoiceDate;
