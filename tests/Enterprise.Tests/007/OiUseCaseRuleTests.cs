@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using Enterprise.Tests.P010;
@@ -86,25 +87,44 @@ namespace Enterprise.Tests.P007
         [Fact]
         public void ArchiveMail_BlackListedAttachmentStaysOutOfTheArchive()
         {
-            string folder = OfficeHostRunner.WorkFolder("p007-mail");
-            string mail = Path.Combine(folder, "offer.msg");
-            string note = Path.Combine(folder, "note.txt");
-            string offer = Path.Combine(folder, "offer.pdf");
-            File.WriteAllText(note, "note");
-            File.WriteAllText(offer, "%PDF offer");
-            OfficeHostRunner.Run(out int _, "Outlook", "newmail", mail, "Blacklist", "client@example.com", "Offer.", note, offer);
+            string files = ArchiveMailUnderAttachmentsRule("Blacklist", "BlackList", "TXT;EXE", "note.txt", "offer.pdf");
+            Assert.Contains("offer.pdf", files);
+            Assert.DoesNotContain("note.txt", files);
+        }
+
+        [Fact]
+        public void ArchiveMail_WhiteListKeepsOnlyAttachmentsWhoseExtensionIsListed()
+        {
+            string files = ArchiveMailUnderAttachmentsRule("Whitelist", "WhiteList", "PDF;DOCX", "memo.doc", "offer.pdf");
+            Assert.Contains("offer.pdf", files);
+            Assert.DoesNotContain("memo.doc", files);
+        }
+
+        /// <summary>
+        /// Files a new mail with the given attachments under the Outlook archive profile's attachments rule and
+        /// list, puts the rule back to None, and returns the file names of the filed document's elements.
+        /// </summary>
+        private static string ArchiveMailUnderAttachmentsRule(string subject, string rule, string list, params string[] attachments)
+        {
+            string folder = OfficeHostRunner.WorkFolder("p007-" + subject.ToLowerInvariant());
+            string mail = Path.Combine(folder, subject.ToLowerInvariant() + ".msg");
+            var arguments = new List<string> { "Outlook", "newmail", mail, subject, "client@example.com", subject + "." };
+            foreach (string attachment in attachments)
+            {
+                File.WriteAllText(Path.Combine(folder, attachment), attachment);
+                arguments.Add(Path.Combine(folder, attachment));
+            }
+            OfficeHostRunner.Run(out int _, arguments.ToArray());
             try
             {
-                OiSettingsAndProfilesTests.Ini("MsOffice.Outlook.Archive.1", "AttachmentsRule", "BlackList");
-                OiSettingsAndProfilesTests.Ini("MsOffice.Outlook.Archive.1", "AttachmentsList", "TXT;EXE");
+                OiSettingsAndProfilesTests.Ini("MsOffice.Outlook.Archive.1", "AttachmentsRule", rule);
+                OiSettingsAndProfilesTests.Ini("MsOffice.Outlook.Archive.1", "AttachmentsList", list);
 
                 OfficeHostRunner.Run(out int exitCode, "Outlook", "cmdArchive", mail);
 
                 Assert.Equal(0, exitCode);
-                string files = Scalar("select string_agg(e.file_name, ';' order by e.file_name) from sap_element e join sap_document d on d.doc_id = e.doc_id "
+                return Scalar("select string_agg(e.file_name, ';' order by e.file_name) from sap_element e join sap_document d on d.doc_id = e.doc_id "
                     + "where d.hex_uid = (select xhdoc from i_archiv order by sysrowid desc limit 1)");
-                Assert.Contains("offer.pdf", files);
-                Assert.DoesNotContain("note.txt", files);
             }
             finally
             {
