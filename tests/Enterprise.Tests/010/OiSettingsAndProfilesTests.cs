@@ -82,12 +82,12 @@ namespace Enterprise.Tests.P010
         }
 
         [Fact]
-        public void Profiles_AddModeOnlyIsInactive_UserListRestricts_MissingDdcIsMarked()
+        public void Profiles_AddModeOnlyIsInactive_UserListRestrictsToWholeNames_MissingDdcIsMarked()
         {
             const string Section = "MsOffice.PowerPoint.";
             try
             {
-                Ini(Section + "Setup", "ArchiveCount", "3");
+                Ini(Section + "Setup", "ArchiveCount", "5");
                 Ini(Section + "Archive.2", "Name", "NurHinzufuegen");
                 Ini(Section + "Archive.2", "Ddc", "I_ARCHIV");
                 Ini(Section + "Archive.2", "Mask", "ABLAGE_SB");
@@ -95,14 +95,20 @@ namespace Enterprise.Tests.P010
                 Ini(Section + "Archive.3", "Name", "FuerAndere");
                 Ini(Section + "Archive.3", "Mask", "ABLAGE_SB");
                 Ini(Section + "Archive.3", "UserList", "Jemand Anderes");
+                Ini(Section + "Archive.4", "Name", "FuerAdministratoren");
+                Ini(Section + "Archive.4", "Mask", "ABLAGE_SB");
+                Ini(Section + "Archive.4", "UserList", "Administratoren");
+                Ini(Section + "Archive.5", "Name", "FuerAdministrator");
+                Ini(Section + "Archive.5", "Mask", "ABLAGE_SB");
+                Ini(Section + "Archive.5", "UserList", "Jemand Anderes;Administrator");
                 var service = DmsServiceProvider.GetService<IOiProfileService>();
 
                 string[] usable = service.GetApplicationProfiles(OiApplication.PowerPoint, typeof(OiProfileArchive), "Administrator")
                     .Select(p => p.Name).ToArray();
                 OiProfileArchive[] all = service.GetApplicationProfiles<OiProfileArchive>(OiApplication.PowerPoint, false).ToArray();
 
-                Assert.Equal(new[] { "Ablage" }, usable);
-                Assert.Equal(3, all.Length);
+                Assert.Equal(new[] { "Ablage", "FuerAdministrator" }, usable);
+                Assert.Equal(5, all.Length);
                 Assert.False(all[1].Active);
                 Assert.Null(all[0].Status);
                 Assert.Equal(OiProfileUseageState.IemNotFound, all[2].Status.UsageState);
@@ -111,7 +117,7 @@ namespace Enterprise.Tests.P010
             finally
             {
                 Ini(Section + "Setup", "ArchiveCount", "1");
-                Execute("delete from sap_ini where section in (@p0, @p1)", Section + "Archive.2", Section + "Archive.3");
+                Execute("delete from sap_ini where section in (@p0, @p1, @p2, @p3)", Section + "Archive.2", Section + "Archive.3", Section + "Archive.4", Section + "Archive.5");
             }
         }
 
