@@ -411,17 +411,17 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
                     switch (imageName)
                     {
                         case ("query.bmp"):
-                            return PictureConverter.ImageToPictureDisp(Resources.query);
+                            using (var image = Resources.query) { return PictureConverter.ImageToPictureDisp(image); }
                         case ("archive.bmp"):
-                            return PictureConverter.ImageToPictureDisp(Resources.archive);
+                            using (var image = Resources.archive) { return PictureConverter.ImageToPictureDisp(image); }
                         case ("archivenew.bmp"):
-                            return PictureConverter.ImageToPictureDisp(Resources.archivenew);
+                            using (var image = Resources.archivenew) { return PictureConverter.ImageToPictureDisp(image); }
                         case ("archiveadd.bmp"):
-                            return PictureConverter.ImageToPictureDisp(Resources.archiveadd);
+                            using (var image = Resources.archiveadd) { return PictureConverter.ImageToPictureDisp(image); }
                         case ("config.bmp"):
-                            return PictureConverter.ImageToPictureDisp(Resources.config);
+                            using (var image = Resources.config) { return PictureConverter.ImageToPictureDisp(image); }
                         case ("insert.bmp"):
-                            return PictureConverter.ImageToPictureDisp(Resources.insert);
+                            using (var image = Resources.insert) { return PictureConverter.ImageToPictureDisp(image); }
                         // An unknown image name is recorded as an error and returns null instead
                         // of throwing.
                         default:
