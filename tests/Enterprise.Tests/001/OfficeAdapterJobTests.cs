@@ -132,6 +132,18 @@ namespace Enterprise.Tests.P001
         }
 
         [Fact]
+        public void E3_ArchiveNew_InExcel_MapsANumberCustomPropertyToItsField()
+        {
+            string workbook = Letter("p001-e3-excel", "stock-" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".xlsx");
+            File.WriteAllText(workbook + ".office.xml", "<document><custom name=\"Kategorie\" type=\"1\">42</custom></document>");
+
+            OfficeHostRunner.Run(out int exitCode, "Excel", "cmdArchiveNew", workbook);
+
+            Assert.Equal(0, exitCode);
+            Assert.Equal("42", OiUseCaseRuleTests.Scalar("select wi_bez from i_archiv where betreff = @p0", Path.GetFileName(workbook)));
+        }
+
+        [Fact]
         public void E6_ArchiveFromExplorer_FilesEverySelectedMail_ButNotOneTheMailArchiveFiledAlready()
         {
             string folder = OfficeHostRunner.WorkFolder("p001-e6");
