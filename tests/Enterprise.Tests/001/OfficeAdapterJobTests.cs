@@ -19,7 +19,7 @@ namespace Enterprise.Tests.P001
         private const string ExcelProfile = "MsOffice.Excel.Archive.1";
 
         [Fact]
-        public void E3_ArchiveNew_FilesTheLetterAndWritesTheDmsPropertiesIntoIt()
+        public void ArchiveNew_FilesTheLetterAndWritesTheDmsPropertiesIntoIt()
         {
             string letter = Letter("p001-e3", "offer-e3.docx");
 
@@ -32,7 +32,7 @@ namespace Enterprise.Tests.P001
         }
 
         [Fact]
-        public void E2_Query_OpensTheHitThePersonPicks_WithItsDmsProperties()
+        public void Query_OpensTheHitThePersonPicks_WithItsDmsProperties()
         {
             string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
             OfficeHostRunner.Run(out int _, "Word", "cmdArchiveNew", Letter("p001-e2-older", "older-" + tag + ".docx"));
@@ -46,7 +46,7 @@ namespace Enterprise.Tests.P001
         }
 
         [Fact]
-        public void E2_QueryInExcel_OpensTheFoundWorkbook_NotANewOneFromItAsTemplate()
+        public void QueryInExcel_OpensTheFoundWorkbook_NotANewOneFromItAsTemplate()
         {
             string workbook = "prices-" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".xlsx";
             OfficeHostRunner.Run(out int _, "Excel", "cmdArchiveNew", Letter("p001-e2-excel", workbook));
@@ -58,7 +58,7 @@ namespace Enterprise.Tests.P001
         }
 
         [Fact]
-        public void E4_AddToDoc_AddsTheLetterAsARevisionOfTheDocumentQueried()
+        public void AddToDoc_AddsTheLetterAsARevisionOfTheDocumentQueried()
         {
             string target = "target-" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".docx";
             OfficeHostRunner.Run(out int _, "Word", "cmdArchiveNew", Letter("p001-e4-target", target));
@@ -73,7 +73,7 @@ namespace Enterprise.Tests.P001
         }
 
         [Fact]
-        public void E5_InsertLink_PutsADmsLinkIntoTheLetter()
+        public void InsertLink_PutsADmsLinkIntoTheLetter()
         {
             string linked = "linked-" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".docx";
             OfficeHostRunner.Run(out int _, "Word", "cmdArchiveNew", Letter("p001-e5-linked", linked));
@@ -87,7 +87,7 @@ namespace Enterprise.Tests.P001
         }
 
         [Fact]
-        public void E5_InsertLink_InOutlook_AttachesALinkToTheDocumentToTheMail()
+        public void InsertLink_InOutlook_AttachesALinkToTheDocumentToTheMail()
         {
             string offer = "offer-" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".docx";
             OfficeHostRunner.Run(out int _, "Word", "cmdArchiveNew", Letter("p001-e5-outlook", offer));
@@ -102,7 +102,7 @@ namespace Enterprise.Tests.P001
         }
 
         [Fact]
-        public void E7_ShowDocumentMetadata_ListsTheCustomPropertiesOfTheWorkbookBeingArchived()
+        public void ShowDocumentMetadata_ListsTheCustomPropertiesOfTheWorkbookBeingArchived()
         {
             string workbook = Path.Combine(OfficeHostRunner.WorkFolder("p001-e7"), "prices.xlsx");
             File.WriteAllText(workbook, "Artikel;Preis\r\n");
@@ -132,7 +132,7 @@ namespace Enterprise.Tests.P001
         }
 
         [Fact]
-        public void E3_ArchiveNew_InExcel_MapsANumberCustomPropertyToItsField()
+        public void ArchiveNew_InExcel_MapsANumberCustomPropertyToItsField()
         {
             string workbook = Letter("p001-e3-excel", "stock-" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".xlsx");
             File.WriteAllText(workbook + ".office.xml", "<document><custom name=\"Kategorie\" type=\"1\">42</custom></document>");
@@ -144,7 +144,7 @@ namespace Enterprise.Tests.P001
         }
 
         [Fact]
-        public void E6_ArchiveFromExplorer_FilesEverySelectedMail_ButNotOneTheMailArchiveFiledAlready()
+        public void ArchiveFromExplorer_FilesEverySelectedMail_ButNotOneTheMailArchiveFiledAlready()
         {
             string folder = OfficeHostRunner.WorkFolder("p001-e6");
             string first = Path.Combine(folder, "first.msg");

@@ -43,7 +43,7 @@ namespace Enterprise.Tests.P002
         }
 
         [Fact]
-        public void C1_LoginAndQuery_FindsTheStoredDocument()
+        public void LoginAndQuery_FindsTheStoredDocument()
         {
             StoreDocument("C1 " + _tag, "c1");
 
@@ -62,7 +62,7 @@ namespace Enterprise.Tests.P002
         }
 
         [Fact]
-        public void C2_DocumentCheckOutAndCheckIn_StoresANewRevision()
+        public void DocumentCheckOutAndCheckIn_StoresANewRevision()
         {
             IDocument stored = StoreDocument("C2 " + _tag, "first");
             IDocument document = _app.CreateDoc();
@@ -91,7 +91,7 @@ namespace Enterprise.Tests.P002
         }
 
         [Fact]
-        public void C3_SettingsGlobalsUsersAndServerObjects()
+        public void SettingsGlobalsUsersAndServerObjects()
         {
             var configuration = new DmsConfigurationHandler();
             Assert.Equal("fallback", configuration.GetConfigurationValue("C3 " + _tag, "Key", "fallback"));

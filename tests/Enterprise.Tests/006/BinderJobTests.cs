@@ -35,7 +35,7 @@ namespace Enterprise.Tests.P006
         }
 
         [Fact]
-        public void F1_Start_LogsInThroughTheConnectorNamedInTheSettings()
+        public void Start_LogsInThroughTheConnectorNamedInTheSettings()
         {
             Assert.True(SettingsVorgangsmappe.VerifySettingsFile());
             Type connector = ProgIdActivator.GetTypeFromProgID(SettingsVorgangsmappe.GetSourceComponent("bnd"), true);
@@ -45,7 +45,7 @@ namespace Enterprise.Tests.P006
         }
 
         [Fact]
-        public void F2_OpenAndSave_TheReaderComponentKeepsTheTree()
+        public void OpenAndSave_TheReaderComponentKeepsTheTree()
         {
             using (FrmMain form = _binder.OpenMainForm())
             {
@@ -63,7 +63,7 @@ namespace Enterprise.Tests.P006
         }
 
         [Fact]
-        public void F3_Edit_CopyPasteRenamesTheFolderAndDemoteMovesIntoANewFolder()
+        public void Edit_CopyPasteRenamesTheFolderAndDemoteMovesIntoANewFolder()
         {
             using (FrmMain form = _binder.OpenMainForm())
             {
@@ -84,7 +84,7 @@ namespace Enterprise.Tests.P006
         }
 
         [Fact]
-        public void F3_Edit_PasteKeepsTheFolderNameWhereNoFolderBesideItHasIt()
+        public void Edit_PasteKeepsTheFolderNameWhereNoFolderBesideItHasIt()
         {
             using (FrmMain form = _binder.OpenMainForm())
             {
@@ -99,7 +99,7 @@ namespace Enterprise.Tests.P006
         }
 
         [Fact]
-        public void F4_Grid_ShowsTheIndexDataOfTheFoldersDocuments()
+        public void Grid_ShowsTheIndexDataOfTheFoldersDocuments()
         {
             using (FrmMain form = _binder.OpenMainForm())
             {
@@ -117,7 +117,7 @@ namespace Enterprise.Tests.P006
         }
 
         [Fact]
-        public void F5_Index_MakesANewRevisionAndCheckOutShowsInTheStatus()
+        public void Index_MakesANewRevisionAndCheckOutShowsInTheStatus()
         {
             string url = _binder.Archive("F5 " + _binder.Tag, Path.Combine(_binder.Work, "Vorgang.bnd"));
             using (FrmMain form = _binder.OpenMainForm())
@@ -136,7 +136,7 @@ namespace Enterprise.Tests.P006
         }
 
         [Fact]
-        public void F6_ExportPdf_MergesTheElementsOfEveryDocumentIntoOnePdf()
+        public void ExportPdf_MergesTheElementsOfEveryDocumentIntoOnePdf()
         {
             string target = Path.Combine(_binder.Work, "Vorgang.pdf");
             using (FrmMain form = _binder.OpenMainForm())
@@ -162,7 +162,7 @@ namespace Enterprise.Tests.P006
         }
 
         [Fact]
-        public void F6_ExportTif_WritesOneTifWithAPagePerDocument()
+        public void ExportTif_WritesOneTifWithAPagePerDocument()
         {
             string target = Path.Combine(_binder.Work, "Vorgang.tif");
             using (FrmMain form = _binder.OpenMainForm())
@@ -195,7 +195,7 @@ namespace Enterprise.Tests.P006
         }
 
         [Fact]
-        public void F7_Preview_GetsTheDocumentsFilesFromTheConnector()
+        public void Preview_GetsTheDocumentsFilesFromTheConnector()
         {
             using (FrmMain form = _binder.OpenMainForm())
             {

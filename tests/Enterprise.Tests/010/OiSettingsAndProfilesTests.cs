@@ -23,7 +23,7 @@ namespace Enterprise.Tests.P010
             "<Component id='K0000180' progPath='{dir}/prog' configPath='{dir}/central' userConfigPath='{dir}/user' />";
 
         [Fact]
-        public void E7_SettingsFileAndProfiles_AreReadThroughTheServices()
+        public void SettingsFileAndProfiles_AreReadThroughTheServices()
         {
             using (var configDb = new TestConfigDb(Components))
             using (var app = new SaperionApplication())

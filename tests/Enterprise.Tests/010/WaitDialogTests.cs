@@ -12,7 +12,7 @@ namespace Enterprise.Tests.P010
     public class WaitDialogTests
     {
         [Fact]
-        public void H2_TheWaitDialogBelongsToTheThreadThatRunsIt()
+        public void TheWaitDialogBelongsToTheThreadThatRunsIt()
         {
             IWaitDialogInOwnThread dialog = new WaitDialogManager().CreateWaitDialogInOwnThreadIndeterminateNoDfl(null, false, true, null, "Die Dokumente für Mandanten werden ermittelt.", 60000);
             var form = (Form)dialog;

@@ -11,7 +11,7 @@ namespace Enterprise.Tests.P013
     public class AddInTests
     {
         [Fact]
-        public void E1_Word_AttachesAndShowsTheRibbonWithGermanTips()
+        public void Word_AttachesAndShowsTheRibbonWithGermanTips()
         {
             string folder = OfficeHostRunner.WorkFolder("p013-e1");
             string letter = Path.Combine(folder, "letter.docx");
@@ -71,7 +71,7 @@ namespace Enterprise.Tests.P013
         }
 
         [Fact]
-        public void E6_SentMail_IsArchivedOnlyAfterTheSendModeToggle()
+        public void SentMail_IsArchivedOnlyAfterTheSendModeToggle()
         {
             string folder = OfficeHostRunner.WorkFolder("p013-send");
             string mail = Path.Combine(folder, "sent.msg");

@@ -81,7 +81,7 @@ namespace Enterprise.Tests.P014
         }
 
         [Fact]
-        public void B1_RootRights_WithoutMediaFolders_ReportsGreenLamp()
+        public void RootRights_WithoutMediaFolders_ReportsGreenLamp()
         {
             WriteIni("ARCHIEF.INI", "[Broker]", "PW=x");
             WriteIni("PROGRAM.INI", "[System]", "SerNr=4711");
@@ -95,7 +95,7 @@ namespace Enterprise.Tests.P014
         }
 
         [Fact]
-        public void B2_MultiLwDir_GrantsTheMediaFolderOutsideData_UntilTheAclCallFails()
+        public void MultiLwDir_GrantsTheMediaFolderOutsideData_UntilTheAclCallFails()
         {
             WriteIni("ARCHIEF.INI", "[Archive.Server1000002.Config]", "DriveCount=1", "Directory1=F:\\MEDIEN\\LW1");
             WriteIni("PROGRAM.INI", "[System]", "SerNr=4711");

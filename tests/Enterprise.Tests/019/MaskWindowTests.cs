@@ -19,7 +19,7 @@ namespace Enterprise.Tests.P019
         }
 
         [Fact]
-        public void C6_MaskStateIsTrackedPerTopLevelWindowAndRemoved()
+        public void MaskStateIsTrackedPerTopLevelWindowAndRemoved()
         {
             IDmsMaskStateHandler stateHandler = DmsServiceProvider.GetService<IDmsMaskStateHandler>();
             IntPtr window = NewHandle();
@@ -35,7 +35,7 @@ namespace Enterprise.Tests.P019
         }
 
         [Fact]
-        public void C6_InitAndModalityFollowTheWin32PathWithoutThrowingAndTheInitCheckReachesUser32()
+        public void InitAndModalityFollowTheWin32PathWithoutThrowingAndTheInitCheckReachesUser32()
         {
             IDmsMaskHandler maskHandler = DmsServiceProvider.GetService<IDmsMaskHandler>();
             int control = NewHandle().ToInt32();

@@ -72,7 +72,7 @@ namespace Enterprise.Tests.P020
         }
 
         [Fact]
-        public void C4_ClientPresetFillsTheMaskFromMasterDataAndRunsTheDependentSemantics()
+        public void ClientPresetFillsTheMaskFromMasterDataAndRunsTheDependentSemantics()
         {
             IClient client = InsertClient();
             IMaskDataPresetService preset = DmsServiceProvider.GetService<IMaskDataPresetService>();
@@ -89,7 +89,7 @@ namespace Enterprise.Tests.P020
         }
 
         [Fact]
-        public void C4_InitInACaptureContextResolvesTheEnteredClientNumberAndTheOrderPresetFillsTheOrder()
+        public void InitInACaptureContextResolvesTheEnteredClientNumberAndTheOrderPresetFillsTheOrder()
         {
             IClient client = InsertClient();
             IOrder order = InsertOrder(client);
@@ -109,7 +109,7 @@ namespace Enterprise.Tests.P020
         }
 
         [Fact]
-        public void C5_TheContextOnTheDocumentIsReadAndInitDeletesIt()
+        public void TheContextOnTheDocumentIsReadAndInitDeletesIt()
         {
             StoreContext(ApplicationContext.Vorgangsmappe, WorkflowContext.External);
             IDmsContextContainerService contexts = DmsServiceProvider.GetService<IDmsContextContainerService>();
@@ -124,7 +124,7 @@ namespace Enterprise.Tests.P020
         }
 
         [Fact]
-        public void C5_TheMaskDefinitionIsCachedAndTheFixedPresetIsReadFromTheNewerCache()
+        public void TheMaskDefinitionIsCachedAndTheFixedPresetIsReadFromTheNewerCache()
         {
             string cacheFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "PELDEREL", "SysFileCache", "Torderel_Cached_ABLAGE_SB.xml");
             File.Delete(cacheFile);
@@ -143,7 +143,7 @@ namespace Enterprise.Tests.P020
         }
 
         [Fact]
-        public void C5_TheLoginDialogHandsOnTheEnteredCredentialsAndACancelDropsThem()
+        public void TheLoginDialogHandsOnTheEnteredCredentialsAndACancelDropsThem()
         {
             var service = new DmsLoginDialogService();
             var timer = new Timer { Interval = 200 };
@@ -195,7 +195,7 @@ namespace Enterprise.Tests.P020
         }
 
         [Fact]
-        public void C4_TheFormatRuleSemanticBuildsTheSubjectFromTheTopicsRuleAndAgainForAChangedTopic()
+        public void TheFormatRuleSemanticBuildsTheSubjectFromTheTopicsRuleAndAgainForAChangedTopic()
         {
             string connectionString = Environment.GetEnvironmentVariable("PELDEREL_DMS_DB") ?? "Host=127.0.0.1;Username=dms;Password=dms;Database=dms";
             using (var connection = new NpgsqlConnection(connectionString))
@@ -236,7 +236,7 @@ namespace Enterprise.Tests.P020
         }
 
         [Fact]
-        public void C4_AFormatRuleWithSpacesAroundThePlusSignsKeepsItsSeparators()
+        public void AFormatRuleWithSpacesAroundThePlusSignsKeepsItsSeparators()
         {
             string topic = "Umsatzsteuer " + _tag;
             string connectionString = Environment.GetEnvironmentVariable("PELDEREL_DMS_DB") ?? "Host=127.0.0.1;Username=dms;Password=dms;Database=dms";
@@ -269,7 +269,7 @@ namespace Enterprise.Tests.P020
         }
 
         [Fact]
-        public void C4_AnUnknownBranchOfTheCompanyStillLetsTheCostCentreBeFilled()
+        public void AnUnknownBranchOfTheCompanyStillLetsTheCostCentreBeFilled()
         {
             IClient client = InsertClient();
             var costCentre = DmsServiceProvider.GetDto<ICostCentre>();
