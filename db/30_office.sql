@@ -22,7 +22,7 @@ cross join (values
 ) as s(section, key, value)
 on conflict do nothing;
 -- Excel's archive profile also maps the workbook's custom property Kategorie to WI_BEZ (the metadata
--- window, E7, opens when such a property is read); the count goes up only when the mapping is new.
+-- window opens when such a property is read); the count goes up only when the mapping is new.
 with mapping as (
   insert into sap_ini (section, key, value) values ('MsOffice.Excel.Archive.1', 'SaperionField.2', 'WI_BEZ'),
     ('MsOffice.Excel.Archive.1', 'SourceType.2', 'Property'), ('MsOffice.Excel.Archive.1', 'Source.2', 'Kategorie')

@@ -1,6 +1,6 @@
 // Stand-in for the document-tray host: verb
 //   associationmask <file> [copy|link] [person id] [extra person ids...] [course:<id>...]
-// G4: the person and the extra persons and courses are put into the tray document's index data
+// The person and the extra persons and courses are put into the tray document's index data
 // (<file>.index.xml), as the association mask stores them; the first course fills the mask's course,
 // further ones are extra courses. Without them the person picks them with the mask's "..." buttons.
 // The association mask then shows the document in a window; "Ablegen"

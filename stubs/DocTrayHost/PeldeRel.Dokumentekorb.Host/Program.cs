@@ -1,18 +1,18 @@
 // Stand-in for the document-tray host program. Usage: DocTrayHost <verb> [arguments]
-//   connect                 G1: connect the plug-in, list its import folders and live-OCR targets,
+//   connect                 connect the plug-in, list its import folders and live-OCR targets,
 //                           hand the viewer extension an OCR result
-//   globalsettings          G7: show the global settings page in the settings window; OK runs the
+//   globalsettings          show the global settings page in the settings window; OK runs the
 //                           page's save action (as the page's own save button does), then the saved
 //                           settings are printed
 //   masksettings [role] [page id]
-//                           G7: sign in with the role (default Administrator), load the plug-in's
+//                           sign in with the role (default Administrator), load the plug-in's
 //                           settings pages into the settings window (tree of mask parts and their
 //                           configurations), select the page, OK saves, then the tree is printed
 //   indexmask <file> [provider]
-//                           G2/G5: open the index mask (default IndexMaskProvider) in a window, point
+//                           open the index mask (default IndexMaskProvider) in a window, point
 //                           it at a tray document made from the file (its analyser and ZUGFeRD data
 //                           read from <file>.analyser.xml / <file>.zugferd.xml), OK archives it
-//   companymask <file>      G3: the same with the company mask and its extenders
+//   companymask <file>      the same with the company mask and its extenders
 // Each verb prints what the plug-in answers; the exit code is 0 when the job ran, 1 when it failed,
 // 2 on a wrong command line.
 using System;

@@ -1,4 +1,4 @@
--- Example DMS users for filing from the document tray (G2): the completing employee of the
+-- Example DMS users for filing from the document tray: the completing employee of the
 -- example data service (Personal 4711, stubs/Torderel.Sdd/example) and the archive's ADMIN.
 -- Run once: PGPASSWORD=dms psql -h 127.0.0.1 -U dms dms -f stubs/DocTrayHost/example/dms-users.sql
 insert into xsusr_schema (id, anmeldename, kurzname, langname, vorname, pnr, user_status)

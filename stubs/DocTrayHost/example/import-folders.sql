@@ -1,4 +1,4 @@
--- Example archive client settings for the document tray's import folders (job G1).
+-- Example archive client settings for the document tray's import folders.
 insert into sap_ini (section, key, value) values
   ('TORDEREL A_DocuImport', 'Dir', '/tmp/doctray/import/docs'),
   ('TORDEREL A_DocuImport', 'Loeschen', 'false'),

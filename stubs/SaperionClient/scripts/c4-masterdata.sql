@@ -1,4 +1,4 @@
--- Demo master data for the mask jobs C4-C6 (SaperionClient ... ABLAGE_SB): one company with branch and
+-- Demo master data for the mask jobs (SaperionClient ... ABLAGE_SB): one company with branch and
 -- subject group, a client, an order and a case file of that client, area/folder/register, two topics with
 -- their subject's format rule.
 -- psql "postgresql://dms:dms@127.0.0.1/dms" -f stubs/SaperionClient/scripts/c4-masterdata.sql

@@ -10,8 +10,8 @@ using Xunit;
 namespace Enterprise.Tests.P001
 {
     /// <summary>
-    /// The Office adapters' jobs pressed from the Office host stand-in: query and open (E2), archive
-    /// as a new document (E3), add as a revision (E4), insert a link (E5), Outlook bulk archiving (E6).
+    /// The Office adapters' jobs pressed from the Office host stand-in: query and open, archive
+    /// as a new document, add as a revision, insert a link, Outlook bulk archiving.
     /// </summary>
     [Collection("Archive session")]
     public class OfficeAdapterJobTests

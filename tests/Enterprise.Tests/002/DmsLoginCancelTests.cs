@@ -8,7 +8,7 @@ using Xunit;
 namespace Enterprise.Tests.P002
 {
     /// <summary>
-    /// Without an archive session the guarded application asks for a DMS login (issue 20, item 1).
+    /// Without an archive session the guarded application asks for a DMS login.
     /// </summary>
     [Collection("Archive session")]
     public class DmsLoginCancelTests

@@ -7,7 +7,7 @@ using Xunit;
 namespace Enterprise.Tests.P003
 {
     /// <summary>
-    /// Job A3: paths, installed flag and settings of a component from the configuration database,
+    /// Paths, installed flag and settings of a component from the configuration database,
     /// and a user setting written back to it.
     /// </summary>
     public class ConfigDbTests

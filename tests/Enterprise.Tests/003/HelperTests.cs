@@ -6,7 +6,7 @@ using Xunit;
 namespace Enterprise.Tests.P003
 {
     /// <summary>
-    /// Job A5: the helpers resolve tokens, load assemblies, convert types, serve files, folders,
+    /// The helpers resolve tokens, load assemblies, convert types, serve files, folders,
     /// ids and dates, and serialize the context container.
     /// </summary>
     public class HelperTests

@@ -7,7 +7,7 @@ using Xunit;
 namespace Enterprise.Tests.P003
 {
     /// <summary>
-    /// Job A2: a protocol file and a filtered, rolling trace file in the component's log folder
+    /// A protocol file and a filtered, rolling trace file in the component's log folder
     /// from the configuration database.
     /// </summary>
     public class ProtocolTests

@@ -11,7 +11,7 @@ using Xunit;
 namespace Enterprise.Tests.P003
 {
     /// <summary>
-    /// Job A1: the recorder reads its settings file once, when it is first used, so each case runs
+    /// The recorder reads its settings file once, when it is first used, so each case runs
     /// in an application domain of its own with its own settings file.
     /// </summary>
     public class RecorderTests

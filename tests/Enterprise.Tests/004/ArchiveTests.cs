@@ -17,7 +17,7 @@ using Xunit;
 namespace Enterprise.Tests.P004
 {
     /// <summary>
-    /// Filing a tray document with the tax-consultancy mask (G2) on the example master data and
+    /// Filing a tray document with the tax-consultancy mask on the example master data and
     /// DMS users that the README hands the host, with its follow-up task.
     /// </summary>
     [Collection("Archive session")]

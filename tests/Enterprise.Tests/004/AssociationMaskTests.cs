@@ -13,7 +13,7 @@ using Xunit;
 namespace Enterprise.Tests.P004
 {
     /// <summary>
-    /// G4: the association mask files a tray document into the archive and, once the person says
+    /// The association mask files a tray document into the archive and, once the person says
     /// yes, copies it to the extra persons picked in its multi-indexing section.
     /// </summary>
     [Collection("Archive session")]

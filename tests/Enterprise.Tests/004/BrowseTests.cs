@@ -18,7 +18,7 @@ using Xunit;
 namespace Enterprise.Tests.P004
 {
     /// <summary>
-    /// Browsing the master data to fill the mask's client field (G6): the mask's browse button
+    /// Browsing the master data to fill the mask's client field: the mask's browse button
     /// opens the data service's browse dialog, and the client picked there fills the field.
     /// </summary>
     [Collection("Archive session")]

@@ -17,7 +17,7 @@ using Xunit;
 namespace Enterprise.Tests.P004
 {
     /// <summary>
-    /// The company mask as the tray opens it (G3): shown in the tray's workspace, pointed at a tray
+    /// The company mask as the tray opens it: shown in the tray's workspace, pointed at a tray
     /// document whose index data the mask and its extenders take over.
     /// </summary>
     [Collection("Archive session")]

@@ -13,7 +13,7 @@ using Xunit;
 namespace Enterprise.Tests.P004
 {
     /// <summary>
-    /// Data-quality messages (G7): filing checks the fields that the mask configuration marks
+    /// Data-quality messages: filing checks the fields that the mask configuration marks
     /// mandatory and reports each empty one to the tray's data-quality window.
     /// </summary>
     [Collection("Archive session")]

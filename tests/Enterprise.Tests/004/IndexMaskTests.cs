@@ -14,7 +14,7 @@ namespace Enterprise.Tests.P004
 {
     /// <summary>
     /// The tax-consultancy index mask as the tray opens it: shown in the tray's workspace, pointed
-    /// at a tray document whose index data (G2) or analyser data (G5) it takes over.
+    /// at a tray document whose index data or analyser data it takes over.
     /// </summary>
     [Collection("Archive session")]
     public class IndexMaskTests

@@ -18,8 +18,8 @@ namespace Enterprise.Tests.P004
 {
     /// <summary>
     /// The dialogs the masks open: the archive client's person selection behind the association
-    /// mask's "..." button (G4), and the data service's client editor behind the tax-consultancy
-    /// mask's "new client" and "change client" links (G2). The person at the dialog is played by a
+    /// mask's "..." button, and the data service's client editor behind the tax-consultancy
+    /// mask's "new client" and "change client" links. The person at the dialog is played by a
     /// timer that answers the dialog once it is open.
     /// </summary>
     [Collection("Archive session")]

@@ -10,8 +10,8 @@ using Xunit;
 namespace Enterprise.Tests.P005
 {
     /// <summary>
-    /// The logic that 005 itself holds: the mask model that the mask cache writes and reads back
-    /// (C5), and the one-based walk over archive collections (C3).
+    /// The logic that 005 itself holds: the mask model that the mask cache writes and reads back,
+    /// and the one-based walk over archive collections.
     /// </summary>
     public class SaperionModelTests
     {

@@ -15,7 +15,7 @@ using Xunit;
 namespace Enterprise.Tests.P006
 {
     /// <summary>
-    /// Jobs F1-F7 of the binder program, each through FrmMain (or the start's own calls) with 009's
+    /// The jobs of the binder program, each through FrmMain (or the start's own calls) with 009's
     /// connector found by the ProgID in the settings file.
     /// </summary>
     [Collection("Binder")]

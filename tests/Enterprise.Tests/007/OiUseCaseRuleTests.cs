@@ -15,7 +15,7 @@ namespace Enterprise.Tests.P007
     /// The rules the use cases rest on: one use case at a time across the Office processes, a
     /// document locked by someone else or a cancelled revision comment adds no revision, and a
     /// mail profile's black list keeps attachments out of the archive. The use cases run from the
-    /// Office host stand-in (E2-E6 themselves are pressed in P001).
+    /// Office host stand-in (the jobs themselves are pressed in P001).
     /// </summary>
     [Collection("Archive session")]
     public class OiUseCaseRuleTests

@@ -13,7 +13,7 @@ using Xunit;
 namespace Enterprise.Tests.P010
 {
     /// <summary>
-    /// E7: the Office integration's settings file (user copy, central copy, program folder of
+    /// The Office integration's settings file (user copy, central copy, program folder of
     /// K0000180) and its profiles from the archive client's INI sections MsOffice.*.
     /// </summary>
     [Collection("Archive session")]

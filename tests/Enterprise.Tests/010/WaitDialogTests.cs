@@ -6,7 +6,7 @@ using Xunit;
 namespace Enterprise.Tests.P010
 {
     /// <summary>
-    /// H2: the wait dialog that the mass-letter extension opens is a window of its own thread, so the caller's
+    /// The wait dialog that the mass-letter extension opens is a window of its own thread, so the caller's
     /// thread (which shows the extension's message) hands every change to it instead of touching it.
     /// </summary>
     public class WaitDialogTests

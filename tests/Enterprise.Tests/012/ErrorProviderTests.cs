@@ -9,7 +9,7 @@ using Xunit;
 namespace Enterprise.Tests.P012
 {
     /// <summary>
-    /// Validation before filing (G2-G4): the error provider presentation marks the control bound to
+    /// Validation before filing: the error provider presentation marks the control bound to
     /// the property a validation finding names, on the view's error provider.
     /// </summary>
     public class ErrorProviderTests

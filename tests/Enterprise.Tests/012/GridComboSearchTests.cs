@@ -12,7 +12,7 @@ using Xunit;
 namespace Enterprise.Tests.P012
 {
     /// <summary>
-    /// A mask's pick lists (G2, G3, G6): the grid presentation service formats the drop-down of a
+    /// A mask's pick lists: the grid presentation service formats the drop-down of a
     /// combo box from the DmsListDropDownInfo attributes of the listed type, and a typed text picks
     /// the row through the search strategy each attribute names.
     /// </summary>

@@ -9,7 +9,7 @@ using Xunit;
 namespace Enterprise.Tests.P012
 {
     /// <summary>
-    /// Mask configuration (G7, applied by every mask in G2-G4): a saved configuration hides its
+    /// Mask configuration (applied by every mask): a saved configuration hides its
     /// controls and names the mandatory ones, unless the presentation's confirmation overrules it;
     /// an unknown configuration id falls back to the default configuration of the mask part.
     /// </summary>

@@ -5,7 +5,7 @@ namespace Enterprise.Tests.P013
 {
     /// <summary>
     /// The add-in as the Office host joins it: connected by ProgID, asked for its ribbon, its
-    /// tooltips, images and button states, a button pressed, disconnected (E1, E6 send mode).
+    /// tooltips, images and button states, a button pressed, disconnected, and the mail send mode.
     /// </summary>
     [Collection("Archive session")]
     public class AddInTests

@@ -14,8 +14,8 @@ using Xunit;
 namespace Enterprise.Tests.P018
 {
     /// <summary>
-    /// The master-data transfer (D1), the single-item service of the document tray (D2) and the
-    /// GUID assignment (D3), from the master-data service's files into the DMS database, wired as
+    /// The master-data transfer, the single-item service of the document tray and the
+    /// GUID assignment, from the master-data service's files into the DMS database, wired as
     /// the MasterDataTransfer program wires them.
     /// </summary>
     [Collection("P018")]

@@ -19,8 +19,8 @@ using Xunit;
 namespace Enterprise.Tests.P018
 {
     /// <summary>
-    /// The dialogs of the application components: multi-index (D4), data browse from the multi-index
-    /// window (D5), report list export (D6) and the note behind 009's notice (D7); a timer plays the
+    /// The dialogs of the application components: multi-index, data browse from the multi-index
+    /// window, report list export and the note behind 009's notice; a timer plays the
     /// user in the shown window. The multi-index tests offer a client of their own.
     /// </summary>
     [Collection("P018")]

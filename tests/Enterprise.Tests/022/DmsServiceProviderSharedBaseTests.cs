@@ -9,7 +9,7 @@ using Xunit;
 namespace Enterprise.Tests.P022
 {
     /// <summary>
-    /// Job A4: the service provider finds the data objects and services of Shared.Base, which it
+    /// The service provider finds the data objects and services of Shared.Base, which it
     /// loads by assembly name from the program folder of component K0005199 in the configuration
     /// database, and the data objects track their changes through the proxy.
     /// </summary>
