@@ -1,7 +1,7 @@
 -- Demo master data for the mask jobs (SaperionClient ... ABLAGE_SB): one company with branch and
 -- subject group, a client, an order and a case file of that client, area/folder/register, two topics with
 -- their subject's format rule.
--- psql "postgresql://dms:dms@127.0.0.1/dms" -f stubs/SaperionClient/scripts/c4-masterdata.sql
+-- psql "postgresql://dms:dms@127.0.0.1/dms" -f stubs/SaperionClient/scripts/masterdata.sql
 delete from n_kzl_unternehmen where kzl_unt_id = 7;
 insert into n_kzl_unternehmen (kzl_unt_id, kzl_unt_nr, kzl_unt_bez, sysindexstate) values (7, 'U07', 'Kanzlei Nord', 0);
 delete from n_kzl_nl where kzl_nl_id = '71';
