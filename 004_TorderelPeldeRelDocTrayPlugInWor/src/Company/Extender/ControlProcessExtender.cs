@@ -71,7 +71,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
     {
       using (Tracer.TraceMethod(Globals.TraceCategory, this, new object[1]
       {
-        (object) workItem
+        workItem
       }))
       {
         this.CompanyMaskPresentation.PropertyChanged += new PropertyChangedEventHandler(CompanyMaskPresentation_PropertyChanged);
@@ -136,7 +136,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
           // When every shown step is checked, the status whose Description equals the process's
           // StateAfterCheck is chosen; otherwise the one matching StateBeforeCheck is chosen. If
           // no status matches, the selection is cleared to an empty ID.
-          IDocumentStatus documentStatus = _invoiceControlSteps.All((Func<IInvoiceControlStep, bool>) (step => step.StepChecked)) ? CompanyMaskPresentation.DocumentStatus.FirstOrDefault((Func<IDocumentStatus, bool>) (d => d.Description == ActiveInvoiceProcess.StateAfterCheck)) : CompanyMaskPresentation.DocumentStatus.FirstOrDefault((Func<IDocumentStatus, bool>) (d => d.Description == ActiveInvoiceProcess.StateBeforeCheck));
+          IDocumentStatus documentStatus = _invoiceControlSteps.All(step => step.StepChecked) ? CompanyMaskPresentation.DocumentStatus.FirstOrDefault(d => d.Description == ActiveInvoiceProcess.StateAfterCheck) : CompanyMaskPresentation.DocumentStatus.FirstOrDefault(d => d.Description == ActiveInvoiceProcess.StateBeforeCheck);
           CompanyMaskPresentation.SelectedDocumentStatus = documentStatus != null ? documentStatus.ID : string.Empty;
           break;
         case "SelectedControlUser":
@@ -150,13 +150,13 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
           int dependendStep = ActiveInvoiceProcess.StepDefinitions[currentStep.Number - 1].DependendStep;
           if (dependendStep <= 0)
             break;
-          foreach (IInvoiceControlStep dependingStep in InvoiceControlSteps.Where<IInvoiceControlStep>((Func<IInvoiceControlStep, bool>) (step => step.Number == dependendStep)))
+          foreach (IInvoiceControlStep dependingStep in InvoiceControlSteps.Where<IInvoiceControlStep>(step => step.Number == dependendStep))
           {
             // The dependent step gets ExcludeUser with the DMS user chosen here; when the choice
             // is cleared, ResetUsers is called on it instead.
             if (currentStep.SelectedControlUser != null)
             {
-              IBenutzer benutzer = CompanyMaskPresentation.DmsUsers.FirstOrDefault<IBenutzer>((Func<IBenutzer, bool>) (usr => usr.ID == currentStep.SelectedControlUser));
+              IBenutzer benutzer = CompanyMaskPresentation.DmsUsers.FirstOrDefault<IBenutzer>(usr => usr.ID == currentStep.SelectedControlUser);
               dependingStep.ExcludeUser(benutzer);
             }
             else
@@ -187,7 +187,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
       {
         using (Tracer.TraceMethod(Globals.TraceCategory, this, new object[1]
         {
-          (object) value
+          value
         }))
         {
           // The change notification is raised only when a different list instance is assigned.
@@ -279,9 +279,9 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
         // no values from the previous document.
         foreach (IInvoiceControlStep createdInvoiceControlStep in (IEnumerable<IInvoiceControlStep>) CreatedInvoiceControlSteps)
         {
-          createdInvoiceControlStep.SelectedControlUser = (string) null;
+          createdInvoiceControlStep.SelectedControlUser = null;
           createdInvoiceControlStep.StepChecked = false;
-          createdInvoiceControlStep.ArchiveInfo = (string) null;
+          createdInvoiceControlStep.ArchiveInfo = null;
         }
       }
     }
@@ -298,9 +298,9 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
         // bool.TryParse in RestoreIndexData reads back.
         for (int index = 0; index < InvoiceControlSteps.Count; ++index)
         {
-          dictionary.Add("AccountingView.InvoiceStep_User" + (index + 1).ToString((IFormatProvider) CultureInfo.InvariantCulture), InvoiceControlSteps[index].SelectedControlUser);
-          dictionary.Add("AccountingView.InvoiceStep_Check" + (index + 1).ToString((IFormatProvider) CultureInfo.InvariantCulture), InvoiceControlSteps[index].StepChecked.ToString());
-          dictionary.Add("AccountingView.InvoiceStep_Name" + (index + 1).ToString((IFormatProvider) CultureInfo.InvariantCulture), InvoiceControlSteps[index].ArchiveInfo);
+          dictionary.Add("AccountingView.InvoiceStep_User" + (index + 1).ToString(CultureInfo.InvariantCulture), InvoiceControlSteps[index].SelectedControlUser);
+          dictionary.Add("AccountingView.InvoiceStep_Check" + (index + 1).ToString(CultureInfo.InvariantCulture), InvoiceControlSteps[index].StepChecked.ToString());
+          dictionary.Add("AccountingView.InvoiceStep_Name" + (index + 1).ToString(CultureInfo.InvariantCulture), InvoiceControlSteps[index].ArchiveInfo);
         }
         return (IDictionary<string, string>) dictionary;
       }
@@ -318,7 +318,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
     {
       using (Tracer.TraceMethod(Globals.TraceCategory, this, new object[1]
       {
-        (object) indexData
+        indexData
       }))
       {
         // Values are applied only to steps that already exist, so the steps must be built before a
@@ -367,17 +367,17 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
         for (int index = 0; index < InvoiceControlSteps.Count; ++index)
         {
           if (InvoiceControlSteps[index].StepChecked)
-            dictionary.Add(string.Format("P{0}_CHECK", (object) (index + 1)), "1");
+            dictionary.Add(string.Format("P{0}_CHECK", index + 1), "1");
           if (InvoiceControlSteps[index].SelectedControlUser != null)
           {
             // The user ID is turned into the DMS user's long name; if no user with that ID exists,
             // no P{n}_BEZ entry is written.
-            IBenutzer benutzer = CompanyMaskPresentation.DmsUsers.FirstOrDefault<IBenutzer>((Func<IBenutzer, bool>) (e => e.ID == InvoiceControlSteps[index].SelectedControlUser));
+            IBenutzer benutzer = CompanyMaskPresentation.DmsUsers.FirstOrDefault<IBenutzer>(e => e.ID == InvoiceControlSteps[index].SelectedControlUser);
             if (benutzer != null)
-              dictionary.Add(string.Format("P{0}_BEZ", (object) (index + 1)), benutzer.Longname);
+              dictionary.Add(string.Format("P{0}_BEZ", index + 1), benutzer.Longname);
           }
           if (InvoiceControlSteps[index].ArchiveInfo != null)
-            dictionary.Add(string.Format("P{0}_NAME", (object) (index + 1)), InvoiceControlSteps[index].ArchiveInfo);
+            dictionary.Add(string.Format("P{0}_NAME", index + 1), InvoiceControlSteps[index].ArchiveInfo);
         }
         return (IDictionary<string, string>) dictionary;
       }
@@ -495,7 +495,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
       {
         // When the steps are about to be rebuilt while a Bereich is selected and any step is
         // already checked, message DKO10043 is shown before the check marks are cleared.
-        if (InvoiceControlSteps.Any<IInvoiceControlStep>((Func<IInvoiceControlStep, bool>) (step => step.StepChecked)) & flag3)
+        if (InvoiceControlSteps.Any<IInvoiceControlStep>(step => step.StepChecked) & flag3)
           MessageManager.Show(workItem, "DKO10043");
         // Reviewers are kept while a Bereich is selected and cleared when there is none.
         InitializeInvoiceControlSteps(flag3);
@@ -520,9 +520,9 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
         // Check marks and archive names are always reset; the chosen reviewer survives only when
         // keepControlUsers is true.
         if (!keepControlUsers)
-          invoiceControlStep.SelectedControlUser = (string) null;
+          invoiceControlStep.SelectedControlUser = null;
         invoiceControlStep.StepChecked = false;
-        invoiceControlStep.ArchiveInfo = (string) null;
+        invoiceControlStep.ArchiveInfo = null;
       }
       RefreshInvoiceControlSteps(requiredStepCount);
     }
@@ -611,7 +611,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
       // A threshold of -1 or less turns the extra step off. With InvoiceStepCount 2 and a
       // threshold of 5000, an amount of 7500 gives 3 steps, while 4999.99 or a missing amount
       // gives 2.
-      if (invoiceAmount.HasValue && (double) amountAdditionalCheck > -1.0 && invoiceAmount.Value >= (double) amountAdditionalCheck)
+      if (invoiceAmount.HasValue && amountAdditionalCheck > -1.0 && invoiceAmount.Value >= amountAdditionalCheck)
         ++num1;
       return num1;
     }
@@ -620,7 +620,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
     {
       // The step for a panel key is reused if it was created before, so its handler is attached
       // only once.
-      IInvoiceControlStep invoiceControlStep1 = CreatedInvoiceControlSteps.FirstOrDefault<IInvoiceControlStep>((Func<IInvoiceControlStep, bool>) (s => s.Key == key));
+      IInvoiceControlStep invoiceControlStep1 = CreatedInvoiceControlSteps.FirstOrDefault<IInvoiceControlStep>(s => s.Key == key);
       if (invoiceControlStep1 == null)
       {
         // A new step is given the shown list and subscribed to ControlStep_PropertyChanged; its
@@ -650,12 +650,10 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
       Dictionary<string, string> dictionary = new Dictionary<string, string>();
       if (this.AccountingExtender != null && this.AccountingExtender.InvoiceAmount.HasValue)
       {
-        double? invoiceAmount = this.AccountingExtender.InvoiceAmount;
-        double num = invoiceAmount.Value;
         // The amount is written with two decimals in German format and no grouping, for example
         // 1234.5 becomes "1234,50".
         CultureInfo createSpecificCulture = CultureInfo.CreateSpecificCulture("de-DE");
-        dictionary.Add("RE_UMSATZ", num.ToString("F2", (IFormatProvider) createSpecificCulture));
+        dictionary.Add("RE_UMSATZ", this.AccountingExtender.InvoiceAmount.Value.ToString("F2", createSpecificCulture));
       }
       // Each key is added only when its value is present, so the process selection sees a missing
       // key rather than an empty value.
@@ -668,7 +666,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
       if (this.CompanyMaskPresentation.SelectedCompany != null)
       {
         // The company is matched by Number, and both its number and its description are passed on.
-        IMandant mandant = this.CompanyMaskPresentation.Companies.FirstOrDefault<IMandant>((Func<IMandant, bool>) (c => c.Number == this.CompanyMaskPresentation.SelectedCompany));
+        IMandant mandant = this.CompanyMaskPresentation.Companies.FirstOrDefault<IMandant>(c => c.Number == this.CompanyMaskPresentation.SelectedCompany);
         if (mandant != null)
         {
           dictionary.Add("MANDANT_NR", mandant.Number);
@@ -678,7 +676,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
       if (this.CompanyMaskPresentation.SelectedBusinessPartner != null)
       {
         // The partner is matched by ID, but its Number and Description are what get passed on.
-        IBusinessPartner businessPartner = this.CompanyMaskPresentation.BusinessPartners.FirstOrDefault<Torderel.PeldeRel.DocTrayPlugIn.Public.Interface.Data.Dms.IDmsBaseField>((Func<Torderel.PeldeRel.DocTrayPlugIn.Public.Interface.Data.Dms.IDmsBaseField, bool>) (c => c.ID == this.CompanyMaskPresentation.SelectedBusinessPartner)) as IBusinessPartner;
+        IBusinessPartner businessPartner = this.CompanyMaskPresentation.BusinessPartners.FirstOrDefault<Torderel.PeldeRel.DocTrayPlugIn.Public.Interface.Data.Dms.IDmsBaseField>(c => c.ID == this.CompanyMaskPresentation.SelectedBusinessPartner) as IBusinessPartner;
         if (businessPartner != null)
         {
           dictionary.Add("DEBKRED_NR", ((Torderel.PeldeRel.DocTrayPlugIn.Public.Interface.Data.Dms.IDmsBaseField) businessPartner).Number);
@@ -688,19 +686,19 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
       if (this.CompanyMaskPresentation.SelectedBereich != null)
       {
         // For Bereich and Ordner the description of the selected entry is passed on, not its ID.
-        IBereich bereich = this.CompanyMaskPresentation.Bereich.FirstOrDefault<IBereich>((Func<IBereich, bool>) (b => b.ID == this.CompanyMaskPresentation.SelectedBereich));
+        IBereich bereich = this.CompanyMaskPresentation.Bereich.FirstOrDefault<IBereich>(b => b.ID == this.CompanyMaskPresentation.SelectedBereich);
         if (bereich != null)
           dictionary.Add("ARP_BEREICH_BEZ", bereich.Description);
       }
       if (this.CompanyMaskPresentation.SelectedOrdner != null)
       {
-        IOrdner ordner = this.CompanyMaskPresentation.Ordner.FirstOrDefault<IOrdner>((Func<IOrdner, bool>) (o => o.ID == this.CompanyMaskPresentation.SelectedOrdner));
+        IOrdner ordner = this.CompanyMaskPresentation.Ordner.FirstOrDefault<IOrdner>(o => o.ID == this.CompanyMaskPresentation.SelectedOrdner);
         if (ordner != null)
           dictionary.Add("ARP_ORDNER_BEZ", ordner.Description);
       }
       // For the register the selected ID itself is passed on, and only when that ID exists in the
       // register list.
-      if (this.CompanyMaskPresentation.SelectedRegister != null && this.CompanyMaskPresentation.Register.FirstOrDefault<IRegister>((Func<IRegister, bool>) (r => r.ID == this.CompanyMaskPresentation.SelectedRegister)) != null)
+      if (this.CompanyMaskPresentation.SelectedRegister != null && this.CompanyMaskPresentation.Register.FirstOrDefault<IRegister>(r => r.ID == this.CompanyMaskPresentation.SelectedRegister) != null)
         dictionary.Add("ARP_REGISTER_BEZ", this.CompanyMaskPresentation.SelectedRegister);
       return (IDictionary<string, string>) dictionary;
     }
@@ -717,7 +715,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
       List<string> stringList = new List<string>();
       stringList.AddRange(GetStepFieldNames());
       // Only keys actually present are removed; all other index data is copied unchanged.
-      foreach (string str in stringList.Where<string>((Func<string, bool>) (field => e.Data.ContainsKey(field))))
+      foreach (string str in stringList.Where<string>(field => e.Data.ContainsKey(field)))
         e.Data.Remove(str);
     }
 
@@ -727,14 +725,14 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
       // Check and name keys are always dropped for each shown step, while the user key is dropped
       // only when its panel is configured as not sticky.
       if (InvoiceControlSteps == null)
-        return (IEnumerable<string>) stepFields;
+        return stepFields;
       for (int i = 0; i < InvoiceControlSteps.Count; ++i)
       {
-        stepFields.Add("AccountingView.InvoiceStep_Check" + (object) (i + 1));
-        stepFields.Add("AccountingView.InvoiceStep_Name" + (object) (i + 1));
+        stepFields.Add("AccountingView.InvoiceStep_Check" + (i + 1));
+        stepFields.Add("AccountingView.InvoiceStep_Name" + (i + 1));
         AddNotStickiesOfStepUser(ref stepFields, i);
       }
-      return (IEnumerable<string>) stepFields;
+      return stepFields;
     }
 
     private void AddNotStickiesOfStepUser(ref List<string> stepFields, int i)
@@ -744,11 +742,11 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
       IAvailableMaskConfiguration configuration = MaskConfigurationManager.GetConfiguration("ProgramPart.CompanyControlProcess", "D35204DC-FE7E-4378-9F1F-9D72E282BB8D");
       if (configuration == null || configuration.ControlConfiguration == null)
         return;
-      ICollection<IMaskControlConfiguration> collection = (ICollection<IMaskControlConfiguration>) configuration.ControlConfiguration.Values;
+      ICollection<IMaskControlConfiguration> collection = configuration.ControlConfiguration.Values;
       // Each non-sticky control bound to panelControlStep{i+1} adds the key
       // "AccountingView.InvoiceStep_User{i+1}", so a sticky panel keeps its reviewer across the
       // copy.
-      stepFields.AddRange(collection.Where<IMaskControlConfiguration>((Func<IMaskControlConfiguration, bool>) (control => !control.Sticky && control.AssociatedControl == "panelControlStep" + (object) (i + 1))).Select<IMaskControlConfiguration, string>((Func<IMaskControlConfiguration, string>) (control => "AccountingView.InvoiceStep_User" + (object) (i + 1))));
+      stepFields.AddRange(collection.Where<IMaskControlConfiguration>(control => !control.Sticky && control.AssociatedControl == "panelControlStep" + (i + 1)).Select<IMaskControlConfiguration, string>(control => "AccountingView.InvoiceStep_User" + (i + 1)));
     }
   }
 }
