@@ -633,13 +633,12 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
       // list in step-number order.
       if (!InvoiceControlSteps.Contains(invoiceControlStep1))
         InvoiceControlSteps.Add(invoiceControlStep1);
-      IInvoiceControlStep invoiceControlStep2 = invoiceControlStep1;
       // These are set on every call, so a reused step picks up the current process, caption and
       // number.
-      invoiceControlStep2.ActiveInvoiceProcess = ActiveInvoiceProcess;
-      invoiceControlStep2.Key = key;
-      invoiceControlStep2.Caption = caption;
-      invoiceControlStep2.Number = number;
+      invoiceControlStep1.ActiveInvoiceProcess = ActiveInvoiceProcess;
+      invoiceControlStep1.Key = key;
+      invoiceControlStep1.Caption = caption;
+      invoiceControlStep1.Number = number;
     }
 
     /// <summary>
