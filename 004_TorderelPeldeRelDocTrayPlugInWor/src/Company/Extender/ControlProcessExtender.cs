@@ -464,45 +464,45 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
     /// </summary>
     private bool RefreshInvoiceProcess()
     {
-      bool flag1 = false;
-      bool flag2 = false;
+      bool rebuildSteps = false;
+      bool processChanged = false;
       // The visibility and process name from before the refresh are kept, so the method can tell
       // whether either changed.
       bool visible = Visible;
       // Starts empty when no process is active yet, so the first process found always counts as a
       // change.
-      string empty = string.Empty;
+      string previousProcessName = string.Empty;
       if (ActiveInvoiceProcess != null)
-        empty = ActiveInvoiceProcess.Name;
+        previousProcessName = ActiveInvoiceProcess.Name;
       IDictionary<string, string> processRelevantData = GetInvoiceProcessRelevantData();
       ActiveInvoiceProcess = CompanyConfigurationManager.GetActiveProcess(processRelevantData);
-      // The extender is visible only while a Bereich is selected. flag3 repeats this test and
+      // The extender is visible only while a Bereich is selected. bereichSelected repeats this test and
       // later decides whether reviewers are kept.
       Visible = this.CompanyMaskPresentation.SelectedBereich != null;
-      bool flag3 = this.CompanyMaskPresentation.SelectedBereich != null;
+      bool bereichSelected = this.CompanyMaskPresentation.SelectedBereich != null;
       if (visible != Visible)
-        flag1 = true;
+        rebuildSteps = true;
       MultipleInvoiceProcessesAvailable = CompanyConfigurationManager.GetInvoiceProcessCount() > 1;
       // A change of process name marks both a rebuild and a changed process; only the latter is
       // returned to the caller.
-      if (empty != ActiveInvoiceProcess.Name)
+      if (previousProcessName != ActiveInvoiceProcess.Name)
       {
         ActiveInvoiceProcessName = ActiveInvoiceProcess.IsDefault ? "Standard" : ActiveInvoiceProcess.Name;
-        flag1 = true;
-        flag2 = true;
+        rebuildSteps = true;
+        processChanged = true;
       }
-      if (flag1)
+      if (rebuildSteps)
       {
         // When the steps are about to be rebuilt while a Bereich is selected and any step is
         // already checked, message DKO10043 is shown before the check marks are cleared.
-        if (InvoiceControlSteps.Any<IInvoiceControlStep>(step => step.StepChecked) & flag3)
+        if (InvoiceControlSteps.Any<IInvoiceControlStep>(step => step.StepChecked) & bereichSelected)
           MessageManager.Show(workItem, "DKO10043");
         // Reviewers are kept while a Bereich is selected and cleared when there is none.
-        InitializeInvoiceControlSteps(flag3);
+        InitializeInvoiceControlSteps(bereichSelected);
         FirePropertyChanged(nameof (InvoiceControlSteps));
       }
       // Returns true only when the process itself changed, not when only the visibility changed.
-      return flag2;
+      return processChanged;
     }
 
     /// <summary>
@@ -572,16 +572,16 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
     /// <param name="requiredStepCount">Anzahl der angezeigten InvoiceSteps</param>
     private void RefreshInvoiceControlSteps(int requiredStepCount)
     {
-      bool flag = false;
+      bool stepsChanged = false;
       // Extra steps are removed from the end, which keeps the remaining steps in step-number
       // order. For example, 3 shown steps and a required count of 2 removes step 3.
-      int num = InvoiceControlSteps.Count - requiredStepCount;
-      if (num > 0)
+      int surplusStepCount = InvoiceControlSteps.Count - requiredStepCount;
+      if (surplusStepCount > 0)
       {
-        for (int index = 0; index < num; ++index)
+        for (int index = 0; index < surplusStepCount; ++index)
         {
           InvoiceControlSteps.RemoveAt(InvoiceControlSteps.Count - 1);
-          flag = true;
+          stepsChanged = true;
         }
       }
       // Missing steps are re-added through ConfigureInvoiceControlSteps, which reuses the cached
@@ -589,10 +589,10 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
       if (InvoiceControlSteps.Count < requiredStepCount)
       {
         ConfigureInvoiceControlSteps(requiredStepCount);
-        flag = true;
+        stepsChanged = true;
       }
       // The change notification is raised only when the list was actually trimmed or refilled.
-      if (!flag)
+      if (!stepsChanged)
         return;
       FirePropertyChanged(nameof (InvoiceControlSteps));
     }
@@ -603,7 +603,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
     private int GetRequiredStepCount()
     {
       float amountAdditionalCheck = ActiveInvoiceProcess.AmountAdditionalCheck;
-      int num1 = ActiveInvoiceProcess.InvoiceStepCount;
+      int stepCount = ActiveInvoiceProcess.InvoiceStepCount;
       // The amount stays null when there is no accounting extender or no amount.
       double? invoiceAmount = new double?();
       if (this.AccountingExtender != null && this.AccountingExtender.InvoiceAmount.HasValue)
@@ -612,33 +612,33 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
       // threshold of 5000, an amount of 7500 gives 3 steps, while 4999.99 or a missing amount
       // gives 2.
       if (invoiceAmount.HasValue && amountAdditionalCheck > -1.0 && invoiceAmount.Value >= amountAdditionalCheck)
-        ++num1;
-      return num1;
+        ++stepCount;
+      return stepCount;
     }
 
     private void ConfigureStep(string key, string caption, int number)
     {
       // The step for a panel key is reused if it was created before, so its handler is attached
       // only once.
-      IInvoiceControlStep invoiceControlStep1 = CreatedInvoiceControlSteps.FirstOrDefault<IInvoiceControlStep>(s => s.Key == key);
-      if (invoiceControlStep1 == null)
+      IInvoiceControlStep controlStep = CreatedInvoiceControlSteps.FirstOrDefault<IInvoiceControlStep>(s => s.Key == key);
+      if (controlStep == null)
       {
         // A new step is given the shown list and subscribed to ControlStep_PropertyChanged; its
         // Key is set further down, so later lookups by key find it.
-        invoiceControlStep1 = new InvoiceControlStep(this.workItem, CompanyMaskPresentation, InvoiceControlSteps);
-        invoiceControlStep1.PropertyChanged += new PropertyChangedEventHandler(ControlStep_PropertyChanged);
-        CreatedInvoiceControlSteps.Add(invoiceControlStep1);
+        controlStep = new InvoiceControlStep(this.workItem, CompanyMaskPresentation, InvoiceControlSteps);
+        controlStep.PropertyChanged += new PropertyChangedEventHandler(ControlStep_PropertyChanged);
+        CreatedInvoiceControlSteps.Add(controlStep);
       }
       // A step is appended to the end, so calling ConfigureStep in panel order 1 to 5 keeps the
       // list in step-number order.
-      if (!InvoiceControlSteps.Contains(invoiceControlStep1))
-        InvoiceControlSteps.Add(invoiceControlStep1);
+      if (!InvoiceControlSteps.Contains(controlStep))
+        InvoiceControlSteps.Add(controlStep);
       // These are set on every call, so a reused step picks up the current process, caption and
       // number.
-      invoiceControlStep1.ActiveInvoiceProcess = ActiveInvoiceProcess;
-      invoiceControlStep1.Key = key;
-      invoiceControlStep1.Caption = caption;
-      invoiceControlStep1.Number = number;
+      controlStep.ActiveInvoiceProcess = ActiveInvoiceProcess;
+      controlStep.Key = key;
+      controlStep.Caption = caption;
+      controlStep.Number = number;
     }
 
     /// <summary>
@@ -651,8 +651,8 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
       {
         // The amount is written with two decimals in German format and no grouping, for example
         // 1234.5 becomes "1234,50".
-        CultureInfo createSpecificCulture = CultureInfo.CreateSpecificCulture("de-DE");
-        dictionary.Add("RE_UMSATZ", this.AccountingExtender.InvoiceAmount.Value.ToString("F2", createSpecificCulture));
+        CultureInfo germanCulture = CultureInfo.CreateSpecificCulture("de-DE");
+        dictionary.Add("RE_UMSATZ", this.AccountingExtender.InvoiceAmount.Value.ToString("F2", germanCulture));
       }
       // Each key is added only when its value is present, so the process selection sees a missing
       // key rather than an empty value.
