@@ -54,7 +54,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Business
         /// </summary>
         /// <param name="maskPart">mask key</param>
         /// <param name="configurationId">Id of the configuration to return</param>
-        /// <returns>IAvailableMaskConfigruation</returns>
+        /// <returns>IAvailableMaskConfiguration</returns>
         IAvailableMaskConfiguration GetConfiguration(string maskPart, string configurationId);
 
         /// <summary>

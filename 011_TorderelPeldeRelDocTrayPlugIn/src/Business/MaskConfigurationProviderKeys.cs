@@ -27,7 +27,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Business
     public sealed class MaskConfigurationDependencyResolutionKeys
     {
         /// <summary>
-        /// The key for getting a list of provided program parts (used by the IMaskConfigrationProvider).
+        /// The key for getting a list of provided program parts (used by the IMaskConfigurationProvider).
         /// </summary>
         public const string MaskConfigurationProvidedProgramParts = "Torderel.PeldeRel.DocTrayPlugIn.MaskConfiguration.DependencyResolutionKeys.ProvidedProgramParts";
 
@@ -45,7 +45,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Business
     public sealed class MaskConfigurationProviderParameters
     {
         /// <summary>
-        /// A parameter for the context of the provider. Used by the MaskConfigration provider
+        /// A parameter for the context of the provider. Used by the MaskConfiguration provider
         /// to retrieve a ContextKeyReference.
         /// </summary>
         public const string SettingsContextKeyRef = "SettingsContextKeyRef";
@@ -63,7 +63,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Business
     /// </summary>
     /// <example>
     /// [MaskConfigurationProviderTypeCatalog]
-    /// [Export(typeof(IMaskConfigrationProvider))]
+    /// [Export(typeof(IMaskConfigurationProvider))]
     /// public class XmlMaskConfigurationProvider : IMaskConfigurationProvider
     /// {
     /// // ...
