@@ -62,21 +62,21 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart
             }
           }
         }
-        catch (System.Exception exKeyNotFoundException)
+        catch (System.Exception exception)
         {
           // System exceptions are rethrown before anything is recorded; other
           // exceptions are recorded first and then either rethrown as they are or
           // wrapped in a business exception.
-          if (exKeyNotFoundException.IsSystemException())
+          if (exception.IsSystemException())
           {
             throw;
           }
-          DmsRecorder.RecordError(OpCodes.MultiIndexDialog.MultiIndexDialogModule.GetPartnerComponents, exKeyNotFoundException);
-          if (exKeyNotFoundException.IsOfType<DmsAppComponentsBusinessException>())
+          DmsRecorder.RecordError(OpCodes.MultiIndexDialog.MultiIndexDialogModule.GetPartnerComponents, exception);
+          if (exception.IsOfType<DmsAppComponentsBusinessException>())
           {
             throw;
           }
-          throw new DmsAppComponentsBusinessException("ERROR in GetPartnerComponents", exKeyNotFoundException);
+          throw new DmsAppComponentsBusinessException("ERROR in GetPartnerComponents", exception);
         }
         // The recorded return value is the partner count formatted in the current culture, for
         // example "3".
