@@ -304,13 +304,12 @@ namespace Torderel.PeldeRel.AppComponents.Business.DataBrowseDialog
             // A case file whose CaseFileReference, Client or Order is null throws
             // NullReferenceException here, and one such exception aborts the whole conversion. A
             // null or non-numeric client number is shown empty.
-            int clientNumber;
             IBrowseCasefile transformedReturnValue = new BrowseCasefile()
             {
                 Id = caseFile.Guid,
                 Name = caseFile.CaseFileReference.Rubrum,
                 Number = caseFile.CaseFileReference.Number,
-                ClientNumber = int.TryParse(caseFile.Client.Number, out clientNumber) ? clientNumber : (int?)null,
+                ClientNumber = DataBrowseClientNumber.Parse(caseFile.Client.Number),
                 OrderNumber = caseFile.Order.YearNumber
             };
             return transformedReturnValue;

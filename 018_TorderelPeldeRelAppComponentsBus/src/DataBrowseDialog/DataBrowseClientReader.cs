@@ -200,12 +200,11 @@ namespace Torderel.PeldeRel.AppComponents.Business.DataBrowseDialog
     {
       // A null or non-numeric client number such as "M-7" is shown empty; the tax number is
       // copied unchanged.
-      int number;
       return new BrowseClient
       {
         Id = client.Identifier,
         Name = client.Name,
-        Number = int.TryParse(client.Number, out number) ? number : (int?)null,
+        Number = DataBrowseClientNumber.Parse(client.Number),
         TaxNumber = client.TaxNo
       };
     }

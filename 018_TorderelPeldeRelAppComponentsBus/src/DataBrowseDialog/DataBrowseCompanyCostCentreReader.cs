@@ -225,14 +225,13 @@ namespace Torderel.PeldeRel.AppComponents.Business.DataBrowseDialog
         /// </summary>
         private IBrowseCompanyCostCentre TransformCompanyCostCentre(ICompanyCostCentre companyCostCentre)
         {
-            int clientNumber;
             return new BrowseCompanyCostCentre
             {
                 Id = companyCostCentre.Identifier,
                 CompanyCostCentreNumber = companyCostCentre.Number,
                 CompanyCostCentreLongName = companyCostCentre.LongName,
                 CompanyCostCentreShortName = companyCostCentre.ShortName,
-                ClientNumber = int.TryParse(companyCostCentre.ClientNumber, out clientNumber) ? clientNumber : (int?)null
+                ClientNumber = DataBrowseClientNumber.Parse(companyCostCentre.ClientNumber)
             };
         }
 

@@ -218,14 +218,13 @@ namespace Torderel.PeldeRel.AppComponents.Business.DataBrowseDialog
         /// </summary>
         private IBrowseCompanyCostUnit TransformCompanyCostUnit(ICompanyCostUnit companyCostUnit)
         {
-            int clientNumber;
             return new BrowseCompanyCostUnit
             {
                 Id = companyCostUnit.Identifier,
                 CompanyCostUnitNumber = companyCostUnit.Number,
                 CompanyCostUnitLongName = companyCostUnit.LongName,
                 CompanyCostUnitShortName = companyCostUnit.ShortName,
-                ClientNumber = int.TryParse(companyCostUnit.ClientNumber, out clientNumber) ? clientNumber : (int?)null
+                ClientNumber = DataBrowseClientNumber.Parse(companyCostUnit.ClientNumber)
             };
         }
 

@@ -288,13 +288,12 @@ namespace Torderel.PeldeRel.AppComponents.Business.DataBrowseDialog
         {
             // A null or non-numeric ClientNumber is shown empty. Example: "1040" becomes 1040, "A10"
             // stays empty.
-            int clientNumber;
             var result = new BrowseCompanyNominalAccount
             {
                 Id = companyNominalAccount.Identifier,
                 CompanyNominalAccountName = companyNominalAccount.AccountDescription,
                 CompanyNominalAccountNumber = companyNominalAccount.AccountNumber,
-                ClientNumber = int.TryParse(companyNominalAccount.ClientNumber, out clientNumber) ? clientNumber : (int?)null
+                ClientNumber = DataBrowseClientNumber.Parse(companyNominalAccount.ClientNumber)
             };
             return result;
         }

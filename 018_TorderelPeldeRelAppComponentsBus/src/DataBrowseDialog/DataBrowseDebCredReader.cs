@@ -235,13 +235,12 @@ namespace Torderel.PeldeRel.AppComponents.Business.DataBrowseDialog
     private IBrowseDebCred TransformDebCred(IDebCred debCred)
     {
       // A null or non-numeric client number such as "A1" is shown empty.
-      int clientNumber;
       return new BrowseDebCred
       {
         Id = debCred.Identifier,
         DebCredName = debCred.Name,
         DebCredNumber = debCred.Number,
-        ClientNumber = int.TryParse(debCred.ClientNumber, out clientNumber) ? clientNumber : (int?)null
+        ClientNumber = DataBrowseClientNumber.Parse(debCred.ClientNumber)
       };
     }
     #endregion

@@ -261,13 +261,12 @@ namespace Torderel.PeldeRel.AppComponents.Business.DataBrowseDialog
         {
             // Reads employee.Client.Number, so each read employee needs a related client. A null
             // or non-numeric number such as "K7" is shown empty.
-            int clientNumber;
             var result = new BrowseEmployee
             {
                 Id = employee.SysRowId,
                 Name = employee.Name,
                 Number = employee.Number,
-                ClientNumber = int.TryParse(employee.Client.Number, out clientNumber) ? clientNumber : (int?)null
+                ClientNumber = DataBrowseClientNumber.Parse(employee.Client.Number)
             };
             return result;
         }

@@ -236,13 +236,12 @@ namespace Torderel.PeldeRel.AppComponents.Business.DataBrowseDialog
     {
       // Every order needs a non-null Client, or reading Client.Number throws
       // NullReferenceException; a null or non-numeric client number is shown empty.
-      int clientNumber;
       return new BrowseOrder
       {
         Id = order.Guid,
         Name = order.Name,
         Number = order.YearNumber,
-        ClientNumber = int.TryParse(order.Client.Number, out clientNumber) ? clientNumber : (int?)null
+        ClientNumber = DataBrowseClientNumber.Parse(order.Client.Number)
       };
     }
     #endregion
