@@ -655,19 +655,19 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
                     switch (imageName)
                     {
                         case "query.bmp":
-                            using (var image = Resources.query) { return PictureConverter.ImageToPictureDisp(image); }
+                            return PictureConverter.TemporaryImageToPictureDisp(Resources.query);
                         case "archive.bmp":
-                            using (var image = Resources.archive) { return PictureConverter.ImageToPictureDisp(image); }
+                            return PictureConverter.TemporaryImageToPictureDisp(Resources.archive);
                         case "archivenew.bmp":
-                            using (var image = Resources.archivenew) { return PictureConverter.ImageToPictureDisp(image); }
+                            return PictureConverter.TemporaryImageToPictureDisp(Resources.archivenew);
                         case "archiveadd.bmp":
-                            using (var image = Resources.archiveadd) { return PictureConverter.ImageToPictureDisp(image); }
+                            return PictureConverter.TemporaryImageToPictureDisp(Resources.archiveadd);
                         case "config.bmp":
-                            using (var image = Resources.config) { return PictureConverter.ImageToPictureDisp(image); }
+                            return PictureConverter.TemporaryImageToPictureDisp(Resources.config);
                         case "insert.bmp":
-                            using (var image = Resources.insert) { return PictureConverter.ImageToPictureDisp(image); }
+                            return PictureConverter.TemporaryImageToPictureDisp(Resources.insert);
                         case "sendmode.bmp":
-                            using (var image = Resources.sendmode) { return PictureConverter.ImageToPictureDisp(image); }
+                            return PictureConverter.TemporaryImageToPictureDisp(Resources.sendmode);
                         default:
                             // An unknown image name is recorded as an error and answered with null
                             // rather than an exception.

@@ -35,6 +35,21 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
 
 
         /// <summary class="code">
+        /// Convert a GDI+ <code>Image</code> that the caller no longer needs, such as a fresh copy from
+        /// the resources, and dispose it; the OLE picture keeps its own copy.
+        /// </summary>
+        /// <param name="image">Image object to convert and dispose.</param>
+        /// <returns>The converted object.</returns>
+        public static IPictureDisp TemporaryImageToPictureDisp(System.Drawing.Image image)
+        {
+            using (image)
+            {
+                return ImageToPictureDisp(image);
+            }
+        }
+
+
+        /// <summary class="code">
         /// Convert a GDI+ <code>Icon</code> object to an OLE <code>stdole.IPictureDisp</code> object.
         /// </summary>
         /// <param name="icon">Icon object to convert.</param>
@@ -43,10 +58,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
         {
             // Icons have no direct conversion, so the icon is first rendered into a new Bitmap and
             // then goes the image path.
-            using (Bitmap bitmap = icon.ToBitmap())
-            {
-                return ImageToPictureDisp(bitmap);
-            }
+            return TemporaryImageToPictureDisp(icon.ToBitmap());
         }
 
 
