@@ -882,6 +882,15 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                         throw ex;
                     }
                 }
+                else if (!didSucceed)
+                {
+                    // Without the timestamp check the attempts decide: none of them saved.
+                    var ex = new DmsDataAccessException(string.Format("Das Dokument '{0}' konnte nicht erfolgreich gespeichert werden.",
+                                                                      string.IsNullOrEmpty(targetFileName) ? FullFileName : targetFileName));
+                    ex.IsRootCause = true; // always root-cause!
+
+                    throw ex;
+                }
             }
         }
 

@@ -168,6 +168,29 @@ namespace Enterprise.Tests.P001
         }
 
         [Fact]
+        public void ArchiveFromExplorer_AMailThatCannotBeSaved_IsReportedAndNotMarkedArchived()
+        {
+            string subject = "unsaved-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string mail = Path.Combine(OfficeHostRunner.WorkFolder("p001-e6-unsaved"), "mail.msg");
+            OfficeHostRunner.Run(out int _, "Outlook", "newmail", mail, subject, "client@example.com", "Text.");
+            // the mail is saved into the temporary folder under its subject: a folder of that name fails every attempt
+            string blocked = Path.Combine(Path.GetTempPath(), "Saperion", "Office", subject + ".MSG");
+            Directory.CreateDirectory(blocked);
+            string output;
+            try
+            {
+                output = OfficeHostRunner.Run(out int _, "Outlook", "cmdArchive", mail);
+            }
+            finally
+            {
+                Directory.Delete(blocked);
+            }
+
+            Assert.Contains("konnte nicht erfolgreich gespeichert werden", output);
+            Assert.DoesNotContain("SaperionOiIsArchived", output);
+        }
+
+        [Fact]
         public void Archive_WithNoDocumentOpen_TellsThePersonAndFilesNothing()
         {
             string output = OfficeHostRunner.Run(out int exitCode, "Word", "cmdArchiveNew");
