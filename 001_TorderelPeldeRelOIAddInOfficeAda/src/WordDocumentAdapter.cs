@@ -388,8 +388,9 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         /// then form fields, then bookmarks, moving to the next source only while the previous one
         /// reported no success. The document is unprotected for the lookup, and the finally block
         /// reapplies the protection and restores the Saved flag, so reading fields does not leave
-        /// the document marked as modified. fieldProcessed and fieldValue carry what the last pass
-        /// of the loop produced.
+        /// the document marked as modified. fieldProcessed and fieldValue carry the result for the
+        /// first name of the tag that a source found, or else what the last pass of the loop
+        /// produced.
         /// </summary>
         public override string GetField(string fieldName, out bool fieldProcessed)
         {
@@ -466,6 +467,12 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                             // 3. try with WORD - 'bookmarks'
                             fieldValue = GetFieldValueFromBookmarks(fieldNameToCheck, out fieldProcessed);
                             scope.RecordInformation(string.Format("by 'Bookmarks' : value = {0} | processed = {1}", fieldValue, fieldProcessed));
+                        }
+
+                        // the first field-name found is the result: a later one must not overwrite it
+                        if (fieldProcessed)
+                        {
+                            break;
                         }
                     }
                 }
