@@ -112,8 +112,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.Microparts
                 // evaluate the target directory where to export
                 var targetPath = GetExportTargetPath();
                 // A null or empty folder ends the export without writing, storing or opening
-                // anything; GetTargetPathFromFolderBrowser returns null, for example, when
-                // SkipFolderBrowser is set.
+                // anything; GetTargetPathFromFolderBrowser returns null, for example, when the
+                // folder browser gives no folder.
                 if (!String.IsNullOrEmpty(targetPath))
                 {
                     // store the export Target path (if needed)
