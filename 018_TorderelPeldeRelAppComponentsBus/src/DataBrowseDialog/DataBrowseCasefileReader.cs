@@ -37,7 +37,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.DataBrowseDialog
         public IList<IBrowseCasefile> ReadBrowseCasefiles(string filter)
         {
             // A null pre-filter takes the branch in ReadCasefilesByFilter that matches only on the
-            // free text and ignores client and order.
+            // free text, with no client or order to narrow it.
             return CasefileDtoToBrowseCasefiles(filter, null);
         }
 
