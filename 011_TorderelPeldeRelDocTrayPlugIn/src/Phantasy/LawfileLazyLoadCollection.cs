@@ -114,9 +114,22 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Phantasy
             catch (Exception) { } // kann bei inaktiven Bindings zu Fehler führen
         }
 
+        [SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes")]
         public override void LoadFullListAsync()
         {
-            System.Threading.ThreadPool.QueueUserWorkItem(unused => LoadFullList());
+            // An exception left on the thread-pool thread would end the process, so a failed load is
+            // traced instead and lazyLoad stays true for a later load.
+            System.Threading.ThreadPool.QueueUserWorkItem(unused =>
+            {
+                try
+                {
+                    LoadFullList();
+                }
+                catch (Exception exception)
+                {
+                    Torderel.Framework.Diagnostics.Tracer.Error(typeof(LawfileLazyLoadCollection<T>).Namespace, exception, "LoadFullListAsync");
+                }
+            });
         }
 
         /// <summary>

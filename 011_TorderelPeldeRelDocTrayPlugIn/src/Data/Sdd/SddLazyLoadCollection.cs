@@ -16,6 +16,7 @@ using System.Diagnostics.CodeAnalysis;
 using Torderel.PeldeRel.DocTrayPlugIn.Common;
 using Torderel.PeldeRel.DocTrayPlugIn.Data.Sdd;
 using Torderel.PeldeRel.DocTrayPlugIn.Presentation;
+using Torderel.Framework.Diagnostics;
 using Torderel.Framework.Utility;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Sdd
@@ -99,13 +100,23 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Sdd
         /// A callback which is used to load the list async.
         /// </summary>
         /// <param name="temp">Unknown.</param>
+        [SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes")]
         private void LoadAsyncCallback(object temp)
         {
-            this.LoadFullList();
+            // An exception left on the thread-pool thread would end the process: a failed load is
+            // traced instead, and lazyLoad stays true, so a later load tries again.
+            try
+            {
+                this.LoadFullList();
 
-            // Needed because events were off during the load; this raises a single reset for bound
-            // controls, and it runs on the thread-pool thread.
-            this.ResetBindings();
+                // Needed because events were off during the load; this raises a single reset for
+                // bound controls, and it runs on the thread-pool thread.
+                this.ResetBindings();
+            }
+            catch (Exception exception)
+            {
+                Tracer.Error(typeof(SddLazyLoadCollection<T>).Namespace, exception, "LoadFullListAsync");
+            }
         }
 
         public override void LoadFullListAsync()
