@@ -881,9 +881,9 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
         }
 
         /// <summary>
-        /// Creates a binding for each enabled part. With handleFalseValues true, disabled parts
-        /// have their bindings removed and their control values reset; OwnerWorkItem passes false
-        /// so that the first fill changes only enabled parts.
+        /// Creates a binding for each enabled part. With handleFalseValues true, disabled parts that
+        /// are bound have their bindings removed and their control values reset; OwnerWorkItem
+        /// passes false so that the first fill changes only enabled parts.
         /// </summary>
         [SuppressMessage("Microsoft.Reliability", "CA2000:Dispose objects before losing scope")]
         private void FillValues(Control control, PresentationItem currentPresentationItem, bool handleFalseValues)
@@ -919,7 +919,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
                     currentPresentationItem.UseTextBinding = presentation.AddNewPresentationBinding(adapter);
                 }
             }
-            else if (handleFalseValues)
+            else if (handleFalseValues && currentPresentationItem.UseTextBinding != null)
             {
                 presentation.RemovePresentationBinding(currentPresentationItem.UseTextBinding);
                 DeactivateText(control, currentPresentationItem);
