@@ -125,6 +125,13 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
               }                
             }
 
+            // The columns with a Position come first, in the order of their positions.
+            var displayIndex = 0;
+            foreach (var column in columnPosition.Values)
+            {
+              column.DisplayIndex = displayIndex++;
+            }
+
             // Applied once, after all columns are done, so the whole sort order reaches the grid
             // in a single call.
             SetSortedColumns(sortColumns, internalExtendedGrid, extendedGridComboBox, xGridComboBox);

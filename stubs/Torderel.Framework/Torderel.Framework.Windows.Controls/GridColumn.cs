@@ -1,5 +1,6 @@
 // Stand-in for Torderel.Framework (WinForms "Extended" controls): a column of an ExtendedGrid.
 using System.Collections;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
@@ -29,7 +30,29 @@ namespace Torderel.Framework.Windows.Controls
         public string Caption { get { return _column.HeaderText; } set { _column.HeaderText = value; } }
         public bool Visible { get { return _column.Visible; } set { _column.Visible = value; } }
         public int Width { get { return _column.Width; } set { _column.Width = value; } }
-        public int DisplayIndex { get { return _column.DisplayIndex; } set { _column.DisplayIndex = value; } }
+
+        /// <summary>
+        /// Setting it moves the column to that place and the others up or down, as the real grid does.
+        /// Mono's DataGridView keeps the others' indexes and breaks the tie by the order the columns were
+        /// added, so here each column, in the new order, is set behind all the others in turn.
+        /// </summary>
+        public int DisplayIndex
+        {
+            get { return _column.DisplayIndex; }
+            set
+            {
+                var grid = _column.DataGridView;
+                if (grid == null)
+                {
+                    _column.DisplayIndex = value;
+                    return;
+                }
+                var order = grid.Columns.Cast<DataGridViewColumn>().Where(c => c != _column).OrderBy(c => c.DisplayIndex).ToList();
+                order.Insert(System.Math.Min(value, order.Count), _column);
+                foreach (var column in order)
+                    column.DisplayIndex = grid.Columns.Count;
+            }
+        }
 
         /// <summary>
         /// Kept on the column, so every GridColumn of the same column sees it.

@@ -47,6 +47,15 @@ namespace Enterprise.Tests.P012
         }
 
         [Fact]
+        public void FormatGridCombo_PutsTheColumnsInTheOrderOfTheirPositions()
+        {
+            var columns = FormattedCombo().DropDownControl.GetColumns().ToDictionary(c => c.Key);
+
+            Assert.Equal(0, columns["Number"].DisplayIndex);
+            Assert.Equal(1, columns["Description"].DisplayIndex);
+        }
+
+        [Fact]
         public void TypedText_PicksTheRowByTheColumnsSearchStrategy()
         {
             var combo = FormattedCombo();
