@@ -23,7 +23,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
         {
             get
             {
-                return typeof(Personal);
+                return typeof(BoBenutzer);
             }
         }
 

@@ -152,6 +152,16 @@ namespace Enterprise.Tests.P021
             Assert.Empty(read.Result.LawFileAssignments);
         }
 
+        [Fact]
+        public void UserListsRegisterOnTheirParentUnderTheirOwnElementType()
+        {
+            var dms = new Dms { Personal = new PersonalCollection(), Benutzer = new BenutzerCollection(), BoBenutzer = new BoBenutzerCollection() };
+
+            Assert.Same(dms.Personal, dms.GetCollection(typeof(Personal).ToString()));
+            Assert.Same(dms.Benutzer, dms.GetCollection(typeof(Benutzer).ToString()));
+            Assert.Same(dms.BoBenutzer, dms.GetCollection(typeof(BoBenutzer).ToString()));
+        }
+
         private void SupplyRequestData(string contract, string element, string xml)
         {
             Directory.CreateDirectory(Path.Combine(this.folder, contract));
