@@ -57,21 +57,21 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Employee
             {
                 var sb = new StringBuilder();
 
-                // With Number null the result is empty even when Name has text; 42 with "Muster,
-                // Max" gives "42 - Muster, Max".
+                // With Number null the result is just Name; 42 with "Muster, Max" gives
+                // "42 - Muster, Max".
                 if (Number != null)
                 {
                     sb.Append(Number);
+                }
 
-                    if (sb.Length > 0 && !String.IsNullOrEmpty(Name))
-                    {
-                        sb.Append(" - ");
-                    }
+                if (sb.Length > 0 && !String.IsNullOrEmpty(Name))
+                {
+                    sb.Append(" - ");
+                }
 
-                    if (!String.IsNullOrEmpty(Name))
-                    {
-                        sb.Append(Name);
-                    }
+                if (!String.IsNullOrEmpty(Name))
+                {
+                    sb.Append(Name);
                 }
 
                 return sb.ToString();

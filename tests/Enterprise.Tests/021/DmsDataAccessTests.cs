@@ -153,6 +153,18 @@ namespace Enterprise.Tests.P021
         }
 
         [Fact]
+        public void FindEmployee_ShowsTheNameOfAnEmployeeWithoutANumber()
+        {
+            var id = Guid.NewGuid();
+            SupplyRequestData("Torderel.IntegratedEmployee.Contract.Browse.1.0", "Employee",
+                "<Employees><Employee Id=\"" + id + "\" Status=\"1\"><Vorname>Erika</Vorname><Nachname>Muster</Nachname></Employee></Employees>");
+
+            var employee = this.root.Services.Get<IEmployeeDataAccess>(true).FindEmployee(id);
+
+            Assert.Equal("Muster, Erika", employee.DisplayName);
+        }
+
+        [Fact]
         public void UserListsRegisterOnTheirParentUnderTheirOwnElementType()
         {
             var dms = new Dms { Personal = new PersonalCollection(), Benutzer = new BenutzerCollection(), BoBenutzer = new BoBenutzerCollection() };
