@@ -199,7 +199,13 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
 
                         // Topic text and current folder subject are joined by a single space and
                         // trimmed. For example, "Tax" and "Returns" give "Tax Returns". An empty
-                        // subject gives just "Tax".
+                        // subject gives just "Tax". The text of the topic this control held before
+                        // (the state's BETREFF_EXT) is first taken off the front of the subject, so
+                        // running again or switching topics does not add topic text once more.
+                        var previousTopic = ExtendedTopicDataAccess.Read(t => t.Name == extendedFieldValueFromControl).FirstOrDefault();
+                        var previousText = previousTopic != null ? (previousTopic.TopicExtension ?? string.Empty).Trim() : string.Empty;
+                        if (previousText.Length > 0 && (subjectFieldValue.Trim() + " ").StartsWith(previousText + " ", StringComparison.Ordinal))
+                            subjectFieldValue = subjectFieldValue.Trim().Substring(previousText.Length);
                         var foldertopic = (topic.TopicExtension.Trim() + " " + subjectFieldValue.Trim()).Trim();
                         // The BETREFF subject is appended only on the first fill and only when
                         // SaveTopic is set. For example, "Tax Returns" with subject "Notice"
