@@ -30,6 +30,7 @@ create table if not exists "n_akte" (
   "mandant_id" text,
   "mandant_nr" text,
   "mandant_bez" text,
+  "ra_ger_az" text,
   "ra_akten_nr" text,
   "ra_register_nr" text,
   "ra_rubrum" text,

@@ -73,7 +73,7 @@ namespace Enterprise.Tests.P022
             string guid = Guid.NewGuid().ToString();
             string number = "T" + DateTime.Now.Ticks;
             string xml = "<ArrayOfCaseFileXml xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><CaseFileXml><Number>" + number
-                + "</Number><Rubrum>{0}</Rubrum><AccountingClerkNumber xsi:nil=\"true\" /><Guid>" + guid
+                + "</Number><FileReference>12 O 345/24</FileReference><Rubrum>{0}</Rubrum><AccountingClerkNumber xsi:nil=\"true\" /><Guid>" + guid
                 + "</Guid><OrderYearNumber>2020-0001</OrderYearNumber><ClientNumber>4711</ClientNumber><CompanyIdentifier>7</CompanyIdentifier></CaseFileXml></ArrayOfCaseFileXml>";
             var caseFiles = DmsServiceProvider.GetService<ICaseFilePersistenceService>();
             try
@@ -85,6 +85,7 @@ namespace Enterprise.Tests.P022
                 Assert.Single(saved);
                 Assert.Equal(number, saved[0].CaseFileReference.Number);
                 Assert.Equal("Huber ./. Schulz", saved[0].CaseFileReference.Rubrum);
+                Assert.Equal("12 O 345/24", saved[0].CaseFileReference.Reference);
                 Assert.Equal("2020-0001", saved[0].Order.YearNumber);
                 Assert.Equal("4711", saved[0].Client.Number);
                 Assert.Equal(7, saved[0].Company.Identifier);

@@ -143,7 +143,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business.DataTransferObjects
         /// <summary>
         /// The caseFileReference of the CaseFile
         /// </summary>
-        [DmsDataModelMappings(new[] { "RA_AZ", "RA_AKTEN_NR", "RA_REGISTER_NR", "RA_RUBRUM", "RA_AKTEN_LFD_NR", "RA_AKTEN_JAHR", "RA_AKTEN_STANDORT", "RA_AKTEN_U_STANDORT" }, ForeignKeys = new[] { "RA_AKTEN_NR" })]
+        [DmsDataModelMappings(new[] { "RA_GER_AZ", "RA_AKTEN_NR", "RA_REGISTER_NR", "RA_RUBRUM", "RA_AKTEN_LFD_NR", "RA_AKTEN_JAHR", "RA_AKTEN_STANDORT", "RA_AKTEN_U_STANDORT" }, ForeignKeys = new[] { "RA_AKTEN_NR" })]
         public ICaseFileReference CaseFileReference
         {
             // Eight N_AKTE columns are listed for the reference object, keyed by RA_AKTEN_NR,
