@@ -504,7 +504,7 @@ create table if not exists "n_ra_referat" (
   "sysindexstate" integer,
   "sysrowid" text);
 -- ICompanyContractState
-create table if not exists "n_vertrags_stat/us" (
+create table if not exists "n_vertrags_status" (
   "vertrags_status" text,
   "systimestamp" timestamp,
   "sysindexstate" integer);

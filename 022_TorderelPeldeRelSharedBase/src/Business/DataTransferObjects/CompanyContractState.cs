@@ -1,5 +1,5 @@
 /*
- * Declares the record for table N_VERTRAGS_STAT/US, exposed as DmsModel.ICompanyContractState,
+ * Declares the record for table N_VERTRAGS_STATUS, exposed as DmsModel.ICompanyContractState,
  * with one value column and two system columns.
  */
 using System;
@@ -11,7 +11,7 @@ using DmsModel = Torderel.PeldeRel.Shared.Interfaces.DomainModel;
 namespace Torderel.PeldeRel.Shared.Base.Business.DataTransferObjects
 {
     [DmsDtoAttribute (typeof (DmsModel.ICompanyContractState))]
-    [DmsDataModelTableNameAttribute ("N_VERTRAGS_STAT/US")]
+    [DmsDataModelTableNameAttribute ("N_VERTRAGS_STATUS")]
     public class CompanyContractState : DmsBaseDto, DmsModel.ICompanyContractState
     {
         /// <summary>
