@@ -227,6 +227,7 @@ create table if not exists "n_konto_skil" (
   "konto_id" text,
   "konto_nr" text,
   "konto_bez" text,
+  "konto_typ" text,
   "konto_mandant_nr" text,
   "systimestamp" timestamp,
   "sysmodifyuser" text,

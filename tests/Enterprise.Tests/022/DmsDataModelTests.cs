@@ -61,8 +61,8 @@ namespace Enterprise.Tests.P022
             {
                 using (IDmsDataModelConnectionHandler handler = DmsServiceProvider.GetService<IDmsDataModelConnectionManager>().GetConnectionHandler())
                 {
-                    Delete(handler, "DELETE FROM N_MANDANT WHERE MANDANT_ID = @id", id);
-                    Delete(handler, "DELETE FROM N_KZL_UNTERNEHMEN WHERE KZL_UNT_ID = @id", companyId);
+                    Execute(handler, "DELETE FROM N_MANDANT WHERE MANDANT_ID = @id", id);
+                    Execute(handler, "DELETE FROM N_KZL_UNTERNEHMEN WHERE KZL_UNT_ID = @id", companyId);
                 }
             }
         }
@@ -96,12 +96,35 @@ namespace Enterprise.Tests.P022
             {
                 using (IDmsDataModelConnectionHandler handler = DmsServiceProvider.GetService<IDmsDataModelConnectionManager>().GetConnectionHandler())
                 {
-                    Delete(handler, "DELETE FROM N_AKTE WHERE RA_AKTEN_GUID = @id", guid);
+                    Execute(handler, "DELETE FROM N_AKTE WHERE RA_AKTEN_GUID = @id", guid);
                 }
             }
         }
 
-        private static void Delete(IDmsDataModelConnectionHandler handler, string sql, object id)
+        [Fact]
+        public void NominalAccountReadsItsTypeFromTheTypeColumn()
+        {
+            string id = "T" + DateTime.Now.Ticks;
+            using (IDmsDataModelConnectionHandler handler = DmsServiceProvider.GetService<IDmsDataModelConnectionManager>().GetConnectionHandler())
+            {
+                Execute(handler, "INSERT INTO N_KONTO_SKIL (KONTO_ID, KONTO_TYP) VALUES (@id, 'Bank')", id);
+            }
+
+            try
+            {
+                var read = DmsServiceProvider.GetService<IDmsDataModelAccessService>().AsDataModelAccess<ICompanyNominalAccount>().ReadSingle(account => account.Identifier == id);
+                Assert.Equal("Bank", read.Type);
+            }
+            finally
+            {
+                using (IDmsDataModelConnectionHandler handler = DmsServiceProvider.GetService<IDmsDataModelConnectionManager>().GetConnectionHandler())
+                {
+                    Execute(handler, "DELETE FROM N_KONTO_SKIL WHERE KONTO_ID = @id", id);
+                }
+            }
+        }
+
+        private static void Execute(IDmsDataModelConnectionHandler handler, string sql, object id)
         {
             using (DbCommand command = handler.SqlConnection.CreateCommand())
             {

@@ -24,8 +24,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business.DataTransferObjects
     public class CompanyNominalAccount : DmsBaseDto, DmsModel.ICompanyNominalAccount
     {
         /// <summary>
-        /// KONTO_ID is also the column named on Type below, so both properties carry the same
-        /// column name in their attributes.
+        /// Gets or sets the nominal account identifier.
         /// </summary>
         [DmsDataModelMappingAttribute("KONTO_ID")]
         public String Identifier { get; set; }
@@ -51,7 +50,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business.DataTransferObjects
         /// </summary>
         /// <value>Nominal account type.</value>
         /// 
-        [DmsDataModelMappingAttribute ("KONTO_ID")]
+        [DmsDataModelMappingAttribute ("KONTO_TYP")]
         public String Type { get; set; }
 
         /// <summary>
