@@ -961,7 +961,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
       // Convert errors go to their own log file, named from the default log name with its prefix
       // replaced.
       var logFileName = LogFile.DefaultFilename.Replace("Vorgangsmappe_", "Konvertierungsfehler_");
-      this.WriteLogLine("FrmPrint_Convert: Konvertiere Vorgangsmappe " + this.mainForm.TreeViewControl.TopNode.Text + " nach " + (toPdf ? "PDF" : "TIF"));
+      this.WriteLogLine("FrmPrint_Convert: Konvertiere Vorgangsmappe " + this.mainForm.TreeViewControl.Nodes[0].Text + " nach " + (toPdf ? "PDF" : "TIF"));
       // Checked again because Print sets a temp path first; for merged output ValidatePath also
       // deletes an existing target file before it is written.
       if (!this.ValidatePath(toPdf))
@@ -1544,12 +1544,12 @@ namespace PeldeRel.Custom.Vorgangsmappe
     /// <returns></returns>
     private List<DocumentNode> GetDocumentNodes(ref PdfBookmark bookmarks)
     {
-      // Collects the documents below the top node or below the selected node; the start node
+      // Collects the documents below the root node or below the selected node; the start node
       // itself is not part of the walk. When nothing is found, a selected document node is
       // exported alone, and bookmarks is set to null because there is no subtree to mirror.
       var documentNodes =
           this.radioButtonAll.Checked
-              ? this.GetAllDocumentNodesFromTreeNode(this.mainForm.TreeViewControl.TopNode, ref bookmarks)
+              ? this.GetAllDocumentNodesFromTreeNode(this.mainForm.TreeViewControl.Nodes[0], ref bookmarks)
               : this.GetAllDocumentNodesFromTreeNode(
                   this.mainForm.TreeViewControl.SelectedNode, ref bookmarks);
 
@@ -1970,7 +1970,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
         {
           this.WriteLogLine("FrmPrint_Print: Setze Druckbefehl an Drucker ab");
           printResult = this.PrintByLocalPrinter(this.comboBoxInstalledPrinters.SelectedItem.ToString(),
-                                           (this.mainForm.TreeViewControl.TopNode.Text + " " + DateTime.Now.ToString("yyyyMMddHHmmss")));
+                                           (this.mainForm.TreeViewControl.Nodes[0].Text + " " + DateTime.Now.ToString("yyyyMMddHHmmss")));
         }
 
         // delete the temporary file

@@ -162,6 +162,28 @@ namespace Enterprise.Tests.P006
         }
 
         [Fact]
+        public void Export_AllTakesEveryDocumentWhileTheTreeIsScrolledDown()
+        {
+            using (FrmMain form = _binder.OpenMainForm())
+            {
+                TreeView tree = form.TreeViewControl;
+                // A low window whose tree scrolls down to the folder "Belege".
+                form.Height = 150;
+                Assert.NotEqual(IntPtr.Zero, tree.Handle);
+                tree.ExpandAll();
+                tree.TopNode = tree.Nodes[0].Nodes[1];
+                Assert.Equal("Belege", tree.TopNode.Text);
+                using (var print = new FrmPrint(BinderFixture.Field<WorkItem>(form, "rootWorkItem"), form))
+                {
+                    BinderFixture.Field<RadioButton>(print, "radioButtonAll").Checked = true;
+                    object[] args = { new PeldeRel.ConvertService.PublicInterface.PdfBookmark() };
+                    var nodes = (System.Collections.IEnumerable)typeof(FrmPrint).GetMethod("GetDocumentNodes", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(print, args);
+                    Assert.Equal(_binder.Subjects.Take(3).ToArray(), nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+                }
+            }
+        }
+
+        [Fact]
         public void ExportTif_WritesOneTifWithAPagePerDocument()
         {
             string target = Path.Combine(_binder.Work, "Vorgang.tif");
