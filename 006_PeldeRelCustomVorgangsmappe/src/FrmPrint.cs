@@ -64,10 +64,10 @@ namespace PeldeRel.Custom.Vorgangsmappe
     private PrinterSettings printerSettings = new PrinterSettings();
 
     /// <summary>
-    /// Called twice in OpenPrinterPropertiesDialog. First with fMode 0 and no output buffer, where
-    /// the return value is taken as the number of bytes to allocate for devModeData. Then with the
-    /// prompt flags to show the driver's settings dialog, where a return value of 1 means the user
-    /// confirmed.
+    /// Called in OpenPrinterPropertiesDialog. First with fMode 0 and no output buffer, where
+    /// the return value is taken as the number of bytes to allocate for devModeData, which is
+    /// then filled from the locked DEVMODE. Then with the prompt flags to show the driver's
+    /// settings dialog, where a return value of 1 means the user confirmed.
     /// </summary>
     [DllImport("winspool.Drv", EntryPoint = "DocumentPropertiesW", SetLastError = true, ExactSpelling = true, CallingConvention = CallingConvention.StdCall)]
     private static extern int DocumentProperties(
@@ -2001,7 +2001,8 @@ namespace PeldeRel.Custom.Vorgangsmappe
     /// <summary>
     /// For a printer other than the one last set up, the old buffer is released, a new
     /// PrinterSettings for this printer gives an hDevMode that gets locked, and a call with mode 0
-    /// gives the size for devModeData. For the same printer the stored buffer is loaded back into
+    /// gives the size for devModeData, which a call without prompt then fills from the locked
+    /// DEVMODE. For the same printer the stored buffer is loaded back into
     /// the settings. The driver dialog then reads and writes devModeData; on a return of 1 the
     /// buffer is copied into printerSettings and its page settings.
     /// </summary>
@@ -2028,6 +2029,7 @@ namespace PeldeRel.Custom.Vorgangsmappe
 
           int result = DocumentProperties(this.Handle, phPrinter, printerName, IntPtr.Zero, this.hDevMode, 0);
           this.devModeData = Marshal.AllocHGlobal(result);
+          DocumentProperties(this.Handle, phPrinter, printerName, this.devModeData, this.pDevMode, DM_IN_BUFFER | DM_OUT_BUFFER);
         }
         else
         {
