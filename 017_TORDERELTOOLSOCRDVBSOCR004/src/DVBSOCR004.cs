@@ -589,7 +589,7 @@ namespace TORDEREL.TOOLS.OCR.DVBSOCR004
         /// </summary>
         private int doOCR_Engine_Init(out string sSettingsFile)
         {
-            string LicensePath; int retval = 0;
+            string LicensePath; int retval = cRC_Error_StartOCREngine_Engine_Init;
             sSettingsFile = "";
             Process[] processes;
             // The counts of existing worker and engine processes are only logged; they do not
@@ -656,8 +656,9 @@ namespace TORDEREL.TOOLS.OCR.DVBSOCR004
 
 
                 // The retry bound reuses the value 100, so Init is tried at most 100 times, 10 s
-                // apart. The loop ends at the first call that returns. Any exception other than
-                // RemotingException leaves through the outer catch.
+                // apart. The loop ends at the first call that returns; when none returns, retval
+                // keeps its error value. Any exception other than RemotingException leaves through
+                // the outer catch.
                 int retryCnt = cRC_Error_StartOCREngine_Engine_Init;
                 int i = 0;
                 while (i < retryCnt)
